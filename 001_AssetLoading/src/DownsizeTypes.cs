@@ -1,0 +1,8 @@
+namespace AssetLoading
+{
+	public enum DownsizeTypes
+	{
+		RUNTIME = 0,
+		ASSETS = 1,
+	}
+}

@@ -1,0 +1,17 @@
+using CommonTypes;
+
+namespace Kingdoms.Unity.Game
+{
+	/// <summary>
+	/// Purchase side: lists products, starts a purchase and receives the invoice id.
+	/// </summary>
+	public interface IBillingBehaviour
+	{
+		void MakePurchase(ProductInfo product);
+		int GetItemCount();
+		ProductInfo GetItem(int i); 
+
+		//handler
+		void OnInvoiceIDReceived(BillingTransaction response);
+	}
+}

@@ -1,0 +1,18 @@
+using Kingdoms;
+using UnityEngine;
+using CommonTypes.Network;
+using KingdomsUnity.Interface.Screens.PopUps;
+
+namespace KingdomsUnity.Interface.TouchUIComponents {
+  class HouseLeaderboardTile : FactionLeaderboardTile {
+
+    public HouseLeaderboardTile(LeaderboardCategoryData category)
+      : base(category) {
+      // Waits for leaderboard data only when the player's faction belongs to a house.
+      if (RemoteServices.Instance.UserFactionID > 0 && GameEngine.Instance.World.getHouse(RemoteServices.Instance.UserFactionID) > 0) {
+        isLoaded = false;
+      }
+    }
+
+  }
+}
