@@ -5,6 +5,10 @@ namespace CommonTypes {
 	[Serializable]
 	public class FactionMemberData {
 		
+		// Member status by faction rank: owner is the faction's leader, leader one of its officers.
+		public const int STATUS_MEMBER = FactionRanks.COMMONER, STATUS_OWNER = FactionRanks.LEADER, STATUS_LEADER = FactionRanks.OFFICER;
+		public const int STATUS_INVITE_SENT = FactionRanks.INVITE_PENDING, STATUS_APPLIED = FactionRanks.APPLICATION_PENDING;
+
 		public int userID;
 		public string userName;
 		public int rank;

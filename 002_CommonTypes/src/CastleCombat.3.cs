@@ -369,25 +369,25 @@ namespace CommonTypes
 			{
 				case (int)EnumLayout.ATTACKER_PEASANT:
 				case (int)EnumLayout.CASTLE_PEASANT:
-					return worldData.castle_Peasant_AttackDamageAmount;
+					return (float)worldData.castle_Peasant_AttackDamageAmount;
 
 				case (int)EnumLayout.ATTACKER_ARCHER:
 				case (int)EnumLayout.CASTLE_ARCHER:
-                    return worldData.castle_Archer_AttackDamageAmount;
+                    return (float)worldData.castle_Archer_AttackDamageAmount;
 
 				case (int)EnumLayout.ATTACKER_PIKEMAN:
 				case (int)EnumLayout.CASTLE_PIKEMAN:
-                    return worldData.castle_Pikeman_AttackDamageAmount;
+                    return (float)worldData.castle_Pikeman_AttackDamageAmount;
 
 				case (int)EnumLayout.ATTACKER_SWORDSMAN:
 				case (int)EnumLayout.CASTLE_SWORDSMAN:
-                    return worldData.castle_Swordsman_AttackDamageAmount;
+                    return (float)worldData.castle_Swordsman_AttackDamageAmount;
 
 				case (int)EnumLayout.CASTLE_SKIRMISHER:
-                    return worldData.castle_Wolf_AttackDamageAmount;
+                    return (float)worldData.castle_Wolf_AttackDamageAmount;
 
 				case (int)EnumLayout.CASTLE_KNIGHT:
-                    return worldData.castle_Knight_AttackDamageAmount;
+                    return (float)worldData.castle_Knight_AttackDamageAmount;
 
 				case (int)EnumLayout.ATTACKER_CAPTAIN_1:
 				case (int)EnumLayout.ATTACKER_CAPTAIN_2:
@@ -398,7 +398,7 @@ namespace CommonTypes
 				case (int)EnumLayout.ATTACKER_CAPTAIN_7:
 				case (int)EnumLayout.ATTACKER_CAPTAIN_8:
 				case (int)EnumLayout.CASTLE_CAPTAIN:
-                    return worldData.castle_Captain_AttackDamageAmount;
+                    return (float)worldData.castle_Captain_AttackDamageAmount;
 			}
 			return 1;
 		}

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Xml.Serialization;
 using CommonTypes;
-using ILib;
 
 namespace CommonTypes
 {

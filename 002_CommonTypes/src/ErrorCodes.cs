@@ -10,7 +10,7 @@ namespace CommonTypes
 		/// <summary>
 		/// The numeric values are fixed explicitly because the server returns codes to clients.
 		/// Renumbering or reusing a value would change what every stored or transmitted code means.
-		/// New codes go after the current highest value, HERETIC = 170.
+		/// New codes go after the current highest value, USER_LEADERSHIP_WRONG_LEVEL = 188.
 		/// </summary>
 		public enum ErrorCode : int
 		{
@@ -206,8 +206,28 @@ namespace CommonTypes
 			// Mobile Reward
 			MOBILE_REWARD_ALREADY_GIVEN = 168,
 			MOBILE_REWARD_GIVEN_FAILED = 169,
-			HERETIC = 170
+			HERETIC = 170,
+			ALREADY_IN_FACTION = 171,
+			ERROR_FACTION_HOUSE_SELECTION_COUNT = 172,
+			ERROR_FACTION_HOUSE_SELECTION_COUNT_LOW = 173,
+			ERR_FACTION_MUST_BE_IN_HOUSE = 174,
+			ERR_HOUSE_FACTION_NEEDS_10_MEMBERS = 175,
+			FACTION_INVITE_ALREADY_SENT = 176,
+			Faction_Full = 177,
+			INCORRECT_RANK_FACTION_INVITE = 178,
+			INSUFFICIENT_RESEARCH_POINTS = 179,
+			QUEST_IN_PROGRESS = 180,
+			RANK_NEW_CAPITAL_FULL = 181,
+			RECIPIENT_NOT_TAKING_ATTACKS = 182,
+			REPORT_DELETED = 183,
+			UNKNOWN_USER_NAME = 184,
+			USER_ALREADY_RESEARCHING = 185,
+			USER_GOLD_LEVEL_TOO_LOW = 186,
+			USER_INVALID_RESEARCH_REQUEST = 187,
+			USER_LEADERSHIP_WRONG_LEVEL = 188
     }
+
+		public const ErrorCode GeneralError = ErrorCode.UNKNOWN_FAILURE;
 
 		/// <summary>
 		/// Has no state to set up. Callers use the static members without creating an instance.

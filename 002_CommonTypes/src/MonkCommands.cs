@@ -14,6 +14,10 @@ namespace CommonTypes
 		public const int ABSOLUTION = 6;
 		public const int EXCOMMUNICATION = 7;
 		public const int NEGATIVE_INFLUENCE = 8;
+		// The same commands under the names the monk screens use.
+		public const int BLESS2 = BLESSING, INFLUENCE2 = POSITIVE_INFLUENCE, VOTE = NEGATIVE_INFLUENCE;
+		public const int INTERDICTION = INTERDICTS, INTERDICTION2 = INTERDICTS;
+		public const int RESTORE = RESTORATION, RESTORATION2 = RESTORATION, EXCOMMUNICATE = EXCOMMUNICATION;
 		
 		/// <summary>
 		/// Any code outside 1..8, including NONE, falls through to the localized "None" text.

@@ -1,4 +1,3 @@
-using FireflyStudios.System.Drawing;
 
 namespace CommonTypes
 {

@@ -7,6 +7,14 @@ namespace CommonTypes
 	public class SpecialVillageTypes
 	{
 		/// <summary>
+		/// Reports give a stash as its offset into the stash codes, which start here.
+		/// </summary>
+		public enum Type
+		{
+			DRUID_HERB_PATCH = RESOURCE_PILE_UNKNOWN,
+		}
+
+		/// <summary>
 		/// A type value identifies a special site. The treasure castle, resource pile and royal
 		/// tower codes are ranges that the IS_ helpers below test.
 		/// </summary>

@@ -577,6 +577,9 @@ namespace UnityEngine
 
 	public sealed class Mesh : Object
 	{
+		public Vector3[] vertices { get; set; }
+		public Vector2[] uv { get; set; }
+		public int[] triangles { get; set; }
 	}
 
 	public sealed class Font : Object

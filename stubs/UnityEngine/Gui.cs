@@ -59,6 +59,10 @@ namespace UnityEngine
 
 		public static int depth { get; set; }
 
+		public static void Label(Rect position, string text, GUIStyle style)
+		{
+		}
+
 		public static void DrawTexture(Rect position, Texture image)
 		{
 		}

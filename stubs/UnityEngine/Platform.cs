@@ -123,6 +123,12 @@ namespace UnityEngine
 			return InputSim.touchList[index];
 		}
 
+		// The characters typed this frame.
+		public static string inputString
+		{
+			get { return InputSim.typed; }
+		}
+
 		public static bool GetKey(KeyCode key)
 		{
 			return InputSim.keysHeld.Contains(key);
@@ -515,6 +521,7 @@ namespace UnityEngine.Internal
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		internal static string typed = "";
 
 		public static bool KeyboardVisible { get; set; }
 
@@ -556,8 +563,15 @@ namespace UnityEngine.Internal
 			touchList = touches == null ? new Touch[0] : (Touch[])touches.Clone();
 		}
 
+		// Typed characters last one frame (Input.inputString).
+		public static void Type(string text)
+		{
+			typed += text;
+		}
+
 		public static void Clear()
 		{
+			typed = "";
 			mouse = Vector3.zero;
 			touchList = new Touch[0];
 			keysHeld.Clear();
@@ -568,6 +582,7 @@ namespace UnityEngine.Internal
 
 		internal static void EndFrame()
 		{
+			typed = "";
 			keysDown.Clear();
 			axes.Remove("Mouse ScrollWheel");
 		}

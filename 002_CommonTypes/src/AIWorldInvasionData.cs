@@ -1,0 +1,9 @@
+using System;
+
+namespace CommonTypes
+{
+	[Serializable]
+	public class AIWorldInvasionData
+	{
+	}
+}

@@ -1,0 +1,57 @@
+namespace CommonTypes
+{
+	/// <summary>
+	/// Special village codes (SpecialVillageTypes) by the names the world map uses. The AI lairs
+	/// run from the rat castle (level 1) to the medium paladin castle (level 25); a resource stash
+	/// is resourcestash_base plus the type of the resource it holds.
+	/// </summary>
+	public enum VillageSpecialID
+	{
+		aibanditCamp_01 = SpecialVillageTypes.BANDIT_CAMP,
+		aibanditCamp_destroyed_01 = SpecialVillageTypes.BANDIT_CAMP_DESTROYED,
+		aiwolfCamp_01 = SpecialVillageTypes.WOLF_CAMP,
+		aiwolfCamp_destroyed_01 = SpecialVillageTypes.WOLF_CAMP_DESTROYED,
+		aiwolfLair_01 = SpecialVillageTypes.AI_RAT_CASTLE,
+		aiwolfLair_destroyed_01 = SpecialVillageTypes.AI_RAT_CASTLE_DESTROYED,
+		aiwolfLair_05 = SpecialVillageTypes.AI_SNAKE_CASTLE,
+		aiwolfLair_destroyed_05 = SpecialVillageTypes.AI_SNAKE_CASTLE_DESTROYED,
+		aiwolfLair_10 = SpecialVillageTypes.AI_PIG_CASTLE,
+		aiwolfLair_destroyed_10 = SpecialVillageTypes.AI_PIG_CASTLE_DESTROYED,
+		aiwolfLair_15 = SpecialVillageTypes.AI_WOLF_CASTLE,
+		aiwolfLair_destroyed_15 = SpecialVillageTypes.AI_WOLF_CASTLE_DESTROYED,
+		aiwolfLair_20 = SpecialVillageTypes.AI_SMALL_PALADIN_CASTLE,
+		aiwolfLair_destroyed_20 = SpecialVillageTypes.AI_SMALL_PALADIN_CASTLE_DESTROYED,
+		aiwolfLair_25 = SpecialVillageTypes.AI_MEDIUM_PALADIN_CASTLE,
+		aiwolfLair_destroyed_25 = SpecialVillageTypes.AI_MEDIUM_PALADIN_CASTLE_DESTROYED,
+		enemycamp = SpecialVillageTypes.ENEMY_CAMP_VISIBLE,
+		global = SpecialVillageTypes.INVASION_MARKER,
+		royaltower_destroyed = SpecialVillageTypes.TREASURE_CASTLE_DESTROYED,
+		resourcestash_unknown = SpecialVillageTypes.RESOURCE_PILE_UNKNOWN,
+		resourcestash_base = SpecialVillageTypes.RESOURCE_PILE_UNKNOWN,
+		resourcestash_wood = 6, resourcestash_stone = 7, resourcestash_iron = 8, resourcestash_pitch = 9, resourcestash_ale = 12,
+		resourcestash_apple = 13, resourcestash_bread = 14, resourcestash_veg = 15, resourcestash_meat = 16, resourcestash_cheese = 17,
+		resourcestash_fish = 18, resourcestash_clothes = 19, resourcestash_furniture = 21, resourcestash_venison = 22, resourcestash_salt = 23,
+		resourcestash_spices = 24, resourcestash_silk = 25, resourcestash_metalware = 26, resourcestash_wine = 33,
+		MAX_NUM_RESOURCESTASH_TYPES = 33,
+	}
+
+	/// <summary>
+	/// Village buildings by the names the advisor quests use (woodcutters, quarries, houses, farms).
+	/// </summary>
+	public enum BUILDING_ID
+	{
+		BUILDING_ID_SAWYER = 6, BUILDING_ID_LUMBERMILL = 6, BUILDING_ID_QUARRY = 7, BUILDING_ID_MASON = 7,
+		BUILDING_ID_WELL = 1, BUILDING_ID_ORCHARD = 13, BUILDING_ID_BAKERY = 14, BUILDING_ID_WINDMILL = 15,
+		BUILDING_ID_SHIPYARD = 18, BUILDING_ID_ARMORER = 31, BUILDING_ID_MARKET = 78,
+	}
+
+	/// <summary>
+	/// Castle pieces the advisor quests ask for: the guard house that holds troops and the smelter
+	/// that arms the oil pots.
+	/// </summary>
+	public enum CASTLE_BUILDING_ID
+	{
+		CASTLE_BUILDING_ID_BARRACKS = CastlesCommon.CASTLE_PIECE_GUARD_HOUSE,
+		CASTLE_BUILDING_ID_ARMSROOM = CastlesCommon.CASTLE_PIECE_SMELTER,
+	}
+}
