@@ -19,7 +19,7 @@ namespace AssetLoading
         private static AssetLoader m_instance = null;
         public static float totalprogress;
         public static Dictionary<string, float> preloaderprogress;
-        public static IStyleManager styleManager = null;
+        public static IStyleManager styleManager = new StyleManagerPhone();
 
         public static int totalBundles = 0;
         public static int loadedBundles = 0;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 
 using Kingdoms;
-using Kingdoms.Views;
 using Kingdoms.Unity.Helper;
 
 using AssetLoading;

@@ -27,6 +27,7 @@ namespace AssetLoading
         float ButtonTextSize();
         float TutorialTextSize();
         float HeaderTextSize();
+        float TitleTextSize();
 
         #endregion TextSize
 
@@ -53,6 +54,7 @@ namespace AssetLoading
         /// </summary>
         BaseImage DarkTint();
         BaseImage LightTint();
+        BaseImage WhiteTint();
         Color LightTintColor();
 
         #endregion

@@ -215,6 +215,17 @@ namespace AssetLoading
                 return this;
             }
         }
+        /// <summary>
+        /// Forwards to the cached shield image; false while nothing is cached for this key.
+        /// </summary>
+        public bool TextureChanged
+        {
+            get
+            {
+                UnityImage image = this;
+                return image != null && image.TextureChanged;
+            }
+        }
         /* 
 		 * use this if the shield might not exist
 		 */

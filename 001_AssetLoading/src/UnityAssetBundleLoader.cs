@@ -173,6 +173,22 @@ namespace AssetLoading
             return;
         }
 
+        public override void unloadAssetFromMemory(string path, string assetURI)
+        {
+            // the bundle keeps the texture; dropping it here lets the next fetch take it afresh
+            m_images.Remove(path + assetURI);
+        }
+
+        public override ShrunkImage fetchShrunkAsset(BaseImage b)
+        {
+            // bundles hold no shrunk images
+            throw new Exception("tried to access an asset that hasn't been loaded " + b.path + " " + b.assetURI);
+        }
+
+        public override void OnApplicationClose()
+        {
+        }
+
         public override AudioClip fetchAudio(string path, string assetURI)
         {
             // disable audio. on Android 2.x Unity hard crashes

@@ -6,6 +6,13 @@ using System.Xml;
 namespace CommonTypes
 {
 	/// <summary>
+	/// A card that the card views can show.
+	/// </summary>
+	public interface ICardData
+	{
+	}
+
+	/// <summary>
 	/// The strategy card catalogue, read from the "cards" text resource (one &lt;card&gt; element per
 	/// card), and the effects of the cards a user has in play. A card's effect is a multiplier
 	/// (value) on one game rule, optionally limited to one building or resource type (target).
@@ -15,7 +22,7 @@ namespace CommonTypes
 		public const int CARD_LAYED_TYPE_BANNER_POPULARITY_BASIC = 3300;
 		public const int CARD_LAYED_TYPE_BANNER_POPULARITY_INSANE = 3303;
 
-		public class CardDefinition
+		public class CardDefinition : ICardData
 		{
 			public int id;
 			public string name = string.Empty;
@@ -42,9 +49,9 @@ namespace CommonTypes
 		public class CardOffer
 		{
 			public int ID;
-			public int Category;
+			public string Category;
 			public int CrownCost;
-			public bool Buyable;
+			public int Buyable;
 		}
 
 		public class UserCardPack
@@ -57,9 +64,9 @@ namespace CommonTypes
 		{
 			public enum TokenType
 			{
-				Token_RandomCard = 4112,
-				Token_7Day = 4114,
-				Token_30Day = 4115,
+				Token_7Day = 4112,
+				Token_RandomCard = 4113,
+				Token_30Day = 4114,
 			}
 
 			public int UserPremiumTokenID;

@@ -204,6 +204,7 @@ namespace CommonTypes
 		public int Research_Conscription { get { return level(30); } }
 		public int Research_Architecture { get { return level(33); } }
 		public int Research_Commerce { get { return level(34); } }
+		public int Research_Merchant_Guilds { get { return level(34); } }
 		public int Research_Foraging { get { return level(37); } }
 		public int Research_HousingCapacity { get { return level(42); } }
 		public int Research_Justice { get { return level(58); } }

@@ -46,6 +46,21 @@ namespace System.Collections
 			}
 		}
 
+		public bool ContainsKey(long index)
+		{
+			return items.ContainsKey(index);
+		}
+
+		public bool Contains(long index)
+		{
+			return items.ContainsKey(index);
+		}
+
+		public void RemoveAt(long index)
+		{
+			items.Remove(index);
+		}
+
 		public void Clear()
 		{
 			items.Clear();

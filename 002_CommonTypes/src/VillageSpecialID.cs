@@ -54,4 +54,47 @@ namespace CommonTypes
 		CASTLE_BUILDING_ID_BARRACKS = CastlesCommon.CASTLE_PIECE_GUARD_HOUSE,
 		CASTLE_BUILDING_ID_ARMSROOM = CastlesCommon.CASTLE_PIECE_SMELTER,
 	}
+
+	/// <summary>
+	/// Research types (ResearchData numbering) by the names the advisor quests use.
+	/// </summary>
+	public enum RESEARCH_ID
+	{
+		RESEARCH_ID_MASONRY = 0, RESEARCH_ID_SLOW_BURN = 3, RESEARCH_ID_CONSTRUCTION_TOOLS = 4, RESEARCH_ID_SMITHERY = 15,
+		RESEARCH_ID_BUILDING_REPAIR = 20, RESEARCH_ID_BRICK_MAKING = 23, RESEARCH_ID_BUILDING_DESIGN = 33,
+		RESEARCH_ID_MILITARY_ARMOURY_PART = 43, RESEARCH_ID_ADV_FARMING = 68,
+	}
+
+	/// <summary>
+	/// The ranks the advisor asks for, one-based as the rank quests count them: the first four
+	/// promotions, from Bumpkin up, in the order the quests come.
+	/// </summary>
+	public enum RANKTYPE
+	{
+		RANKTYPE_DUKE = 2, RANKTYPE_REGENT = 3, RANKTYPE_PRINCE = 4, RANKTYPE_DUCHESS = 5,
+	}
+
+	/// <summary>
+	/// Army attack types by the names the world map uses.
+	/// </summary>
+	public enum CONSTART_ATTACK_TYPE
+	{
+		scan = CastlesCommon.CASTLE_ATTACK_TYPE_SCOUTING,
+	}
+
+	/// <summary>
+	/// Special village codes of the AI invasions' start villages, in the free codes after the
+	/// invasion marker.
+	/// </summary>
+	public static class ASpecial
+	{
+		public const int SK_START_FRENCH_SOUTH = SpecialVillageTypes.INVASION_MARKER + 1;
+		public const int SK_START_FRENCH_NORTH = SpecialVillageTypes.INVASION_MARKER + 2;
+		public const int SK_START_SCOTS_SOUTH = SpecialVillageTypes.INVASION_MARKER + 3;
+		public const int SK_START_SCOTS_NORTH = SpecialVillageTypes.INVASION_MARKER + 4;
+		public const int SK_START_IRISH_SOUTH = SpecialVillageTypes.INVASION_MARKER + 5;
+		public const int SK_START_IRISH_NORTH = SpecialVillageTypes.INVASION_MARKER + 6;
+		public const int SK_START_ARMADA = SpecialVillageTypes.INVASION_MARKER + 7;
+		public const int SK_START_EXTRA1 = SpecialVillageTypes.INVASION_MARKER + 8;
+	}
 }

@@ -10,6 +10,8 @@ namespace Kingdoms.Unity.Game
 		void MakePurchase(ProductInfo product);
 		int GetItemCount();
 		ProductInfo GetItem(int i); 
+		// reads a store reply: objects come back as Dictionary<string,object>
+		object ParseJSON(string json);
 
 		//handler
 		void OnInvoiceIDReceived(BillingTransaction response);

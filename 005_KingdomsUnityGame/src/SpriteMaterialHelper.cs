@@ -522,6 +522,40 @@ namespace Kingdoms.Unity.Game
 			
 			return 0;
 		}
+
+		/// <summary>
+		/// Reads the same frame as GetSpriteXYdataOrigHeightOnly: its rectangle (placed at its
+		/// trimmed corner, as SpriteWrapper.loadUVArea does), that corner as an offset and the
+		/// untrimmed size. Returns false, leaving all three empty, on any failure.
+		/// </summary>
+		public bool GetSpriteXYdata(int texID, int spriteTag, int spriteTagOfset, out System.Drawing.Rectangle sourceRect, out System.Drawing.PointF cornerOffset, out System.Drawing.SizeF originalSize)
+		{
+			sourceRect = System.Drawing.Rectangle.Empty;
+			cornerOffset = System.Drawing.PointF.Empty;
+			originalSize = System.Drawing.SizeF.Empty;
+			try
+			{
+				Material m = getMaterial(texID);
+				if (m != null)
+				{
+					int spriteID = getTagID(texID,spriteTag,m)+spriteTagOfset;
+					UVArea uva = getUVAreaForSpriteFrame(texID, spriteID, m);
+					if (uva != null)
+					{
+						sourceRect = new System.Drawing.Rectangle(uva.xCorner, uva.yCorner, uva.width, uva.height);
+						cornerOffset = new System.Drawing.PointF(uva.xCorner, uva.yCorner);
+						originalSize = new System.Drawing.SizeF(uva.oldWidth, uva.oldHeight);
+						return true;
+					}
+				}
+			}
+			catch (System.Exception df)
+			{
+				if (!SpriteMaterialHelper.suppressStrings) LogHelper.Log(LogHelper.LogLevel.ERROR,"Failed to GetSpriteXYdata for texid "+texID+" tagid "+spriteTag+" offset "+spriteTagOfset+" ; because of "+df.Message,null,true);
+			}
+
+			return false;
+		}
 		
 		public bool materialHasUVs(int materialID)
 		{

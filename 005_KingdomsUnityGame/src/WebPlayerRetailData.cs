@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using WelneVan.System.Drawing;
 using WelneVan.Unity.XMLRPC;
 using CommonTypes;
 using Kingdoms;
@@ -34,7 +33,15 @@ namespace Kingdoms.Unity.Game
 			WORLDMAP,
 			VILLAGE,
 			CASTLE,
-			TABBING
+			TABBING,
+			Playing,
+			Battle,
+			GameWorld = WORLDMAP,
+			WORLD_VIEW = WORLDMAP,
+			CITY_VIEW = VILLAGE,
+			CASTLE_VIEW = CASTLE,
+			TOUCH_VIEW_TARGET_VILLAGE_CASTLE = CASTLE,
+			IN_BATTLE = Battle
 			
 		};
 		

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Kingdoms;
-using Kingdoms.Sound;
+using static Kingdoms.Sound;
 using Kingdoms.Unity.Helper;
 using UnityEngine;
 using AssetLoading;

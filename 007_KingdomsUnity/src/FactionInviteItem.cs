@@ -1,7 +1,7 @@
 using System;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using AssetLoading;
@@ -81,7 +81,7 @@ class FactionInviteItem : SideMenuItem
         // flag in a 90 high row becomes 60x90.
         float factionImageScale = Math.Max(factionFlagImage.Width, factionFlagImage.Height);
         float factionImageSideScale = Height / (float)factionImageScale;
-        factionFlagImage.Size = factionFlagImage.Size * factionImageSideScale;
+        factionFlagImage.Size = new Size((int)(factionFlagImage.Width * factionImageSideScale), (int)(factionFlagImage.Height * factionImageSideScale));
         factionFlagImage.Position = new Point(InterfaceMgr.border, Height / 2 - factionFlagImage.Height / 2);
         addControl(factionFlagImage);
 
@@ -124,7 +124,7 @@ class FactionInviteItem : SideMenuItem
                     m_isWaitingForResponse = true;
                     // The callback is set just before each request, so the reply goes to this
                     // row's handler.
-                    RemoteServices.Instance.FactionReplyToInvite_UserCallBack = onFactionInviteReplyCallback;
+                    RemoteServices.Instance.set_FactionReplyToInvite_UserCallBack(onFactionInviteReplyCallback);
                     RemoteServices.Instance.FactionReplyToInvite(m_factionID, true);
                 });
             var touchOverlay = InterfaceMgr.Instance.getTouchOverlay();
@@ -146,7 +146,7 @@ class FactionInviteItem : SideMenuItem
                 () =>
                 {
                     m_isWaitingForResponse = true;
-                    RemoteServices.Instance.FactionReplyToInvite_UserCallBack = onFactionInviteReplyCallback;
+                    RemoteServices.Instance.set_FactionReplyToInvite_UserCallBack(onFactionInviteReplyCallback);
                     RemoteServices.Instance.FactionReplyToInvite(m_factionID, false);
                 });
             var touchOverlay = InterfaceMgr.Instance.getTouchOverlay();
@@ -168,7 +168,7 @@ class FactionInviteItem : SideMenuItem
                 () =>
                 {
                     m_isWaitingForResponse = true;
-                    RemoteServices.Instance.FactionApplication_UserCallBack = onFactionApplicationCancelCallback;
+                    RemoteServices.Instance.set_FactionApplication_UserCallBack(onFactionApplicationCancelCallback);
                     RemoteServices.Instance.FactionApplicationCancel(m_factionID);
                 });
             var touchOverlay = InterfaceMgr.Instance.getTouchOverlay();

@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using AssetLoading;
@@ -30,7 +30,7 @@ internal class FactionItem : SideMenuItem
         // flag in a 90 high row becomes 135x90.
         float factionImageScale = System.Math.Max(flagIcon.Width, flagIcon.Height);
         float factionImageSideScale = Height / (float)factionImageScale;
-        flagIcon.Size = flagIcon.Size * factionImageSideScale;
+        flagIcon.Size = new Size((int)(flagIcon.Width * factionImageSideScale), (int)(flagIcon.Height * factionImageSideScale));
         flagIcon.Position = new Point(InterfaceMgr.border, Height / 2 - flagIcon.Height / 2);
         addControl(flagIcon);
 

@@ -3,7 +3,7 @@ using System.Drawing;
 using AssetLoading;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using AssetLoading;
 using Kingdoms;
@@ -9,7 +9,7 @@ public class SelectPrizeWheelLayout : CSDControl{
 	public SelectPrizeWheelLayout () {
 
 		// The popup takes 65% of the screen in each dimension, measured when it is built.
-		this.Size = new System.Drawing.Size (Screen.width, Screen.height) * 0.65f;
+		this.Size = new System.Drawing.Size ((int)(Screen.width * 0.65f), (int)(Screen.height * 0.65f));
 		
 		var titleText=CSDLabel.HeaderText();
 		titleText.Alignment=CSD_Text_Alignment.CENTER_LEFT;

@@ -4,8 +4,10 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
+using Color = System.Drawing.Color;
+using FontStyle = System.Drawing.FontStyle;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 
 public class SpinPrizeWheelLayout : CSDControl
@@ -301,7 +303,7 @@ public class SpinPrizeWheelLayout : CSDControl
             // The icon's larger side is scaled to 67.5% of the slot's arc length, whether the
             // source image is bigger or smaller.
             float scale = (slotSize * 0.675f) / largestDimension;
-            Size finalSize = new Size(rewardIcon.Width, rewardIcon.Height) * scale;
+            Size finalSize = new Size((int)(rewardIcon.Width * scale), (int)(rewardIcon.Height * scale));
 
             //Work out the distance from the center of the circle that the reward will be placed.
             //0.675f is used so that the icon falls slightly inside the slice.
@@ -460,7 +462,7 @@ public class SpinPrizeWheelLayout : CSDControl
         spinButton.Alpha = 0.3f;
 
         // The callback is assigned before the request is sent, so the reply is routed here.
-        RemoteServices.Instance.SpinTheWheel_UserCallBack = spinTheWheelCallback;
+        RemoteServices.Instance.set_SpinTheWheel_UserCallBack(spinTheWheelCallback);
         RemoteServices.Instance.SpinTheRoyalWheel(-1, m_wheelType);
 
         GameEngine.Instance.playInterfaceSound("Wheel_start");
@@ -573,7 +575,7 @@ public class SpinPrizeWheelLayout : CSDControl
             float largestDimension = Mathf.Max(rewardIcon.Width, rewardIcon.Height);
             // The icon's larger side is scaled to the minimum button width.
             float scale = (InterfaceMgr.minButtonSize.Width) / largestDimension;
-            Size finalSize = rewardIcon.Size * scale;
+            Size finalSize = new Size((int)(rewardIcon.Size.Width * scale), (int)(rewardIcon.Size.Height * scale));
             EaseController rewardImageSize = new EaseSizeBy(EaseController.EaseEquation.QUAD, EaseController.EaseDirection.OUT,
                                                           EaseController.EaseLoop.NONE, 2.0f, finalSize);
             rewardImage.Image = rewardIcon;

@@ -1,7 +1,6 @@
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.StockExchangePanel;
-using Kingdoms.LocationPopup;
+using static Kingdoms.StockExchangePanel;
 
 /// <summary>
 /// Helper for the trade screens: maps resources to building IDs, works out merchant travel times,
@@ -131,6 +130,24 @@ static class TradeMenuHelper
         }
 
         return CommonTypes.TradingCalcs.calcSellCost(GameEngine.Instance.LocalWorldData, exchange.getFakeLevel(resourceBuildingId), resourceBuildingId);
+    }
+
+    /// <summary>
+    /// Returns -1 when there is no cached exchange for the target or the resource has no building.
+    /// Otherwise it gives the buy price at the exchange's fake level.
+    /// </summary>
+    public static int GetResourceBuyPriceExchange(int targetVillageID, SparseArray cachedExchanges, GameResource resource)
+    {
+        int resourceBuildingId = GetBuildingFromResource(resource);
+        StockExchangeInfo exchange = (StockExchangeInfo)cachedExchanges[targetVillageID];
+        if (exchange == null
+            || resourceBuildingId < 0
+            || resource == GameResource.NONE)
+        {
+            return -1;
+        }
+
+        return CommonTypes.TradingCalcs.calcGoldCost(GameEngine.Instance.LocalWorldData, exchange.getFakeLevel(resourceBuildingId), resourceBuildingId);
     }
 
     public static int GetResourceAmountAtTarget(int targetVillageID, SparseArray cachedExchanges, GameResource resource)

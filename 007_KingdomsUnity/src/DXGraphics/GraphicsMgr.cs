@@ -6,9 +6,8 @@ using System.Drawing.Imaging;
 using System.Threading;
 using System.Windows.Forms;
 using Kingdoms.Unity.Helper;
-using Kingdoms.Unity.Helper.CustomVertex;
+using static Kingdoms.Unity.Helper.CustomVertex;
 using KingdomsUnity.UnityHelpers.DXClasses;
-using Kingdoms.Unity.SVG;
 
 using Kingdoms.Unity.Game;
 using UnityEngine;

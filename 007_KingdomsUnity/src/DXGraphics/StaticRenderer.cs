@@ -7,7 +7,6 @@ using Kingdoms;
 using Kingdoms.Unity.Game;
 using Kingdoms.Unity.Helper;
 using Stronghold.ShieldClient;
-using ThirdEyeEngine.Game;
 using UnityEngine;
 
 namespace DXGraphics

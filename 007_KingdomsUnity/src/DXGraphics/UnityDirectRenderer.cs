@@ -5,7 +5,6 @@ using Kingdoms;
 using Shader = UnityEngine.Shader;
 using Texture2D = UnityEngine.Texture2D;
 using Kingdoms.Unity.Game;
-using Upmin_Advisor;
 using UnityEngine;
 using AssetLoading;
 

@@ -20,7 +20,7 @@ namespace Kingdoms
             Size = new System.Drawing.Size(740, 280);
             // Multiplying by UIScale * 1.0f gives a float scale factor, unlike the int factor used
             // elsewhere.
-            Size *= InterfaceMgr.UIScale * 1.0f;
+            Size = new System.Drawing.Size((int)(Width * InterfaceMgr.UIScale * 1.0f), (int)(Height * InterfaceMgr.UIScale * 1.0f));
 
             prevPageButton.ImageNormAndOver = GFXLibrary.avatar_prev_page;
             prevPageButton.Size *= InterfaceMgr.UIScale;
@@ -180,8 +180,9 @@ namespace Kingdoms
                 image.Size *= InterfaceMgr.UIScale;
                 // The offset is subtracted from the background's centre and scaled with the UI.
                 // Both CompactUI branches use a factor of 1.0.
-                image.Position = new Point(Width, Height) / 2 -
-                                 GetPreviewOffset(item)*InterfaceMgr.UIScale*(Kingdoms.Unity.Helper.PlatformSettings.CompactUI ? (1.0f) : (1.0f));
+                Point offset = GetPreviewOffset(item)*InterfaceMgr.UIScale;
+                float compact = (Kingdoms.Unity.Helper.PlatformSettings.CompactUI ? (1.0f) : (1.0f));
+                image.Position = new Point(Width / 2 - (int)(offset.X * compact), Height / 2 - (int)(offset.Y * compact));
 
                 addControl(image);
             }

@@ -4,11 +4,9 @@ using AssetLoading;
 using CommonTypes;
 using UnityEngine;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Interface.GUIComponents;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using Kingdoms.CustomSelfDrawPanel.OnClickDelegateCollections;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 
 namespace Kingdoms

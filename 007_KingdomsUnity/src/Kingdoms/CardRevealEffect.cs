@@ -2,7 +2,6 @@ using System;
 using Kingdoms;
 using CommonTypes;
 using System.Drawing;
-using Kingdoms.RemoteData;
 using AssetLoading;
 
 namespace Kingdoms
@@ -37,7 +36,7 @@ namespace Kingdoms
         {
             m_cardGlow.Image = (UnityImage)GFXLibrary.TouchCardGlow;
             m_cardGlow.Size = new Size(220 * InterfaceMgr.UIScale, 300 * InterfaceMgr.UIScale);
-            m_cardGlow.Colorise = Color.Clear;
+            m_cardGlow.Colorise = Color.Transparent;
             m_cardGlow.Visible = false;
             this.addControl(m_cardGlow);
 

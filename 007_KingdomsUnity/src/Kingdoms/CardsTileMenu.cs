@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using System.Drawing;
 using CommonTypes;
@@ -757,7 +757,7 @@ namespace Kingdoms
 
             // This relies on the static clicked control being the UICard that triggered the click.
             // The cast throws for any other control type.
-            UICard ucard = (UICard)CustomSelfDrawPanel.CustomSelfDrawPanel.StaticClickedControl;
+            UICard ucard = (UICard)CustomSelfDrawPanel.StaticClickedControl;
             if (ucard.cardCount > 0)
             {
                 addCardToDiscardPile(ucard.UserID);

@@ -1,6 +1,6 @@
 using AssetLoading;
 using CommonTypes;
-using CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using System.Collections.Generic;
 
@@ -34,30 +34,30 @@ namespace Kingdoms
             buildButtons = new List<MenuTile>();
             bool isCapital = InterfaceMgr.Instance.isSelectedVillageACapital();
 
-            addCastleBuildingTile((int)BuildingTypes.GATEHOUSEWOOD, AssetLoading.GFXLibrary.r_building_miltary_gatehouse_wood, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.GATEHOUSEWOOD, GFXLibrary.r_building_miltary_gatehouse_wood, placeDelegate);
 
             // core group
-            addCastleBuildingTile((int)BuildingTypes.WALLTOWER, AssetLoading.GFXLibrary.r_building_miltary_woodtower, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.WALLTOWER, GFXLibrary.r_building_miltary_woodtower, placeDelegate);
 
-            addCastleBuildingTile((int)BuildingTypes.GATEHOUSE, AssetLoading.GFXLibrary.r_building_miltary_gatehouse, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.GATEHOUSE, GFXLibrary.r_building_miltary_gatehouse, placeDelegate);
 
-            addCastleBuildingTile((int)BuildingTypes.LOOKOUTTOWER, AssetLoading.GFXLibrary.r_building_miltary_lookouttower, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.SMALLTOWER, AssetLoading.GFXLibrary.r_building_miltary_smalltower, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.LARGETOWER, AssetLoading.GFXLibrary.r_building_miltary_largetower, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.GREATTOWER, AssetLoading.GFXLibrary.r_building_miltary_greattower, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.LOOKOUTTOWER, GFXLibrary.r_building_miltary_lookouttower, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.SMALLTOWER, GFXLibrary.r_building_miltary_smalltower, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.LARGETOWER, GFXLibrary.r_building_miltary_largetower, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.GREATTOWER, GFXLibrary.r_building_miltary_greattower, placeDelegate);
 
             // defense group
-            addCastleBuildingTile((int)BuildingTypes.GUARDHOUSE, AssetLoading.GFXLibrary.r_building_miltary_guardhouse, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.SMELTER, AssetLoading.GFXLibrary.r_building_miltary_smelter, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.GUARDHOUSE, GFXLibrary.r_building_miltary_guardhouse, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.SMELTER, GFXLibrary.r_building_miltary_smelter, placeDelegate);
             // Oil pots use their own click handler. Every other defence goes through
             // placeDelegate.
-            addCastleBuildingTile((int)BuildingTypes.OILPOTS, AssetLoading.GFXLibrary.r_building_miltary_oilpots, oilDelegate);
+            addCastleBuildingTile((int)BuildingTypes.OILPOTS, GFXLibrary.r_building_miltary_oilpots, oilDelegate);
 
             // siege group
-            addCastleBuildingTile((int)BuildingTypes.TURRETS, AssetLoading.GFXLibrary.r_building_miltary_turrets, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.BALLISTA, AssetLoading.GFXLibrary.r_building_miltary_ballista, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.BOMBARD, AssetLoading.GFXLibrary.r_building_miltary_bombard, placeDelegate);
-            addCastleBuildingTile((int)BuildingTypes.TUNNELS, AssetLoading.GFXLibrary.r_building_miltary_tunnels, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.TURRETS, GFXLibrary.r_building_miltary_turrets, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.BALLISTA, GFXLibrary.r_building_miltary_ballista, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.BOMBARD, GFXLibrary.r_building_miltary_bombard, placeDelegate);
+            addCastleBuildingTile((int)BuildingTypes.TUNNELS, GFXLibrary.r_building_miltary_tunnels, placeDelegate);
 
             // Layout has to run before revealTiles so the tiles are revealed at their final
             // positions.

@@ -120,7 +120,7 @@ namespace Kingdoms
             image.Size = new Size(image.Width * InterfaceMgr.UIScale/2, image.Height * InterfaceMgr.UIScale/2);
             if (building_id == 75)
             {
-                image.Size = image.Size * 2;
+                image.Size = new Size(image.Width * 2, image.Height * 2);
             }
 
             if (building_id == 14)

@@ -2,7 +2,6 @@ using System.Drawing;
 
 using UnityEngine;
 
-using Kingdoms.Castle;
 
 /**
 The CastleInputState class is used to handle input while within the Castle.
@@ -25,7 +24,7 @@ namespace Kingdoms {
 		protected float longTapLength = .2f;
 		protected float minimumSwipeDistance = 15f;
 			
-		protected Kingdoms.Castle.CastleMap castle;
+		protected CastleMap castle;
 		protected TouchInputState input;
 		protected PinchInputHandler pinch;
 		
@@ -49,7 +48,7 @@ namespace Kingdoms {
 		/// Returns the state to switch to, or null to stay in the current one. The fields are
 		/// refreshed on every call so the overrides read this frame's castle, input and pinch.
 		/// </summary>
-		public CastleInputState handleInput(Kingdoms.Castle.CastleMap castleMap, TouchInputState inputState, PinchInputHandler pinchState ) 
+		public CastleInputState handleInput(CastleMap castleMap, TouchInputState inputState, PinchInputHandler pinchState ) 
 		{
 			CastleInputState nextState = null;
 			castle = castleMap;
@@ -138,7 +137,7 @@ namespace Kingdoms {
 		public virtual CastleInputState onTouchEnd() { return null; }
 		public virtual CastleInputState onTouchNoInput() { return null; }
 	
-		public virtual void enterState(Kingdoms.Castle.CastleMap castle, TouchInputState input) { }
-		public virtual void exitState(Kingdoms.Castle.CastleMap castle, TouchInputState input) { }
+		public virtual void enterState(CastleMap castle, TouchInputState input) { }
+		public virtual void exitState(CastleMap castle, TouchInputState input) { }
 	}
 }

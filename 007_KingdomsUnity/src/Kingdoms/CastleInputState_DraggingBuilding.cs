@@ -1,8 +1,6 @@
-using CastlesTypes;
 using System;
 using System.Drawing;
 using UnityEngine;
-using Kingdoms.Castle;
 
 namespace Kingdoms {
 	/*

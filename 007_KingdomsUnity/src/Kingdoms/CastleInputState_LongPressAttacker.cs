@@ -1,6 +1,4 @@
-using CastlesTypes;
 using UnityEngine;
-using Kingdoms.Castle;
 
 namespace Kingdoms {
 	

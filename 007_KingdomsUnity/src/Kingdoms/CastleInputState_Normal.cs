@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Drawing;
-using Invasion3D;
-using Kingdoms.Castle;
 
 namespace Kingdoms 
 {

@@ -5,7 +5,6 @@ namespace Kingdoms
     using System.Linq;
     using CommonTypes;
     using WelneVan.Unity.HTTP;
-    using GameLogic;
 
     using Stronghold.AuthClient;
 
@@ -22,7 +21,7 @@ namespace Kingdoms
         private bool m_hasLeaderboardData = false;
         private bool m_hasPrizesData = false;
         private bool m_hasImageData = false;
-        private string m_ImageURL = "https://contest-images.example/contests/";
+        private string m_ImageURL = URLs.ProfileProtocol + "://" + URLs.ProfileServerAddressWeb + "/contests/";
 
         public ContestData(int contestID)
         {

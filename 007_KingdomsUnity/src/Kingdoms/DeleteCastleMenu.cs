@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Kingdoms.UI;
 using UnityEngine;
 using AssetLoading;
-using CustomSelfDrawPanel;
-using Kingdoms.UI.Themes;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using CommonTypes;
 
@@ -140,8 +138,8 @@ namespace Kingdoms {
 		private void selectDeleteType() {
 			// The handler takes no arguments, so the delete type is read from whichever control
 			// was just clicked; a click that arrives with no clicked control is ignored.
-			if (CustomSelfDrawPanel.CustomSelfDrawPanel.StaticClickedControl != null) {
-				CastleMap.DeleteType o = (CastleMap.DeleteType)CustomSelfDrawPanel.CustomSelfDrawPanel.StaticClickedControl.dataObject;
+			if (CustomSelfDrawPanel.StaticClickedControl != null) {
+				CastleMap.DeleteType o = (CastleMap.DeleteType)CustomSelfDrawPanel.StaticClickedControl.dataObject;
 
                 // Tapping the type that is already active falls back to ALL, so the same button
                 // toggles between "only this type" and "no filter".

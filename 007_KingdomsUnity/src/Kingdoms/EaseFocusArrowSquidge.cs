@@ -45,7 +45,7 @@ namespace Kingdoms
             m_startPosition = m_control.Position;
             // End position and size are worked out once at start; later changes to the control
             // during the ease are not folded in.
-            m_endPosition = m_startPosition + m_deltaPosition;
+            m_endPosition = m_startPosition + new Size(m_deltaPosition);
 
             m_startSize = m_control.Size;
             m_endSize = m_startSize + m_deltaSize;
@@ -72,7 +72,7 @@ namespace Kingdoms
             // The growth so far, e.g. width from 40 to 50 gives +10, is added to the position that
             // was just set, so the control shifts right and down by its own growth each frame.
             Point sizeDelta = new Point(newWidth - m_startSize.Width, newHeight - m_startSize.Height);
-            m_control.Position += sizeDelta;
+            m_control.Position += new Size(sizeDelta);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace Kingdoms

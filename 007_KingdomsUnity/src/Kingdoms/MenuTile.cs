@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
-using CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.UnityHelpers;
 using CommonTypes;
 

@@ -1,4 +1,3 @@
-using Kingdoms.FogOfWar;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Drawing;

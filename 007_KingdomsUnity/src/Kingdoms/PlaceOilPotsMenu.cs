@@ -1,4 +1,4 @@
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;
 using AssetLoading;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.UnityHelpers;
 using UnityEngine;
 
@@ -48,7 +48,7 @@ namespace Kingdoms
 			{
 				case WorldMap.MapTextType.DEBUG:
 					{
-						crown = BaseImage.Blank;
+						crown = AssetLoading.BaseImage.Blank;
 						break;
 					}
 				case WorldMap.MapTextType.PARISH:

@@ -2,8 +2,7 @@ namespace Kingdoms
 {
     using AssetLoading;
     using CommonTypes;
-    using CustomSelfDrawPanel;
-    using WelneVan.UI;
+    using static Kingdoms.CustomSelfDrawPanel;
     using KingdomsUnity.Interface;
     using KingdomsUnity.Interface.Screens;
     using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
@@ -283,7 +282,7 @@ namespace Kingdoms
 
         private static void openBuildMenu()
         {
-            InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible(new ScreenState_VillageBuildMenu(MainMenu.Buildings));
+            InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible(new ScreenState_VillageBuildMenu(VillageBuildTileMenu.TOWN_BUILDINGS));
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
 namespace Kingdoms
 {
     using CommonTypes;
-    using CustomSelfDrawPanel;
-    using WelneVan.UI;
+    using static Kingdoms.CustomSelfDrawPanel;
     using KingdomsUnity.Interface;
     using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
     using System;

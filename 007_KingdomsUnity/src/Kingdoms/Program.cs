@@ -35,6 +35,8 @@ namespace Kingdoms
 		public static IEveryplayBehaviour everyplayBehaviour;
 		public static IClipboardBehaviour clipboardBehaviour;
 		public static IKingdomsEffects effectsBehaviour;
+		public static IShareBehaviour shareBehaviour;
+		public static IFriendInviteBehaviour inviteBehaviour;
 
 		/// <summary>
 		/// Seasonal effects show only during the xmas period and when the user has also enabled

@@ -4,8 +4,8 @@ using System.Drawing;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
-using CommonTypes.CardTypes;
-using static CustomSelfDrawPanel;
+using static CommonTypes.CardTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace Kingdoms
@@ -100,7 +100,7 @@ namespace Kingdoms
             obj.Image = crownImage;
             // The image is first halved from its native size, then multiplied by the UI scale.
             // Swapping these two steps would change the result when the size uses integer fields.
-            obj.Size /= 2;
+            obj.Size = new Size(obj.Width / 2, obj.Height / 2);
             obj.Size *= InterfaceMgr.UIScale;
             img.addControl(obj);
             obj.centerOnParent();

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using Kingdoms;
 using System.Reflection.Emit;
-using WelneVan.System.Windows.Forms;
 
 namespace Kingdoms
 {

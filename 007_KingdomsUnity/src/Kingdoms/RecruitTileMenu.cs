@@ -2,8 +2,7 @@ namespace Kingdoms
 {
     using AssetLoading;
     using CommonTypes;
-    using CustomSelfDrawPanel;
-    using WelneVan.UI;
+    using static Kingdoms.CustomSelfDrawPanel;
     using KingdomsUnity.Interface;
     using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
     using System.Collections.Generic;

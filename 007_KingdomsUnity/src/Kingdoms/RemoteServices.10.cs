@@ -64,7 +64,7 @@ namespace Kingdoms
 			{
 				// The cast throws if the server returns a different type. The exception then
 				// leaves this method and CallBackFunction is not reached.
-				Kingdoms.CommonTypes.GetProvinceElectionInfo_ReturnType retObj = (Kingdoms.CommonTypes.GetProvinceElectionInfo_ReturnType)response.ReturnedObject;
+				CommonTypes.GetProvinceElectionInfo_ReturnType retObj = (CommonTypes.GetProvinceElectionInfo_ReturnType)response.ReturnedObject;
 
 				// When this returns true, the method exits at once. Neither the handler nor
 				// GameEngine.Instance.CallBackFunction runs for this response.
@@ -122,7 +122,7 @@ namespace Kingdoms
 			// below still runs.
 			if (getProvinceFrontPageInfo_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetProvinceFrontPageInfo_ReturnType retObj = (Kingdoms.CommonTypes.GetProvinceFrontPageInfo_ReturnType)response.ReturnedObject;
+				CommonTypes.GetProvinceFrontPageInfo_ReturnType retObj = (CommonTypes.GetProvinceFrontPageInfo_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -174,7 +174,7 @@ namespace Kingdoms
 			// CallBackFunction unless the check below returns true.
 			if (makeProvinceVote_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.MakeProvinceVote_ReturnType retObj = (Kingdoms.CommonTypes.MakeProvinceVote_ReturnType)response.ReturnedObject;
+				CommonTypes.MakeProvinceVote_ReturnType retObj = (CommonTypes.MakeProvinceVote_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -222,7 +222,7 @@ namespace Kingdoms
 		{
 			if (getCountryElectionInfo_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetCountryElectionInfo_ReturnType retObj = (Kingdoms.CommonTypes.GetCountryElectionInfo_ReturnType)response.ReturnedObject;
+				CommonTypes.GetCountryElectionInfo_ReturnType retObj = (CommonTypes.GetCountryElectionInfo_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -269,7 +269,7 @@ namespace Kingdoms
 		{
 			if (getCountryFrontPageInfo_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetCountryFrontPageInfo_ReturnType retObj = (Kingdoms.CommonTypes.GetCountryFrontPageInfo_ReturnType)response.ReturnedObject;
+				CommonTypes.GetCountryFrontPageInfo_ReturnType retObj = (CommonTypes.GetCountryFrontPageInfo_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -319,7 +319,7 @@ namespace Kingdoms
 		{
 			if (makeCountryVote_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.MakeCountryVote_ReturnType retObj = (Kingdoms.CommonTypes.MakeCountryVote_ReturnType)response.ReturnedObject;
+				CommonTypes.MakeCountryVote_ReturnType retObj = (CommonTypes.MakeCountryVote_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -366,7 +366,7 @@ namespace Kingdoms
 		{
 			if (getIngameMessage_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetIngameMessage_ReturnType retObj = (Kingdoms.CommonTypes.GetIngameMessage_ReturnType)response.ReturnedObject;
+				CommonTypes.GetIngameMessage_ReturnType retObj = (CommonTypes.GetIngameMessage_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -414,7 +414,7 @@ namespace Kingdoms
 		{
 			if (cancelInterdiction_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.CancelInterdiction_ReturnType retObj = (Kingdoms.CommonTypes.CancelInterdiction_ReturnType)response.ReturnedObject;
+				CommonTypes.CancelInterdiction_ReturnType retObj = (CommonTypes.CancelInterdiction_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -464,7 +464,7 @@ namespace Kingdoms
 		{
 			if (getExcommunicationStatus_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetExcommunicationStatus_ReturnType retObj = (Kingdoms.CommonTypes.GetExcommunicationStatus_ReturnType)response.ReturnedObject;
+				CommonTypes.GetExcommunicationStatus_ReturnType retObj = (CommonTypes.GetExcommunicationStatus_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -515,7 +515,7 @@ namespace Kingdoms
 		{
 			if (disbandTroops_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.DisbandTroops_ReturnType retObj = (Kingdoms.CommonTypes.DisbandTroops_ReturnType)response.ReturnedObject;
+				CommonTypes.DisbandTroops_ReturnType retObj = (CommonTypes.DisbandTroops_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -568,7 +568,7 @@ namespace Kingdoms
 		{
 			if (disbandPeople_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.DisbandPeople_ReturnType retObj = (Kingdoms.CommonTypes.DisbandPeople_ReturnType)response.ReturnedObject;
+				CommonTypes.DisbandPeople_ReturnType retObj = (CommonTypes.DisbandPeople_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -618,7 +618,7 @@ namespace Kingdoms
 		{
 			if (getVillageInfoForDonateCapitalGoods_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetVillageInfoForDonateCapitalGoods_ReturnType retObj = (Kingdoms.CommonTypes.GetVillageInfoForDonateCapitalGoods_ReturnType)response.ReturnedObject;
+				CommonTypes.GetVillageInfoForDonateCapitalGoods_ReturnType retObj = (CommonTypes.GetVillageInfoForDonateCapitalGoods_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -672,7 +672,7 @@ namespace Kingdoms
 		{
 			if (donateCapitalGoods_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.DonateCapitalGoods_ReturnType retObj = (Kingdoms.CommonTypes.DonateCapitalGoods_ReturnType)response.ReturnedObject;
+				CommonTypes.DonateCapitalGoods_ReturnType retObj = (CommonTypes.DonateCapitalGoods_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -719,7 +719,7 @@ namespace Kingdoms
 		{
 			if (getVillageStartLocations_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.GetVillageStartLocations_ReturnType retObj = (Kingdoms.CommonTypes.GetVillageStartLocations_ReturnType)response.ReturnedObject;
+				CommonTypes.GetVillageStartLocations_ReturnType retObj = (CommonTypes.GetVillageStartLocations_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -767,7 +767,7 @@ namespace Kingdoms
 		{
 			if (setStartingCounty_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.SetStartingCounty_ReturnType retObj = (Kingdoms.CommonTypes.SetStartingCounty_ReturnType)response.ReturnedObject;
+				CommonTypes.SetStartingCounty_ReturnType retObj = (CommonTypes.SetStartingCounty_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -815,7 +815,7 @@ namespace Kingdoms
 		{
 			if (cancelCard_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.CancelCard_ReturnType retObj = (Kingdoms.CommonTypes.CancelCard_ReturnType)response.ReturnedObject;
+				CommonTypes.CancelCard_ReturnType retObj = (CommonTypes.CancelCard_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))
@@ -866,7 +866,7 @@ namespace Kingdoms
 			// still runs.
 			if (updateCurrentCards_UserCallBack != null && response.status == 200)
 			{
-				Kingdoms.CommonTypes.UpdateCurrentCards_ReturnType retObj = (Kingdoms.CommonTypes.UpdateCurrentCards_ReturnType)response.ReturnedObject;
+				CommonTypes.UpdateCurrentCards_ReturnType retObj = (CommonTypes.UpdateCurrentCards_ReturnType)response.ReturnedObject;
 
 				// A true result ends the method before CallBackFunction.
 				if (UnityEndOfTheWorldHandler(retObj))

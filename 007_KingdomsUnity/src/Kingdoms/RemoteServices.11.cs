@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.Remoting.Messaging;
 
 using CommonTypes;
-using FireflyStudios.Unity.HTTP;
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.HTTP;
+using WelneVan.Unity.XMLRPC;
 namespace Kingdoms
 {
 	public partial class RemoteServices

@@ -3,24 +3,19 @@ using System.Collections.Generic;
 using System.Runtime.Remoting.Lifetime;
 
 
-using Kingdoms.Unity.Helper.Collections;
 
-using FireflyStudios.System.Drawing;
 
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.XMLRPC;
 
 using System.Runtime.Remoting.Messaging;
 
 using Kingdoms.Unity.Game;
 
-using Kingdoms.Unity.XMLRPC;
 
-using FireflyStudios.Unity.HTTP;
+using WelneVan.Unity.HTTP;
 
-using DA = Kingdoms.Unity.XMLRPC.Ref<System.Collections.Generic.Dictionary<CommonTypes.ResourceTypes,long>>;
 
 using CommonTypes;
-using Kingdoms.Unity.Review;
 
 
 

@@ -18,6 +18,7 @@ namespace Kingdoms
 		/// The reply comes later than the request, so the caller returns void and does its
 		/// follow-up work inside the callback.
 		/// </summary>
+#if OTHER_CLIENT_CALLS // another client's calls (not in IService): out of the build
 		public delegate void AcceptFriend_UserCallBack(CommonTypes.AcceptFriend_ReturnType returnData);
 		/// <summary>
 		/// Treaty and treaty-offer calls are told apart by name only. Their request shapes are the
@@ -136,6 +137,7 @@ namespace Kingdoms
         public delegate void RefinePribe_UserCallBack(CommonTypes.RefinePrisoners_ReturnType returnData);
 		public delegate void RefreshMapTiles_UserCallBack(CommonTypes.RefreshMapTiles_ReturnType returnData);
 		public delegate void ReleasePrisoners_UserCallBack(CommonTypes.ReleasePrisoners_ReturnType returnData);
+#endif
 		public delegate void RemoveMailFolder_UserCallBack(CommonTypes.RemoveMailFolder_ReturnType returnData);
 		public delegate void ReportMail_UserCallBack(CommonTypes.ReportMail_ReturnType returnData);
 		public delegate void ResendVerificationEmail_UserCallBack(CommonTypes.ResendVerificationEmail_ReturnType returnData);
@@ -203,6 +205,7 @@ namespace Kingdoms
         /// type. Most calls lead with userID and sessionID, so they can only be used once a login
         /// has set both values.
         /// </summary>
+#if OTHER_CLIENT_CALLS // another client's calls and older forms of RemoteServices.13.cs: out of the build
         public delegate CommonTypes.AcceptFriend_ReturnType RemoteAsyncDelegate_AcceptFriend(int userID, int sessionID, int requestFriendID);
         public delegate CommonTypes.AcceptTreaty_ReturnType RemoteAsyncDelegate_AcceptTreaty(int userID, int sessionID, long requestID);
         public delegate CommonTypes.AcceptTreatyOffer_ReturnType RemoteAsyncDelegate_AcceptTreatyOffer(int userID, int sessionID, long requestID);
@@ -392,6 +395,7 @@ namespace Kingdoms
 		public delegate CommonTypes.UpdateReportFilters_ReturnType RemoteAsyncDelegate_UpdateReportFilters(int userID, int sessionID);
 		public delegate CommonTypes.UpdateSelectedTitheType_ReturnType RemoteAsyncDelegate_UpdateSelectedTitheType(int userID, int sessionID, int titheType);
 		public delegate CommonTypes.UpdateUserOptions_ReturnType RemoteAsyncDelegate_UpdateUserOptions(int userID, int sessionID, int optionsType, string options);
+#endif
 		public delegate CommonTypes.UpdateVillageFavourites_ReturnType RemoteAsyncDelegate_UpdateVillageFavourites(int userID, int sessionID, int mode, int villageID);
 		public delegate CommonTypes.UpdateVillageResourcesInfo_ReturnType RemoteAsyncDelegate_UpdateVillageResourcesInfo(int userID, int sessionID, int villageID);
 		public delegate CommonTypes.UpgradeRank_ReturnType RemoteAsyncDelegate_UpgradeRank(int userID, int sessionID, int curRank, int curRankSubLevel);

@@ -687,7 +687,7 @@ namespace Kingdoms
                     // registered handler. The return below also skips
                     // GameEngine.Instance.CallBackFunction, so the general callback never sees
                     // this reply.
-                    if (!d.Success && d.m_errorCode == EVENT.BANNED_FROM_CHAT)
+                    if (!d.Success && d.m_errorCode == ErrorCodes.ErrorCode.COMMUNICATION_BAN)
                     {
                         MyMessageBoxPopUp pop = new MyMessageBoxPopUp();
                         // The notice text is followed by a line break and the IP sharing page

@@ -4,10 +4,10 @@ using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting.Proxies;
 using System.Runtime.Remoting;
 using UnityEngine;
+using Object = System.Object;
 
 using CommonTypes;
-using CustomSelfDrawPanel;
-using FireflyStudios.Unity.HTTP;
+using WelneVan.Unity.HTTP;
 using Kingdoms.Unity.Helper;
 
 namespace Kingdoms

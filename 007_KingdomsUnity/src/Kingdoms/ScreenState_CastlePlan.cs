@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Kingdoms;
 using CommonTypes;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 using KingdomsUnity.Interface.TouchUIComponents.Pizazz;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using Stronghold.AuthClient;
@@ -731,6 +731,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Castle
                 // fixed argument.
                 GameEngine.Instance.InitCastleView( returnData.castleMapSnapshot, returnData.castleTroopsSnapshot, returnData.keepLevel, 0, returnData.defencesLevel, returnData.villageID, returnData.landType );
                 InterfaceMgr.Instance.castleBattleTimes( returnData.lastCastleTime, returnData.lastTroopTime );
+                InterfaceMgr.Instance.GetTouchInterface().ChangeState( new ScreenState_ViewTargetCastle( returnData.villageID, true ) );
             }
             else
             {

@@ -18,7 +18,7 @@ namespace Kingdoms{
 		
 		public void SetImage(AssetLoading.BaseImage img){
 			// Default image fills three quarters of the button, centred.
-			SetImage(img, Size * 0.75f);
+			SetImage(img, new Size((int)(Width * 0.75f), (int)(Height * 0.75f)));
 		}
 		
 		public void SetImage(AssetLoading.BaseImage img, Size imgSize){

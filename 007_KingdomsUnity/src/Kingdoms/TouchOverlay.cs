@@ -315,6 +315,15 @@ namespace Kingdoms
 		}
 
 		/// <summary>
+		/// A popup sized to its content, which the caller has already fitted; otherwise the same as
+		/// GetPopup.
+		/// </summary>
+		public TouchPopup GetNarrowPopup(CSDControl content, bool closeOnTapBackground = true)
+		{
+			return GetPopup(content, closeOnTapBackground);
+		}
+
+		/// <summary>
 		/// Same layout and stacking as GetPopup, with forward and delete handlers passed to the
 		/// popup.
 		/// </summary>

@@ -20,6 +20,7 @@ namespace Kingdoms
 		protected BaseImage buttonBase;
 
 		public bool Highlighted;
+		public bool FlipIcon;
 
 		private bool m_flashing;
 
@@ -119,6 +120,24 @@ namespace Kingdoms
 			iconRatio = 0.75f;
 		}
 
+		public void SetIconRatio(float ratio)
+		{
+			iconRatio = ratio;
+		}
+
+		/// <summary>
+		/// Places the label and the badge again against the current size, after Size was changed.
+		/// </summary>
+		public void RefreshSize()
+		{
+			if (textBubbleLabel != null) {
+				textBubbleLabel.Position = new Point((Width / 2) - (textBubbleLabel.Width / 2), Height - textBubbleLabel.TextSize.Height - labelOffset);
+			}
+			if (pip != null) {
+				pip.Position = new Point(Width - pip.Width - 3 * InterfaceMgr.UIScale, 0);
+			}
+		}
+
 		/// <summary>
 		/// Draws the base shape in the background colour, then the icon scaled by iconRatio and
 		/// centred, nudged by iconOffset. Errors are logged, not thrown, so one bad image does not
@@ -176,7 +195,8 @@ namespace Kingdoms
 					uvRect = this.ImageNorm.uvArea;
 				}
 
-				UnityEngine.GUI.DrawTextureWithTexCoords(r,tex2d, uvRect);
+				// A flipped icon reads its area from the right edge, mirroring it left to right.
+				UnityEngine.GUI.DrawTextureWithTexCoords(r,tex2d, FlipIcon ? new Rect(uvRect.x + uvRect.width, uvRect.y, -uvRect.width, uvRect.height) : uvRect);
 
 			}
 			catch (Exception e)

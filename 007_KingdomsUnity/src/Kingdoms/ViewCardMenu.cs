@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.Drawing;
-using Kingdoms.UIHelpers;
-using KingdomsUnity.Interface.Fullscreen;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Game.ApplicationState;
-using KingdomsUnity.Game.Model;
 using Stronghold.AuthClient;
 using CommonTypes;
 using AssetLoading;
-using KingdomsUnity.Game.Model.DataStructures;
-using CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms
 {
@@ -207,7 +202,7 @@ namespace Kingdoms
 			{
 				// Every owned card whose type matches is sent a cancel request, all with the same
 				// callback.
-				for (int i = 0; i < GameEngine.Instance.cardsManager.UserCardData.cards.Count; i++)
+				for (int i = 0; i < GameEngine.Instance.cardsManager.UserCardData.cards.Length; i++)
 				{	
 					int cardIDToPlay = GameEngine.Instance.cardsManager.UserCardData.cards[i];
 					int cardType = CommonTypes.CardTypes.getCardType(cardIDToPlay);

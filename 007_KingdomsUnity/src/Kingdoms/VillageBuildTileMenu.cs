@@ -5,19 +5,13 @@ using CommonTypes;
 using AssetLoading;
 
 using KingdomsUnity.Interface;
-using KingdomsUnity.Interface.ModalDialogs;
 
 using KingdomsUnity.Interface.Screens;
 
-using KingdomsUnity.Interface.OldUIComponents.OtherWidgets;
 
-using KingdomsUnity.Interface.TouchUIComponents.MenuTypes;
 
-using KingdomsUnity.Interface.TouchScreen;
 
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
-using KingdomsUnity.Interface.TouchUIComponents.Villages;
-using KingdomsUnity.Interface.TouchUIComponents.TileTypes;
 
 namespace Kingdoms
 {

@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 
 using UnityEngine;
-using Input = PseudoInput;
 
 using System.Drawing;
-using KingdomsUnity.Helpers;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.Village;
 

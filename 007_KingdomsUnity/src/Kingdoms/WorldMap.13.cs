@@ -5,8 +5,6 @@ using CommonTypes;
 using Kingdoms.Unity.Helper;
 using AssetLoading;
 using Kingdoms.Unity.Game;
-using Kingdoms.Unity.Game.Component;
-using Kingdoms.Unity.Game.Unit;
 
 namespace Kingdoms
 {
@@ -17,8 +15,8 @@ namespace Kingdoms
 	{		
 		// The tick callback is registered before the download starts, so ticks can be handled once
 		// doFullTick allows them.
-		RemoteServices.Instance.FullTick_UserCallBack = 
-			new RemoteServices.FullTick_UserCallBack(fullTickCallBack);
+		RemoteServices.Instance.set_FullTick_UserCallBack(
+			new RemoteServices.FullTick_UserCallBack(fullTickCallBack));
 
 		requestedReturnedArmyIDs.Clear();
 
@@ -36,8 +34,8 @@ namespace Kingdoms
 		do
 		{			
 			loadingErrored = false;
-			RemoteServices.Instance.GetVillageNames_UserCallBack =
-				new RemoteServices.GetVillageNames_UserCallBack(villageNamesCallBack);
+			RemoteServices.Instance.set_GetVillageNames_UserCallBack(
+				new RemoteServices.GetVillageNames_UserCallBack(villageNamesCallBack));
 			RemoteServices.Instance.GetVillageNames(storedVillageNamePos);
 			// downloadWait blocks until the callback has run. The callback sets loadingErrored,
 			// which decides whether to retry.
@@ -93,8 +91,8 @@ namespace Kingdoms
 		do
 		{
 			loadingErrored = false;
-			RemoteServices.Instance.GetAreaFactionChanges_UserCallBack =
-				new RemoteServices.GetAreaFactionChanges_UserCallBack(getAreaFactionChangesCallback);
+			RemoteServices.Instance.set_GetAreaFactionChanges_UserCallBack(
+				new RemoteServices.GetAreaFactionChanges_UserCallBack(getAreaFactionChangesCallback));
 			// The region, county, province and country positions are moved back by 50, 10, 10 and
 			// 5. The server then resends a margin of recent changes as well as anything after the
 			// stored position. A stored -1 becomes -51, -11 and so on.
@@ -119,8 +117,8 @@ namespace Kingdoms
 			do
 			{
 				loadingErrored = false;
-				RemoteServices.Instance.GetVillageFactionChanges_UserCallBack =
-					new RemoteServices.GetVillageFactionChanges_UserCallBack(getVillageFactionChangesCallback);
+				RemoteServices.Instance.set_GetVillageFactionChanges_UserCallBack(
+					new RemoteServices.GetVillageFactionChanges_UserCallBack(getVillageFactionChangesCallback));
 				// The village position is moved back by 500 and the faction position by 10, so
 				// recent changes are fetched again. Applying them twice only rewrites the same
 				// values.
@@ -143,8 +141,8 @@ namespace Kingdoms
 			do
 			{
 				loadingErrored = false;
-				RemoteServices.Instance.GetAllVillageOwnerFactions_UserCallBack =
-					new RemoteServices.GetAllVillageOwnerFactions_UserCallBack(getAllVillageOwnerFactionsCallback);
+				RemoteServices.Instance.set_GetAllVillageOwnerFactions_UserCallBack(
+					new RemoteServices.GetAllVillageOwnerFactions_UserCallBack(getAllVillageOwnerFactionsCallback));
 				RemoteServices.Instance.GetAllVillageOwnerFactions();
 				downloadWait();
 				if(!loadingErrored && RemoteServices.Instance.GetAllVillageOwnerFactions_ValidDownload)

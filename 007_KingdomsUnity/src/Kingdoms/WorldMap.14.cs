@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using CustomSelfDrawPanel;
 using DXGraphics;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -442,7 +442,7 @@ namespace Kingdoms
 			// lastTraderTime forward.
 			this.lastTraderTime		= this.lastTraderTime.AddYears(-5);
 			
-			RemoteServices.Instance.GetUserTraders_UserCallBack		= getUserTradersCallback;
+			RemoteServices.Instance.set_GetUserTraders_UserCallBack(getUserTradersCallback);
 			RemoteServices.Instance.GetUserTraders();
 		}
 
@@ -460,7 +460,7 @@ namespace Kingdoms
 		
 		public void getActiveTraders()
 		{
-			RemoteServices.Instance.GetActiveTraders_UserCallBack	= getActiveTradersCallback;
+			RemoteServices.Instance.set_GetActiveTraders_UserCallBack(getActiveTradersCallback);
 			RemoteServices.Instance.GetActiveTraders(lastTraderTime);
 		}
 
@@ -1051,7 +1051,7 @@ namespace Kingdoms
 				(force == true))
 			{
 				retrievingUserVillages			   = true;
-				RemoteServices.Instance.GetUserVillages_UserCallBack = getUserVillages;	
+				RemoteServices.Instance.set_GetUserVillages_UserCallBack(getUserVillages);	
 				RemoteServices.Instance.GetUserVillages();
 			}
 		}

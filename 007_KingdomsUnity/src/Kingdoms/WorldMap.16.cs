@@ -3,9 +3,7 @@ namespace Kingdoms
     using CommonTypes;
     using DXGraphics;
     using WelneVan;
-    using WelneVan.UI;
     using WelneVan.Unity.XMLRPC;
-    using WelneVan.XMLRPC;
     using Kingdoms.Unity.Helper;
     using Kingdoms.Unity.SVG;
     using System;
@@ -74,7 +72,7 @@ namespace Kingdoms
                 {
                     // The user callback is set again before each request, so the reply goes to
                     // this handler whatever was set before.
-                    RemoteServices.Instance.FlagQuestObjectiveComplete_UserCallBack = new RemoteServices.FlagQuestObjectiveComplete_UserCallBack(this.FlagQuestObjectiveCompleteCallBack);
+                    RemoteServices.Instance.set_FlagQuestObjectiveComplete_UserCallBack(new RemoteServices.FlagQuestObjectiveComplete_UserCallBack(this.FlagQuestObjectiveCompleteCallBack));
                     RemoteServices.Instance.FlagQuestObjectiveComplete(objective);
                     this.QuestObjectivesSent[objective] = 1;
                     break;
@@ -96,7 +94,7 @@ namespace Kingdoms
                 }
                 if (!alreadyCompleted)
                 {
-                    RemoteServices.Instance.FlagQuestObjectiveComplete_UserCallBack = new RemoteServices.FlagQuestObjectiveComplete_UserCallBack(this.FlagQuestObjectiveCompleteCallBack);
+                    RemoteServices.Instance.set_FlagQuestObjectiveComplete_UserCallBack(new RemoteServices.FlagQuestObjectiveComplete_UserCallBack(this.FlagQuestObjectiveCompleteCallBack));
                     RemoteServices.Instance.FlagQuestObjectiveComplete(objective);
                     this.QuestObjectivesSent[objective] = 1;
                 }
@@ -182,7 +180,7 @@ namespace Kingdoms
         {
             // The result arrives later through the callback; completed quests are only added when
             // the server reports success and a quest ID of zero or above.
-            RemoteServices.Instance.CheckQuestObjectiveComplete_UserCallBack = new RemoteServices.CheckQuestObjectiveComplete_UserCallBack(this.CheckQuestObjectiveCompleteCallBack);
+            RemoteServices.Instance.set_CheckQuestObjectiveComplete_UserCallBack(new RemoteServices.CheckQuestObjectiveComplete_UserCallBack(this.CheckQuestObjectiveCompleteCallBack));
             RemoteServices.Instance.CheckQuestObjectiveComplete(quest);
         }
 
@@ -239,7 +237,6 @@ namespace Kingdoms
         /// the palettes.
         /// </summary>
         private static Color[] villageColorList = new Color[] { Color.FromArgb(0xff, 0xff, 0xff, 0xff), Color.FromArgb(0xff, 0xec, 20, 20), Color.FromArgb(0xff, 0xec, 0x80, 20), Color.FromArgb(0xff, 240, 240, 0x19), Color.FromArgb(0xff, 0x16, 0xec, 0x16), Color.FromArgb(0xff, 4, 200, 200), Color.FromArgb(0xff, 2, 2, 0xbc), Color.FromArgb(0xff, 0x9b, 0x44, 0xc4), Color.FromArgb(0xff, 0xf1, 0x7b, 0xb1), Color.FromArgb(0xff, 0xe7, 0xe7, 0xe7), Color.FromArgb(0xff, 0x29, 0x29, 0x30), Color.FromArgb(0xff, 0x7f, 0x7f, 0x7f), Color.FromArgb(0xff, 0x6d, 0x67, 3), Color.FromArgb(0xff, 2, 0x5e, 0x2e), Color.FromArgb(0xff, 3, 0x5c, 0x7d), Color.FromArgb(0xff, 0x3a, 0xa2, 230), Color.FromArgb(0xff, 0x9d, 0x2a, 0x29), Color.FromArgb(0xff, 0x86, 0x59, 0x2e), Color.FromArgb(0xff, 0xc2, 0xc2, 0x52), Color.FromArgb(0xff, 0x54, 3, 0xcf), Color.FromArgb(0xff, 210, 0xaf, 0xe2), Color.FromArgb(0xff, 0, 0, 0) };
-        private static bool shieldsWorking = false;
         private static LeaderBoardEntryData dummyEntry = null;
         private static bool fullTickFullMode = true;
         public static int TreasureCastle_AttackGap = 0x15180;

@@ -20,6 +20,7 @@ namespace Kingdoms
 
 		public enum PolyCenterRenderingMode
 		{
+			InactiveFrame,
 			DEFAULT_LABELS,
 			RANK_ICONS,
 		};

@@ -1328,7 +1328,7 @@ namespace Kingdoms
                         // request, so the monitor does not send a second, non-extended one.
                         if (forceExtended)
                         {
-                            RemoteServices.Instance.RetrieveVillageUserInfo_UserCallBack = new RemoteServices.RetrieveVillageUserInfo_UserCallBack(villageUserInfoCallback);
+                            RemoteServices.Instance.set_RetrieveVillageUserInfo_UserCallBack(new RemoteServices.RetrieveVillageUserInfo_UserCallBack(villageUserInfoCallback));
                             RemoteServices.Instance.RetrieveVillageUserInfo(villageID, userID, forceExtended);
                             cached_retrieveVillageID = -1;
                             cached_retrieveUserID = -1;
@@ -1369,7 +1369,7 @@ namespace Kingdoms
                 // than 800 ms. Both IDs are then reset to -1 so it is sent once.
                 if ((time - cached_retrieveVillageUserInfoDate).TotalMilliseconds > 800)
                 {
-                    RemoteServices.Instance.RetrieveVillageUserInfo_UserCallBack = new RemoteServices.RetrieveVillageUserInfo_UserCallBack(villageUserInfoCallback);
+                    RemoteServices.Instance.set_RetrieveVillageUserInfo_UserCallBack(new RemoteServices.RetrieveVillageUserInfo_UserCallBack(villageUserInfoCallback));
                     RemoteServices.Instance.RetrieveVillageUserInfo(cached_retrieveVillageID, cached_retrieveUserID, false);
                     cached_retrieveVillageID = -1;
                     cached_retrieveUserID = -1;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using CommonTypes;
-using Kingdoms.Svg;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Stronghold.ShieldClient;

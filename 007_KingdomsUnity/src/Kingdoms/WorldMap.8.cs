@@ -1,10 +1,8 @@
 using UnityEngine;
 using Kingdoms.Unity.Game;
-using FireflyStudios.System.Drawing;
 using System.Collections.Generic;
 using System;
 using CommonTypes;
-using Kingdoms.Unity.Resources.LocalDatabase;
 
 namespace Kingdoms {
 	public partial class WorldMap {

@@ -6,18 +6,10 @@ using System.Threading;
 using AssetLoading;
 using CommonTypes;
 using DXGraphics;
-using Hashing;
-using HTTP;
 using Kingdoms;
-using Kingdoms.DataTracking.DataPointGathering;
 using Kingdoms.Unity.Helper;
 using KingdomsUnity.GameWorld;
-using KingdomsUnity.SplashScreenClasses;
-using Mono;
-using Resources;
 using UnityEngine;
-using VectorTypes;
-using XMLRPCDownload;
 
 
 namespace Kingdoms
@@ -281,7 +273,7 @@ namespace Kingdoms
         #endregion
 
         GraphicsMgr gfx;
-        double m_worldZoomInverted;
+        float m_worldZoomInverted;
         /// <summary>
         /// Gets the horizontal position on screen this map is centred at.
         /// </summary>
@@ -530,7 +522,6 @@ namespace Kingdoms
         bool requestSent = false;
         int m_researchLagCount = 0;
 
-        public delegate void ResearchChangedDelegate(ResearchData newData);
         ResearchChangedDelegate uiResearchDelegate;
 
         bool inDoResearch = false;

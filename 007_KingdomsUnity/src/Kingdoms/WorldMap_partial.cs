@@ -868,7 +868,7 @@ namespace Kingdoms {
 					if (m_lastResearchCompleteTimeMatch != returnData.researchData.research_completionTime ||
 						returnData.researchData.researchingType < 0) {
 						// was research complete, get new building data
-						if (GameEngine.Instance.GameDisplayMode == GameEngine.DISPLAY_MODE_WORLD_MAP) {
+						if (GameEngine.Instance.GameDisplayMode == GameEngine.GameDisplays.DISPLAY_WORLD) {
 							GameEngine.Instance.downloadCurrentVillage();
 						}
 					}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -109,7 +110,7 @@ namespace KingdomsUnity
             // The tick box is picked only once in the constructor, so setting IsCompleted later
             // does not change an item already built.
             m_image.Image = MilestoneData.IsCompleted ? GFXLibrary.TouchTickboxTicked : GFXLibrary.TouchTickboxUnticked;
-            m_image.Size = new Size(Height, Height) * 0.75F;
+            m_image.Size = new Size((int)(Height * 0.75F), (int)(Height * 0.75F));
             m_image.Position = new Point(InterfaceMgr.padding, Height / 2 - m_image.Height / 2);
             this.addControl(m_image);
 
@@ -162,6 +163,31 @@ namespace KingdomsUnity
             this.addControl(m_unlockedAbilitiesLbl);
 
 
+        }
+    }
+
+    /// <summary>
+    /// Side menu listing the rank milestones, reached ones ticked; a milestone opens its popup.
+    /// </summary>
+    class TouchMilestoneMenu : TouchSideMenu
+    {
+        public void PopulateMenu()
+        {
+            ClearOptions();
+            ClearContent();
+            SetTitle(SK.Text("TOUCH_Z_Milestones", "Milestones"));
+
+            foreach (RankMilestone milestone in System.Enum.GetValues(typeof(RankMilestone)))
+            {
+                MilestoneData data = new MilestoneData(milestone);
+                data.IsCompleted = MilestoneManager.Instance.IsMilestoneReached(milestone);
+                MilestoneItem item = new MilestoneItem(data, new Size(Width, InterfaceMgr.textFieldheight * 2));
+                item.setClickDelegate(delegate
+                {
+                    InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new KingdomsUnity.Interface.Screens.ScreenState_MilestonePopup(data, false));
+                });
+                addItem(item);
+            }
         }
     }
 }

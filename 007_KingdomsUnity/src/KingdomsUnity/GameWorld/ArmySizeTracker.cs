@@ -51,8 +51,8 @@ namespace KingdomsUnity.GameWorld
 				int new_recruitCatapults = 0;
 				int new_recruitCaptains = 0;
 				int cycleTotalCaptains = 0;
-				GameEngine.Instance.World.getTotalTroopsOutOfVillage(village.VillageID, ref cycleTotalPeasants, ref cycleTotalArchers, ref cycleTotalPikemen, ref cycleTotalSwordsmen, ref cycleTotalCatapults, ref cycleTotalCaptains, ref new_recruits, ref new_recruitArchers, ref new_recruitPikemen, ref new_recruitSwordsmen,
-					ref new_recruitCatapults, ref new_recruitCaptains);
+				GameEngine.Instance.World.getTotalTroopsOutOfVillage(village.VillageID, out cycleTotalPeasants, out cycleTotalArchers, out cycleTotalPikemen, out cycleTotalSwordsmen, out cycleTotalCatapults, out cycleTotalCaptains, out new_recruits, out new_recruitArchers, out new_recruitPikemen, out new_recruitSwordsmen,
+					out new_recruitCatapults, out new_recruitCaptains);
 				// Add the cycle trackingto the local unit totas
 				int track_Peasant = 0;
 				int track_Pikemen = 0;
@@ -101,18 +101,18 @@ namespace KingdomsUnity.GameWorld
 						{
 							// Spare capacity can go negative when the troops present exceed the
 							// limit.
-							m_number = maxTroops - currentTroops;
+							dr = maxTroops - currentTroops;
 						}
 						break;
 					case GameResource.IDLE_TROOPS:
 					case GameResource.TOTAL_TROOPS:
 						{
-							m_number = currentTroops;
+							dr = currentTroops;
 							break;
 						}
 					case GameResource.CAPTAINS:
 						{
-							m_number = cycleTotalCaptains;
+							dr = cycleTotalCaptains;
 							break;
 						}
 					case GameResource.UNIT_SPACE:
@@ -120,7 +120,7 @@ namespace KingdomsUnity.GameWorld
 							// Unit space has a fixed limit of 500 that overrides the command-based
 							// limit, and GetString then shows that value too.
 							maxTroops = 500;
-							m_number = maxTroops - totalUnitsUsed;
+							dr = maxTroops - totalUnitsUsed;
 							break;
 						}
 				}
@@ -145,7 +145,7 @@ namespace KingdomsUnity.GameWorld
                     }
                 default:
                     {
-                        return m_number.ToString();
+                        return dr.ToString();
                     }
             }
         }

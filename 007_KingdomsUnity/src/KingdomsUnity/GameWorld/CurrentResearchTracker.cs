@@ -99,29 +99,29 @@ namespace KingdomsUnity.GameWorld
             {
                 if (researchData.researchingType >= 0)
                 {
-                    m_number = secs;
+                    dr = secs;
                     full = currRes >= 0;
                     flashing = full && m_resource == GameResource.CURRENT_RESEARCH;
                 }
                 else
                 {
-                    m_number = 0;
+                    dr = 0;
                     full = false;
                     flashing = false;
                 }
             }
             else if (m_resource == GameResource.RESEARCH_QUEUE)
             {
-                m_number = researchData.researchingType < 0 ? 0 : 1; // is something being researched
+                dr = researchData.researchingType < 0 ? 0 : 1; // is something being researched
                 if (researchData.research_queueEntries != null)
-                    m_number += researchData.research_queueEntries.Length;
+                    dr += researchData.research_queueEntries.Length;
                 // One running research plus five queued entries makes 6, the count shown as full.
-                full = m_number == 6;
-                flashing = m_number > 0;
+                full = dr == 6;
+                flashing = dr > 0;
             }
             else // slot-based
             {
-                m_number = secs;
+                dr = secs;
 				// A slot counts as filled when the queue holds at least as many entries as the
 				// slot number.
 				full = researchData.research_queueEntries == null ? false : slot <= researchData.research_queueEntries.Length;
@@ -133,16 +133,16 @@ namespace KingdomsUnity.GameWorld
             ResearchData researchData = GameEngine.Instance.World.UserResearchData;
             if (m_resource == GameResource.CURRENT_RESEARCH)
             {
-                if (m_number > 0)
-                    return VillageMap.createBuildTimeString((int)m_number);
+                if (dr > 0)
+                    return VillageMap.createBuildTimeString((int)dr);
             }
             else if (m_resource == GameResource.RESEARCH_QUEUE)
             {
-                return m_number + "/6";
+                return dr + "/6";
             }
             else if (researchData.research_queueEntries != null && slot <= researchData.research_queueEntries.Length && totalSecs > 0.0)
             {
-                return VillageMap.createBuildTimeString((int)m_number);
+                return VillageMap.createBuildTimeString((int)dr);
             }
             // When nothing is running or the slot is empty, the localized "Empty" text is shown.
             return SK.Text("TOUCH_X_Empty", "Empty");

@@ -69,7 +69,7 @@ namespace KingdomsUnity.GameWorld
 			case GameResource.IDLE_MERCHANTS:
 				// Idle cases pass the at-home count, the total and travel times to the world map
 				// formatter.
-				return WorldMap.getPeopleStatusString (value, total, times);
+				return Kingdoms.WorldMap.getPeopleStatusString (value, total, times);
 				
 			case GameResource.TOTAL_SCOUTS:
 			case GameResource.TOTAL_MERCHANTS:

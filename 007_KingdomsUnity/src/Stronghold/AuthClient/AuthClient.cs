@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using Stronghold.AuthClient;
 
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 
 namespace Stronghold.AuthClient
 {

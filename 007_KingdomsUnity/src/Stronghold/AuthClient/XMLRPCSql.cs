@@ -1,6 +1,5 @@
 using CookComputing.XmlRpc;
 using Kingdoms;
-using Kingdoms.StrongholdKingdoms.ClientAPI;
 using KingdomsUnity;
 using Stronghold.AuthClient;
 using System;

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 using KingdomsUnity.RPC.XMLRPC.KingdomsHelper;
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.XMLRPC;
 
 namespace Stronghold.AuthClient
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.XMLRPC;
 using KingdomsUnity.RPC.XMLRPC.KingdomsHelper;
 
 namespace Stronghold.AuthClient

@@ -2,7 +2,7 @@ namespace Stronghold.AuthClient
 {
 	using System;
 	using KingdomsUnity.RPC.XMLRPC.KingdomsHelper;
-	using FireflyStudios.Unity.XMLRPC;
+	using WelneVan.Unity.XMLRPC;
 
 	/// <summary>
 	/// 	XmlRpcContestProvider implements the IContestProvider interface, using

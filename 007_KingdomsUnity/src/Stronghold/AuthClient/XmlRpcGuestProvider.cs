@@ -1,5 +1,5 @@
 using KingdomsUnity.RPC.XMLRPC.KingdomsHelper;
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.XMLRPC;
 
 using System.Windows.Forms;
 

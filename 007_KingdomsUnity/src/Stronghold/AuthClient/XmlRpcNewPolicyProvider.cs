@@ -1,6 +1,6 @@
 using System;
 using KingdomsUnity.RPC.XMLRPC.KingdomsHelper;
-using FireflyStudios.Unity.XMLRPC;
+using WelneVan.Unity.XMLRPC;
 
 namespace Stronghold.AuthClient
 {

@@ -1,4 +1,4 @@
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 
 namespace Stronghold.AuthClient
 {

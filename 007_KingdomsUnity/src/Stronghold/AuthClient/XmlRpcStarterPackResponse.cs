@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 
 namespace Stronghold.AuthClient
 {

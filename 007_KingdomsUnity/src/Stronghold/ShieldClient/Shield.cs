@@ -139,6 +139,123 @@ namespace Stronghold.ShieldClient
             return svg;
         }
 
+        // The parts of the shield, read from the binary form by populateElements.
+        public ShieldElement CurrentBaseElement;
+        public Field CurrentField;
+        public Ordinary CurrentOrdinary;
+        public Subordinary CurrentSubordinary;
+        public Charge[] CurrentCharges = new Charge[0];
+
+        public bool IsPopulated
+        {
+            get { return CurrentField != null; }
+        }
+
+        /// <summary>
+        /// Reads the parts from the binary form (the layout parse describes); a shield without one
+        /// gets blank parts on a white ground.
+        /// </summary>
+        public void populateElements()
+        {
+            CurrentBaseElement = new ShieldElement(0);
+            CurrentBaseElement.colours = new int[] { 1 };
+            if (BISON == null)
+            {
+                CurrentField = new Field(0);
+                CurrentOrdinary = new Ordinary(0);
+                CurrentSubordinary = new Subordinary(0);
+                CurrentField.SetDefaultColours();
+                CurrentOrdinary.SetDefaultColours();
+                CurrentSubordinary.SetDefaultColours();
+                CurrentCharges = new Charge[0];
+                return;
+            }
+            int i = 4;
+            CurrentField = new Field(BISON[i++]);
+            CurrentOrdinary = new Ordinary(BISON[i++]);
+            CurrentSubordinary = new Subordinary(BISON[i++]);
+            CurrentCharges = new Charge[BISON[i++]];
+            bool altCharge = BISON[i++] == 255;
+            for (int j = 0; j < CurrentCharges.Length; j++)
+            {
+                Charge c = CurrentCharges[j] = new Charge(BISON[i]);
+                c.x = System.BitConverter.ToInt16(BISON, i + 1);
+                c.y = System.BitConverter.ToInt16(BISON, i + 3);
+                c.scale = (float)(System.BitConverter.ToInt16(BISON, i + 7) * System.Math.Pow(10, System.BitConverter.ToInt16(BISON, i + 5)));
+                c.colours = new int[BISON[i + 9]];
+                for (int k = 0; k < c.colours.Length; k++)
+                {
+                    c.colours[k] = BISON[i + 10 + k];
+                }
+                i += 10 + c.colours.Length;
+                if (altCharge)
+                {
+                    c.rotation = (float)(System.BitConverter.ToInt16(BISON, i + 2) * System.Math.Pow(10, System.BitConverter.ToInt16(BISON, i)));
+                    i += 4;
+                }
+            }
+            foreach (ShieldElement e in new ShieldElement[] { CurrentField, CurrentOrdinary, CurrentSubordinary })
+            {
+                e.colours = new int[BISON[i++]];
+                for (int j = 0; j < e.colours.Length; j++)
+                {
+                    e.colours[j] = BISON[i++];
+                }
+            }
+            if (i < BISON.Length)
+            {
+                CurrentBaseElement.colours[0] = BISON[i];
+            }
+        }
+
+        /// <summary>
+        /// Takes the given parts as the shield's own and writes its binary form anew; the SVG is
+        /// rebuilt from it on the next render.
+        /// </summary>
+        public void UpdateBISON(Field field, Ordinary ordinary, Subordinary subordinary, Charge[] charges, ShieldElement baseElement)
+        {
+            CurrentField = field;
+            CurrentOrdinary = ordinary;
+            CurrentSubordinary = subordinary;
+            CurrentCharges = charges;
+            CurrentBaseElement = baseElement;
+            System.IO.MemoryStream data = new System.IO.MemoryStream();
+            System.IO.BinaryWriter writer = new System.IO.BinaryWriter(data);
+            writer.Write(0);
+            writer.Write((byte)field.id);
+            writer.Write((byte)ordinary.id);
+            writer.Write((byte)subordinary.id);
+            writer.Write((byte)charges.Length);
+            writer.Write((byte)255);
+            foreach (Charge c in charges)
+            {
+                // Scale in thousandths and rotation in tenths, as mantissa and exponent.
+                writer.Write((byte)c.id);
+                writer.Write((short)c.x);
+                writer.Write((short)c.y);
+                writer.Write((short)-3);
+                writer.Write((short)System.Math.Round(c.scale * 1000));
+                writer.Write((byte)c.colours.Length);
+                foreach (int colour in c.colours)
+                {
+                    writer.Write((byte)colour);
+                }
+                writer.Write((short)-1);
+                writer.Write((short)System.Math.Round(c.rotation * 10));
+            }
+            foreach (ShieldElement e in new ShieldElement[] { field, ordinary, subordinary })
+            {
+                writer.Write((byte)e.colours.Length);
+                foreach (int colour in e.colours)
+                {
+                    writer.Write((byte)colour);
+                }
+            }
+            writer.Write((byte)baseElement.colours[0]);
+            BISON = data.ToArray();
+            xmlSource = string.Empty;
+        }
+
         public override string ToString()
         {
             // Shields built from bytes start with string.Empty, not null, so this returns "" until

@@ -28,6 +28,13 @@ namespace Stronghold.ShieldClient
         public int[] colours;
         public int id;
         public string name;
+        public bool IsEditable = true;
+        public bool IsUnlocked = true;
+        public categories Category;
+        /// <summary>
+        /// The colour slots grouped by the template colour they replace (see InitialiseColorIndexer).
+        /// </summary>
+        public Dictionary<string, int[]> ColorsTable = new Dictionary<string, int[]>();
 
         public ShieldElement(int i)
         {
@@ -38,6 +45,7 @@ namespace Stronghold.ShieldClient
         /// </summary>
         public void load(categories category)
         {
+            Category = category;
             name = ShieldEnum.Instance.getStringByID(category, id);
         }
 
@@ -170,6 +178,115 @@ namespace Stronghold.ShieldClient
             }
             return XmlString = "<g></g>";
         }
+        /// <summary>
+        /// One palette index per coloured part of the template, in order (the shield's ground,
+        /// which has no template, has one); parts of one template colour start alike.
+        /// </summary>
+        public void SetDefaultColours()
+        {
+            List<string> fills = sourceElements == null ? new List<string> { string.Empty } : TemplateFills();
+            List<string> distinct = new List<string>();
+            colours = new int[fills.Count];
+            for (int i = 0; i < fills.Count; i++)
+            {
+                if (!distinct.Contains(fills[i]))
+                {
+                    distinct.Add(fills[i]);
+                }
+                colours[i] = (distinct.IndexOf(fills[i]) + 1) % ShieldPalette.colours.Length;
+            }
+        }
+
+        /// <summary>
+        /// Groups the colour slots by the template colour they replace, in order of first use, so
+        /// that the parts drawn in one colour are edited together.
+        /// </summary>
+        public void InitialiseColorIndexer()
+        {
+            Dictionary<string, List<int>> groups = new Dictionary<string, List<int>>();
+            List<string> fills = TemplateFills();
+            for (int i = 0; i < fills.Count && colours != null && i < colours.Length; i++)
+            {
+                if (!groups.ContainsKey(fills[i]))
+                {
+                    groups[fills[i]] = new List<int>();
+                }
+                groups[fills[i]].Add(i);
+            }
+            ColorsTable = new Dictionary<string, int[]>();
+            foreach (KeyValuePair<string, List<int>> group in groups)
+            {
+                ColorsTable[group.Key] = group.Value.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The fills of the template's direct children, in order: one per colour slot.
+        /// </summary>
+        private List<string> TemplateFills()
+        {
+            List<string> fills = new List<string>();
+            byte[] template;
+            if (sourceElements != null && sourceElements.TryGetValue(name.Trim().ToLowerInvariant(), out template))
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(Encoding.UTF8.GetString(template));
+                foreach (XmlNode g in doc.DocumentElement.ChildNodes)
+                {
+                    if (g.Attributes != null && g.Attributes["fill"] != null)
+                    {
+                        fills.Add(g.Attributes["fill"].Value.ToLowerInvariant());
+                    }
+                }
+            }
+            return fills;
+        }
+
+        /// <summary>
+        /// Sets the colour of the slot and of the slots grouped with it.
+        /// </summary>
+        public void ChangeColor(int index, int paletteIndex)
+        {
+            colours[index] = paletteIndex;
+            foreach (int[] group in ColorsTable.Values)
+            {
+                if (Array.IndexOf(group, index) >= 0)
+                {
+                    foreach (int slot in group)
+                    {
+                        colours[slot] = paletteIndex;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colours as "#rrggbb" values joined by the separator.
+        /// </summary>
+        public string GetHexColors(char separator)
+        {
+            List<string> hex = new List<string>();
+            foreach (int colour in colours ?? new int[0])
+            {
+                hex.Add(ShieldPalette.hash[colour]);
+            }
+            return string.Join(separator.ToString(), hex.ToArray());
+        }
+
+        public UnityEngine.Texture2D Render(int width, int height)
+        {
+            return Render(width, height, false);
+        }
+
+        /// <summary>
+        /// Draws this part alone on a shield-sized SVG (with the outline mask on top when asked).
+        /// </summary>
+        public UnityEngine.Texture2D Render(int width, int height, bool withMask)
+        {
+            string part = sourceElements == null ? constants.BASE_SVG.Replace("#000000", ShieldPalette.hash[colours[0]]) : ToString();
+            return new Shield(constants.SVG_TAG_BIG + part + (withMask ? constants.MASK_SVG : string.Empty) + constants.SVG_TAG_CLOSE).Render(width, height);
+        }
+
         public override string ToString()
         {
             return buildDocument();

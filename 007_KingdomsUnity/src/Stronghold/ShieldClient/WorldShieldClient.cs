@@ -1,4 +1,3 @@
-using Kingdoms.StrongholdKingdoms.ClientAPI;
 using KingdomsUnity;
 using System.Security.Cryptography.X509Certificates;
 

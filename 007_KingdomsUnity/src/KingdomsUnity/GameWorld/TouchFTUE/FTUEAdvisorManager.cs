@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.GameWorld.TouchFTUE.Quests;
-using Kingdoms.Unity.GameMenuActionHandlers.Tutorial;
 using CommonTypes;
-using Kingdoms.RemoteServices;
+using static Kingdoms.RemoteServices;
 using Kingdoms;
-using Kingdoms.Unity.GameFunctions;
 using Kingdoms.Unity.Helper;
 
 namespace KingdomsUnity.GameWorld.TouchFTUE 

@@ -1,6 +1,5 @@
 using CommonTypes;
 using Kingdoms;
-using KingdomsUnity.GameWorld.VillageInterface;
 
 namespace KingdomsUnity.GameWorld.TouchFTUE
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.RemoteData;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.CustomControls

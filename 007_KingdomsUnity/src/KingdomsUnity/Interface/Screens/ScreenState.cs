@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms.Unity.Game;
 using CommonTypes;
-using HTTP;
 using KingdomsUnity.Interface.TouchUIComponents;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
@@ -31,6 +30,18 @@ namespace KingdomsUnity.Interface.Screens
 
 
         protected IDockedTouchMenu dockedMenu = null;
+
+        public ScreenState()
+        {
+        }
+
+        /// <summary>
+        /// A state that ignores map input from the start, as a popup does.
+        /// </summary>
+        protected ScreenState(bool ignoreDXInput)
+        {
+            this.ignoreDXInput = ignoreDXInput;
+        }
 
         public abstract void EnterState(TouchInterfacePanel panel);
 

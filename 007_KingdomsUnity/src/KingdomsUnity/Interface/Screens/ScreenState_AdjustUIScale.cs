@@ -1,6 +1,6 @@
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.UnityHelpers;
 using UnityEngine;

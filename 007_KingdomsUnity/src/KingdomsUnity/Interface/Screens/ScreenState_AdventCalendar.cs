@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonTypes;
 using WelneVan.Unity.HTTP;
 using Kingdoms;
-using KingdomsUnity.Interface.ContentPanels;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -2,10 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using CSD = Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.GameCode;
-using KingdomsUnity.Extensions;
-using KingdomsUnity.Broken;
-using KingdomsUnity.Media;
 using KingdomsUnity.Interface.TouchUIComponents;
 using Kingdoms;
 

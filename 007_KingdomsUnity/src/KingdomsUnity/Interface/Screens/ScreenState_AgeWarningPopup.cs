@@ -1,9 +1,11 @@
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using System.Drawing;
 using UnityEngine;
+using CommonTypes;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace KingdomsUnity.Interface.Screens
 {

@@ -1,10 +1,9 @@
 using Kingdoms;
 using CommonTypes;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using UnityEngine;
-using DataSetSettings;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens

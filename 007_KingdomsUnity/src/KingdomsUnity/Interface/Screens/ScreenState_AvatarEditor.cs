@@ -3,7 +3,6 @@ using UnityEngine;
 using Kingdoms;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
-using KingdomsUnity.Interface.CustomTouchControls;
 
 namespace KingdomsUnity.Interface.Screens {
     class ScreenState_AvatarEditor : ScreenState {

@@ -2,11 +2,7 @@ using CommonTypes;
 using DXGraphics;
 using Kingdoms;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
-using KingdomsUnity.Interface.ComponentSections.ResourceSection;
-using KingdomsUnity.Interface.ComponentSections.TowerSection;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 using KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups;
 
 namespace KingdomsUnity.Interface.Screens

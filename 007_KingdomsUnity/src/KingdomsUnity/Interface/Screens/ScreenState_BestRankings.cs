@@ -1,7 +1,6 @@
 using Kingdoms;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
-using KingdomsUnity.Interface.CustomTouchControls;
 using KingdomsUnity.Interface.ComponentSections;
 
 namespace KingdomsUnity.Interface.Screens {

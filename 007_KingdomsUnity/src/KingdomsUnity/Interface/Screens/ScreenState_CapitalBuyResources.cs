@@ -4,10 +4,10 @@ using System.Drawing;
 using Kingdoms;
 using CommonTypes;
 using KingdomsUnity.GameWorld;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using AssetLoading;
-using Kingdoms.StockExchangePanel;
+using static Kingdoms.StockExchangePanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 
 namespace KingdomsUnity.Interface.Screens
@@ -46,7 +46,7 @@ namespace KingdomsUnity.Interface.Screens
         {
             panel.popupBgd.Visible = true;
             ignoreDXInput = true;
-            RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+            RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
             RemoteServices.Instance.GetStockExchangeData(InterfaceMgr.Instance.OwnSelectedVillage, true);
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using CommonTypes;
 

@@ -1,7 +1,7 @@
 using CommonTypes;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using Stronghold.AuthClient;

@@ -3,10 +3,12 @@ using CommonTypes;
 using System.Drawing;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {
+    public delegate void OnConfirmDelegate();
+
     /// <summary>
     /// A single-button popup showing a title and a message. The supplied delegate runs when OK is
     /// pressed.

@@ -1,6 +1,7 @@
 using System;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;

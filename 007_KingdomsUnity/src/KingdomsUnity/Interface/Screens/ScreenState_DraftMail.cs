@@ -17,7 +17,7 @@ namespace KingdomsUnity.Interface.Screens
         /// Only the FORWARD and REPLY paths read this; other constructors leave it at -1.
         /// </summary>
         private long m_threadID = -1;
-        public ScreenState_DraftMail(MailManager.MailType mailType, long threadID)
+        public ScreenState_DraftMail(MailManager.MailType mailType, long threadID = -1)
         {
             m_threadID = threadID;
             type = mailType;
@@ -76,6 +76,8 @@ namespace KingdomsUnity.Interface.Screens
                     MailManager.Instance.CurrentDraft.Recipients.AddRecipient(mailToName);
                 }
                 panel.draftMailMenu.ContinueDraftMail();
+                // Coming back from the recipient search continues this draft instead of wiping it.
+                type = MailManager.MailType.SENDTO;
             }
             else if (type == MailManager.MailType.FORWARD)
             {
@@ -87,7 +89,12 @@ namespace KingdomsUnity.Interface.Screens
             }
             else
             {
-                // SENDTO falls through here, keeping whatever the shared draft already holds.
+                // SENDTO falls through here, keeping whatever the shared draft already holds and
+                // adding the names it was opened for.
+                foreach (string mailToName in mailTo)
+                {
+                    MailManager.Instance.CurrentDraft.Recipients.AddRecipient(mailToName);
+                }
                 panel.draftMailMenu.ContinueDraftMail();
             }
 

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.OldUICompat;
 using UnityEngine;
 
 using SK = CommonTypes.SK;
@@ -30,7 +29,7 @@ namespace KingdomsUnity.Interface.Screens {
 			popularityMenu.populateMenu(false, null, null, increaseRations, decreaseRations, null, null, null, null);
 			CustomSelfDrawPanel.IsolatedControl = popularityMenu.RationsTile.RaiseButton;
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_TOP_RIGHT;
-            panel.showTutorialGuy(SK.Text("Touch_FTUEIncreaseRations", "Let's increase our popularity by raising our food rations. Tap RAISE twice to set TRIPLE RATIONS."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEIncreaseRations", "Let's increase our popularity by raising our food rations. Tap RAISE twice to set TRIPLE RATIONS."));
 		}
 
 		public override void ExitState(TouchInterfacePanel panel)

@@ -1,7 +1,7 @@
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents;
 
@@ -25,7 +25,7 @@ namespace KingdomsUnity.Interface.Screens{
 			
 			//Shows Dialog
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.BOTTOM_RIGHT;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEBattleOver", "The battle is over. Let's take a look at your reports to see what happened. Tap the MENU button."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEBattleOver", "The battle is over. Let's take a look at your reports to see what happened. Tap the MENU button."));
 		}
 	
 		private void openMenu()

@@ -1,8 +1,7 @@
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 
-using Kingdoms.UI;
 
 namespace KingdomsUnity.Interface.Screens{
     class ScreenState_FTUEAutoPlaceWalls : ScreenState {

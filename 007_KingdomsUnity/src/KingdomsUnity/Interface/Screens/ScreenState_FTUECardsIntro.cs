@@ -1,6 +1,3 @@
-using Kingdoms.UCP;
-using CSD        = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
 using System.Drawing;
 using CommonTypes;
@@ -38,7 +35,7 @@ namespace KingdomsUnity.Interface.Screens
             enableControl(panel.cardsButton);
             panel.cardsButton.setClickDelegate(openCards);
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenCards", "We've received a strategy card, lets open the CARDS panel and use it now."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenCards", "We've received a strategy card, lets open the CARDS panel and use it now."));
 
             // Info popups stay off while the arrow is shown, so a stray tap cannot cover the hint.
             // ExitState turns them back on.

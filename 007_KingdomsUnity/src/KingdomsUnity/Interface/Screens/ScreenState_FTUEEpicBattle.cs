@@ -1,10 +1,8 @@
 using Kingdoms;
 using CommonTypes;
-using KingdomsUnity.Interface.ComponentSections.Battle;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups;
 using UnityEngine;
-using KingdomsUnity.Interface.SmartUI.Popups;
 
 namespace KingdomsUnity.Interface.Screens
 {

@@ -1,9 +1,10 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using Kingdoms.Unity.Game;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;

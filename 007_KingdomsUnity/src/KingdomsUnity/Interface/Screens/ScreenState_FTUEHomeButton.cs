@@ -1,6 +1,5 @@
 using CommonTypes;
 using Kingdoms;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -28,7 +27,7 @@ namespace KingdomsUnity.Interface.Screens
 
             CustomSelfDrawPanel.IsolatedControl = panel.centerOnVillageButton;
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEHomeButton", "If you ever get lost, just tap the HOME button to find your village."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEHomeButton", "If you ever get lost, just tap the HOME button to find your village."));
 
             CustomSelfDrawPanel.IsolatedControl = panel.centerOnVillageButton;
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.centerOnVillageButton.Rectangle, KingdomsUnity.Interface.TouchUIComponents.FocusArrow.Direction.RIGHT);

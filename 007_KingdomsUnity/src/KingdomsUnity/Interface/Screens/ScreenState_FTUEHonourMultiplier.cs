@@ -1,7 +1,4 @@
-using Kingdoms.UCP;
-using CSD = Kingdoms.CustomSelfDrawPanel.CSD;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using CommonTypes;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -1,8 +1,7 @@
 using CommonTypes;
 using DXGraphics;
 using Kingdoms;
-using Kingdoms.Game_Data;
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.Popovers;
 using System;
@@ -89,7 +88,7 @@ namespace KingdomsUnity.Interface.Screens
 
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_TOP;
-            panel.showTutorialGuy(SK.Text("Touch_FTUEIncomingAttack", "We are about to be attacked. Don't worry, it's only a few of my lads testing our defences."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEIncomingAttack", "We are about to be attacked. Don't worry, it's only a few of my lads testing our defences."));
             TouchResourceCircle.AllInfoPopupsDisabled = true;
         }
 

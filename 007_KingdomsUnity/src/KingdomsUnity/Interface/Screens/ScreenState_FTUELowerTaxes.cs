@@ -1,7 +1,4 @@
-using Kingdoms.UCP;
-using CSD = Kingdoms.CustomSelfDrawPanel.CSD;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using CommonTypes;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -37,7 +34,7 @@ namespace KingdomsUnity.Interface.Screens
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_TOP_RIGHT;
             CustomSelfDrawPanel.IsolatedControl = popularityMenu.TaxTile.LowerButton;
-            panel.showTutorialGuy(SK.Text("Touch_FTUELowerTaxes", "Great, look at our popularity now! Let's raise it some more by adjusting your tax rate. Tap LOWER twice to set MEDIUM BRIBE."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUELowerTaxes", "Great, look at our popularity now! Let's raise it some more by adjusting your tax rate. Tap LOWER twice to set MEDIUM BRIBE."));
         }
 
         public override void ExitState(TouchInterfacePanel panel)

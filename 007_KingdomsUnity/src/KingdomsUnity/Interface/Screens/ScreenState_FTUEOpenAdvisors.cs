@@ -1,11 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CommandCenter;
-using Kingdoms.Game_Data;
-using KingdomsUnity.Interface.ComponentSections.AdvisorSection;
-using KingdomsUnity.Interface.ComponentSections.ResourceSection;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
 
 using System.Drawing;
 
@@ -41,7 +36,7 @@ namespace KingdomsUnity.Interface.Screens
             CustomSelfDrawPanel.IsolatedControl = panel.advisorButton;
 
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenAdvisors", "Great, my work with you is done. Consult your ADVISORS for advice on what you might like to do next."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenAdvisors", "Great, my work with you is done. Consult your ADVISORS for advice on what you might like to do next."));
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.advisorButton.Rectangle, FocusArrow.Direction.LEFT);
             TouchResourceCircle.AllInfoPopupsDisabled = true;
         }

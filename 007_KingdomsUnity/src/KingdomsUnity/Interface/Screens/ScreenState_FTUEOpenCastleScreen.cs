@@ -1,12 +1,11 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using UnityEngine;
 
-using KingdomsUnity.Interface.Dialogs;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens
@@ -29,7 +28,7 @@ namespace KingdomsUnity.Interface.Screens
 			// The guide position must be set before showTutorialGuy so the first frame draws in
 			// the right corner.
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.BOTTOM_RIGHT;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEOpenCastleScreen", "We can raise our popularity even further if we build some defences to keep this village safe. Open the CASTLE screen."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEOpenCastleScreen", "We can raise our popularity even further if we build some defences to keep this village safe. Open the CASTLE screen."));
 			
 			// The castle button is the only control given a click delegate here; the others are
 			// only enabled and have no click delegate set in this state.

@@ -1,6 +1,3 @@
-using Kingdoms.UCP;
-using CSD        = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
@@ -35,7 +32,7 @@ namespace KingdomsUnity.Interface.Screens
             // The village button is moved into bottom-left grid cell 1,0 for this step.
             panel.villageButton.Position = InterfaceMgr.getSmallButtonGridPosition(InterfaceMgr.Corner.BOTTOMLEFT, 1, 0);
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUECastleModify", "Tap the MODIFY button to start making changes to your castle"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUECastleModify", "Tap the MODIFY button to start making changes to your castle"));
 
             TouchResourceCircle.AllInfoPopupsDisabled = true;
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.editCastleButton.Rectangle, FocusArrow.Direction.RIGHT);

@@ -1,5 +1,3 @@
-using CSD = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
@@ -23,7 +21,7 @@ namespace KingdomsUnity.Interface.Screens
 
             makeSureVillageIsShowing();
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenResearch", "Open the RESEARCH panel"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenResearch", "Open the RESEARCH panel"));
 
             enableControl(panel.villageResources);
             enableControl(panel.buildButton);

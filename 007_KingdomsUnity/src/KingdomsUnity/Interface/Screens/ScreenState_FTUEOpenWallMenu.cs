@@ -1,6 +1,3 @@
-using Kingdoms.UCP;
-using CSD        = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
@@ -43,7 +40,7 @@ namespace KingdomsUnity.Interface.Screens
             panel.commitBuildCommitButton.setClickDelegate(null);
             panel.cancelBuildCommitButton.setClickDelegate(null);
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenWallsMenu", "Now open the WALLS menu"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEOpenWallsMenu", "Now open the WALLS menu"));
 
             TouchResourceCircle.AllInfoPopupsDisabled = true;
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.buildWallsButton.Rectangle, FocusArrow.Direction.DOWN);

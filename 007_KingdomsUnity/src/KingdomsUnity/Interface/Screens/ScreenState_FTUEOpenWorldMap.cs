@@ -1,8 +1,6 @@
 using CommonTypes;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -38,7 +36,7 @@ namespace KingdomsUnity.Interface.Screens
 
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.BOTTOM_RIGHT;
-            panel.showTutorialGuy(SK.Text("Touch_FTUECastleBuilt", "Our defences are now sound. This will give us another popularity boost. Now let's go explore the world map. Tap the WORLD button."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUECastleBuilt", "Our defences are now sound. This will give us another popularity boost. Now let's go explore the world map. Tap the WORLD button."));
             TouchResourceCircle.AllInfoPopupsDisabled = true;
 
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.worldButton.Rectangle, FocusArrow.Direction.LEFT);

@@ -1,8 +1,9 @@
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
+using CSD_MouseDownDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_MouseDownDelegate;
 
-using Kingdoms.UI;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -19,7 +20,7 @@ namespace KingdomsUnity.Interface.Screens
 			makeSureCastleIsShowing();
 
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_TOP;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEMoveWallPiece", "Move the wall piece to plug the gap in your castle wall. Tap PLACE to build it."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEMoveWallPiece", "Move the wall piece to plug the gap in your castle wall. Tap PLACE to build it."));
 			panel.castlePlacementHighlight.Visible = true;
 			// A handle press starts a DRAGGING gesture and release ends it; nudge taps end their
 			// own gesture.
@@ -77,10 +78,10 @@ namespace KingdomsUnity.Interface.Screens
 
 				// The handles sit at the edge midpoints: top, right, left, bottom. For example,
 				// pTL (0,0) and pTR (10,0) give p0 (5,0).
-				Point p0 = (pTL + pTR) / 2;
-				Point p1 = (pBR + pTR) / 2;
-				Point p2 = (pTL + pBL) / 2;
-				Point p3 = (pBR + pBL) / 2;
+				Point p0 = new Point((pTL.X + pTR.X) / 2, (pTL.Y + pTR.Y) / 2);
+				Point p1 = new Point((pBR.X + pTR.X) / 2, (pBR.Y + pTR.Y) / 2);
+				Point p2 = new Point((pTL.X + pBL.X) / 2, (pTL.Y + pBL.Y) / 2);
+				Point p3 = new Point((pBR.X + pBL.X) / 2, (pBR.Y + pBL.Y) / 2);
 
 				panel.castlePlacementHighlight.Position = new Point(mapTile.X, mapTile.Y);
 				panel.castlePlacementHighlight.UpdateHandlePositions(p0, p1, p2, p3);

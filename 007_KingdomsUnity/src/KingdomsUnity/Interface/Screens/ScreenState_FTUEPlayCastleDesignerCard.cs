@@ -1,11 +1,10 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 
-using KingdomsUnity.Interface.Dialogs;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 
@@ -30,7 +29,7 @@ namespace KingdomsUnity.Interface.Screens
 			enableControl(panel.cardsButton);
 			panel.cardsButton.setClickDelegate(new CSD_ClickDelegate(openCards));
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.BOTTOM_RIGHT;
-			panel.showTutorialGuy(SK.Text("Touch_FTUECardIntro", "Our new defences will take a little while to build, lets play a strategy card to speed things up. Open the CARDS panel."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUECardIntro", "Our new defences will take a little while to build, lets play a strategy card to speed things up. Open the CARDS panel."));
 			TouchResourceCircle.AllInfoPopupsDisabled = true;
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.cardsButton.Rectangle, FocusArrow.Direction.LEFT);
 		}

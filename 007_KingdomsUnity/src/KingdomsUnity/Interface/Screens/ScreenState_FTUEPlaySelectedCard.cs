@@ -1,9 +1,9 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 
@@ -48,7 +48,7 @@ namespace KingdomsUnity.Interface.Screens
 			{
 				playText = SK.Text("Touch_FTUEPlayWoodCard", "Let's increase our wood production by playing this card. Tap the PLAY CARD button.");
 				panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_BOTTOM;
-				panel.showTutorialGuy(playText, null);
+				panel.showTutorialGuy(playText);
 			}
 
 			enableDockedMenu(panel.viewCardMenu, false);

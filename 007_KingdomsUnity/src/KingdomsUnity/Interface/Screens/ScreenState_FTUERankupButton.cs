@@ -1,8 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.Game_Data;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -37,7 +35,7 @@ namespace KingdomsUnity.Interface.Screens
          
 
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUERankUpButton", "You now have enough honour to reach a new rank. Tap the RANK button."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUERankUpButton", "You now have enough honour to reach a new rank. Tap the RANK button."));
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.rankupButton.Rectangle, FocusArrow.Direction.RIGHT);
             TouchResourceCircle.AllInfoPopupsDisabled = true;
         }

@@ -1,14 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.Game_Data;
-using KingdomsUnity.Interface.ComponentSections.AdvisorSection;
-using KingdomsUnity.Interface.ComponentSections.AdvisorSection.RankupTasks;
-using KingdomsUnity.Interface.ComponentSections.TowerSection.BuildTasks;
-using KingdomsUnity.Interface.ComponentSections.WorksSection;
-using KingdomsUnity.Interface.ComponentSections.WorksSection.BuildControls;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -49,7 +41,7 @@ namespace KingdomsUnity.Interface.Screens
             Rectangle r = new Rectangle(InterfaceMgr.minButtonSize.Width, UnityEngine.Screen.height - InterfaceMgr.minButtonSize.Height, InterfaceMgr.minButtonSize.Width * 2, InterfaceMgr.minButtonSize.Height);
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(r, FocusArrow.Direction.DOWN);
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEUnlockRank", "Rise to your new rank using honour. Tap the RANK UP button."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEUnlockRank", "Rise to your new rank using honour. Tap the RANK UP button."));
 
             TouchResourceCircle.AllInfoPopupsDisabled = true;
         }

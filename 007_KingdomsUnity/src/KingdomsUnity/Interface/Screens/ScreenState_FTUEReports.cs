@@ -1,12 +1,7 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.Drawing;
-using Kingdoms.Game_Data;
 using KingdomsUnity.Interface.ComponentSections;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
-using KingdomsUnity.Interface.TouchUIComponents.Menus;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -29,7 +24,7 @@ namespace KingdomsUnity.Interface.Screens
             enableDockedMenu(panel.reportsMenu, true);
 
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEReportsIntro", "This is where all your battle reports are stored. Let's see how my lads did. Tap on this report"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEReportsIntro", "This is where all your battle reports are stored. Let's see how my lads did. Tap on this report"));
             // The arrow covers one button-height row, starting one button height below the top and
             // as wide as the reports menu.
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(new Rectangle(0, InterfaceMgr.minButtonSize.Height, panel.reportsMenu.Width, InterfaceMgr.minButtonSize.Height), FocusArrow.Direction.UP);

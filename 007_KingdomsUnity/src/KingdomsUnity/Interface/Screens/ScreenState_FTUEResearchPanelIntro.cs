@@ -1,5 +1,3 @@
-using CSD = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using CommonTypes;
 using Kingdoms;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
@@ -34,7 +32,7 @@ namespace KingdomsUnity.Interface.Screens
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_TOP;
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEResearchArts", "Research ARTS to boost the honour you gain. Honour is used to rank up. Tap the RESEARCH button."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEResearchArts", "Research ARTS to boost the honour you gain. Honour is used to rank up. Tap the RESEARCH button."));
         }
 
         public override void ExitState(TouchInterfacePanel panel)

@@ -1,5 +1,3 @@
-using CSD        = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using CommonTypes;
 using Kingdoms;
 using UnityEngine;
@@ -37,7 +35,7 @@ namespace KingdomsUnity.Interface.Screens
             // previous state.
             SetBackState(rewardScreen);
 
-            panel.showTutorialGuy(SK.Text("Touch_FTUEExitMenu", "Tap anywhere above the menu to go back to your village"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUEExitMenu", "Tap anywhere above the menu to go back to your village"));
         }
 
         public override void ExitState(TouchInterfacePanel panel)

@@ -1,5 +1,3 @@
-using CSD        = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;

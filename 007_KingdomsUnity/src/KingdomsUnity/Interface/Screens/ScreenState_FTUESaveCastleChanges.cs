@@ -1,6 +1,3 @@
-using Kingdoms.UCP;
-using CSD = Kingdoms.CustomSelfDrawPanel.CSD;
-using CSDResGrid = Kingdoms.CustomSelfDrawPanel.CSDResourceGridControl;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
@@ -45,7 +42,7 @@ namespace KingdomsUnity.Interface.Screens
             panel.cancelBuildCommitButton.setClickDelegate(null);
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_TOP;
-            panel.showTutorialGuy(SK.Text("Touch_FTUESaveCastle", "Once you're happy with your castle design, tap SAVE to begin construction."), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUESaveCastle", "Once you're happy with your castle design, tap SAVE to begin construction."));
 
             TouchResourceCircle.AllInfoPopupsDisabled = true;
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.commitBuildCommitButton.Rectangle, FocusArrow.Direction.LEFT);

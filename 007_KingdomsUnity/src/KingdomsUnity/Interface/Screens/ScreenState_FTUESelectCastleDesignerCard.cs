@@ -1,9 +1,9 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens
@@ -47,7 +47,7 @@ namespace KingdomsUnity.Interface.Screens
 			panel.popupBgd.Visible = true;
 			
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_BOTTOM;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEPlayCastleCard", "Let's speed up castle building by playing this CASTLE DESIGNER card."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEPlayCastleCard", "Let's speed up castle building by playing this CASTLE DESIGNER card."));
 
 			// Points at the single card shown centred at the top of the docked cards menu: centred
 			// horizontally, one padding below the menu's top edge.

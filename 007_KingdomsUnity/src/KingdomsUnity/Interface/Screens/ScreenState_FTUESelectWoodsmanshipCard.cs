@@ -1,7 +1,7 @@
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UI;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents;
 
@@ -44,7 +44,7 @@ namespace KingdomsUnity.Interface.Screens
             InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(pointHereRect, FocusArrow.Direction.LEFT);
 	
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_BOTTOM;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEGotWoodCard", "Fantastic! You have earned a strategy card. Tap on the WOODSMANSHIP card."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEGotWoodCard", "Fantastic! You have earned a strategy card. Tap on the WOODSMANSHIP card."));
 		}
 
 

@@ -22,7 +22,7 @@ namespace KingdomsUnity.Interface.Screens
 			panel.worldButton.setClickDelegate(new CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate(switchToWorld));
 
 			panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.BOTTOM_RIGHT;
-			panel.showTutorialGuy(SK.Text("Touch_FTUEGoToWorldMap", "Great! Now let's go to the world map to use the honour you have just received. Tap the WORLD button."), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUEGoToWorldMap", "Great! Now let's go to the world map to use the honour you have just received. Tap the WORLD button."));
 
 			InterfaceMgr.Instance.getTouchOverlay().ShowFocusArrow(panel.worldButton.Rectangle, FocusArrow.Direction.LEFT);
 

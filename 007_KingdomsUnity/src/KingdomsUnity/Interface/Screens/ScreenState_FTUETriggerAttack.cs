@@ -1,7 +1,6 @@
 using CommonTypes;
 using DXGraphics;
 using Kingdoms;
-using Kingdoms.Game_Data;
 using System;
 
 namespace KingdomsUnity.Interface.Screens

@@ -1,10 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.Game_Data;
-using KingdomsUnity.Interface.ComponentSections.AdvisorSection;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Buttons;
-using KingdomsUnity.Interface.TouchUIComponents.Popups;
 
 using UnityEngine;
 
@@ -33,7 +29,7 @@ namespace KingdomsUnity.Interface.Screens
           
 
             panel.TutorialPosition = TouchInterfacePanel.TutorialGuyPosition.MINI_AT_TOP;
-            panel.showTutorialGuy(SK.Text("Touch_FTUECameraControls", "Try dragging the camera around, and pinching to zoom out"), null);
+            panel.showTutorialGuy(SK.Text("Touch_FTUECameraControls", "Try dragging the camera around, and pinching to zoom out"));
             TouchResourceCircle.AllInfoPopupsDisabled = true;
 
 

@@ -1,8 +1,8 @@
 using Kingdoms;
-using Kingdoms.ScriptManagement;
-using Kingdoms.CustomSelfDrawPanel;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
+using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 
-using Kingdoms.UI;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.Screens
@@ -19,7 +19,7 @@ namespace KingdomsUnity.Interface.Screens
 		{
 			makeSureCastleIsShowing();
 
-			panel.showTutorialGuy(SK.Text("Touch_FTUESelectWoodenWall", "Select WOODEN WALL"), null);
+			panel.showTutorialGuy(SK.Text("Touch_FTUESelectWoodenWall", "Select WOODEN WALL"));
 			
 			panel.paintMenu.populatePaintElementsMenu(new CSD_ClickDelegate(selectElementType), null, GameEngine.Instance.Castle);
 

@@ -1,4 +1,4 @@
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {

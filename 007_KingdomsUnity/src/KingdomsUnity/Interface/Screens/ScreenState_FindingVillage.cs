@@ -1,9 +1,8 @@
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
 
-using Kingdoms.Unity.Game.Village;
 using UnityEngine;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {

@@ -5,9 +5,10 @@ using AssetLoading;
 using CommonTypes;
 using WelneVan.Unity.HTTP;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using UnityEngine;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace KingdomsUnity.Interface.Screens
 {
@@ -65,7 +66,7 @@ namespace KingdomsUnity.Interface.Screens
 			controls.addControl (descriptionLbl);
 			descriptionLbl.centerHorizontally(cancelMessage.Rectangle.Bottom + InterfaceMgr.padding);
 			
-			emailField = new TouchTextField("txtEmailAddress", onChange, SK.Text("LOGIN_Email","Email Address"), false);
+			emailField = new TouchTextField(onChange, SK.Text("LOGIN_Email","Email Address"), false);
 			// The field takes 1/1.25 of the width, which is 80%, leaving room on its right for the
 			// tick/cross image.
 			emailField.Size = new Size((int)(controls.Width/1.25f),InterfaceMgr.minButtonSize.Height);

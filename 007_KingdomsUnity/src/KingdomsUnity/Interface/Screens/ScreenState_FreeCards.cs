@@ -6,10 +6,9 @@ using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens.ScreenStates.Village;
 using System.Drawing;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.Sound;
-using Kingdoms.Advertising;
-using Kingdoms.Unity.Data;
+using static Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.Sound;
+using static Kingdoms.Advertising;
 using Stronghold.AuthClient;
 
 namespace KingdomsUnity.Interface.Screens
@@ -126,7 +125,7 @@ namespace KingdomsUnity.Interface.Screens
             if (showAd)
             {
                 // If no ad is ready, the card is fetched straight away rather than withheld.
-                IAdProvider nextReadyAdUnit = Behaviour.GetNextReadyAdProvider();
+                Kingdoms.IAdProvider nextReadyAdUnit = Behaviour.GetNextReadyAdProvider();
 
                 if (nextReadyAdUnit != null)
                 {

@@ -1,6 +1,6 @@
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {

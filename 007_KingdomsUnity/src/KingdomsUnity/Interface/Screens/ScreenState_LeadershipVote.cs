@@ -1,12 +1,6 @@
 using System.Drawing.Drawing2D;
 using CSD = Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.GameCode;
-using KingdomsUnity.Extensions;
-using KingdomsUnity.Broken;
-using KingdomsUnity.Media;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Network;
-using KingdomsUnity.GameCode.Data;
 using Kingdoms;
 
 namespace KingdomsUnity.Interface.Screens

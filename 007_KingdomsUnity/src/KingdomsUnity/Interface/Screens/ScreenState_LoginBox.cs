@@ -3,13 +3,11 @@ using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 using Kingdoms;
-using Kingdoms.Unity.Game.Village;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using UnityEngine;
 
 using Stronghold.AuthClient;
-using Stronghold.CommonModel;
 using CommonTypes;
 
 namespace KingdomsUnity.Interface.Screens

@@ -1,4 +1,3 @@
-using KingdomsUnity.Interface.CustomTouchControls;
 using Kingdoms;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens.ScreenStates;

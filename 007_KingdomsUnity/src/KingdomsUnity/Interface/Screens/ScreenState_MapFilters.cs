@@ -1,9 +1,5 @@
 using System.Drawing.Drawing2D;
 using CSD = Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.GameCode;
-using KingdomsUnity.Extensions;
-using KingdomsUnity.Broken;
-using KingdomsUnity.Media;
 using KingdomsUnity.Interface.TouchUIComponents;
 using Kingdoms;
 

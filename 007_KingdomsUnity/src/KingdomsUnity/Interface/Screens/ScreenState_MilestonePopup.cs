@@ -3,7 +3,7 @@ using CommonTypes;
 using System.Drawing;
 
 using UnityEngine;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
 using FontStyle = System.Drawing.FontStyle;
@@ -87,7 +87,7 @@ namespace KingdomsUnity.Interface.Screens
             {
                 CSDImage icon = new CSDImage();
                 icon.Image = task.IsTaskComplete ? GFXLibrary.TouchTickboxTicked : GFXLibrary.TouchTickboxUnticked;
-                icon.Size = InterfaceMgr.IconSize * 0.75f;
+                icon.Size = new System.Drawing.Size((int)(InterfaceMgr.IconSize.Width * 0.75f), (int)(InterfaceMgr.IconSize.Height * 0.75f));
                 icon.Position = new Point(0, yPos);
                 panel.addControl(icon);
 

@@ -3,20 +3,11 @@ using System.Drawing;
 using UnityEngine;
 
 using Kingdoms;
-using Kingdoms.GameButton;
-using Kingdoms.Graph;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Launcher;
-using Kingdoms.SelfDrawPanel;
-using Elderwood;
 using CommonTypes;
 using AssetLoading;
-using Elderwood.TimelineTypes;
-using Kingdoms.TouchUIComponents;
 using KingdomsUnity;
-using Kingdoms.Particles;
-using Kingdoms.TouchUIComponents.Forum;
 
 namespace KingdomsUnity.Interface.Screens
 {

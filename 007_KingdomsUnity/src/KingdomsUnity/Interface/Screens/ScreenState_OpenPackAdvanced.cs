@@ -1,11 +1,11 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Stronghold;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using AssetLoading;
-using CommonTypes.CardTypes;
+using CommonTypes;
 using Stronghold.AuthClient;
 using KingdomsUnity.Interface.TouchUIComponents;
 

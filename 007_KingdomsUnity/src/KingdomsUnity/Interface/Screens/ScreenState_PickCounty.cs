@@ -1,14 +1,12 @@
 using System;
 using Kingdoms;
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.Screens;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.UI;
 using AssetLoading;
 using UnityEngine;
-using Logger = Kingdoms.UI.Logger;
 
 namespace KingdomsUnity.Interface.Screens {
     class ScreenState_PickCounty : ScreenState {

@@ -64,6 +64,7 @@ namespace KingdomsUnity.Interface.Screens
 
         private void mouseDownOnHandle() {
             GameEngine.Instance.Castle.BeginGesture(CastleMap.Gesture.DRAGGING);
+            InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenStates.Castle.ScreenState_DraggingCastleDefence());
         }
 
         private void mouseUp() {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Kingdoms;
 using KingdomsUnity.Interface.Screens;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {

@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -14,7 +14,7 @@ namespace KingdomsUnity.Interface.Screens
         {
             enableDockedMenu(panel.politicsMenu, true);
                         
-            panel.politicsMenu.populateMenu();
+            panel.politicsMenu.PopulateMenu(PoliticsMenu.PoliticsCategory.Houses);
                         
             panel.popupBgd.Visible = true;
             

@@ -1,9 +1,9 @@
 using UnityEngine;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.PoliticsMenu;
+using static KingdomsUnity.Interface.TouchUIComponents.PoliticsMenu;
 
 namespace KingdomsUnity.Interface.Screens
 {

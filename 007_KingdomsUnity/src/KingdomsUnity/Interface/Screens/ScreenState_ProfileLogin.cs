@@ -9,7 +9,6 @@ using CommonTypes;
 
 using UnityEngine;
 
-using DataSetSettings;
 
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens.ScreenStates;
@@ -169,7 +168,9 @@ namespace KingdomsUnity.Interface.Screens
 
             if(response == null)
             {
-                throw new UnityEngine.UnityException("Could not parse server response");
+                // No reply from the profile server.
+                InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_ConnectionErrorPopup());
+                return;
             }
             
             UniversalDebugLog.Log("Login success code: " + response.SuccessCode);
@@ -184,16 +185,21 @@ namespace KingdomsUnity.Interface.Screens
                 loginSuccess = (int)response.SuccessCode;
 
                 loginErrorMessage = response.Message;
+                string errorText;
                 if (loginErrorMessage != null)
                 {
-                    InterfaceMgr.Instance.showAlert(CommonTypes.SK.Text("GENERIC_Error","Error") + ": (" + loginSuccess + ") " +  loginErrorMessage);
+                    errorText = CommonTypes.SK.Text("GENERIC_Error","Error") + ": (" + loginSuccess + ") " +  loginErrorMessage;
                 }
                 else
                 {
-                    InterfaceMgr.Instance.showAlert(CommonTypes.SK.Text("GENERIC_Error","Error") + ": " + loginSuccess);
+                    errorText = CommonTypes.SK.Text("GENERIC_Error","Error") + ": " + loginSuccess;
                 }
                 
-                InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_LoginBox());
+                // A tap beside the popup leads to the login box as well.
+                ScreenState loginBox = new ScreenState_LoginBox();
+                ScreenState errorState = new ScreenState_ErrorMessage(CommonTypes.SK.Text("ProfileLoginWindow_Login_User_Failed", "Login User Failed"), errorText, loginBox);
+                errorState.SetBackState(loginBox);
+                InterfaceMgr.Instance.GetTouchInterface().ChangeState(errorState);
             }
             else
             {

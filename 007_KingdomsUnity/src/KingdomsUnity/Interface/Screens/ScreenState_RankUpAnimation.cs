@@ -1,8 +1,7 @@
 using UnityEngine;
 using Kingdoms;
-using Kingdoms.Unity.Game.Village;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using KingdomsUnity.Interface.TouchUIComponents.Pizazz;
 

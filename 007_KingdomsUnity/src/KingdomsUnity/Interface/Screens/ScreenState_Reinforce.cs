@@ -1,6 +1,6 @@
 using System;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -58,10 +58,10 @@ namespace KingdomsUnity.Interface.Screens
 						toCapital = GameEngine.Instance.World.isCapital (m_targetVillageID);
 						toVassal = GameEngine.Instance.World.isVassal (m_sourceVillageID, m_targetVillageID);
 						if (toCapital) {
-								RemoteServices.Instance.GetCapitalBarracksSpace_UserCallBack = new RemoteServices.GetCapitalBarracksSpace_UserCallBack (getCapitalBarracksSpaceCallBack);
+								RemoteServices.Instance.set_GetCapitalBarracksSpace_UserCallBack (new RemoteServices.GetCapitalBarracksSpace_UserCallBack (getCapitalBarracksSpaceCallBack));
 								RemoteServices.Instance.GetCapitalBarracksSpace (m_sourceVillageID, m_targetVillageID);
 						} else if (toVassal) {
-								RemoteServices.Instance.GetVassalArmyInfo_UserCallBack = new RemoteServices.GetVassalArmyInfo_UserCallBack (getVassalArmyInfoCallback);
+								RemoteServices.Instance.set_GetVassalArmyInfo_UserCallBack (new RemoteServices.GetVassalArmyInfo_UserCallBack (getVassalArmyInfoCallback));
 								RemoteServices.Instance.GetVassalArmyInfo (m_targetVillageID, 0, -1);
 						}
 				}
@@ -328,13 +328,13 @@ namespace KingdomsUnity.Interface.Screens
 								// cannot send the troops twice.
 								confirmButton.Enabled = false;
 								if (toCapital) {
-										RemoteServices.Instance.SendTroopsToCapital_UserCallBack = new RemoteServices.SendTroopsToCapital_UserCallBack (sendTroopsToCapitalCallback);
+										RemoteServices.Instance.set_SendTroopsToCapital_UserCallBack (new RemoteServices.SendTroopsToCapital_UserCallBack (sendTroopsToCapitalCallback));
 										RemoteServices.Instance.SendTroopsToCapital (m_sourceVillageID, m_targetVillageID, peasantsBar.Value, archersBar.Value, pikemenBar.Value, swordsmenBar.Value, catapultsBar == null ? 0 : catapultsBar.Value);
 								} else if (toVassal) {
-										RemoteServices.Instance.SendTroopsToVassal_UserCallBack = new RemoteServices.SendTroopsToVassal_UserCallBack (sendTroopsToVassalCallback);
+										RemoteServices.Instance.set_SendTroopsToVassal_UserCallBack (new RemoteServices.SendTroopsToVassal_UserCallBack (sendTroopsToVassalCallback));
 										RemoteServices.Instance.SendTroopsToVassal (m_sourceVillageID, m_targetVillageID, peasantsBar.Value, archersBar.Value, pikemenBar.Value, swordsmenBar.Value, catapultsBar == null ? 0 : catapultsBar.Value);
 								} else {
-										RemoteServices.Instance.SendReinforcements_UserCallBack = new RemoteServices.SendReinforcements_UserCallBack (sendReinforcementsCallback);
+										RemoteServices.Instance.set_SendReinforcements_UserCallBack (new RemoteServices.SendReinforcements_UserCallBack (sendReinforcementsCallback));
 										RemoteServices.Instance.SendReinforcements (m_sourceVillageID, m_targetVillageID, peasantsBar.Value, archersBar.Value, pikemenBar.Value, swordsmenBar.Value, catapultsBar == null ? 0 : catapultsBar.Value);
 								}
 						} 

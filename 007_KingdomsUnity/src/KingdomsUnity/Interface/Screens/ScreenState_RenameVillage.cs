@@ -4,7 +4,7 @@ using Kingdoms;
 using UnityEngine;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {
@@ -85,7 +85,7 @@ namespace KingdomsUnity.Interface.Screens
 			    InterfaceMgr.Instance.OwnSelectedVillage >= 0)
 			{
 				// The callback must be set before the request so the reply reaches this screen.
-				RemoteServices.Instance.VillageRename_UserCallBack = testCallback;
+				RemoteServices.Instance.set_VillageRename_UserCallBack(testCallback);
 				RemoteServices.Instance.VillageRename(InterfaceMgr.Instance.OwnSelectedVillage, textfield.Text);
 			}
 		}

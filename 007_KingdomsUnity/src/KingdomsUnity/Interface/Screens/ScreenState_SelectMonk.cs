@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Kingdoms;
-using Kingdoms.WorldMap;
-using Kingdoms.CustomSelfDrawPanel.CSDControl;
+using static Kingdoms.WorldMap;
 using CommonTypes;
 using DXGraphics;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -48,7 +48,7 @@ namespace KingdomsUnity.Interface.Screens
             this.sourceVillageID = sourceVillageID;
             this.targetVillageID = targetVillageID;
             this.tradeMode = tradeMode;
-            this.resource_FromBuildingType = TradeMenuHelper.getBuildingFromResource(resource);
+            this.resource_FromBuildingType = TradeMenuHelper.GetBuildingFromResource(resource);
         }
 
         public override void EnterState(TouchInterfacePanel panel)

@@ -4,10 +4,10 @@ using UnityEngine;
 
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.GameWorld;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.StockExchangePanel;
+using static Kingdoms.StockExchangePanel;
 
 namespace KingdomsUnity.Interface.Screens
 {
@@ -20,7 +20,7 @@ namespace KingdomsUnity.Interface.Screens
 		private int numToSend;
 		private int maxMerchants;
 		private int from, to;
-		private int currentResource = CommonTypes.ResourceTypes.WOOD;
+		private int currentResource = Kingdoms.ResourceTypes.WOOD;
 		/// <summary>
 		/// Default until update() reads the real carrying level for the selected resource.
 		/// </summary>
@@ -43,7 +43,7 @@ namespace KingdomsUnity.Interface.Screens
 		{
 			panel.popupBgd.Visible = true;
 			ignoreDXInput = true;
-			Kingdoms.RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+			Kingdoms.RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
 			// The popup is only built once this request returns, so layout and goButton are null
 			// until then.
 			Kingdoms.RemoteServices.Instance.GetStockExchangeData(to, true);
@@ -97,7 +97,7 @@ namespace KingdomsUnity.Interface.Screens
 
 		private int getAmountHere()
 		{
-			int res = Kingdoms.VillageMap.getResourceProducedByBuildingType(currentResource);
+			GameResource res = Kingdoms.VillageMap.getResourceProducedByBuildingType(currentResource);
 
 			ResourceTracker tracker = ResourceTracker.Create(res);
 			tracker.Update();

@@ -61,10 +61,7 @@ namespace KingdomsUnity.Interface.Screens
 				return 0;
 			}
 		}
-		/// <summary>
-		/// The comparer used is SendMonkPanel's, not the nested class declared above.
-		/// </summary>
-		private SendMonkPanel.ParishMemberComparer parishMemberComparer = new SendMonkPanel.ParishMemberComparer();
+		private ParishMemberComparer parishMemberComparer = new ParishMemberComparer();
 		private List<ParishMember> parishMembers;
 
 		private bool isCapital;

@@ -102,7 +102,7 @@ namespace KingdomsUnity.Interface.Screens
             if (returnData.Success)
             {
                 GameEngine.Instance.FTUEAdvisors.OnScoutsSent(to);
-                GameEngine.Instance.World.doGetArmyData(new CommonTypes.ArmyReturnData[] { returnData.armyData });
+                GameEngine.Instance.World.doGetArmyData(new CommonTypes.ArmyReturnData[] { returnData.armyData }, null, false);
                 GameEngine.Instance.World.addExistingArmy(returnData.armyData.armyID);
                 
                 if (returnData.cardData != null)

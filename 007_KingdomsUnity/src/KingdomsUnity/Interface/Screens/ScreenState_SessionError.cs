@@ -1,18 +1,12 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.Advertising;
-using Kingdoms.UnityWrapper;
-using Kingdoms.Unity.FileManagement;
-using KingdomsUnity.Assets;
-using Kingdoms.Unity.Logging;
 using Kingdoms;
 using AssetLoading;
-using Kingdoms.Interface.Screens.ScreenStates.Login;
 using KingdomsUnity.Interface.Screens.ScreenStates.Login;
 
 namespace KingdomsUnity.Interface.Screens

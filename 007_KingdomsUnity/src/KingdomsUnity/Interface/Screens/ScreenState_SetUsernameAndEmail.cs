@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;

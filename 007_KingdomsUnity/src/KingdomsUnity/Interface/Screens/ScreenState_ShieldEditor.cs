@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using Stronghold.AuthClient;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;

@@ -1,7 +1,7 @@
 using KingdomsUnity.GameWorld;
 using KingdomsUnity.Interface.TouchUIComponents;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens
 {
@@ -23,7 +23,7 @@ namespace KingdomsUnity.Interface.Screens
 		{
 			panel.popupBgd.Visible = true;
 			enableDockedMenu(panel.tradeMenu, true);
-			panel.tradeMenu.InitTransferMode(sourceVillageID, targetVillageID, TradeCategory.Stockpile);
+			panel.tradeMenu.InitMenu(sourceVillageID, targetVillageID, true);
 		}
 
 		public override void ExitState(TouchInterfacePanel panel)

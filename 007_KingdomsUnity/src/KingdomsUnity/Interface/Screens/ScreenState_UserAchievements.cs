@@ -1,6 +1,6 @@
 using Kingdoms;
-using Kingdoms.WorldMap;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.WorldMap;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 
 namespace KingdomsUnity.Interface.Screens

@@ -1,4 +1,4 @@
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 
 namespace KingdomsUnity.Interface.Screens
 {

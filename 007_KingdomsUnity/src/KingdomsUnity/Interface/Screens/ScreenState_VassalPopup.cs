@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -1,5 +1,4 @@
 using CommonTypes;
-using SharedCommonTypes;
 using AssetLoading;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;

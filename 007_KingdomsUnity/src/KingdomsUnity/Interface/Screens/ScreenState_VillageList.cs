@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 using AssetLoading;
-using Kingdoms.Sound;
-using Kingdoms.UnityWrapper;
 using KingdomsUnity.Interface.Screens.ScreenStates.World;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
-using Kingdoms.Cards;
-using Kingdoms.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 
 namespace KingdomsUnity.Interface.Screens

@@ -133,13 +133,13 @@ namespace KingdomsUnity.Interface.Screens
             // The selected village's parent becomes the capital shown by
             // ScreenState_CapitalNormal.
             int countryOfCapital = GameEngine.Instance.World.getVillageParent(InterfaceMgr.Instance.OwnSelectedVillage);
-            TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
 
             panel.ChangeState(new ScreenState_CapitalNormal(InterfaceMgr.Instance.ChildVillageID, countryOfCapital));
 		}
 		private void openVillageSettings()
 		{
-			TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+			TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
 			
 			panel.ChangeStateReversible(new ScreenState_VillageSettings());
 		}

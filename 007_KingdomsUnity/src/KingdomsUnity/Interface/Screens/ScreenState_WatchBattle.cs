@@ -3,7 +3,7 @@ using UnityEngine;
 using AssetLoading;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using Kingdoms.Unity.Game;
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Kingdoms;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using CommonTypes;
 

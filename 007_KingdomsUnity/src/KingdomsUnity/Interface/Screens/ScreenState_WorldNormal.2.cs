@@ -4,19 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Kingdoms;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms.Unity.Helper;
 using System.Drawing;
 using System.Windows.Forms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.Chat;
 using CommonTypes;
-using KingdomsUnity.Utility;
-using KingdomsUnity.Sound;
-using Kingdoms.BattleSimulator;
-using Kingdoms.Events;
 using KingdomsUnity.Interface.Screens.ScreenStates;
-using KingdomsUnity.Interface.Screens.ScreenStates.Performer;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using FontStyle = System.Drawing.FontStyle;
 
@@ -340,7 +334,7 @@ namespace KingdomsUnity.Interface.Screens
                 m_houseImg.Image = GFXLibrary.TouchHouseIcon(houseData.houseID);
                 // The icon is a square at 90% of the row height, centred vertically by the next
                 // line.
-                m_houseImg.Size = new Size(size.Height, size.Height)*0.9f;
+                m_houseImg.Size = new Size((int)(size.Height * 0.9f), (int)(size.Height * 0.9f));
                 m_houseImg.Y = size.Height / 2 - m_houseImg.Height / 2;
                 addControl(m_houseImg);
 

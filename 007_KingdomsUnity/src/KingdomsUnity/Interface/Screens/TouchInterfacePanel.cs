@@ -18,10 +18,8 @@ using KingdomsUnity.Interface.TouchUIComponents.InGameOverlays;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Messaging;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Other;
-using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Attacks;
 
 using KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus;
-using KingdomsUnity.Interface.TouchUIComponents.TileMenus;
 using KingdomsUnity.Interface.TouchUIComponents.Popovers;
 
 namespace KingdomsUnity.Interface.Screens
@@ -104,7 +102,7 @@ namespace KingdomsUnity.Interface.Screens
         internal LeaderboardsTileMenu leaderboardOverview;
         internal PremiumControlsMenu premiumMenu;
         internal ConvertVillageTileMenu convertVillageMenu;
-        internal TradeTileMenu tradeMenu;
+        internal TradeMenu tradeMenu;
         internal VillageOverviewTileMenu villageOverviewMenu;
         internal MapFilterListMenu mapFilterMenu;
         internal UserAchievements userAchievementsMenu;
@@ -120,13 +118,37 @@ namespace KingdomsUnity.Interface.Screens
         internal FactionListMenu factionInvitesMenu;
         internal SinglePackRevealPanel singlePackRevealPanel;
         internal AdvisorMenu advisorMenu;
+        internal Store_MainMenu storeMenu_MainMenu;
+        internal Store_BuyCrownsMenu storeMenu_BuyCrowns;
+        internal Store_BuyPacksMenu storeMenu_BuyPacks;
+        internal Store_OpenPacksMenu storeMenu_OpenPacks;
+        internal Store_PremiumTokens storeMenu_PremiumTokens;
+        internal Store_VeteranMenu storeMenu_VeteranLevels;
+        internal Store_ViewPremiumOffer storeMenu_ViewPremiumOffer;
+        internal MailboxMenu mailboxMenu;
+        internal ViewThreadMenu viewThreadMenu;
+        internal ManageMailUsersMenu manageMailUsersMenu;
+        internal AttachmentsListMenu attachmentMenu;
+        internal ContestMenu contestMenu;
+        internal ContestHistoryMenu contestHistoryMenu;
+        internal TouchMilestoneMenu milestonesMenu;
+        internal ShieldEditorMenu shieldEditorMenu;
+        internal SelectTradeTargetMenu selectTradeTargetMenu;
+        internal ManageDiplomacyMenu manageDiplomacyMenu;
+        internal FactionMembersMenu factionMembersMenu;
+        internal FindRoyalTowersMenu findRoyalTowersMenu;
+
+        /// <summary>
+        /// Pixels kept clear at each side of screens with a notch; none on this screen.
+        /// </summary>
+        public static int Safe_xOffset = 0;
 
         internal TouchSmallButton researchButton;
         internal TouchSmallButton rankupButton;
         internal TouchSmallButton gloryButton;
         internal TouchSmallButton filterButton;
 
-        internal GloryHousesTileMenu politicsMenu;
+        internal PoliticsMenu politicsMenu;
         internal FactionsTileMenu factionsMenu;
         internal MembersTileMenu membersMenu;
         internal HouseApplicationMenu houseapplicationsMenu;
@@ -580,8 +602,7 @@ namespace KingdomsUnity.Interface.Screens
             userQuestsCompleted.Visible = false;
             addControl(userQuestsCompleted);
 
-            tradeMenu = new TradeTileMenu();
-            tradeMenu.Size = new Size(Screen.width, 430 * UIScale);
+            tradeMenu = new TradeMenu(maxMenuWidth());
             tradeMenu.Visible = false;
             addControl(tradeMenu);
 
@@ -594,6 +615,71 @@ namespace KingdomsUnity.Interface.Screens
             mapFilterMenu.Size = new Size(600 * UIScale, Screen.height);
             mapFilterMenu.Visible = false;
             addControl(mapFilterMenu);
+
+            storeMenu_MainMenu = new Store_MainMenu();
+            storeMenu_MainMenu.Visible = false;
+            addControl(storeMenu_MainMenu);
+
+            storeMenu_BuyCrowns = new Store_BuyCrownsMenu();
+            storeMenu_BuyCrowns.Visible = false;
+            addControl(storeMenu_BuyCrowns);
+
+            storeMenu_BuyPacks = new Store_BuyPacksMenu();
+            storeMenu_BuyPacks.Visible = false;
+            addControl(storeMenu_BuyPacks);
+
+            storeMenu_OpenPacks = new Store_OpenPacksMenu();
+            storeMenu_OpenPacks.Visible = false;
+            addControl(storeMenu_OpenPacks);
+
+            storeMenu_PremiumTokens = new Store_PremiumTokens();
+            storeMenu_PremiumTokens.Visible = false;
+            addControl(storeMenu_PremiumTokens);
+
+            storeMenu_VeteranLevels = new Store_VeteranMenu();
+            storeMenu_VeteranLevels.Visible = false;
+            addControl(storeMenu_VeteranLevels);
+
+            storeMenu_ViewPremiumOffer = new Store_ViewPremiumOffer();
+            storeMenu_ViewPremiumOffer.Visible = false;
+            addControl(storeMenu_ViewPremiumOffer);
+
+            mailboxMenu = new MailboxMenu(maxMenuWidth());
+            mailboxMenu.Visible = false;
+            addControl(mailboxMenu);
+
+            viewThreadMenu = new ViewThreadMenu();
+            viewThreadMenu.Size = new Size(maxMenuWidth(), Screen.height);
+            viewThreadMenu.Visible = false;
+            addControl(viewThreadMenu);
+
+            manageMailUsersMenu = new ManageMailUsersMenu();
+            manageMailUsersMenu.Size = new Size(maxMenuWidth(), Screen.height);
+            manageMailUsersMenu.Visible = false;
+            addControl(manageMailUsersMenu);
+
+            attachmentMenu = new AttachmentsListMenu();
+            attachmentMenu.Size = new Size(600 * UIScale, Screen.height);
+            attachmentMenu.Visible = false;
+            addControl(attachmentMenu);
+
+            contestMenu = new ContestMenu(maxMenuWidth());
+            contestMenu.Visible = false;
+            addControl(contestMenu);
+
+            contestHistoryMenu = new ContestHistoryMenu();
+            contestHistoryMenu.Size = new Size(600 * UIScale, Screen.height);
+            contestHistoryMenu.Visible = false;
+            addControl(contestHistoryMenu);
+
+            shieldEditorMenu = new ShieldEditorMenu(maxMenuWidth());
+            shieldEditorMenu.Visible = false;
+            addControl(shieldEditorMenu);
+
+            milestonesMenu = new TouchMilestoneMenu();
+            milestonesMenu.Size = new Size(600 * UIScale, Screen.height);
+            milestonesMenu.Visible = false;
+            addControl(milestonesMenu);
         }
 
         private void addWorldMapUI()
@@ -628,9 +714,7 @@ namespace KingdomsUnity.Interface.Screens
             currentAgeIndicator.Visible = false;
             addControl(currentAgeIndicator);
 
-			politicsMenu = new GloryHousesTileMenu();
-			politicsMenu.Size = new Size(Screen.width, 430 * UIScale);
-			politicsMenu.Position = new Point(0, Screen.height - (430 * UIScale));
+			politicsMenu = new PoliticsMenu(maxMenuWidth());
             politicsMenu.Visible = false;
             addControl(politicsMenu);
 
@@ -716,6 +800,25 @@ namespace KingdomsUnity.Interface.Screens
 			buyVillageMenu.Position = new Point(0, Screen.height - buyVillageMenu.Height);
 			buyVillageMenu.Visible = false;
 			addControl(buyVillageMenu);
+
+            selectTradeTargetMenu = new SelectTradeTargetMenu(600 * UIScale);
+            selectTradeTargetMenu.Visible = false;
+            addControl(selectTradeTargetMenu);
+
+            manageDiplomacyMenu = new ManageDiplomacyMenu();
+            manageDiplomacyMenu.Size = new Size(600 * UIScale, Screen.height);
+            manageDiplomacyMenu.Visible = false;
+            addControl(manageDiplomacyMenu);
+
+            factionMembersMenu = new FactionMembersMenu();
+            factionMembersMenu.Size = new Size(Screen.width, 430 * UIScale);
+            factionMembersMenu.Position = new Point(0, Screen.height - (430 * UIScale));
+            factionMembersMenu.Visible = false;
+            addControl(factionMembersMenu);
+
+            findRoyalTowersMenu = new FindRoyalTowersMenu(600 * UIScale);
+            findRoyalTowersMenu.Visible = false;
+            addControl(findRoyalTowersMenu);
         }
 
         private void addVillageUI()

@@ -148,7 +148,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
                 if (m_State.Won) {
                     CSDImage present = new CSDImage();
                     present.Image = AdventPresent;
-                    present.Size = present.Size * InterfaceMgr.UIScale / 3;
+                    present.Size = new Size(present.Width * InterfaceMgr.UIScale / 3, present.Height * InterfaceMgr.UIScale / 3);
                     present.Position = new Point(animDoor.X + animDoor.Width / 2 - present.Width / 2, animDoor.Y + animDoor.Height / 2 - present.Height / 2);
                     buttonMount.addControl(present);
                 }
@@ -242,7 +242,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
 
             addControl(prize);
 
-            EaseController fadeBG = new EaseColorTo(EaseController.EaseEquation.QUAD, EaseController.EaseDirection.IN, EaseController.EaseLoop.NONE, 1.0f, ARGBColors.Transparent, true);
+            EaseController fadeBG = new EaseColorTo(EaseController.EaseEquation.QUAD, EaseController.EaseDirection.IN, EaseController.EaseLoop.NONE, 1.0f, ARGBColors.Transparent);
             background.SetEasingController(fadeBG);
         }
 

@@ -21,7 +21,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			
 			public AttachmentChip(CommonTypes.MailLink link)
 			{
-				if (link.linkType==CommonTypes.MapEnums.MailLinkType.PLAYER)
+				if (link.linkType==CommonTypes.MailLink.LINKTYPE_Player)
 				{
 					icon.Image=Kingdoms.GFXLibrary.TouchPlayer;
 				}
@@ -102,14 +102,14 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				{
 					switch (link.linkType)
 					{
-						case CommonTypes.MapEnums.MailLinkType.PLAYER :
+						case CommonTypes.MailLink.LINKTYPE_Player :
 							// The callback is registered before the request. The reply arrives
 							// later in getUserIDFromNameCallback.
 							RemoteServices.Instance.set_GetUserIDFromName_UserCallBack(getUserIDFromNameCallback);
 							RemoteServices.Instance.GetUserIDFromName(link.objectName);
 							break;
 						
-						case CommonTypes.MapEnums.MailLinkType.VILLAGE:
+						case CommonTypes.MailLink.LINKTYPE_Village:
 							targPoint=GameEngine.Instance.World.getVillageLocation(link.objectID);
 							if (targPoint.X!=-1)
 							{
@@ -128,7 +128,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 							}
 							break;
 						
-						case CommonTypes.MapEnums.MailLinkType.PARISH:
+						case CommonTypes.MailLink.LINKTYPE_Region:
 							// A result of -1 means the parish has no capital. That case alerts and
 							// stops.
 							int capitalID=GameEngine.Instance.World.getParishCapital(link.objectID);

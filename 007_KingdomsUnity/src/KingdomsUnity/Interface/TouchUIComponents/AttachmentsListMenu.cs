@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -48,7 +48,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                         break;
 	            }
 
-                TouchSideMenuComponent item = addNavItem(icon, name, openAttachment);
+                VerticalMenus.SideNavItem item = addNavItem(icon, name, openAttachment);
                 // The link is stored on the item because the shared click handler reads it back
                 // from the clicked control.
                 item.dataObject = attachment;

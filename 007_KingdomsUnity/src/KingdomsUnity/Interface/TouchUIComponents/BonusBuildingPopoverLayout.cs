@@ -2,7 +2,7 @@ using System.Drawing;
 using Kingdoms;
 using AssetLoading;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

@@ -2,7 +2,6 @@ using Kingdoms;
 
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Interface.Screens.PopupViews;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

@@ -2,7 +2,6 @@ using Kingdoms;
 using KingdomsUnity.UnityHelpers;
 using UnityEngine;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using KingdomsUnity.Interface.Screens.PopupViews;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

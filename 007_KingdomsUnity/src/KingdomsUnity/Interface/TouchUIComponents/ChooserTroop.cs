@@ -1,6 +1,7 @@
 using AssetLoading;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using Kingdoms;
+using static Kingdoms.CustomSelfDrawPanel;
 using System;
 using System.Drawing;
 using System.Linq;

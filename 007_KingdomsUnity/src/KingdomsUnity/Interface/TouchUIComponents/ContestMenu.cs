@@ -3,10 +3,11 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using FontStyle = System.Drawing.FontStyle;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -175,13 +176,13 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			CSDImage img = new CSDImage();
 			img.Image = GFXLibrary.TouchTrumpet; // Image left
-			img.Size = new System.Drawing.Size((int)titlePanel.Height, (int)titlePanel.Height) * 0.8f;
+			img.Size = new System.Drawing.Size((int)(titlePanel.Height * 0.8f), (int)(titlePanel.Height * 0.8f));
 			titlePanel.addControl(img);
 			img.centerVertically(InterfaceMgr.padding);
 
 			img = new CSDImage();
 			img.Image = GFXLibrary.TouchTrumpet; // Image right
-			img.Size = new System.Drawing.Size((int)titlePanel.Height, (int)titlePanel.Height) * 0.8f;
+			img.Size = new System.Drawing.Size((int)(titlePanel.Height * 0.8f), (int)(titlePanel.Height * 0.8f));
 			img.flip180 = true;
 			titlePanel.addControl(img);
 			img.centerVertically(titlePanel.Rectangle.Right - img.Width - InterfaceMgr.padding);
@@ -265,7 +266,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			leftTierBtn = new TouchSmallButton(GFXLibrary.TouchArrowLeft);
 			leftTierBtn.SetColor(AssetLoader.styleManager.ButtonNormalColor());
-			leftTierBtn.Size *= 0.9f;
+			leftTierBtn.Size = new Size((int)(leftTierBtn.Width * 0.9f), (int)(leftTierBtn.Height * 0.9f));
 			leftTierBtn.setClickDelegate(decreaseTier);
 			leftTierBtn.SetIconOnly();
 			leaderboard_HeaderBgd.addControl(leftTierBtn);
@@ -273,7 +274,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			rightTierBtn = new TouchSmallButton(GFXLibrary.TouchArrowRight);
 			rightTierBtn.SetColor(AssetLoader.styleManager.ButtonNormalColor());
-			rightTierBtn.Size *= 0.9f;
+			rightTierBtn.Size = new Size((int)(rightTierBtn.Width * 0.9f), (int)(rightTierBtn.Height * 0.9f));
 			rightTierBtn.setClickDelegate(increaseTier);
 			rightTierBtn.SetIconOnly();
 			leaderboard_HeaderBgd.addControl(rightTierBtn);

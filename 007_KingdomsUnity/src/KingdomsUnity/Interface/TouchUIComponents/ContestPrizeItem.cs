@@ -1,7 +1,7 @@
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using Stronghold.AuthClient;
 using KingdomsUnity.Interface.Screens.ScreenStates;
@@ -38,7 +38,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
 			image.Image = userCanWin ? GFXLibrary.TouchFilledCircle : GFXLibrary.TouchEmptyCircle;
 			// The indicator is a square 30% of the item height, e.g. 100 high gives a 30 by 30
 			// circle.
-			image.Size = new Size(Height, Height) * 0.3f;
+			image.Size = new Size((int)(Height * 0.3f), (int)(Height * 0.3f));
 			image.Position = new Point(InterfaceMgr.border * 2, InterfaceMgr.border * 2);
 			addControl(image);
 

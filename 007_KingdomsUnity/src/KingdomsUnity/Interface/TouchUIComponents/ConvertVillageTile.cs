@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.Equipment;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
-using KingdomsUnity.Interface.Screens.ScreenStates.General.CommanderProperties;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.UnityHelpers;
 using CommonTypes;
 
 using AssetLoading;
-using Color = CommonTypes.Color;
 
 
 namespace KingdomsUnity.Interface.TouchUIComponents

@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using System.Collections.Generic;
 using AssetLoading;

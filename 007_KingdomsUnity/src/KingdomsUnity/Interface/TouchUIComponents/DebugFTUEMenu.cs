@@ -4,6 +4,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms.Unity.Helper;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.GameWorld.TouchFTUE;
+using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 
 
 

@@ -1,4 +1,4 @@
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using Kingdoms;
 using AssetLoading;

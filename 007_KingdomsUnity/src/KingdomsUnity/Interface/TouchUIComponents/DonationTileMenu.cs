@@ -65,7 +65,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             // The callback is assigned before the request is issued, so it is in place when the
             // reply arrives.
-            RemoteServices.Instance.GetVillageInfoForDonateCapitalGoods_UserCallBack = GetVillageInfoForDonateCapitalGoods_callback;
+            RemoteServices.Instance.set_GetVillageInfoForDonateCapitalGoods_UserCallBack(GetVillageInfoForDonateCapitalGoods_callback);
             RemoteServices.Instance.GetVillageInfoForDonateCapitalGoods(m_village.VillageID, m_building.buildingType);
         }
 
@@ -301,6 +301,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
                         // A button offering 0 is shown but cannot be pressed.
                         buttonDonate.Enabled = send > 0;
+
+                        // Any other amount is chosen in the amount popup.
+                        tile2.addGenericButton(SK.Text("CapitalDonate_Donate", "Donate") + "...", delegate() { InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new Screens.ScreenStates.General.ScreenState_DonateAmountPopup(resourceType, resourceDonationLevel, currentLevel, resourcelevelNeeded, this)); });
 
                         montens.Add(tile2);
                     }
@@ -812,7 +815,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         /// </summary>
         /// <param name="resourceType">Type of resource being send.</param>
         /// <param name="amount">The amount that should be send.</param>
-        private void btnDonate_Click(int resourceType, int amount)
+        public void btnDonate_Click(int resourceType, int amount)
         {
             // The donor is the selected child village, and m_village is the capital that receives
             // the goods.
@@ -826,7 +829,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 {
                     if (villageID >= 0)
                     {
-                        RemoteServices.Instance.DonateCapitalGoods_UserCallBack = DonateCapitalGoodsCallback;
+                        RemoteServices.Instance.set_DonateCapitalGoods_UserCallBack(DonateCapitalGoodsCallback);
                         RemoteServices.Instance.DonateCapitalGoods(m_village.VillageID, villageID, resourceType, amount, m_building.buildingType, m_building.buildingID);
                     }
                 }

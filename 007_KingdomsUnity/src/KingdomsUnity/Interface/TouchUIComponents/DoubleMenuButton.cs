@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using UnityImage = Kingdoms.UnityImage;
 

@@ -85,7 +85,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			addControl(m_ColourButtonContainer);
 
 
-			m_ColourPicker.Size = InterfaceMgr.minButtonSize * 4 + new System.Drawing.Size(InterfaceMgr.border, InterfaceMgr.border) * 5;
+			m_ColourPicker.Size = new System.Drawing.Size(InterfaceMgr.minButtonSize.Width * 4, InterfaceMgr.minButtonSize.Height * 4) + new System.Drawing.Size(InterfaceMgr.border * 5, InterfaceMgr.border * 5);
 			int counter = 0;
 			for (int i = 0; i < ShieldPalette.colours.Length; i++)
 			{
@@ -97,7 +97,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				TouchSmallButton tempBtn = new TouchSmallButton(GFXLibrary.TouchFilledCircle,OnColourSelected);
 				tempBtn.SetIconOnly();
 				tempBtn.SetFlatIconColors(ShieldPalette.colours[i], AssetLoader.styleManager.ButtonNormalColor());
-				tempBtn.Position = new System.Drawing.Point(InterfaceMgr.border, InterfaceMgr.border) + new System.Drawing.Point((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (itemForPageIdx % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * lineId);
+				tempBtn.Position = new System.Drawing.Point(InterfaceMgr.border, InterfaceMgr.border) + new System.Drawing.Size((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (itemForPageIdx % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * lineId);
 				// Data holds the palette index that OnColourSelected writes into the element.
 				tempBtn.Data = i;
 				m_ColourPicker.AddItem(tempBtn, pageid);
@@ -262,7 +262,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			addControl(m_undoBtn);
 
 			m_nudgeLeftBtn = new TouchSmallButton(GFXLibrary.TouchArrowLeft, delegate() { OnNudge(new UnityEngine.Vector2(-2, 0)); });
-			m_nudgeLeftBtn.Size *= 0.75f;
+			m_nudgeLeftBtn.Size = new System.Drawing.Size((int)(m_nudgeLeftBtn.Width * 0.75f), (int)(m_nudgeLeftBtn.Height * 0.75f));
 			m_nudgeLeftBtn.RefreshSize();
 			m_nudgeLeftBtn.SetIconOnly();
 			m_nudgeLeftBtn.SetIconRatio(0.6f);
@@ -270,7 +270,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_nudgeLeftBtn);
 
 			m_nudgeUpBtn = new TouchSmallButton(GFXLibrary.TouchArrowUp, delegate() { OnNudge(new UnityEngine.Vector2(0, -2)); });
-			m_nudgeUpBtn.Size *= 0.75f;
+			m_nudgeUpBtn.Size = new System.Drawing.Size((int)(m_nudgeUpBtn.Width * 0.75f), (int)(m_nudgeUpBtn.Height * 0.75f));
 			m_nudgeUpBtn.RefreshSize();
 			m_nudgeUpBtn.SetIconOnly();
 			m_nudgeUpBtn.SetIconRatio(0.6f);
@@ -278,7 +278,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_nudgeUpBtn);
 
 			m_nudgeDownBtn = new TouchSmallButton(GFXLibrary.TouchArrowDown, delegate() { OnNudge(new UnityEngine.Vector2(0, 2)); });
-			m_nudgeDownBtn.Size *= 0.75f;
+			m_nudgeDownBtn.Size = new System.Drawing.Size((int)(m_nudgeDownBtn.Width * 0.75f), (int)(m_nudgeDownBtn.Height * 0.75f));
 			m_nudgeDownBtn.RefreshSize();
 			m_nudgeDownBtn.SetIconOnly();
 			m_nudgeDownBtn.SetIconRatio(0.6f);
@@ -286,7 +286,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_nudgeDownBtn);
 
 			m_nudgeRightBtn = new TouchSmallButton(GFXLibrary.TouchArrowRight, delegate() { OnNudge(new UnityEngine.Vector2(2, 0)); });
-			m_nudgeRightBtn.Size *= 0.75f;
+			m_nudgeRightBtn.Size = new System.Drawing.Size((int)(m_nudgeRightBtn.Width * 0.75f), (int)(m_nudgeRightBtn.Height * 0.75f));
 			m_nudgeRightBtn.RefreshSize();
 			m_nudgeRightBtn.SetIconOnly();
 			m_nudgeRightBtn.SetIconRatio(0.6f);
@@ -294,7 +294,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_nudgeRightBtn);
 
 			m_rotateRightBtn = new TouchSmallButton(GFXLibrary.TouchCircleArrow, OnRotateRight);
-			m_rotateRightBtn.Size *= 0.85f;
+			m_rotateRightBtn.Size = new System.Drawing.Size((int)(m_rotateRightBtn.Width * 0.85f), (int)(m_rotateRightBtn.Height * 0.85f));
 			m_rotateRightBtn.RefreshSize();
 			m_rotateRightBtn.SetIconOnly();
 			m_rotateRightBtn.SetIconRatio(0.7f);
@@ -302,7 +302,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_rotateRightBtn);
 
 			m_rotateLeftBtn = new TouchSmallButton(GFXLibrary.TouchCircleArrow, OnRotateLeft);
-			m_rotateLeftBtn.Size *= 0.85f;
+			m_rotateLeftBtn.Size = new System.Drawing.Size((int)(m_rotateLeftBtn.Width * 0.85f), (int)(m_rotateLeftBtn.Height * 0.85f));
 			m_rotateLeftBtn.RefreshSize();
 			m_rotateLeftBtn.SetIconOnly();
 			m_rotateLeftBtn.SetIconRatio(0.7f);
@@ -311,7 +311,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_rotateLeftBtn);
 
 			m_scaleUpBtn = new TouchSmallButton(GFXLibrary.TouchPlus, OnScaleUp);
-			m_scaleUpBtn.Size *= 0.85f;
+			m_scaleUpBtn.Size = new System.Drawing.Size((int)(m_scaleUpBtn.Width * 0.85f), (int)(m_scaleUpBtn.Height * 0.85f));
 			m_scaleUpBtn.RefreshSize();
 			m_scaleUpBtn.SetIconOnly();
 			m_scaleUpBtn.SetIconRatio(0.7f);
@@ -319,7 +319,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_scaleUpBtn);
 
 			m_scaleDownBtn = new TouchSmallButton(GFXLibrary.TouchMinus, OnScaleDown);
-			m_scaleDownBtn.Size *= 0.85f;
+			m_scaleDownBtn.Size = new System.Drawing.Size((int)(m_scaleDownBtn.Width * 0.85f), (int)(m_scaleDownBtn.Height * 0.85f));
 			m_scaleDownBtn.RefreshSize();
 			m_scaleDownBtn.SetIconOnly();
 			m_scaleDownBtn.SetIconRatio(0.7f);
@@ -327,7 +327,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeControlContainer.addControl(m_scaleDownBtn);
 
 			m_flipBtn = new TouchSmallButton(GFXLibrary.TouchShield_MirrorCharge, OnFlip);
-			m_flipBtn.Size *= 0.85f;
+			m_flipBtn.Size = new System.Drawing.Size((int)(m_flipBtn.Width * 0.85f), (int)(m_flipBtn.Height * 0.85f));
 			m_flipBtn.RefreshSize();
 			m_flipBtn.SetIconOnly();
 			m_flipBtn.SetIconRatio(0.7f);
@@ -347,7 +347,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
 				m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			});
-			m_centerBtn.Size *= 0.85f;
+			m_centerBtn.Size = new System.Drawing.Size((int)(m_centerBtn.Width * 0.85f), (int)(m_centerBtn.Height * 0.85f));
 			m_centerBtn.RefreshSize();
 			m_centerBtn.SetIconOnly();
 			m_centerBtn.SetIconRatio(0.7f);
@@ -373,7 +373,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 					TouchSmallButton btn1 = new TouchSmallButton(GFXLibrary.TouchFilledCircle, ShowColourPicker);
 					btn1.SetFlatIconColors(ShieldPalette.colours[m_cBaseElement.colours[0]], AssetLoader.styleManager.ButtonNormalColor());
 					btn1.SetIconOnly();
-					btn1.Size *= 0.75f;
+					btn1.Size = new System.Drawing.Size((int)(btn1.Width * 0.75f), (int)(btn1.Height * 0.75f));
 					btn1.SetIconRatio(0.5f);
 					btn1.Data = 0;
 					btn1.Position = new System.Drawing.Point(InterfaceMgr.border, InterfaceMgr.border);
@@ -385,7 +385,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 							TouchSmallButton tempBtn = new TouchSmallButton(GFXLibrary.TouchFilledCircle, ShowColourPicker);
 							tempBtn.SetFlatIconColors(ShieldPalette.colours[element.colours[i]], AssetLoader.styleManager.ButtonNormalColor());
 							tempBtn.SetIconOnly();
-							tempBtn.Size *= 0.75f;
+							tempBtn.Size = new System.Drawing.Size((int)(tempBtn.Width * 0.75f), (int)(tempBtn.Height * 0.75f));
 							tempBtn.SetIconRatio(0.5f);
 							tempBtn.Data = i + 1;
 							// Field colour buttons continue the 3-wide grid after the base colour
@@ -409,7 +409,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 								TouchSmallButton tempBtn = new TouchSmallButton(GFXLibrary.TouchFilledCircle, ShowColourPicker);
 								tempBtn.SetFlatIconColors(ShieldPalette.colours[element.colours[indexer.Value[0]]], AssetLoader.styleManager.ButtonNormalColor());
 								tempBtn.SetIconOnly();
-								tempBtn.Size *= 0.75f;
+								tempBtn.Size = new System.Drawing.Size((int)(tempBtn.Width * 0.75f), (int)(tempBtn.Height * 0.75f));
 								tempBtn.SetIconRatio(0.5f);
 								// The button's Data is the first colour slot of this colour group,
 								// which OnColourSelected writes to.
@@ -1247,7 +1247,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 							return;
 						// The preview only moves the existing image by the screen offset from the
 						// anchor; the charge itself is not re-rendered until the drag ends.
-						m_DragRelativePoition = new System.Drawing.Point((int)Input.mousePosition.x, Screen.height - (int)Input.mousePosition.y) - m_DragAnchor;
+						m_DragRelativePoition = new System.Drawing.Point((int)Input.mousePosition.x, Screen.height - (int)Input.mousePosition.y) - (System.Drawing.Size)m_DragAnchor;
 						m_chargeImages[m_SelectedCharge].Position = m_DragRelativePoition;
 						m_ElementContainer.invalidate();
 						break;

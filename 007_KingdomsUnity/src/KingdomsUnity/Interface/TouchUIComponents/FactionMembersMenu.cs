@@ -4,7 +4,7 @@ using System.Linq;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents.MenuTiles;
 using KingdomsUnity.Interface.Screens;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using AssetLoading;
 using CommonTypes;
@@ -319,7 +319,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         {
             // Sends to the list built in PopulateMenu, which holds only accepted members other
             // than yourself.
-            InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new ScreenState_DraftMail(m_usernames.ToArray(), false));
+            InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new ScreenState_DraftMail(m_usernames.ToArray()));
         }
 
         private void toggleApplications()

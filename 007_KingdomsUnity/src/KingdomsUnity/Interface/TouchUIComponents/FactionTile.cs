@@ -2,7 +2,8 @@ using System.Drawing;
 using AssetLoading;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.InterfaceMgr;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.Screens;
 
@@ -64,7 +65,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             CSDFactionFlagImage flagImage = new CSDFactionFlagImage();
             flagImage.createFromFlagData(factionData.flagData);
-            flagImage.Size = flagImage.Size * InterfaceMgr.UIScale / 2;
+            flagImage.Size = new Size(flagImage.Width * InterfaceMgr.UIScale / 2, flagImage.Height * InterfaceMgr.UIScale / 2);
             flagImage.Position = new Point(m_frame.Width / 2 - flagImage.Width / 2, m_frame.Height / 2 - flagImage.Height / 2);
             flagImage.setClickDelegate(viewFactionMembers);
             m_frame.addControl(flagImage);

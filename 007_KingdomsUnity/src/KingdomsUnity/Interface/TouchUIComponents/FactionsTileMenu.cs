@@ -1,6 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using System;
 using System.Collections.Generic;
@@ -246,7 +246,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 CSDFactionFlagImage flag = new CSDFactionFlagImage();
                 flag.createFromFlagData(f.flagData);
                 // Half the scaled size, centred in the circle frame.
-                flag.Size = flag.Size * InterfaceMgr.UIScale / 2;
+                flag.Size = new System.Drawing.Size(flag.Width * InterfaceMgr.UIScale / 2, flag.Height * InterfaceMgr.UIScale / 2);
                 flag.Position = new System.Drawing.Point(v.Width / 2 - flag.Width / 2, v.Height / 2 - flag.Height / 2);
                 // The flag covers the page centre, so it needs the same click handler and Data to
                 // open the members.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using UnityEngine;
 using CommonTypes;
-using SharedCommonTypes;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.InterfaceMgr;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

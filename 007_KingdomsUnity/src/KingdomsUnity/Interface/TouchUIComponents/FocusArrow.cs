@@ -1,6 +1,6 @@
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {
@@ -45,7 +45,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             // Art is drawn at double resolution, so halve it before applying UI scale; e.g. a
             // 64x48 image at UIScale 2 gives 64x48.
-            Size = (Image.Size / 2) * InterfaceMgr.UIScale;
+            Size = new Size(Image.Size.Width / 2, Image.Size.Height / 2) * InterfaceMgr.UIScale;
             SetColor(AssetLoading.AssetLoader.styleManager.ButtonConfirmColor());
         }
 

@@ -4,7 +4,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;

@@ -7,10 +7,6 @@ using UnityEngine;
 using CommonTypes;
 using Kingdoms;
 using static Kingdoms.CustomSelfDrawPanel;
-using WelneVan.Drawing.Imaging;
-using Kingdoms.UnityHelpers;
-using Kingdoms.UnityHelpers.StylizedControls;
-using Kingdoms.Unity.Rendering;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.UnityHelpers;
 

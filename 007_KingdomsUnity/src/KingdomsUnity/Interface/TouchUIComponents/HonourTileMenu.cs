@@ -1,9 +1,6 @@
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.ControlHelpers;
-using Kingdoms.Unity.DataConnector;
-using Kingdoms.Unity.Helper.MultiResolution;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using System;

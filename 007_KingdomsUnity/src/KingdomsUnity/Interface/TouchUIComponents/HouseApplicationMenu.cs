@@ -7,9 +7,6 @@ using Kingdoms;
 using static Kingdoms.CustomSelfDrawPanel;
 
 using UnityEngine;
-using Kingdoms.UnityHelpers;
-using Kingdoms.UnityHelpers.StylizedControls;
-using Kingdoms.Unity.Rendering;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.Screens;
@@ -104,7 +101,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
                CSDFactionFlagImage flagImage = new CSDFactionFlagImage();
                flagImage.createFromFlagData(faction.flagData);
-               flagImage.Size = flagImage.Size * InterfaceMgr.UIScale / 2;
+               flagImage.Size = new Size(flagImage.Width * InterfaceMgr.UIScale / 2, flagImage.Height * InterfaceMgr.UIScale / 2);
                flagImage.Position = new Point(frame.Width / 2 - flagImage.Width / 2, frame.Height / 2 - flagImage.Height / 2);
 
                flagImage.setClickDelegate(openMembers);

@@ -1,7 +1,5 @@
 using Kingdoms;
 using UnityEngine;
-using CommonTypes.Network;
-using KingdomsUnity.Interface.Screens.PopUps;
 
 namespace KingdomsUnity.Interface.TouchUIComponents {
   class HouseLeaderboardTile : FactionLeaderboardTile {

@@ -98,7 +98,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     flag.createFromFlagData(house.flagData);
                     // The flag is scaled by the UI scale and then halved; integer division on the
                     // size drops any odd pixel.
-                    flag.Size = (flag.Size * InterfaceMgr.UIScale) / 2;
+                    flag.Size = new Size((flag.Width * InterfaceMgr.UIScale) / 2, (flag.Height * InterfaceMgr.UIScale) / 2);
 
                     flag.Position = new Point(control.Width / 2 - flag.Width / 2, control.Height / 2 - flag.Height / 2);
                     flag.setClickDelegate(openMembers);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using System.Drawing;
 using Kingdoms.Unity.Helper;

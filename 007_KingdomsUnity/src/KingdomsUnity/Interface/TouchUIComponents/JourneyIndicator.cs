@@ -1,7 +1,7 @@
 using System;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.World;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

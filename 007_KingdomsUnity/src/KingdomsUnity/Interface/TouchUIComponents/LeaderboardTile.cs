@@ -4,7 +4,6 @@ using CommonTypes;
 using Kingdoms;
 using UnityEngine;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Interface.Extensions;
 
 namespace KingdomsUnity.Interface.TouchUIComponents {
   /// <summary>

@@ -5,8 +5,7 @@ using System.Linq;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.GameData;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

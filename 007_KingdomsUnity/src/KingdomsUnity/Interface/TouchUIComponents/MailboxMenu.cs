@@ -7,7 +7,7 @@ using Kingdoms;
 using AssetLoading;
 
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
@@ -69,7 +69,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			SetRightMenuTitle (SK.Text("TOUCH_Z_Mails", "Mails"));
 			
 			createFolderBtn = new TouchSmallButton(GFXLibrary.TouchPlus);
-			createFolderBtn.Size *= 0.85f;
+			createFolderBtn.Size = new System.Drawing.Size((int)(createFolderBtn.Width * 0.85f), (int)(createFolderBtn.Height * 0.85f));
 			createFolderBtn.SetColor(Color.FromArgb(175, AssetLoader.styleManager.ButtonConfirmColor()));
 			createFolderBtn.setClickDelegate(delegate {
 				InterfaceMgr.Instance.GetTouchInterface ().ChangeStateNested (new ScreenState_CreateFolderPopup ());
@@ -80,7 +80,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			createFolderBtn.centerVertically (leftMenu_HeaderBgd.Rectangle.Right - createFolderBtn.Width - InterfaceMgr.padding);
 			
 			deleteFolderBtn = new TouchSmallButton(GFXLibrary.TouchDelete);
-			deleteFolderBtn.Size *= 0.85f;
+			deleteFolderBtn.Size = new System.Drawing.Size((int)(deleteFolderBtn.Width * 0.85f), (int)(deleteFolderBtn.Height * 0.85f));
 			deleteFolderBtn.SetColor(Color.FromArgb (225, AssetLoader.styleManager.ButtonCancelColor()));
 			deleteFolderBtn.Visible = false;
 			deleteFolderBtn.SetIconOnly();

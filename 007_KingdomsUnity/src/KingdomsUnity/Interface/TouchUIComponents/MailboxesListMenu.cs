@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using AssetLoading;
-using Kingdoms.GameData;
-using Kingdoms.Dynasty;
 using Kingdoms;
 using UnityEngine;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
-using CommonTypes.Backwards_Compatibility_Data_Structures;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using KingdomsUnity.Interface.TouchUIComponents.Utilities;
 using KingdomsUnity.Interface.Screens;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -117,7 +113,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             CSDControl clickedControl = CSDControl.StaticClickedControl;
             long folderID = clickedControl.DataL;
 
-            TouchUI ui = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface ui = InterfaceMgr.Instance.GetTouchInterface();
             ui.ChangeStateNested(new KingdomsUnity.Interface.Screens.ScreenStates.Menu.ScreenState_MailFolder(folderID));
         }
 
@@ -385,19 +381,19 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
         void forwardMail()
         {
-            TouchUI touchInterface = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface touchInterface = InterfaceMgr.Instance.GetTouchInterface();
             touchInterface.ChangeStateNested(new ScreenState_DraftMail(MailManager.MailType.FORWARD, threadID));
         }
 
         void replyToMail()
         {
-            TouchUI touchInterface = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface touchInterface = InterfaceMgr.Instance.GetTouchInterface();
             touchInterface.ChangeStateNested(new ScreenState_DraftMail(MailManager.MailType.REPLY, threadID));
         }
 
         void CreateNewDraftMail()
         {
-            TouchUI touchInterface = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface touchInterface = InterfaceMgr.Instance.GetTouchInterface();
             touchInterface.ChangeStateNested(new ScreenState_DraftMail());
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 

@@ -1,6 +1,6 @@
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents.Popovers;

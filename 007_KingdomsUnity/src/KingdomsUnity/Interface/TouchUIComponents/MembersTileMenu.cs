@@ -1,6 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.MenuTiles;
 using System;
 using System.Collections.Generic;
@@ -115,16 +115,16 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             this.clearTopRow();
             this.MenuContent.clearControls();
 
-            // getFactionMemberData sets this flag through the ref argument; the server is asked
+            // getFactionMemberData sets this flag through the out argument; the server is asked
             // for fresh data only while it stays false.
             bool getDataFromServer = false;
-            FactionMemberData[] playerData = GameEngine.Instance.World.getFactionMemberData(factionID, ref getDataFromServer);
+            FactionMemberData[] playerData = GameEngine.Instance.World.getFactionMemberData(factionID, out getDataFromServer);
 
             if (!getDataFromServer)
             {
                 // The callback is set before the request goes out so that the reply reaches this
                 // menu.
-                RemoteServices.Instance.GetViewFactionData_UserCallBack = getViewFactionDataCallback;
+                RemoteServices.Instance.set_GetViewFactionData_UserCallBack(getViewFactionDataCallback);
                 RemoteServices.Instance.GetViewFactionData(factionID);
             }
             

@@ -3,8 +3,6 @@ using Kingdoms;
 using StockExchangeInfo = Kingdoms.StockExchangePanel.StockExchangeInfo;
 using AssetLoading;
 using CommonTypes;
-using Kingdoms.helpers;
-using CommonTypes.ZipLib.Zip;
 using SK = CommonTypes.SK;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
 using CSDLabel = Kingdoms.CustomSelfDrawPanel.CSDLabel;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CastleSettings;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

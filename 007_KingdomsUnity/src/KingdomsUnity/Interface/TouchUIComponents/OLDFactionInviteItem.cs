@@ -1,6 +1,6 @@
 using System.Linq;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using CommonTypes;
 using AssetLoading;
@@ -53,7 +53,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             // Scales the flag so its larger side equals the row height, e.g. a 40x20 flag in a 60
             // high row becomes 60x30.
             float factor = (float)Height / maxImgDim;
-            m_flagImg.Size *= factor;
+            m_flagImg.Size = new System.Drawing.Size((int)(m_flagImg.Width * factor), (int)(m_flagImg.Height * factor));
             m_flagImg.X = InterfaceMgr.padding;
             m_flagImg.centerVertically();
 

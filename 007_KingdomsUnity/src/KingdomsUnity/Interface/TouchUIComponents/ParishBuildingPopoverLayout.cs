@@ -2,10 +2,7 @@ using System;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.IO;
-using Kingdoms.Networking;
-using XMLPacket;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.Capital;
 using KingdomsUnity.Interface.Screens;
 

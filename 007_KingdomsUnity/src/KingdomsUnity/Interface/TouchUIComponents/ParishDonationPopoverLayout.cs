@@ -5,8 +5,7 @@ using CommonTypes;
 using AssetLoading;
 
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
-using CustomSelfDrawPanel.TextEditOverlays;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Globalization;
 using KingdomsUnity.Interface.Screens;
 

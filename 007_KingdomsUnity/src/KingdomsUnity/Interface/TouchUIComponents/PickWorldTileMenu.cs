@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using CommonTypes;
 using AssetLoading;
 using Kingdoms;
+using Kingdoms.Unity.Game;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 
 namespace KingdomsUnity.Interface.TouchUIComponents {
@@ -123,6 +124,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
                     cultureFilter = new TouchSmallButton(getLanguageIcon(filterCulture), filterLanguage, SK.Text("Touch_BtnLanguage", "Language"));
                     cultureFilter.SetColor(AssetLoader.styleManager.ButtonConfirmColor());
                 }
+                this.addOption(cultureFilter);
 
             }
 
@@ -175,9 +177,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
                 // The button is chosen in priority order: offline, then closed to new players,
                 // then play for worlds already played, then join.
                 if (!info.Online) {
-                    tile.addGenericButtonAlt(SK.Text("WORLD_Offline", "Offline"));
+                    tile.addGenericButtonAlt(SK.Text("WORLD_Offline", "Offline"), null);
                 } else if (!info.AvailableToJoin && !info.Playing) {
-                    tile.addGenericButtonAlt(SK.Text("FactionInvites_Membership_closed", "Closed"));
+                    tile.addGenericButtonAlt(SK.Text("FactionInvites_Membership_closed", "Closed"), null);
                 } else if (info.Playing) {
                     // The world ID goes into the button's Data so the shared join delegate can
                     // tell which world was chosen.
@@ -303,7 +305,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
 
             if (string.IsNullOrEmpty(this.filterCulture)) return true;
 
-            if (ProfileLoginWindow.isAIWorld(info.KingdomsWorldID)) return true;
+            if (GameState.isAIWorld(info.KingdomsWorldID)) return true;
 
             if (info.Supportculture == this.filterCulture) return true;
 

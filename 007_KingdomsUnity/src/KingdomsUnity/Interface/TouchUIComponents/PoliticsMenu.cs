@@ -5,7 +5,7 @@ using System.Linq;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;

@@ -207,8 +207,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             Size = new Size(0, 0);
 
             EaseController growthController = new EasePopoverAppear((float)(0.3f),
-                                         new Size(m_attachedPanel.Width + InterfaceMgr.padding + InterfaceMgr.padding, 
-                                                  m_attachedPanel.Height + InterfaceMgr.padding + InterfaceMgr.padding));
+                                         new Size(m_attachedPanel.Width + layoutPadding + layoutPadding, 
+                                                  m_attachedPanel.Height + layoutPadding + layoutPadding));
 
             growthController.onComplete = endShow;
             SetEasingController(growthController);
@@ -216,11 +216,20 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
         public void AttachLayout(CSDControl panel)
         {
+            AttachLayout(panel, InterfaceMgr.padding);
+        }
+
+        // The space left between the bubble's edge and the attached panel.
+        private int layoutPadding = InterfaceMgr.padding;
+
+        public void AttachLayout(CSDControl panel, int padding)
+        {
+            layoutPadding = padding;
             m_attachedPanel = panel;
 
             // Sized once before positioning so adjustPosition measures the final bubble, then Show
             // collapses it to zero and animates back.
-            Size = new Size(m_attachedPanel.Width + InterfaceMgr.padding + InterfaceMgr.padding, m_attachedPanel.Height + InterfaceMgr.padding + InterfaceMgr.padding);
+            Size = new Size(m_attachedPanel.Width + layoutPadding + layoutPadding, m_attachedPanel.Height + layoutPadding + layoutPadding);
             adjustPosition(m_anchorRectangle);
             Show();
         }
@@ -231,8 +240,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         /// </summary>
         void endShow()
         {
-            Size = new Size(m_attachedPanel.Width + InterfaceMgr.padding + InterfaceMgr.padding, m_attachedPanel.Height + InterfaceMgr.padding + InterfaceMgr.padding);
-            m_attachedPanel.Position = new Point(InterfaceMgr.padding, InterfaceMgr.padding);
+            Size = new Size(m_attachedPanel.Width + layoutPadding + layoutPadding, m_attachedPanel.Height + layoutPadding + layoutPadding);
+            m_attachedPanel.Position = new Point(layoutPadding, layoutPadding);
             addControl(m_attachedPanel);
 
             // Repositioned again because the animation moved through other sizes.

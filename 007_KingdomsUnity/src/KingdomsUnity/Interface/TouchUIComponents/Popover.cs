@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -287,7 +287,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         {
             // The handler takes no arguments, so the tapped tile is read from the panel's static
             // last-clicked control.
-            CSDControl Icon = CustomSelfDrawPanel.CSDPanel.StaticClickedControl;
+            CSDControl Icon = CustomSelfDrawPanel.StaticClickedControl;
 
             // Second tap on the same tile: hide the popover and reset to 0, so the next tap on it
             // opens the popover again instead of closing it.

@@ -264,7 +264,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             // picker opens only once that list arrives.
             GameEngine.Instance.sessionExpired(-1);
             GameEngine.Instance.windowClosing();
-            KingdomsUnity.Interface.TouchUIComponents.WorldListProvider.beginGetWorldListOnline(RemoteServices.Instance.UserGuid.ToString(),
+            WorldListProvider.beginGetWorldListOnline(RemoteServices.Instance.UserGuid.ToString(),
                 RemoteServices.Instance.SessionGuid.ToString(), onWorldListResponse);
         }
 

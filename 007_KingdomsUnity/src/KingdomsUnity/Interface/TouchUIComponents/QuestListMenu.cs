@@ -37,8 +37,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			downloadingQuestInfo = true;
 			completedActiveQuests = null;
 
-			RemoteServices.Instance.GetQuestStatus_UserCallBack =
-					new RemoteServices.GetQuestStatus_UserCallBack(GetQuestStatusCallback);
+			RemoteServices.Instance.set_GetQuestStatus_UserCallBack(
+					new RemoteServices.GetQuestStatus_UserCallBack(GetQuestStatusCallback));
 			RemoteServices.Instance.GetQuestStatus();
 		}
 

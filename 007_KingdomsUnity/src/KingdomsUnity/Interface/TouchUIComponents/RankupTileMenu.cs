@@ -70,7 +70,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 int polUnlocks = 0;
                 foreach (RankupRewards ru in rewards) {
                     // Any reward that is not TECH counts as a politics unlock.
-                    if (ru.rType == RankupRewards.rewardType.TECH) {
+                    if (ru.rType == RankupRewards.RewardType.RESEARCH) {
                         techUnlocks++;
                     }
                     else {
@@ -138,7 +138,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             int techUnlocks = 0;
             int polUnlocks = 0;
             foreach (RankupRewards ru in rewards) {
-                if (ru.rType == RankupRewards.rewardType.TECH) {
+                if (ru.rType == RankupRewards.RewardType.RESEARCH) {
                     techUnlocks++;
                 }
                 else {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Drawing;
 using CommonTypes;
-using Kingdoms.UnityHelpers;
 using Kingdoms;
 using static Kingdoms.CustomSelfDrawPanel;
 

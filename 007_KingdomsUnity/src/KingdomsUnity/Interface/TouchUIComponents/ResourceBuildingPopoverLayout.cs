@@ -1,6 +1,6 @@
 using Kingdoms;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

@@ -1,6 +1,6 @@
 // References: CommonTypes, UnityEngine
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using System.Drawing;
 
@@ -56,7 +56,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents{
       CSDImage resourceImg = new CSDImage();
       resourceImg.Image = IsHeader ? null : GFXLibrary.GameResourceImage( resource );
       // The icon is scaled to 90% of the row height, so a 40 high row gets a 36 by 36 icon.
-      resourceImg.Size = new Size( this.Height,this.Height ) * 0.9f;
+      resourceImg.Size = new Size( (int)(this.Height * 0.9f),(int)(this.Height * 0.9f) );
       resourceImg.Position = new Point( InterfaceMgr.border, this.Height/2 - resourceImg.Height/2 );
       addControl( resourceImg );
 

@@ -1,7 +1,7 @@
 using CommonTypes;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using AssetLoading;
 
@@ -45,7 +45,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             // can keep its position from the icon's right edge.
             iconImg.Image = IsTowerClaimed ? GFXLibrary.TouchHouseIcon(HouseID) : null;
             // Icon is square at 90% of the item height, so an item 50 high gets a 45 by 45 icon.
-            iconImg.Size = new Size(Height, Height) * 0.9f;
+            iconImg.Size = new Size((int)(Height * 0.9f), (int)(Height * 0.9f));
             iconImg.Position = new Point(InterfaceMgr.border, Height / 2 - iconImg.Height / 2);
             addControl(iconImg);
 

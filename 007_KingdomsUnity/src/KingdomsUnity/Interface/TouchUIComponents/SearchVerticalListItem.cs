@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using AssetLoading;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 using CommonTypes;
 

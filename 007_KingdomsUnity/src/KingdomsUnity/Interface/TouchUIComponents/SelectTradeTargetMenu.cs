@@ -4,7 +4,7 @@ using System.Linq;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -335,7 +335,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             CSDImage icon = new CSDImage();
             icon.Image = IsCapital ? GFXLibrary.ParishIcon : GFXLibrary.VillageTabBar_1_Normal;
             // Icons are three quarters of the row height and centred vertically.
-            icon.Size = new Size(Height, Height) * 0.75f;
+            icon.Size = new Size((int)(Height * 0.75f), (int)(Height * 0.75f));
             icon.Position = new Point(InterfaceMgr.padding, (Height / 2) - (icon.Height / 2));
             addControl(icon);
 
@@ -352,7 +352,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             {
                 CSDImage favouriteIcon = new CSDImage();
                 favouriteIcon.Image = this.IsFavourite ? GFXLibrary.TouchFavourite : GFXLibrary.TouchUnfavourite;
-                favouriteIcon.Size = new Size(Height, Height) * 0.75f;
+                favouriteIcon.Size = new Size((int)(Height * 0.75f), (int)(Height * 0.75f));
                 favouriteIcon.Position = new Point(Width - favouriteIcon.Width - InterfaceMgr.padding, Height / 2 - favouriteIcon.Height / 2);
                 favouriteIcon.setClickDelegate(this.favouriteVillage);
                 addControl(favouriteIcon);
@@ -364,7 +364,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     CSDImage removeIcon = new CSDImage();
                     removeIcon.Image = GFXLibrary.TouchDelete;
                     removeIcon.SetColor(AssetLoader.styleManager.ButtonCancelColor());
-                    removeIcon.Size = new Size(Height, Height) * 0.75f;
+                    removeIcon.Size = new Size((int)(Height * 0.75f), (int)(Height * 0.75f));
                     removeIcon.Position = new Point(Width - removeIcon.Width - InterfaceMgr.padding, Height / 2 - removeIcon.Height / 2);
                     removeIcon.setClickDelegate(this.removeRecentVillage);
                     addControl(removeIcon);

@@ -293,7 +293,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             TouchPagedPanel panel0 = new TouchPagedPanel();
             // Room for a 4 by 4 grid: four buttons across and down, with a border before, between
             // and after them (5 borders).
-            panel0.Size = InterfaceMgr.minButtonSize * 4 + new Size(InterfaceMgr.border, InterfaceMgr.border) * 5;
+            panel0.Size = new Size(InterfaceMgr.minButtonSize.Width * 4, InterfaceMgr.minButtonSize.Height * 4) + new Size(InterfaceMgr.border * 5, InterfaceMgr.border * 5);
 
             foreach (KeyValuePair<int, Field> p in ShieldFactory.fieldThumbnails)
             {
@@ -311,7 +311,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     // 0.27. Only the field page passes true and a growing value. The other pages
                     // pass false and 0.
                     TouchShieldThumbnail thumb = new TouchShieldThumbnail(p.Value, categories.field, p.Key, true, (float)(count*0.03f));
-                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Point((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
+                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Size((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
                     panel0.AddItem(thumb, page);
                     thumb.setClickDelegate(OnThumbnailClicked);
                     count++;
@@ -326,7 +326,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             count = 0;
             
             TouchPagedPanel panel1 = new TouchPagedPanel();
-            panel1.Size = InterfaceMgr.minButtonSize * 4 + new Size(InterfaceMgr.border, InterfaceMgr.border) * 5;
+            panel1.Size = new Size(InterfaceMgr.minButtonSize.Width * 4, InterfaceMgr.minButtonSize.Height * 4) + new Size(InterfaceMgr.border * 5, InterfaceMgr.border * 5);
 
             foreach (KeyValuePair<int, Ordinary> p in ShieldFactory.ordinaryThumbnails)
             {
@@ -337,7 +337,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     
                     TouchShieldThumbnail thumb = new TouchShieldThumbnail(p.Value, categories.ordinary, p.Key, false ,0);
                     int column = (int)Mathf.Floor((float)pos / 4);
-                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Point((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4) , (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
+                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Size((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4) , (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
                     panel1.AddItem(thumb, page);
                     thumb.setClickDelegate(OnThumbnailClicked);
                     count++;
@@ -350,7 +350,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             count = 0;
             
             TouchPagedPanel panel2 = new TouchPagedPanel();
-            panel2.Size = InterfaceMgr.minButtonSize * 4 + new Size(InterfaceMgr.border, InterfaceMgr.border) * 5;
+            panel2.Size = new Size(InterfaceMgr.minButtonSize.Width * 4, InterfaceMgr.minButtonSize.Height * 4) + new Size(InterfaceMgr.border * 5, InterfaceMgr.border * 5);
 
             foreach (KeyValuePair<int, Subordinary> p in ShieldFactory.subordinaryThumbnails)
             {
@@ -361,7 +361,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     
                     TouchShieldThumbnail thumb = new TouchShieldThumbnail(p.Value, categories.subordinary, p.Key, false,0);
                     int column = (int)Mathf.Floor((float)pos / 4);
-                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Point((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4) , (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
+                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Size((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4) , (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
                     panel2.AddItem(thumb, page);
                     thumb.setClickDelegate(OnThumbnailClicked);
                     count++;
@@ -374,7 +374,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             count = 0;
               
             TouchPagedPanel panel3 = new TouchPagedPanel();
-            panel3.Size = InterfaceMgr.minButtonSize * 4 + new Size(InterfaceMgr.border, InterfaceMgr.border) * 5;
+            panel3.Size = new Size(InterfaceMgr.minButtonSize.Width * 4, InterfaceMgr.minButtonSize.Height * 4) + new Size(InterfaceMgr.border * 5, InterfaceMgr.border * 5);
 
             foreach (KeyValuePair<int, Charge> p in ShieldFactory.chargeThumbnails)
             {
@@ -385,7 +385,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     
                     TouchShieldThumbnail thumb = new TouchShieldThumbnail(p.Value, categories.charge, p.Key,false, 0);
                     int column = (int)Mathf.Floor((float)pos / 4);
-                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Point((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
+                    thumb.Position = new Point(InterfaceMgr.border, InterfaceMgr.border) + new Size((InterfaceMgr.minButtonSize.Width + InterfaceMgr.border) * (pos % 4), (InterfaceMgr.minButtonSize.Height + InterfaceMgr.border) * column);
                     panel3.AddItem(thumb, page);
                     thumb.setClickDelegate(OnThumbnailClicked);
                     count++;

@@ -3,7 +3,8 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
+using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 

@@ -3,10 +3,9 @@ using System.Drawing;
 using System.Collections.Generic;
 using Kingdoms;
 using CommonTypes;
-using CommonTypes.CardTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static CommonTypes.CardTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
-using Kingdoms.Helper;
 using KingdomsUnity.Interface.Screens;
 
 

@@ -4,9 +4,9 @@ using System.Drawing;
 using AssetLoading;
 using UnityEngine;
 using CommonTypes;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
@@ -248,8 +248,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
       m_packNameLbl.Text = SK.Text(packNameStringID);
       m_packNameLbl.Width = Width - (int)(GetPadding().X * 1.625f);
       // Measuring "\n" gives the height of two text lines, which lets long pack names wrap.
-      Vector2 size = m_packNameLbl.FontUnityStyle.CalcSize(new GUIContent("\n"));
-      m_packNameLbl.Height = (int)size.y;
+      Vector2 lineSize = m_packNameLbl.FontUnityStyle.CalcSize(new GUIContent("\n"));
+      m_packNameLbl.Height = (int)lineSize.y;
       m_packNameLbl.FitTextInSize();
 
       // Overlap the button's top padding slightly, but never let the label go below the panel's
@@ -266,7 +266,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
       float scale = (float)(m_packNameLbl.Rectangle.Top) / longestImageEdge;
       m_packImg = new CSDImage();
       m_packImg.Image = packImage;
-      m_packImg.Size = (new Size(packImage.Width, packImage.Height)) * scale;
+      m_packImg.Size = new Size((int)(packImage.Width * scale), (int)(packImage.Height * scale));
       // The image sits directly on top of the name label.
       m_packImg.Position = new Point(Width / 2 - m_packImg.Width / 2, m_packNameLbl.Rectangle.Top - m_packImg.Height);
 
@@ -363,7 +363,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
       float scale = (Math.Min(this.Width, m_amountLbl.Rectangle.Top) * 0.9f) / longestImageEdge;
       m_productImg = new CSDImage();
       m_productImg.Image = productImage;
-      m_productImg.Size = (new Size(productImage.Width, productImage.Height)) * scale;
+      m_productImg.Size = new Size((int)(productImage.Width * scale), (int)(productImage.Height * scale));
       labelY = m_amountLbl.Rectangle.Top / 2 - m_productImg.Height / 2 + GetPadding().Y / 4;
       m_productImg.Position = new Point(Width / 2 - m_productImg.Width / 2, labelY);
 
@@ -419,7 +419,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
       m_valueImg = new CSDImage();
       m_valueImg.Image = GFXLibrary.store_crowns_popular;
-      m_valueImg.Size = new Size(this.Width, this.Width) * 0.4f;
+      m_valueImg.Size = new Size((int)(this.Width * 0.4f), (int)(this.Width * 0.4f));
       // The badge sticks out past the top-right corner: 15 percent of it lies beyond the right
       // edge and a sixth above the top.
       m_valueImg.Position = new Point(Width - (int)(m_valueImg.Width * 0.85f), -m_valueImg.Height / 6);
@@ -447,7 +447,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
       m_valueImg = new CSDImage();
       m_valueImg.Image = GFXLibrary.store_crowns_popular;
-      m_valueImg.Size = new Size(this.Width, this.Width) * 0.4f;
+      m_valueImg.Size = new Size((int)(this.Width * 0.4f), (int)(this.Width * 0.4f));
       m_valueImg.Position = new Point(Width - (int)(m_valueImg.Width * 0.85f), -m_valueImg.Height / 6);
 
       this.addControl(m_valueImg);

@@ -1,14 +1,15 @@
 using Kingdoms;
 using AssetLoading;
 using CommonTypes;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 using Stronghold.AuthClient;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using UnityEngine;
-using Kingdoms.CustomSelfDrawPanel;
+using FontStyle = System.Drawing.FontStyle;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 

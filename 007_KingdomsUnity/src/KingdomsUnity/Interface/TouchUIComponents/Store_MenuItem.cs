@@ -2,7 +2,7 @@ using Kingdoms;
 using AssetLoading;
 using CommonTypes;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

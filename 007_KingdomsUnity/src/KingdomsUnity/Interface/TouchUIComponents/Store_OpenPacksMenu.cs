@@ -1,6 +1,6 @@
 using AssetLoading;
-using CommonTypes.CardTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static CommonTypes.CardTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
+using Stronghold.AuthClient;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 using System;
 using System.Drawing;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using AssetLoading;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 using UnityEngine;

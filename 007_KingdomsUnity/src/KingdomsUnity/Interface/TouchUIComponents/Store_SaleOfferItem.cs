@@ -1,5 +1,5 @@
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 using System;

@@ -3,7 +3,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

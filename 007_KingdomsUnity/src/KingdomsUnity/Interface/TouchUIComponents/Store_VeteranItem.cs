@@ -3,7 +3,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.Menu;
 using Stronghold.AuthClient;
@@ -78,7 +78,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				}
 				this.m_lockedImg = new CSDImage();
 				this.m_lockedImg.Image = (UnityImage)GFXLibrary.store_padlock;
-				this.m_lockedImg.Size = new System.Drawing.Size(base.Width, base.Width) * 0.4f;
+				this.m_lockedImg.Size = new System.Drawing.Size((int)(base.Width * 0.4f), (int)(base.Width * 0.4f));
 				this.m_lockedImg.Position = new System.Drawing.Point(base.Width - (int)((float)this.m_lockedImg.Width * 0.95f), -this.m_lockedImg.Height / 5);
 				base.addControl(this.m_lockedImg, -1);
 			}
@@ -125,7 +125,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			csdlabel3.DropShadowColor = AssetLoader.styleManager.DarkTextColor();
 			csdlabel3.Font = FontManager.GetFont("Arial", (float)(touchStoreButton.Height / 2), FontStyle.Regular);
 			csdlabel3.Text = cardsPerWeek.ToString();
-			csdlabel3.Size = csdimage2.Size / 2;
+			csdlabel3.Size = new Size(csdimage2.Width / 2, csdimage2.Height / 2);
 			csdlabel3.Position = new System.Drawing.Point(csdimage2.Width / 2 - csdlabel3.Width / 2, csdimage2.Height / 2 - csdlabel3.Height / 2);
 			csdlabel3.FitTextInSize();
 			csdimage2.addControl(csdlabel3, -1);

@@ -2,8 +2,9 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

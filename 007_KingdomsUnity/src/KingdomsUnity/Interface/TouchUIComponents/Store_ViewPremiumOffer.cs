@@ -1,9 +1,8 @@
 using AssetLoading;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Interface.TouchUIComponents.ManeuverBars;
 using Stronghold.AuthClient;
 using System;
 using System.Collections.Generic;

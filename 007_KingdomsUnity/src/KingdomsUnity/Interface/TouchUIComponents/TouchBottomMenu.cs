@@ -5,9 +5,7 @@ using System.Drawing;
 using CommonTypes;
 using Kingdoms;
 using static Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UnityHelpers;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.GameDatabase;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

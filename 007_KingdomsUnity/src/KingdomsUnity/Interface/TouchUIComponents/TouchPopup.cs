@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.EventSystem;
-using Kingdoms.Interface.DynamicInterfaceDebug;
-using Kingdoms.Interface.Elements;
-using Kingdoms.Interface.NodeTreeInterface;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 using Kingdoms;
@@ -27,6 +23,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents
     /// </summary>
     public class TouchPopup : CSDExtendingPanel
     {
+		// Card filter categories for AddCardButton: TROOPS and RELIGION (CardFilters).
+		public const int SHOW_CARD_TROOPS = (1 << 17) + 4;
+		public const int SHOW_CARD_MONK = (1 << 18) + 2;
+
 		CSDControl m_content;
 
         CSDButton closeButton;
@@ -204,7 +204,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 		int m_CardCategory = -1;
 		public void AddCardButton(int category = -1)
 		{
-			cardsButton = new TouchSmallButton(GFXLibrary.card_circles_card, SK.Text("GENERIC_Cards", "Cards"));
+			cardsButton = new TouchSmallButton(GFXLibrary.card_circles_card, CommonTypes.SK.Text("GENERIC_Cards", "Cards"));
 			cardsButton.setClickDelegate(openCards);
 			addControl(cardsButton);
 

@@ -4,10 +4,8 @@ using System.Drawing;
 using AssetLoading;
 using UnityEngine;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Interface.GUIComponents;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
-using Kingdoms.CustomSelfDrawPanel.OnClickDelegateCollections;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -20,7 +18,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
     {
         // The header and content are invalidated independently to prevent redrawing the
         // header for each frame of the drag to scroll animation, which is expensive
-        readonly CSDImage headerBgd = new CSDImage();
+        protected readonly CSDImage headerBgd = new CSDImage();
         readonly CSDLabel header = CSDLabel.HeaderText();
 
         private TouchTextField searchBar;
@@ -29,7 +27,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         /// Fixed viewport below the header; only this clip area shows content, so content can be
         /// taller and is moved by changing its Y.
         /// </summary>
-        readonly CSDControl contentClipRect = new CSDControl();
+        protected readonly CSDControl contentClipRect = new CSDControl();
         /// <summary>
         /// Holds the list items; its Y is zero or negative while scrolling and its Height grows as
         /// items are added.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using Kingdoms;
 

@@ -3,9 +3,8 @@ using System.Linq;
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
-using ARGBColors = Kingdoms.StyleManagerPhone.ARGBColors;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.TouchUIComponents {
@@ -174,7 +173,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
     /// The minimum size before corners shrink is 2.1 times the corner image dimensions.
     /// </summary>
     private Size MinPanelSize {
-      get { return new Size(GFXLibrary.store_panel_TL.Height, GFXLibrary.store_panel_TL.Width) * 2.1f; }
+      get { return new Size((int)(GFXLibrary.store_panel_TL.Height * 2.1f), (int)(GFXLibrary.store_panel_TL.Width * 2.1f)); }
     }
 
     /// <summary>

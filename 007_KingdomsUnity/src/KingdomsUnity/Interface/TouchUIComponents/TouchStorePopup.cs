@@ -1,9 +1,8 @@
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
-using ARGBColors = Kingdoms.StyleManagerPhone.ARGBColors;
 
 namespace KingdomsUnity.Interface.TouchUIComponents {
   /// <summary>

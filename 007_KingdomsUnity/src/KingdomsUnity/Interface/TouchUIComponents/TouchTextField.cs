@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
@@ -53,6 +53,19 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             TextBox.LostFocus = new EventHandler(onLostFocus);
         }
 
+        /// <summary>
+        /// The leading name is not kept: nothing looks a field up by its name.
+        /// </summary>
+        public TouchTextField(String name, EventHandler onChangeCallback, String defaultText)
+            : this(onChangeCallback, defaultText)
+        {
+        }
+
+        public TouchTextField(String name, EventHandler onChangeCallback, String defaultText, bool isPassword)
+            : this(onChangeCallback, defaultText, isPassword)
+        {
+        }
+
         public bool IsValid
         {
             // False both for the placeholder and for an empty string, so callers can use this
@@ -63,6 +76,11 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         public CSD_Text_Alignment Alignment
         {
             set { TextBox.Alignment = value; }
+        }
+
+        public FontManager.FontUnityPackage Font
+        {
+            set { TextBox.Font = value; }
         }
         
         /// <summary>

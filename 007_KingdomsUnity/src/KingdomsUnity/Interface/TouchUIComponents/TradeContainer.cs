@@ -3,11 +3,9 @@ using Kingdoms;
 using System.Linq;
 using KingdomsUnity.Interface.TouchUIComponents.Popovers;
 using KingdomsUnity.Interface.Screens;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.UIComponents;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
-using WelneVan.UIComponents;
-using Kingdoms.StockExchangePanel;
+using static Kingdoms.StockExchangePanel;
 using System.Drawing;
 using AssetLoading;
 

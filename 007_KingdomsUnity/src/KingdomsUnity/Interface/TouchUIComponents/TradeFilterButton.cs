@@ -1,6 +1,6 @@
 // References: CommonTypes, UnityEngine
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using System.Drawing;
 
@@ -22,7 +22,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents{
       categoryImg.Image = getTradeCategoryImage( Category );
       // The icon is 90% of the button height and centred both ways, so a 50 by 50 button gets a 45
       // by 45 icon at 2, 2.
-      categoryImg.Size = new Size( Height, Height) * 0.9f;
+      categoryImg.Size = new Size( (int)(Height * 0.9f), (int)(Height * 0.9f));
       categoryImg.Position = new Point( Width/2 - categoryImg.Width/2, Height/2 - categoryImg.Height/2 );
       addControl( categoryImg );
     }

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using Kingdoms;
 using CommonTypes;
 using System.Linq;
-using Kingdoms.StockExchangePanel;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.StockExchangePanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Runtime;
 using KingdomsUnity.Interface.Screens;
 using AssetLoading;
@@ -147,7 +147,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			PopulateMenu(TradeCategory.Stockpile);
 
-			RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+			RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
 			// The second argument is true only when trading, not transferring, with a capital.
 			RemoteServices.Instance.GetStockExchangeData(toVillage, !m_isTransferMode && GameEngine.Instance.World.isCapital(toVillage));
 		}
@@ -272,7 +272,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 		/// </summary>
 		public void RefreshStockExchangeData()
 		{
-			RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+			RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
 			RemoteServices.Instance.GetStockExchangeData(m_toVillageID, GameEngine.Instance.World.isCapital(m_toVillageID));
 		}
 		#endregion
@@ -878,7 +878,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			if (tempclosevillageList.Count > 0)
 			{
-				RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+				RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
 				RemoteServices.Instance.GetStockExchangePremiumData(m_fromVillageID, tempclosevillageList.ToArray());
 
 				// The flag is set only after the request is sent, so the callback for this request

@@ -111,7 +111,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             // The shared callback slot is overwritten on every request, so whichever call was made
             // last decides where the reply goes.
-            RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+            RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
             // The menu is built only in the reply callback. Until the data arrives the content
             // area stays empty.
             RemoteServices.Instance.GetStockExchangeData(targetVillageID, true);
@@ -138,7 +138,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             isTransferMode = false;
 
-            RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+            RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
             RemoteServices.Instance.GetStockExchangeData(targetVillageID, true);
         }
 
@@ -194,7 +194,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             var journeyTimeButton = new CSDButton();
             journeyTimeButton.SetAsWideResourceCircle((int)(InterfaceMgr.minButtonSize.Width * 2.5), GFXLibrary.TimeIcon);
-		    journeyTimeButton.Text.Text = VillageMap.createBuildTimeString( (int)TradeMenuHelper.getJourneyTime(sourceID, targetID) );
+		    journeyTimeButton.Text.Text = VillageMap.createBuildTimeString( (int)TradeMenuHelper.GetJourneyTime(sourceID, targetID, isTransferMode) );
 		    addResource(journeyTimeButton);
 
             var villageButton = new CSDButton();
@@ -301,10 +301,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             tile.tileName.Text = GameResourceLayout.getResourceName(resource);
 
-            var ownAmount = vMap.getResourceLevel(TradeMenuHelper.getBuildingFromResource(resource));
+            var ownAmount = vMap.getResourceLevel(TradeMenuHelper.GetBuildingFromResource(resource));
             // Read from cachedExchanges, so the target's entry must already be filled by the
             // callback.
-            var targetAmount = TradeMenuHelper.getResourceAmountAtTarget(targetID, cachedExchanges, resource);
+            var targetAmount = TradeMenuHelper.GetResourceAmountAtTarget(targetID, cachedExchanges, resource);
 
             // add middle image
             var frame = tile.addCircleFrame();
@@ -343,7 +343,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 buyButton.SetColor(AssetLoader.styleManager.ButtonNormalColor());
                 buyButton.Position = new Point(InterfaceMgr.padding, frame.Rectangle.Bottom + InterfaceMgr.padding);
                 buyButton.Text.Font = FontManager.GetFont("Arial", AssetLoader.styleManager.BodyTextSize(), FontStyle.Italic);
-                buyButton.Text.Text = SK.Text("TOUCH_Z_SellPrice", "Sell price") + ":\n" + TradeMenuHelper.getResourceSellPriceExchange(targetID, cachedExchanges, resource);
+                buyButton.Text.Text = SK.Text("TOUCH_Z_SellPrice", "Sell price") + ":\n" + TradeMenuHelper.GetResourceSellPriceExchange(targetID, cachedExchanges, resource);
             }
             else
             {
@@ -366,7 +366,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 sellButton.Position = new Point(tile.Width - sellButton.Width - InterfaceMgr.padding, frame.Rectangle.Bottom + InterfaceMgr.padding);
                 sellButton.Text.Font = FontManager.GetFont("Arial", AssetLoader.styleManager.BodyTextSize(), FontStyle.Italic);
                 sellButton.Text.Text = SK.Text("CapitalTradePanel_Buy_Price", "Buy Price")
-                        + ":\n" + TradeMenuHelper.getResourceBuyPriceExchange(targetID, cachedExchanges, resource);
+                        + ":\n" + TradeMenuHelper.GetResourceBuyPriceExchange(targetID, cachedExchanges, resource);
             }
             else
             {
@@ -438,9 +438,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             tile.tileName.Text = GameResourceLayout.getResourceName(resource);
 
-            var ownAmount = vMap.getResourceLevel(TradeMenuHelper.getBuildingFromResource(resource));
+            var ownAmount = vMap.getResourceLevel(TradeMenuHelper.GetBuildingFromResource(resource));
 
-            var targetAmount = TradeMenuHelper.getResourceAmountAtTarget(targetID, cachedExchanges, resource);
+            var targetAmount = TradeMenuHelper.GetResourceAmountAtTarget(targetID, cachedExchanges, resource);
 
             // add middle image
             var frame = tile.addCircleFrame();
@@ -502,7 +502,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             if (!GameEngine.Instance.World.isAccountPremium() || isSearchingForCapitals) return;
 
             // store the building id
-            StaticClickedControl.Data = TradeMenuHelper.getBuildingFromResource(resource);
+            StaticClickedControl.Data = TradeMenuHelper.GetBuildingFromResource(resource);
 
             findPriceDelegate = findBestSellPriceCapital;
             getCapitalsToTest();
@@ -514,7 +514,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             if(!GameEngine.Instance.World.isAccountPremium() || isSearchingForCapitals) return;
 
             // store the building id
-            StaticClickedControl.Data = TradeMenuHelper.getBuildingFromResource(resource);
+            StaticClickedControl.Data = TradeMenuHelper.GetBuildingFromResource(resource);
 
             findPriceDelegate = findBestBuyPriceCapital;
             getCapitalsToTest();
@@ -710,7 +710,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             // if there are new capitals to cache, call the network
             if (newIDList.Count > 0)
             {
-                RemoteServices.Instance.GetStockExchangeData_UserCallBack = getStockExchangeDataCallback;
+                RemoteServices.Instance.set_GetStockExchangeData_UserCallBack(getStockExchangeDataCallback);
                 RemoteServices.Instance.GetStockExchangePremiumData(sourceID, newIDList.ToArray());
 
                 // Set after the request is sent. While it is true, a second search click is

@@ -2,7 +2,7 @@ using System.Drawing;
 using AssetLoading;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

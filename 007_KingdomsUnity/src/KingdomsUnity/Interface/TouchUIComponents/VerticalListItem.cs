@@ -5,7 +5,6 @@ using AssetLoading;
 using System.Drawing;
 
 using UnityEngine;
-using KingdomsUnity.Utils;
 
 using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;

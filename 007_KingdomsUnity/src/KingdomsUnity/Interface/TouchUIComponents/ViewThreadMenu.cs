@@ -144,7 +144,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                         //Add report button to top-right corner
                         int buttonSize = (int)(timeItem.Height * 0.85f);
                         TouchExtendingButton reportBtn = new TouchExtendingButton(buttonSize, buttonSize);
-                        reportBtn.SetImage(GFXLibrary.TouchAlert, new System.Drawing.Size(buttonSize, buttonSize) * 0.7f);
+                        reportBtn.SetImage(GFXLibrary.TouchAlert, new System.Drawing.Size((int)(buttonSize * 0.7f), (int)(buttonSize * 0.7f)));
                         reportBtn.SetColor(AssetLoader.styleManager.ButtonCancelColor());
                         reportBtn.setClickDelegate(
                             () =>
@@ -161,7 +161,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
                         //Add block button next to report button
                         TouchExtendingButton blockBtn = new TouchExtendingButton(buttonSize, buttonSize);
-                        blockBtn.SetImage(GFXLibrary.TouchLock, new System.Drawing.Size(buttonSize, buttonSize) * 0.7f);
+                        blockBtn.SetImage(GFXLibrary.TouchLock, new System.Drawing.Size((int)(buttonSize * 0.7f), (int)(buttonSize * 0.7f)));
                         blockBtn.SetColor(AssetLoader.styleManager.ButtonCancelColor());
 
                         // After confirmation, blocks the first name in the thread header's user
@@ -247,13 +247,13 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         {
             if (this.replyMailBtn == null)
             {
-                this.replyMailBtn = CustomSelfDrawPanel.CSDButton.StandardButton((int)(abh.Width * 0.25f), (int)(abh.Height * 0.925f));
+                this.replyMailBtn = CustomSelfDrawPanel.CSDButton.StandardButton((int)(headerBgd.Width * 0.25f), (int)(headerBgd.Height * 0.925f));
                 this.replyMailBtn.Text.Font = FontManager.GetFont("Arial", AssetLoader.styleManager.ButtonTextSize(), System.Drawing.FontStyle.Regular);
                 this.replyMailBtn.Text.Text = SK.Text("MailScreen_Reply", "Reply");
                 this.replyMailBtn.setClickDelegate(this.replyToMail);
 
-                abh.addControl(this.replyMailBtn, -1);
-                this.replyMailBtn.centerVertically(abh.Rectangle.Right - this.replyMailBtn.Width - InterfaceMgr.border);
+                headerBgd.addControl(this.replyMailBtn, -1);
+                this.replyMailBtn.centerVertically(headerBgd.Rectangle.Right - this.replyMailBtn.Width - InterfaceMgr.border);
             }
             else
             {
@@ -262,12 +262,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             if (this.forwardMailBtn == null)
             {
-                this.forwardMailBtn = CustomSelfDrawPanel.CSDButton.StandardButton((int)(abh.Width * 0.25f), (int)(abh.Height * 0.925f));
+                this.forwardMailBtn = CustomSelfDrawPanel.CSDButton.StandardButton((int)(headerBgd.Width * 0.25f), (int)(headerBgd.Height * 0.925f));
                 this.forwardMailBtn.Text.Font = FontManager.GetFont("Arial", AssetLoader.styleManager.ButtonTextSize(), System.Drawing.FontStyle.Regular);
                 this.forwardMailBtn.Text.Text = SK.Text("MailScreen_Forward", "Forward");
                 this.forwardMailBtn.setClickDelegate(this.forwardMail);
 
-                abh.addControl(this.forwardMailBtn, -1);
+                headerBgd.addControl(this.forwardMailBtn, -1);
                 this.forwardMailBtn.centerVertically(this.replyMailBtn.Rectangle.Left - forwardMailBtn.Width - InterfaceMgr.padding);
             }
             else

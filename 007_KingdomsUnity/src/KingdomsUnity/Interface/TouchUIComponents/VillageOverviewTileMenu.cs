@@ -42,10 +42,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         private TotalSwordsmenComparer totalSwordsmenComparer = new TotalSwordsmenComparer();
         private TotalCatapultsComparer totalCatapultsComparer = new TotalCatapultsComparer();
         private TotalCaptainsComparer totalCaptainsComparer = new TotalCaptainsComparer();
-        private TotalTaxIncomeComparer totalTaxIncomeComparer = new TotalTaxIncomeComparer();
-        private TotalFoodRationsComparer totalFoodRationsComparer = new TotalFoodRationsComparer();
-        private TotalAleRationsComparer totalAleRationsComparer = new TotalAleRationsComparer();
-        private TotalHousingCapacityComparer totalHousingCapacityComparer = new TotalHousingCapacityComparer();
+        private TaxIncomeComparer totalTaxIncomeComparer = new TaxIncomeComparer();
+        private FoodRationsComparer totalFoodRationsComparer = new FoodRationsComparer();
+        private AleRationsComparer totalAleRationsComparer = new AleRationsComparer();
+        private HousingCapacityComparer totalHousingCapacityComparer = new HousingCapacityComparer();
         private TotalSparePeopleComparer totalSparePeopleComparer = new TotalSparePeopleComparer();
 
         private int[] villageTotalTroops;
@@ -86,12 +86,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 // The callback is assigned before the request is sent so that the reply always
                 // finds a handler. Premium accounts get full summary data; other accounts get only
                 // the village list.
-                RemoteServices.Instance.PremiumOverview_UserCallBack = getPremiumUserOverview;
+                RemoteServices.Instance.set_PremiumOverview_UserCallBack(getPremiumUserOverview);
                 RemoteServices.Instance.PremiumOverview();
             }
             else
             {
-                RemoteServices.Instance.GetUserVillages_UserCallBack = getUserVillages;
+                RemoteServices.Instance.set_GetUserVillages_UserCallBack(getUserVillages);
                 RemoteServices.Instance.GetUserVillages();
             }
         }
@@ -291,7 +291,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
                 // Sorts by name once when the data arrives, so the first display is in
                 // alphabetical order before any column is tapped.
-                allVillageData.Sort(new AllVillagesPanel.NameComparer());
+                allVillageData.Sort(new VillageNameComparer { isAscending = true });
                 // Every per-village array is sized to this count. updateVillageOverviewData writes
                 // index i for each entry, so the list and the arrays must always have the same
                 // length.
@@ -352,7 +352,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     // The argument 4 picks which kind of person is counted. The result is treated
                     // as monks: the total count goes in numMonks, and the total minus those at
                     // home goes in numTravellingMonks.
-                    int numTotalMonks = GameEngine.Instance.World.countVillagePeople(vsd.villageID, 4, out numPeopleAtHome);
+                    int numTotalMonks = GameEngine.Instance.World.countVillagePeople(vsd.villageID, 4, ref numPeopleAtHome);
                     vsd.numTravellingMonks = numTotalMonks - numPeopleAtHome;
                     vsd.numMonks = numTotalMonks;
                     // Only people who have housing are taxed. For example, 120 people with a

@@ -8,11 +8,10 @@ using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using CommonTypes;
 
-using KingdomsUnity.Assets;
 
 using AssetLoading;
 
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents
 {

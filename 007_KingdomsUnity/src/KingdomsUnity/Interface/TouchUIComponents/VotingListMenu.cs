@@ -5,16 +5,16 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CountryVotePanel;
-using Kingdoms.CountyVotePanel;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CountryVotePanel;
+using static Kingdoms.CountyVotePanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.GameWorld;
-using Kingdoms.ParishVotePanel;
-using Kingdoms.ProvinceVotePanel;
+using static Kingdoms.ParishVotePanel;
+using static Kingdoms.ProvinceVotePanel;
 namespace KingdomsUnity.Interface.TouchUIComponents
 {
     /// <summary>

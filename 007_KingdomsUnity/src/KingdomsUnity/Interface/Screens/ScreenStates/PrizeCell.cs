@@ -1,7 +1,8 @@
 using System.Drawing;
 using AssetLoading;
 using Stronghold.AuthClient;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.InterfaceMgr;
 using Kingdoms;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates

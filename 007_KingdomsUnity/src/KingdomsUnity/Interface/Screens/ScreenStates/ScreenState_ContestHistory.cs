@@ -1,20 +1,11 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.Graph;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using CommonTypes;
 
-using Kingdoms.Mapman;
 using System.Drawing.Imaging;
-using KingdomsUnity.Launcher;
-using Kingdoms.CSTools;
-using Kingdoms.TouchUIComponents;
-using Kingdoms.Mapman.ContentBridging;
 using AssetLoading;
-using Elderwood;
 using System.Windows.Forms;
-using Elderwood.tweening;
-using Kingdoms.Multilingual;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates

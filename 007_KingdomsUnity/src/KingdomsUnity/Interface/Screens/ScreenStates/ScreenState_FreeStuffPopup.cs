@@ -1,8 +1,7 @@
 using AssetLoading;
 using CommonTypes;
-using Elderwood;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using Stronghold.AuthClient;
 using System;
@@ -72,7 +71,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
             int dim = Math.Min(dimW, dimH);
             TouchExtendingButton prizeImg = new TouchExtendingButton(dimW, dimH);            
             prizeImg.Position = new Point(c.Width / 2 - prizeImg.Width / 2, title.Rectangle.Bottom + InterfaceMgr.padding);
-            prizeImg.SetImage(GFXLibrary.TouchContestPrize, new Size(dim, dim) * 0.85f);
+            prizeImg.SetImage(GFXLibrary.TouchContestPrize, new Size((int)(dim * 0.85f), (int)(dim * 0.85f)));
             prizeImg.setClickDelegate(openEventPrize);
             c.addControl(prizeImg);
             

@@ -1,7 +1,7 @@
 using System;
 using Kingdoms;
 using KingdomsUnity.Interface;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
@@ -170,7 +170,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         
         private void openResearch()
         {
-            Screens.ScreenStates.ScreenState_Research newRequest = new Screens.ScreenStates.ScreenState_Research(0);
+            ScreenState_Research newRequest = new ScreenState_Research(0);
             InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible(newRequest);
         }
 

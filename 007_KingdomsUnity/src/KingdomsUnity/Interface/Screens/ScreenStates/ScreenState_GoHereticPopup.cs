@@ -1,8 +1,7 @@
 using AssetLoading;
 using CommonTypes;
-using Elderwood;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using CommonTypes;
 using Kingdoms.Unity.Helper;

@@ -25,13 +25,13 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates {
                 return;
             }
 
-            if(BuildVersion.state == BuildVersion.VersionState.SHOULD_UPDATE){
+            if(BuildVersion.state == BuildVersion.VersionState.TOO_OLD){
                 InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_UpdateRequired());
                 return;
             }
 
-            // A version in review is only logged and otherwise takes the normal route.
-            if(BuildVersion.state == BuildVersion.VersionState.VERSION_IN_REVIEW){
+            // A version in development (in review) is only logged and takes the normal route.
+            if(BuildVersion.state == BuildVersion.VersionState.IN_DEVELOPMENT){
                 UniversalDebugLog.Log("In review");
             }
             

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms.Unity.Game;
 using Kingdoms.Unity.Helper;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -3,7 +3,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates
@@ -53,7 +53,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 			csdlabel.Height = csdbutton.Height;
 			csdlabel.Position = new Point(csdimage.Rectangle.Right + InterfaceMgr.border, 0);
 			csdbutton.addControl(csdlabel, -1);
-			switch (GameEngine.Instance.World.getAIInvasionMarkerState(this.m_villageID))
+			switch ((InvasionMarkerState)GameEngine.Instance.World.getAIInvasionMarkerState(this.m_villageID))
 			{
 			case InvasionMarkerState.NONE:
 				csdlabel.Text = SK.Text("Invasion_None", "No Invasion Sighted");

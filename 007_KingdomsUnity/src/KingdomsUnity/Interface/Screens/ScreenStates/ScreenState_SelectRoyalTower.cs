@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Kingdoms;
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.Popovers;
 using System.Drawing;
-using Kingdoms.Equipment;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
-using KingdomsUnity.Interface.Screens.ScreenStates.VillageNoTabs;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates
 {

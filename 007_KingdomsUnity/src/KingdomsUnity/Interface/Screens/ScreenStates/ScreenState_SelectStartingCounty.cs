@@ -1,8 +1,7 @@
 using System;
 
 using Kingdoms;
-using Kingdoms.WorldMap;
-using KingdomsUnity.Interface.CustomTouchControls;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -12,7 +11,6 @@ using UnityEngine;
 using AssetLoading;
 using KingdomsUnity.Interface.ComponentSections;
 using KingdomsUnity.Interface;
-using Logger = Kingdoms.UI.Logger;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
 using CSDLabel = Kingdoms.CustomSelfDrawPanel.CSDLabel;
 using CSDButton = Kingdoms.CustomSelfDrawPanel.CSDButton;

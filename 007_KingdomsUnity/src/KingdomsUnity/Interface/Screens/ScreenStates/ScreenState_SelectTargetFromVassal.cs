@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Kingdoms.Procedures;
 using Kingdoms;
-using Kingdoms.WorldMap;
-using KingdomsUnity.Interface.CustomTouchControls;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;

@@ -78,7 +78,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
         private void btnScout_Click()
         {
-            TouchInterfacePanel p = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface p = InterfaceMgr.Instance.GetTouchInterface();
             // Reversible, so backing out of the scout screen returns to this popover.
             p.ChangeStateReversible(new ScreenState_SendScout(InterfaceMgr.Instance.OwnSelectedVillage, villageID)); 
         }
@@ -86,7 +86,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         private void info_Click()
         {
             string tmp = CommonTypes.SK.Text("TOUCH_X_StashInfo2", "This stash has been uncovered. You can send SCOUTS to claim the resources it contains.");
-            TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
             // Reversible, so closing the help text returns to this popover.
             panel.ChangeStateReversible(new ScreenState_HelpPopup(tmp));
         }
@@ -177,14 +177,14 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
         private void btnScout_Click()
         {
-            TouchInterfacePanel p = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface p = InterfaceMgr.Instance.GetTouchInterface();
             p.ChangeStateReversible(new ScreenState_SendScout(InterfaceMgr.Instance.OwnSelectedVillage, villageID));
         }
 
         private void info_Click()
         {
             string tmp = CommonTypes.SK.Text("TOUCH_X_BanditsInfo", "Bandits have established a camp in this parish. All villages receive -5 POPULARITY until the camp is destroyed.");
-            TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
             panel.ChangeStateReversible(new ScreenState_HelpPopup(tmp));
         }
     }
@@ -221,7 +221,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         private void info_Click()
         {
             string tmp = CommonTypes.SK.Text("TOUCH_X_SiegeCampInfo", "The Enemy has established a siege camp, attacking all villages in this parish. Research DIPLOMACY to reduce the frequency of these attacks.");
-            TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
             panel.ChangeStateReversible(new ScreenState_HelpPopup(tmp));
         }
     }
@@ -283,14 +283,14 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
         private void btnScout_Click()
         {
-            TouchInterfacePanel p = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface p = InterfaceMgr.Instance.GetTouchInterface();
             p.ChangeStateReversible(new ScreenState_SendScout(InterfaceMgr.Instance.OwnSelectedVillage, villageID));
         }
 
         private void info_Click()
         {
             string tmp = CommonTypes.SK.Text("TOUCH_X_PaladinsCastleInfo", "A Paladin Castle has been established here. All villages in the parish will receive a small POPULARITY boost. Destroying AI Castles creates space for Paladin Castles to appear.");
-            TouchInterfacePanel panel = InterfaceMgr.Instance.GetTouchInterface();
+            TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
             panel.ChangeStateReversible(new ScreenState_HelpPopup(tmp));
         }
     }

@@ -3,16 +3,11 @@ using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.Interface.Screens.ScreenStates.Village;
-using Kingdoms.Unity.Logging;
-using Kingdoms.LocationBasedCharacters.DialogTrees;
-using Kingdoms.LocationBasedCharacters;
 using CommonTypes;
 using AssetLoading;
-using Kingdoms.UnityWrapper;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.Advertising;
-using Kingdoms.Sound;
-using Kingdoms.Cards;
+using static Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.Advertising;
+using static Kingdoms.Sound;
 using Stronghold.AuthClient;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates

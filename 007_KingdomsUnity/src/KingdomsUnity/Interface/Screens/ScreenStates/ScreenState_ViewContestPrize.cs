@@ -3,24 +3,16 @@ using System.Drawing;
 using System.Collections.Generic;
 using Kingdoms;
 using AssetLoading;
-using NetSupport;
 using CommonTypes;
-using CommonTypes.CardTypes;
-using CommonTypes.Map;
-using CommonTypes.SpreadSheetTypes;
-using CommonTypes.Networking;
-using Kingdoms.CustomSelfDrawPanel;
+using static CommonTypes.CardTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
-using BuildSupport;
 using UnityEngine;
-using Kingdoms.TriggerReactions;
-using KingdomsUnity.Interface.Screens.CommonElements;
 using Stronghold.AuthClient;
 using Kingdoms.Unity;
 using KingdomsUnity.Interface.TouchUIComponents.Pizazz;
-using Kingdoms.Unity.SVGTextures;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates
 {

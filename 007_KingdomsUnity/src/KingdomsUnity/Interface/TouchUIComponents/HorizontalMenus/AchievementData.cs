@@ -1,7 +1,7 @@
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using WorldMap;
+using static Kingdoms.WorldMap;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
   /// <summary>

@@ -5,7 +5,7 @@ using CSDImage = Kingdoms.CustomSelfDrawPanel.CSDImage;
 using CSDControl = Kingdoms.CustomSelfDrawPanel.CSDControl;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus;
-using WorldMap;
+using static Kingdoms.WorldMap;
 using System.Drawing;
 using System.Linq;
 
@@ -16,10 +16,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
   class AchievementTile : MenuTile
   {
     #region achievementData
-    private AchievementData achievementData;
+    private AchievementHelper achievementData;
     #endregion
 
-    public AchievementTile(AchievementData achievementData)
+    public AchievementTile(AchievementHelper achievementData)
     {
       this.achievementData = achievementData;
       // set heading

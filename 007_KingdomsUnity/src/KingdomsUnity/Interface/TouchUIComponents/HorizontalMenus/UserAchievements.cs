@@ -5,12 +5,12 @@ using AssetLoading;
 using CommonTypes;
 using CSDLabel = Kingdoms.CustomSelfDrawPanel.CSDLabel;
 using Kingdoms;
-using WorldMap;
+using static Kingdoms.WorldMap;
 using System.Drawing;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
   class UserAchievements : HorizontalTileMenu {
-    private List<AchievementData> savedAchievements = new List<AchievementData>();
+    private List<AchievementHelper> savedAchievements = new List<AchievementHelper>();
     private List<MenuTile> tiles = new List<MenuTile>();
     private CSDLabel noAchievementsLabel;
 
@@ -36,16 +36,16 @@ namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
       if (userInfo.achievements.Count > 0) {
         // new list of achievements for user
         foreach (var theID in userInfo.achievements) {
-          AchievementData achievement = new AchievementData(theID);
+          AchievementHelper achievement = new AchievementHelper(theID);
           
           // Duplicate IDs keep only the highest rank seen, so each achievement gets one tile.
-          bool foundID_match = savedAchievements.Any(x => x.achievementID == achievement.achievementID);
+          bool foundID_match = savedAchievements.Any(x => x.AchievementID == achievement.AchievementID);
 
           // achievement found?
           if (foundID_match) {
             // compare ranks
-            foreach (AchievementData savedSelf in savedAchievements) {
-              if (savedSelf.achievementID == achievement.achievementID) {
+            foreach (AchievementHelper savedSelf in savedAchievements) {
+              if (savedSelf.AchievementID == achievement.AchievementID) {
                 if (savedSelf.Rank < achievement.Rank) {
                   savedSelf.SetRank(achievement.Rank);
                 }
@@ -59,7 +59,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
         }
         // Sorted by rank, highest first.
         savedAchievements.Sort((a1, a2) => (a1.Rank.CompareTo(a2.Rank) * -1));
-        foreach (AchievementData savedAchievement in savedAchievements) {
+        foreach (AchievementHelper savedAchievement in savedAchievements) {
           tiles.Add(new AchievementTile(savedAchievement));
         }
 

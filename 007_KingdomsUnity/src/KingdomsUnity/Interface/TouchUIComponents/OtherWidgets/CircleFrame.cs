@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using KingdomsUnity.UnityHelpers;
 
@@ -107,6 +107,17 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
             }
         }
 
+
+        /// <summary>
+        /// Resizes the frame and the clipped page container with it; pages keep their own size.
+        /// </summary>
+        public void SetSize(Size size)
+        {
+            Size = size;
+            pageContainer.Size = size;
+            pageContainer.ClipRect = new Rectangle(0, 0, Width, Height);
+            frame.Size = size;
+        }
 
         public void addPage(CircleFramePage page)
         {

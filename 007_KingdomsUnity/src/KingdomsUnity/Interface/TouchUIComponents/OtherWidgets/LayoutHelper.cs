@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets

@@ -1,6 +1,6 @@
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity;
 using KingdomsUnity.UnityHelpers;
 using System;
@@ -302,7 +302,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 
             tint = AssetLoader.styleManager.ButtonConfirmColor();
             // The control is half the native image size, scaled by UIScale.
-            Size = (ImageNorm.Size / 2) * InterfaceMgr.UIScale;
+            Size = new Size(ImageNorm.Size.Width / 2, ImageNorm.Size.Height / 2) * InterfaceMgr.UIScale;
 
 
         }
@@ -343,7 +343,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
             }
 
             tint = AssetLoader.styleManager.ButtonConfirmColor();
-            Size = (ImageNorm.Size / 2) * InterfaceMgr.UIScale;
+            Size = new Size(ImageNorm.Size.Width / 2, ImageNorm.Size.Height / 2) * InterfaceMgr.UIScale;
         }
 
     }

@@ -1,7 +1,7 @@
 using System;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.UnityHelpers;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
@@ -127,7 +127,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
 			}
             
 			//scale from image, which is the right size for x2
-			backgroundArt.Size = (backgroundArt.Image.Size/2)* InterfaceMgr.UIScale;
+			backgroundArt.Size = new Size(backgroundArt.Image.Size.Width/2, backgroundArt.Image.Size.Height/2)* InterfaceMgr.UIScale;
 			//centre in control area
 			backgroundArt.Position = new Point((Width / 2) - (backgroundArt.Width / 2), (Height / 2) - (backgroundArt.Height / 2));
 			addControl(backgroundArt);
@@ -203,7 +203,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
 				}
 				
 				//scale from image, which is the right size for x2
-				backgroundArt.Size = (backgroundArt.Image.Size/2)* InterfaceMgr.UIScale;
+				backgroundArt.Size = new Size(backgroundArt.Image.Size.Width/2, backgroundArt.Image.Size.Height/2)* InterfaceMgr.UIScale;
 				//centre in control area
 				backgroundArt.Position = new Point((Width / 2) - (backgroundArt.Width / 2), (Height / 2) - (backgroundArt.Height / 2));
 				addControl(backgroundArt);
@@ -276,7 +276,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
                 backgroundArt.Colorise = System.Drawing.Color.FromArgb(255,140,190,190);
 			
 			//scale from image, which is the right size for x2
-			backgroundArt.Size = (backgroundArt.Image.Size/2)* InterfaceMgr.UIScale;
+			backgroundArt.Size = new Size(backgroundArt.Image.Size.Width/2, backgroundArt.Image.Size.Height/2)* InterfaceMgr.UIScale;
 			//centre in control area
 			backgroundArt.Position = new Point((Width / 2) - (backgroundArt.Width / 2), (Height / 2) - (backgroundArt.Height / 2));
 			addControl(backgroundArt);
@@ -344,7 +344,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
 
 		public VillagePlacementControls() 
 		{
-			placementHighlight.Image = AssetLoader.BaseImage.Blank;
+			placementHighlight.Image = BaseImage.Blank;
 			placementHighlight.Size = new Size(InterfaceMgr.bigButtonSize.Width/2, InterfaceMgr.bigButtonSize.Height/4);
 			// Positions are relative to the control's origin, which is the placement point, so the
 			// highlight sits centred just above it.
@@ -473,7 +473,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets {
 
             // Food buildings show no yield circle, and an invalid placement for them shows no
             // error either.
-            if (placementResource != GameResource.FOOD)
+            if (placementResource != GameResource.TOTAL_FOOD)
             {
                 updateResource(placementResource, placementProduction, GameEngine.Instance.Village.isPlacementValid);                
             }

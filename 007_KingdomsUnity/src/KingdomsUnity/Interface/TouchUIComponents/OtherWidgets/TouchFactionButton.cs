@@ -3,9 +3,8 @@ using UnityEngine;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Interface.Screens.States;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 {
@@ -35,7 +34,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 				flag.createFromFlagData(fData.flagData);
 				// Shrinks the flag to a quarter of its size times UIScale; at UIScale 2 it is
 				// divided by 2.
-				flag.Size /= (4 / InterfaceMgr.UIScale);
+				flag.Size = new Size((int)(flag.Width / (4 / InterfaceMgr.UIScale)), (int)(flag.Height / (4 / InterfaceMgr.UIScale)));
 				flag.Position = new Point(this.Width/2 - flag.Width/2, this.Height/2 - flag.Height/2);
 				
 				

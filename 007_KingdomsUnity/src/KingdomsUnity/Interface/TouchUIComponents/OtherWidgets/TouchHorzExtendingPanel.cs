@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 {

@@ -3,9 +3,8 @@ using UnityEngine;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
-using KingdomsUnity.Interface.Screens.States;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 using KingdomsUnity.UnityHelpers;
 

@@ -26,7 +26,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 			fromCastleIndicator = new Kingdoms.CustomSelfDrawPanel.CSDImage();
 			fromCastleIndicator.Image = (UnityImage)GFXLibrary.castlescreen_take_from_castle;
 			// The indicator takes the top-right quarter of the button and starts hidden.
-			fromCastleIndicator.Size = Size/2f;
+			fromCastleIndicator.Size = new System.Drawing.Size((int)(Width/2f), (int)(Height/2f));
 			fromCastleIndicator.Position = new System.Drawing.Point(Width - fromCastleIndicator.Width, 0);
 			fromCastleIndicator.Visible = false;
 			addControl(fromCastleIndicator);

@@ -3,8 +3,7 @@ using UnityEngine;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Interface.Screens.States.Povinces;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 {

@@ -2,9 +2,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Audio;
-using KingdomsUnity.Core;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz

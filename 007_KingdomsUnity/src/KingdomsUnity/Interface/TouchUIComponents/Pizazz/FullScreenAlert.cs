@@ -3,7 +3,7 @@ using UnityEngine;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 {

@@ -2,8 +2,7 @@ using System.Drawing;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Audio;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz

@@ -3,7 +3,7 @@ using UnityEngine;
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.UnityHelpers;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
@@ -20,12 +20,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 		{
 			Image = GFXLibrary.TouchResourceCircle;
 			
-			this.Size = InterfaceMgr.bigButtonSize * 2;
+			this.Size = new Size(InterfaceMgr.bigButtonSize.Width * 2, InterfaceMgr.bigButtonSize.Height * 2);
 			
 			Colorise = AssetLoader.styleManager.ButtonNormalColor() ;
 			
 			starburst.Image = GFXLibrary.Starburst;
-			starburst.Size = Size*4.5f;
+			starburst.Size = new Size((int)(Width*4.5f), (int)(Height*4.5f));
 			// Centred horizontally and raised two button heights above the rosette's bottom.
 			starburst.Position = new Point( Width/2 - starburst.Width/2, Height - starburst.Height/2 - InterfaceMgr.minButtonSize.Height * 2 );
 			starburst.RotateCentre = new PointF ( (float)(starburst.Width / 2) , (float)(starburst.Height / 2) );

@@ -1,6 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.Screens;
 using AssetLoading;

@@ -1,5 +1,5 @@
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 using System.Drawing;
 using Kingdoms;

@@ -3,7 +3,7 @@ using System.Drawing;
 using Kingdoms;
 using CommonTypes;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 {
@@ -124,7 +124,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 			BaseImage houseBG = new BaseImage (UnityHelpers.ColorTransforms.SysDrawToUnityColor (WorldMap.getVillageColor (grd.winnerHouseID)));
 			// The backdrop page is 1.25 times the frame size, so the colour overfills the circle;
 			// the icon is then centred on the page, not the frame.
-			OtherWidgets.CircleFramePage houseDrop = new OtherWidgets.CircleFramePage (houseBG, cHousePanel.Size * 1.25f);
+			OtherWidgets.CircleFramePage houseDrop = new OtherWidgets.CircleFramePage (houseBG, new Size((int)(cHousePanel.Width * 1.25f), (int)(cHousePanel.Height * 1.25f)));
 			cHousePanel.addPage (houseDrop);
 
 			CSDImage houseIcon = new CSDImage ();
@@ -177,7 +177,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 					cHouse1.centerHorizontally(txtHouse1.Rectangle.Bottom);
 
 					BaseImage house1BG = new BaseImage (UnityHelpers.ColorTransforms.SysDrawToUnityColor (WorldMap.getVillageColor (grd.houseEliminated1)));
-					OtherWidgets.CircleFramePage house1Drop = new OtherWidgets.CircleFramePage (house1BG, cHouse1.Size * 1.25f);
+					OtherWidgets.CircleFramePage house1Drop = new OtherWidgets.CircleFramePage (house1BG, new Size((int)(cHouse1.Width * 1.25f), (int)(cHouse1.Height * 1.25f)));
 					cHouse1.addPage (house1Drop);
 
 					CSDImage house1Icon = new CSDImage ();
@@ -208,7 +208,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 					cHouse2.centerHorizontally(txtHouse2.Rectangle.Bottom);
 
 					BaseImage house2BG = new BaseImage (UnityHelpers.ColorTransforms.SysDrawToUnityColor (WorldMap.getVillageColor (grd.houseEliminated2)));
-					OtherWidgets.CircleFramePage house2Drop = new OtherWidgets.CircleFramePage (house2BG, cHouse2.Size * 1.25f);
+					OtherWidgets.CircleFramePage house2Drop = new OtherWidgets.CircleFramePage (house2BG, new Size((int)(cHouse2.Width * 1.25f), (int)(cHouse2.Height * 1.25f)));
 					cHouse2.addPage (house2Drop);
 
 					CSDImage house2Icon = new CSDImage ();
@@ -246,7 +246,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 					cHouse.centerHorizontally(txtHouse.Rectangle.Bottom+InterfaceMgr.padding);
 
 					BaseImage houseBG = new BaseImage (UnityHelpers.ColorTransforms.SysDrawToUnityColor (WorldMap.getVillageColor (houseNo)));
-					OtherWidgets.CircleFramePage houseDrop = new OtherWidgets.CircleFramePage (houseBG, cHouse.Size * 1.25f);
+					OtherWidgets.CircleFramePage houseDrop = new OtherWidgets.CircleFramePage (houseBG, new Size((int)(cHouse.Width * 1.25f), (int)(cHouse.Height * 1.25f)));
 					cHouse.addPage (houseDrop);
 
 					CSDImage houseIcon = new CSDImage ();

@@ -1,6 +1,6 @@
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using KingdomsUnity.Interface.TouchUIComponents.Pizazz;
 using KingdomsUnity.UnityHelpers;

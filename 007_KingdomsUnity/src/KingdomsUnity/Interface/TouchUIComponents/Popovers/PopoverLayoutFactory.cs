@@ -1,7 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.Unity.Helper.Service;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 

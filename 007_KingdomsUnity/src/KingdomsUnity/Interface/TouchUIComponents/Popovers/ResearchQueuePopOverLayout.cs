@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using DXGraphics;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;

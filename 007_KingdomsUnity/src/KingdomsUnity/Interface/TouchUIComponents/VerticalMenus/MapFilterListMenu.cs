@@ -1,4 +1,3 @@
-using WelneVan.UnityInterface;
 using UnityEngine;
 
 using CommonTypes;

@@ -2,7 +2,7 @@ using System;
 using Kingdoms;
 using AssetLoading;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 
 

@@ -1,7 +1,7 @@
 using System;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using AssetLoading;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -49,7 +49,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             m_reportImg = new CSDImage();
             m_reportImg.Image = isOwnReport() ? GFXLibrary.mrhp_reports : GFXLibrary.TouchMailForward;
             // The icon is a square 90% of the row height.
-            m_reportImg.Size = new Size(this.Height, this.Height) * 0.9f;
+            m_reportImg.Size = new Size((int)(this.Height * 0.9f), (int)(this.Height * 0.9f));
             m_reportImg.Position = new Point(InterfaceMgr.border, (Height / 2) - (m_reportImg.Height / 2));
             addControl(m_reportImg);
 

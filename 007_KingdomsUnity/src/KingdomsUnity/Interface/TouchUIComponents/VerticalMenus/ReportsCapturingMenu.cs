@@ -1,7 +1,6 @@
 using System.Drawing;
 using UnityEngine;
 using CommonTypes;
-using WelneVan.UnityInterface;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
 {

@@ -89,7 +89,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
                 mailController.resetUpdateTimer();
 
                 // The callback is set just before each request, so the reply goes to this menu.
-                RemoteServices.Instance.GetMailUserSearch_UserCallBack = getMailUserSearchCallback;
+                RemoteServices.Instance.set_GetMailUserSearch_UserCallBack(getMailUserSearchCallback);
                 RemoteServices.Instance.GetMailUserSearch((string)searchString);
             }
         }

@@ -45,6 +45,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             //Audio
             addNavItem(GFXLibrary.SettingsButton, CommonTypes.SK.Text("TOUCH_X_Audio", "Audio"),
                        openAudio);
+            //Interface scale
+            addNavItem(GFXLibrary.SettingsButton, CommonTypes.SK.Text("TOUCH_X_UIScale", "Interface Scale"),
+                       openUIScale);
 
             notificationItem = addMenuItem(GFXLibrary.SettingsButton, 
                 CommonTypes.SK.Text("TOUCH_X_Notifications", "Notifications"), 
@@ -203,6 +206,11 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             m.IsHighlighted = flag;
             addItem(m, false);
             return m;
+        }
+
+        private void openUIScale()
+        {
+            InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new ScreenState_AdjustUIScale());
         }
 
         #region Audio

@@ -1,6 +1,6 @@
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Rectangle = System.Drawing.Rectangle;
 using Size = System.Drawing.Size;
 
@@ -155,6 +155,32 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
                 this.label.subtractPadding();
                 this.label.centerVertically((icon.Rectangle.Right + InterfaceMgr.padding));
             }
+        }
+
+        /// <summary>
+        /// Shrinks the label's font until its text fits on one row.
+        /// </summary>
+        public void FitTextOnRow()
+        {
+            this.label.FitTextOnRow();
+        }
+
+        /// <summary>
+        /// The label takes the room of the hidden action icon too, up to the row's right padding.
+        /// </summary>
+        public void SetLabelMaxWidth()
+        {
+            this.label.Width = Width - this.label.X - InterfaceMgr.padding;
+        }
+
+        /// <summary>
+        /// The label spans the whole row, its text centred.
+        /// </summary>
+        public void CentreLabel()
+        {
+            this.label.Alignment = CSD_Text_Alignment.CENTER_CENTER;
+            this.label.Size = Size;
+            this.label.Position = System.Drawing.Point.Empty;
         }
 
         

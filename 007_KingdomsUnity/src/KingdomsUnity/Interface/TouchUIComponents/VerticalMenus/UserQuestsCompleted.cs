@@ -2,9 +2,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
 {
     using AssetLoading;
     using CommonTypes;
-    using CommonTypes.NewQuests;
+    using static CommonTypes.NewQuests;
     using Kingdoms;
-    using Kingdoms.WorldMap;
+    using static Kingdoms.WorldMap;
     using System;
     using Point = System.Drawing.Point;
 

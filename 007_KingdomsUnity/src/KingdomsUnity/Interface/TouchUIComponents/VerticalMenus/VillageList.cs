@@ -6,11 +6,10 @@ using KingdomsUnity.Interface;
 using Kingdoms;
 using CommonTypes;
 
-using KingdomsUnity.Assets;
 
 using AssetLoading;
 
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
@@ -73,7 +72,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
 
                 int sizeIndex = GameEngine.Instance.World.getVillageSize(vil.id);
                                 
-                CSDMenuItem item = addMenuItem(icon, vil.villageName, onSelect);
+                SideMenuItem item = addMenuItem(icon, vil.villageName, onSelect);
                 // onSelect gets the village ID back from the item's Data.
                 item.Data = v;
             

@@ -4,7 +4,6 @@ using System.Reflection;
 using WelneVan.Unity.XMLRPC;
 using UnityEngine;
 using System.Collections;
-using WelneVan.System.Drawing;
 using CookComputing.XmlRpc;
 
 namespace KingdomsUnity.RPC.XMLRPC.KingdomsHelper
@@ -115,6 +114,11 @@ namespace KingdomsUnity.RPC.XMLRPC.KingdomsHelper
                             {
                                 Dictionary<string, object> value = response.GetSingleStruct(memberName);
                                 field.SetValue(cookResponse, value);
+                            }
+                            else if (field.FieldType == typeof(object))
+                            {
+                                // Members of no fixed shape are kept as they were read.
+                                field.SetValue(cookResponse, response.GetValue(memberName));
                             }
                         }
                         catch (Exception)

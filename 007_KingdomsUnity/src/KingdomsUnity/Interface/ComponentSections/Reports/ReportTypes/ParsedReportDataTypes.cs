@@ -16,6 +16,7 @@ using System.Globalization;
 
 namespace KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes 
 {	
+	using ReportTypes = CommonTypes.ReportTypes;
 	public class ParsedReportDataTypes 
 	{
 		/// <summary>
@@ -1863,5 +1864,52 @@ namespace KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes
 			
             }
         }
+
+		/// <summary>
+		/// The attack types of genericData30, as CastlesCommon numbers them: the five pillage
+		/// targets by the spoils they take, the gold raid, and the plain attack used to clear
+		/// camps and lairs.
+		/// </summary>
+		public enum AttackTypes
+		{
+			CASTLE_ATTACK_CONQUEST = CastlesCommon.CASTLE_ATTACK_TYPE_PILLAGE_stockpile,
+			CASTLE_ATTACK_PLUNDERING = CastlesCommon.CASTLE_ATTACK_TYPE_PILLAGE_granary,
+			CASTLE_ATTACK_LOOTING = CastlesCommon.CASTLE_ATTACK_TYPE_PILLAGE_hall,
+			CASTLE_ATTACK_RAID = CastlesCommon.CASTLE_ATTACK_TYPE_PILLAGE_inn,
+			CASTLE_ATTACK_DESTRUCTION = CastlesCommon.CASTLE_ATTACK_TYPE_PILLAGE_armoury,
+			CLEAR_LOCAL_RAID = CastlesCommon.CASTLE_ATTACK_TYPE_GENERIC_ATTACK,
+			CASTLE_ATTACK_GOLD_RAID = CastlesCommon.CASTLE_ATTACK_TYPE_RAID
+		}
+
+		/// <summary>
+		/// Report types of the contest prize reports, numbered after the last type of
+		/// CommonTypes.ReportTypes.
+		/// </summary>
+		public class ReportData
+		{
+			public enum ReportType
+			{
+				ContestPrizeWon = 137,
+				ContestPrizeSent = 138
+			}
+		}
+
+		/// <summary>
+		/// A contest prize won or sent: genericData1 is the prize, genericData2 the contest. The
+		/// prize content is filled in by whoever holds the contest's prize list.
+		/// </summary>
+		public class ParsedContestPrizeReport : ParsedReport
+		{
+			public int PrizeID;
+			public int ContestID;
+			public Stronghold.AuthClient.ContestPrizeContent prize;
+
+			public ParsedContestPrizeReport(GetReport_ReturnType returnData) : base(returnData)
+			{
+				title = SK.Text("Reports_Prize_Won", "Prize Won!");
+				PrizeID = returnData.genericData1;
+				ContestID = returnData.genericData2;
+			}
+		}
     }
 }

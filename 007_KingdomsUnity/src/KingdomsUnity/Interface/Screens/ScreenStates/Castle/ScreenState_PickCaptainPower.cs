@@ -2,7 +2,7 @@ using UnityEngine;
 using AssetLoading;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Castle

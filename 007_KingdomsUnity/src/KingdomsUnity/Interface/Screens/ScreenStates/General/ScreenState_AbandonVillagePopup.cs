@@ -75,9 +75,9 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             noButton = popup_.AddButton(new CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate(closePopup), SK.Text("GENERIC_No", "No"));
             yesButton = popup_.AddButton(new CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate(abandonVillage), SK.Text("GENERIC_Yes", "Yes"));
 
-            // No goes at right minus popup width minus padding; Yes at left plus padding; both sit
-            // a border above the bottom.
-            noButton.Position = new Point(popup_.Rectangle.Right - popup_.Width - InterfaceMgr.padding, popup_.Rectangle.Bottom - noButton.Height - InterfaceMgr.border);
+            // No goes at the right, Yes at the left, each a padding in; both sit a border above the
+            // bottom.
+            noButton.Position = new Point(popup_.Rectangle.Right - noButton.Width - InterfaceMgr.padding, popup_.Rectangle.Bottom - noButton.Height - InterfaceMgr.border);
             yesButton.Position = new Point(popup_.Rectangle.Left + InterfaceMgr.padding, popup_.Rectangle.Bottom - yesButton.Height - InterfaceMgr.border);
         }
 
@@ -121,7 +121,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             {
                 // Each known error replaces the confirmation with a message popup; any other error
                 // leaves the popup as it is with both buttons disabled.
-                if (returnData.m_errorCode == CommonTypes.RootTypes.ErrorCodes.ABANDON_VILLAGE_TOO_SOON)
+                if (returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.ABANDONED_TOO_SOON)
                 {
                     CustomSelfDrawPanel.CSDLabel popupMessage = CustomSelfDrawPanel.CSDLabel.LabelText();
                     popupMessage.Position = new Point(InterfaceMgr.padding, InterfaceMgr.padding);
@@ -130,7 +130,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                     TouchPopup popup_ = InterfaceMgr.Instance.getTouchOverlay().GetPopup(popupMessage, true);
                     popup_.hideCloseButton();
                 }
-                if (returnData.m_errorCode == CommonTypes.RootTypes.ErrorCodes.ABANDON_VILLAGE_INCOMING_ATTACKS)
+                if (returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.CANT_ABANDON_WITH_INCOMING_ATTACKS)
                 {
                     CustomSelfDrawPanel.CSDLabel popupMessage = CustomSelfDrawPanel.CSDLabel.LabelText();
                     popupMessage.Position = new Point(InterfaceMgr.padding, InterfaceMgr.padding);

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms.Unity.Game;
 using Kingdoms.Unity.Helper;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -50,6 +50,12 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             int percent = (100/numLoadsRequired)*GameEngine.Instance.World.downloadingCounter;
             percent = Math.Min(percent, 100);
             panel.selectedVillageOverlay.ResetName(SK.Text("TOUCH_X_EnteringWORLD", "Entering") + " " + m_worldName, SK.Text("TOUCH_X_DownloadingState", "Downloading world state") + " (" + percent + "%)");
+
+            // Program.Main sets this once the world is downloaded and set up.
+            if (GameEngine.Instance.DoneUnityLogin)
+            {
+                InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_JoiningWorld());
+            }
         }
 
 		public override void ExitState(TouchInterfacePanel panel)
@@ -103,7 +109,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 				return;
 			}
 		
-			if( returnData.Success && returnData.m_errorCode == ErrorCodes.ErrorCode.NoError )
+			if( returnData.Success && returnData.m_errorCode == ErrorCodes.ErrorCode.OK )
 			{
 				RemoteServices.Instance.UserID = returnData.m_userID;
 				RemoteServices.Instance.SessionID = returnData.m_sessionID;
@@ -128,15 +134,15 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 			else
 			{
 				string errorMsg = String.Empty;
-				if( returnData.m_errorCode == ErrorCodes.ErrorCode.OnVaction )
+				if( returnData.m_errorCode == ErrorCodes.ErrorCode.VACATION_MODE_LOGIN_NOT_ALLOWED )
 				{
 					errorMsg = SK.Text( "ProfileLoginWindow_Vacation_Mode_Active", "You cannot login, Vacation Mode is still active." );
 				}
-				else if( returnData.m_errorCode == ErrorCodes.ErrorCode.DownForMaintenance )
+				else if( returnData.m_errorCode == ErrorCodes.ErrorCode.LOGIN_SERVER_INACTIVE )
 				{
 					errorMsg = returnData.m_maintenanceMessage;
 				}
-				else if( returnData.m_errorCode == ErrorCodes.ErrorCode.NetworkError )
+				else if( returnData.m_errorCode == ErrorCodes.ErrorCode.CONNECTION_NO_SERVER )
 				{
 					errorMsg = SK.Text( "ProfileLoginWindow_Connection_Problems", "Connection problems, please try again a little later." );
 				}
@@ -147,7 +153,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
 				// An outdated client always goes to the update screen, even if the retry is still
 				// unused.
-				if (returnData.m_errorCode == ErrorCodes.ErrorCode.ClientRequiresUpdate)
+				if (returnData.m_errorCode == ErrorCodes.ErrorCode.LOGIN_NEW_VERSION)
 				{
 					InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_UpdateRequired());
 				}
@@ -161,8 +167,11 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 				}
 				else
 				{
-					InterfaceMgr.Instance.showAlert(errorMsg + returnData.m_errorCode);
-					InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_PickWorld());
+					// A tap beside the popup leads to the world list as well.
+					ScreenState pickWorld = new ScreenState_PickWorld();
+					ScreenState alert = new ScreenState_AlertPopup(SK.Text("GENERIC_Error", "Error"), errorMsg + returnData.m_errorCode, pickWorld);
+					alert.SetBackState(pickWorld);
+					InterfaceMgr.Instance.GetTouchInterface().ChangeState(alert);
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
 

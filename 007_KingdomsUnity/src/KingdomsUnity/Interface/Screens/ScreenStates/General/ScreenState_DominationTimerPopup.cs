@@ -1,7 +1,7 @@
 using System;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
 

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.TouchUIComponents;
 
@@ -80,7 +80,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
             CSDImage image = new CSDImage();
             image.Image = (UnityImage)GFXLibrary.getCommodity64DSImage(m_resourceID);
-            image.Size = InterfaceMgr.IconSize * 2;
+            image.Size = new Size(InterfaceMgr.IconSize.Width * 2, InterfaceMgr.IconSize.Height * 2);
             // The icon is centred on the first third of the panel. The three rows of labels each
             // take one third of the panel height.
             image.Position = new Point(InterfaceMgr.border, donatePanel.Height / 3 - image.Height / 2);

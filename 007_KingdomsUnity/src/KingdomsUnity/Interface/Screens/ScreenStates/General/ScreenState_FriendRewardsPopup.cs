@@ -4,7 +4,7 @@ using System.Drawing;
 using UnityEngine;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using FontStyle = System.Drawing.FontStyle;
 
@@ -77,7 +77,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             m_rosette = new CSDImage();
             m_rosette.Image = GFXLibrary.Starburst;
             // Starburst is a square 95% of the inner panel height so it fits while rotating.
-            m_rosette.Size = new Size(black_bgd.Height, black_bgd.Height) * 0.95f;
+            m_rosette.Size = new Size((int)(black_bgd.Height * 0.95f), (int)(black_bgd.Height * 0.95f));
             m_rosette.Position = new Point(black_bgd.Width / 2 - m_rosette.Width / 2, black_bgd.Height / 2 - m_rosette.Height / 2);
             // Rotation pivots on the image centre; without this the starburst would swing around
             // its corner.
@@ -96,7 +96,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
             CSDImage crownImage = new CSDImage();
             crownImage.Image = GFXLibrary.store_buy_crowns_8;
-            crownImage.Size = m_rosette.Size * .7f;
+            crownImage.Size = new Size((int)(m_rosette.Width * .7f), (int)(m_rosette.Height * .7f));
             crownImage.Position = new Point(black_bgd.Width / 2 - crownImage.Width / 2, black_bgd.Height / 2 - crownImage.Height / 2);
             crownImage.SetEasingController(new EaseSizeBy(EaseController.EaseEquation.QUAD, EaseController.EaseDirection.INOUT, EaseController.EaseLoop.PINGPONG, 1.25f, new Size(-20, -20) * InterfaceMgr.UIScale));
             black_bgd.addControl(crownImage);

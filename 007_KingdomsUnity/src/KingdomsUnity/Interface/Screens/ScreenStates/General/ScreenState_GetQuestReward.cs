@@ -1,6 +1,6 @@
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.General
@@ -51,7 +51,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             if (villageIDs.Count != 1)
             {
                 GameEngine.Instance.flushVillages();
-                if (GameEngine.Instance.GameDisplayMode == GameEngine.DisplayMode.Village)
+                if (GameEngine.Instance.GameDisplayMode == GameEngine.GameDisplays.DISPLAY_VILLAGE)
                 {
                     GameEngine.Instance.downloadCurrentVillage();
                 }

@@ -20,7 +20,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
         public override void EnterState(TouchInterfacePanel panel)
         {
-            panel.showTutorialGuy(m_label, null);
+            panel.showTutorialGuy(m_label);
         }
 
         public override void ExitState(TouchInterfacePanel panel)

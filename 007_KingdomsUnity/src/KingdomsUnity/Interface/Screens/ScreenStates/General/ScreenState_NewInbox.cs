@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.General

@@ -2,13 +2,12 @@ using System;
 
 using CommonTypes;
 
-using DataSetSettings;
 
 using KingdomsUnity.Interface.TouchUIComponents;
 
 using Kingdoms;
 using Kingdoms.Unity.Helper;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 using Stronghold.AuthClient;
 

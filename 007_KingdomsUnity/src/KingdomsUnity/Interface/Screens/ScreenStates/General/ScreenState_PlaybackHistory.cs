@@ -1,20 +1,14 @@
 using System.Drawing;
 using System.IO;
 using AssetLoading;
-using BuildSupport;
-using Networking;
-using Networking.Map;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using UnityEngine;
-using NetSupport;
 using CommonTypes;
-using CommonTypes.Map;
-using CommonTypes.SpreadSheetTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.TouchUIComponents.Pizazz;
 using Stronghold.AuthClient;
-using CommonTypes.CardTypes;
+using static CommonTypes.CardTypes;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 {

@@ -5,7 +5,7 @@ using System.Drawing;
 using CommonTypes;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 {
@@ -266,7 +266,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                 bool spaceAvailable = false;
                 foreach (var pair in rewards)
                 {
-                    int buildingType = TradeMenuHelper.getBuildingFromResource(pair.Key);
+                    int buildingType = TradeMenuHelper.GetBuildingFromResource(pair.Key);
                     double currentLevel = village.getResourceLevel(buildingType);
                     double projectedLevel = currentLevel + pair.Value;
                     double maxCapacity = GameEngine.Instance.World.UserResearchData.getResourceCap(GameEngine.Instance.LocalWorldData, buildingType, false);
@@ -307,7 +307,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                 if (!loadedResources.ContainsKey(pair.Key))
                 {
                     // Load this one
-                    int buildingType = TradeMenuHelper.getBuildingFromResource(pair.Key);
+                    int buildingType = TradeMenuHelper.GetBuildingFromResource(pair.Key);
                     callbackResource = pair.Key;
                     getResource(villageID, buildingType);
                     break;
@@ -328,7 +328,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                 bool spaceAvailable = false;
                 foreach (var pair in rewards)
                 {
-                    int buildingType = TradeMenuHelper.getBuildingFromResource(pair.Key);
+                    int buildingType = TradeMenuHelper.GetBuildingFromResource(pair.Key);
                     // Uses the fetched uncapped level, so an amount already over the cap also
                     // counts as overflow.
                     double currentLevel = loadedResources[pair.Key];

@@ -1,12 +1,13 @@
 using AssetLoading;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using UnityEngine;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 {

@@ -3,7 +3,7 @@ using CommonTypes;
 using System;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 using UnityEngine;
 using UnityEngine.Events;
@@ -72,7 +72,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
             CSDImage crownImage = new CSDImage();
             crownImage.Image = GFXLibrary.store_buy_crowns_7;
-            crownImage.Size = new Size(m_popup.Width, m_popup.Width) * 0.35f;
+            crownImage.Size = new Size((int)(m_popup.Width * 0.35f), (int)(m_popup.Width * 0.35f));
             // Crown sits just left of the close button and rises a sixth of its height above the
             // popup top.
             crownImage.Position = new Point(closeButton.Rectangle.Left - crownImage.Width, -crownImage.Height/6);

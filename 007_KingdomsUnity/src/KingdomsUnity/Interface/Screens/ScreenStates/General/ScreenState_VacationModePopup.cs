@@ -8,7 +8,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
     using KingdomsUnity.Interface;
     using KingdomsUnity.Interface.Screens;
     using KingdomsUnity.Interface.TouchUIComponents;
-    using Kingdoms.CustomSelfDrawPanel;
+    using static Kingdoms.CustomSelfDrawPanel;
     using Kingdoms.Unity.Game;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using CommonTypes;
-using SharedCommonTypes;
 using AssetLoading;
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -24,18 +23,18 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
         public override void EnterState(TouchInterfacePanel panel)
         {
-            enableDockedMenu(panel.factionsListMenu, true);
+            enableDockedMenu(panel.factionsMenu, true);
 
             // Populate after docking so the menu is filled for this house each time the state is
             // entered.
-            panel.factionsListMenu.PopulateMenu(m_houseID);
+            panel.factionsMenu.populateMenu(m_houseID);
 
             panel.popupBgd.Visible = true;
         }
 
         public override void ExitState(TouchInterfacePanel panel)
         {
-            panel.factionsListMenu.Hide();
+            panel.factionsMenu.Hide();
 
             panel.popupBgd.Visible = false;
         }

@@ -1,6 +1,6 @@
 using Kingdoms;
 using KingdomsUnity.Interface;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
 

@@ -1,7 +1,6 @@
 using System;
-using CustomDrawEngine;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using Kingdoms;
 
@@ -124,7 +123,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             // leave while it is pending.
             yesButton.Enabled = false;
             noButton.Enabled = false;
-            RemoteServices.Instance.ConvertVillage_UserCallBack = convertVillageCallback;
+            RemoteServices.Instance.set_ConvertVillage_UserCallBack(convertVillageCallback);
             RemoteServices.Instance.ConvertVillage(m_villageID, m_villageType);
 
             // We need to wait for the village to refresh before closing the menu etc

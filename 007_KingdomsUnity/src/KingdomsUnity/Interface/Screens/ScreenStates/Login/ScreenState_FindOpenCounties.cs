@@ -1,21 +1,17 @@
 using System.Collections.Generic;
 
 using Kingdoms;
-using Kingdoms.WorldMap;
-using KingdomsUnity.Interface.CustomTouchControls;
+using static Kingdoms.WorldMap;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.Screens.ScreenStates;
-using KingdomsUnity.Interface.Screens.ScreenNavigation;
 
 
 using UnityEngine;
 using KingdomsUnity.Interface;
 using AssetLoading;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
-using KingdomsUnity.Interface.ComponentSections.Reports.ScreenStates;
-using KingdomsUnity.Interface.Positioning;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
     /// <summary>
@@ -29,7 +25,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
             panel.selectedVillageOverlay.Visible = true;
             panel.selectedVillageOverlay.ResetName(SK.Text("TOUCH_X_PleaseWait", "Please wait"), SK.Text("TOUCH_X_FindingOpenCounties", "Finding open Counties"));
             // The callback is set before the request so the reply is routed to this state.
-            Kingdoms.RemoteServices.Instance.GetVillageStartLocations_UserCallBack = GetVillageStartLocationsCallback;
+            Kingdoms.RemoteServices.Instance.set_GetVillageStartLocations_UserCallBack(GetVillageStartLocationsCallback);
             Kingdoms.RemoteServices.Instance.GetVillageStartLocations();
 
         }

@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens.ScreenStates.General;
 
@@ -43,8 +43,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login
 
             // The logout reply drives the rest of the flow; the chat logout gets no callback, so
             // its reply is not waited on.
-            RemoteServices.Instance.LogOut_UserCallBack = LogoutCallBackUnity;
-            RemoteServices.Instance.Chat_Logout_UserCallBack = null;
+            RemoteServices.Instance.set_LogOut_UserCallBack(LogoutCallBackUnity);
+            RemoteServices.Instance.set_Chat_Logout_UserCallBack(null);
             RemoteServices.Instance.Chat_Logout();
 
             CardData data = GameEngine.Instance.cardsManager.UserCardData;

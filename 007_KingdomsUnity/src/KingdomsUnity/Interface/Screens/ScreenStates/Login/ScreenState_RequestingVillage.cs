@@ -30,7 +30,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
         }
 
         private void makeRequest() {
-            RemoteServices.Instance.SetStartingCounty_UserCallBack = SetStartingCountyCallback;
+            RemoteServices.Instance.set_SetStartingCounty_UserCallBack(SetStartingCountyCallback);
             RemoteServices.Instance.SetStartingCounty(m_countyID);
         }
 
@@ -67,7 +67,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
             if (delayedRetry != DateTime.MinValue) {
                 if ((DateTime.Now - delayedRetry).TotalSeconds > 30) {
                     delayedRetry = DateTime.MinValue;
-                    RemoteServices.Instance.SetStartingCounty_UserCallBack = SetStartingCountyCallback;
+                    RemoteServices.Instance.set_SetStartingCounty_UserCallBack(SetStartingCountyCallback);
                     RemoteServices.Instance.SetStartingCounty(m_countyID);
                 }
             }

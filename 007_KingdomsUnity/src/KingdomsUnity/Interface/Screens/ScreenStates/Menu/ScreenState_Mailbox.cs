@@ -1,6 +1,5 @@
 using Kingdoms;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.Mail;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu

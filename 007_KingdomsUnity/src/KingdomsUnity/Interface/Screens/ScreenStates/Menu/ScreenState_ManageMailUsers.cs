@@ -1,8 +1,8 @@
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
-using KingdomsUnity.Interface.TouchUIComponents.ManageMailUsersMenu;
+using static KingdomsUnity.Interface.TouchUIComponents.ManageMailUsersMenu;
 using UnityEngine;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu

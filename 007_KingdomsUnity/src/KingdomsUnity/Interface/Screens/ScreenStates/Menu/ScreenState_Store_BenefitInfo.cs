@@ -1,11 +1,11 @@
 using U = UnityEngine;
 using Kingdoms;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents;
 using AssetLoading;
-using KingdomsUnity.Interface.TouchUIComponents.Store_TokenBenefitItem;
+using static KingdomsUnity.Interface.TouchUIComponents.Store_TokenBenefitItem;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 {

@@ -2,13 +2,12 @@ using System;
 using System.Drawing;
 
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 using AssetLoading;
 using Stronghold.AuthClient;
 using CommonTypes;
-using Kingdoms.ExceptionReporter;
 using static Kingdoms.CustomSelfDrawPanel.CSDControl;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
@@ -144,7 +143,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 
             CSDImage __image = new CSDImage();
 			__image.Image = __packImg;
-			__image.Size = new Size(__packImg.Width, __packImg.Height) * __scale;
+			__image.Size = new Size((int)(__packImg.Width * __scale), (int)(__packImg.Height * __scale));
 			__image.Position = new Point(m_popup.Width  - __image.Width - m_popup.GetPadding().X, m_packsAmount.Rectangle.Top - __image.Height);
 			m_popup.addControl(__image);
 
@@ -166,7 +165,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 			__packsOwnedText.SetColor(AssetLoader.styleManager.DarkTextColor());
 			__packsOwnedText.Font = FontManager.GetFont("Arial", (float)(__circle.Height / 4), FontStyle.Regular);
 			__packsOwnedText.Text = __packsOwned.ToString("N", GameEngine.NFI);
-			__packsOwnedText.Size = __circle.Size * 0.6f;
+			__packsOwnedText.Size = new Size((int)(__circle.Width * 0.6f), (int)(__circle.Height * 0.6f));
 			__packsOwnedText.Position = new Point((__circle.Width / 2) - (__packsOwnedText.Width / 2), (__circle.Height / 2) - (__packsOwnedText.Height / 2));
 			__packsOwnedText.FitTextInSize();
 			__circle.addControl(__packsOwnedText);
@@ -276,7 +275,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 
             CSDImage __techniqueImg = new CSDImage();
 			__techniqueImg.Image = __technique;
-			__techniqueImg.Size = new Size(__technique.Width, __technique.Height) * technique_scale;
+			__techniqueImg.Size = new Size((int)(__technique.Width * technique_scale), (int)(__technique.Height * technique_scale));
 			__techniqueImg.Position = new Point((m_popup.Width  / 2) - (__techniqueImg.Width / 2), text.Rectangle.Top - __techniqueImg.Height);
 			m_popup.addControl(__techniqueImg);
 		}

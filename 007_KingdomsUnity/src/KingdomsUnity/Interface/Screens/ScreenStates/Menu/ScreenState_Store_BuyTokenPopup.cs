@@ -3,7 +3,7 @@ using System;
 using System.Drawing;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using Stronghold.AuthClient;
 using KingdomsUnity.Interface.TouchUIComponents;
@@ -172,7 +172,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
             circleImg.Image = (UnityImage)GFXLibrary.store_circle;
             // Multiplying the size by 0.35 truncates to ints, for example an image 200 high gives
             // a 70x70 circle.
-            circleImg.Size = new System.Drawing.Size(tokenImg.Height, tokenImg.Height) * 0.35f;
+            circleImg.Size = new System.Drawing.Size((int)(tokenImg.Height * 0.35f), (int)(tokenImg.Height * 0.35f));
             // The badge is green when at least one token is owned and yellow when none are.
             circleImg.SetColor(quantityOwnedOfToken > 0 ? Color.FromArgb(84, 221, 10) : Color.FromArgb(255, 216, 10));
             // The negative X pushes the badge a sixth of its width past the image's left edge.
@@ -185,7 +185,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
             ownedTokenLbl.SetColor(AssetLoader.styleManager.DarkTextColor());
             ownedTokenLbl.Font = FontManager.GetFont("Arial", circleImg.Height / 4, FontStyle.Regular);
             ownedTokenLbl.Text = quantityOwnedOfToken.ToString("N", GameEngine.NFI);
-            ownedTokenLbl.Size = circleImg.Size * 0.6f;
+            ownedTokenLbl.Size = new Size((int)(circleImg.Width * 0.6f), (int)(circleImg.Height * 0.6f));
             ownedTokenLbl.Position = new Point((circleImg.Width / 2) - (ownedTokenLbl.Width / 2), (circleImg.Height / 2) - (ownedTokenLbl.Height / 2));
             ownedTokenLbl.FitTextInSize();
             circleImg.addControl(ownedTokenLbl, -1);
@@ -274,7 +274,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 
             CSDImage buyCrownsImg = new CSDImage();
             buyCrownsImg.Image = (UnityImage)buyCrownsImage;
-            buyCrownsImg.Size = new System.Drawing.Size(buyCrownsImage.Width, buyCrownsImage.Height) * imgZoom;
+            buyCrownsImg.Size = new System.Drawing.Size((int)(buyCrownsImage.Width * imgZoom), (int)(buyCrownsImage.Height * imgZoom));
             buyCrownsImg.Position = new System.Drawing.Point(m_popup.Width / 2 - buyCrownsImg.Width / 2, crownsLbl.Rectangle.Top - buyCrownsImg.Height);
             m_popup.addControl(buyCrownsImg, -1);
         }

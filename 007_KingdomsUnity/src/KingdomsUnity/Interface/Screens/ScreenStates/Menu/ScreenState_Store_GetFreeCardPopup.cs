@@ -3,8 +3,8 @@ using System.Linq;
 using System.Drawing;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.CustomSelfDrawPanel.UnityGraph;
+using CommonTypes;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu

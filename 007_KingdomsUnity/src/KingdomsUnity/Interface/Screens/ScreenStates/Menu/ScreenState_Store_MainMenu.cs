@@ -1,8 +1,6 @@
-using Stronghold.ClientCore.RegionOverlays;
 using Kingdoms;
 using KingdomsUnity;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel.ScreenEffects;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 {

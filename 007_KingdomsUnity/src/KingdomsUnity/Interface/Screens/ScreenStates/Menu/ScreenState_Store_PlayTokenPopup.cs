@@ -1,8 +1,7 @@
 using System.Drawing;
 using AssetLoading;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.CustomSelfDrawPanel.UnityGraph;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 

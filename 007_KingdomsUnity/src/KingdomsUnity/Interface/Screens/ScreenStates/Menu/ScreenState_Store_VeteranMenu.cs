@@ -1,9 +1,7 @@
 using System;
-using Stronghold.ClientCore.RegionOverlays;
 using Kingdoms;
 using KingdomsUnity;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel.ScreenEffects;
 using Stronghold.AuthClient;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu

@@ -1,8 +1,7 @@
-using Stronghold.ClientCore.RegionOverlays;
 using Kingdoms;
+using Stronghold.AuthClient;
 using KingdomsUnity;
 using AssetLoading;
-using Kingdoms.CustomSelfDrawPanel.ScreenEffects;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu

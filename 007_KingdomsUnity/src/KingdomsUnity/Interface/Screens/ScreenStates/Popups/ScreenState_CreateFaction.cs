@@ -3,7 +3,8 @@ using System;
 using AssetLoading;
 using Kingdoms;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using FontStyle = System.Drawing.FontStyle;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups

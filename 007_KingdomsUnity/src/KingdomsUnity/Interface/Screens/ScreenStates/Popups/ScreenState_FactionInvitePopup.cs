@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using System.Drawing;
 using KingdomsUnity.Interface.TouchUIComponents;

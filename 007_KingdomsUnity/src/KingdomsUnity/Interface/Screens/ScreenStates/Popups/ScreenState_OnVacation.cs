@@ -1,5 +1,5 @@
 using System;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using Kingdoms;
 using CommonTypes;
 

@@ -3,8 +3,7 @@ using System;
 using CommonTypes;
 using KingdomsUnity.Interface.TouchUIComponents;
 using Kingdoms;
-using Kingdoms.ResourceStuff;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.Login;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups {

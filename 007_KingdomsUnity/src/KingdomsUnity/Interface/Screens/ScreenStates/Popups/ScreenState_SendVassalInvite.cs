@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
 using Kingdoms;
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 using CommonTypes;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.TouchUIComponents;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups

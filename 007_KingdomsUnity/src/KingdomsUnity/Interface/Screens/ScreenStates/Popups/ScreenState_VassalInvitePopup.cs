@@ -8,7 +8,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups
     using KingdomsUnity.Interface;
     using KingdomsUnity.Interface.Screens;
     using KingdomsUnity.Interface.TouchUIComponents;
-    using Kingdoms.CustomSelfDrawPanel;
+    using static Kingdoms.CustomSelfDrawPanel;
 
     /// <summary>
     /// Popup for one vassal request, shown either to the player who sent it or to the player

@@ -6,9 +6,7 @@ using KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups;
 using Kingdoms;
 using KingdomsUnity.Interface.ComponentSections.Reports;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
-using KingdomsUnity.Interface.TouchUIComponents.MechanicQueues;
-using Kingdoms.CustomSelfDrawPanel;
-using WelneVan.RuntimeSvg;
+using static Kingdoms.CustomSelfDrawPanel;
 
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups

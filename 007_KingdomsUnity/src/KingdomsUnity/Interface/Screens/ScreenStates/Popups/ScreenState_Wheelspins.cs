@@ -2,7 +2,7 @@ using System.Drawing;
 using Kingdoms;
 using KingdomsUnity.Interface;
 using KingdomsUnity.Interface.Screens;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using CommonTypes;
 using AssetLoading;
 

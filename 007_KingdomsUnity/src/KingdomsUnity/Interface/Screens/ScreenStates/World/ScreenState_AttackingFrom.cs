@@ -1,9 +1,5 @@
 using CSD = Kingdoms.CustomSelfDrawPanel;
-using KingdomsUnity.Broken;
-using KingdomsUnity.Network;
-using KingdomsUnity.Extensions;
 using Kingdoms;
-using KingdomsUnity.GameCode;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.World
 {

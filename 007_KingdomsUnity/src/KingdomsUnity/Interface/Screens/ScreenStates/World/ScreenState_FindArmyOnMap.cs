@@ -1,5 +1,5 @@
 using Kingdoms;
-using Kingdoms.WorldMap;
+using static Kingdoms.WorldMap;
 using CommonTypes;
 
 namespace KingdomsUnity.Interface.Screens.ScreenStates.World

@@ -4,8 +4,7 @@ using System.Drawing;
 using System.Linq;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CastleSettings;
-using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes.ParsedReportDataTypes;
+using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
 {

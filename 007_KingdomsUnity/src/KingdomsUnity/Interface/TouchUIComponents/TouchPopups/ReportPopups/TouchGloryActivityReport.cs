@@ -1,7 +1,7 @@
 using System.Drawing;
 using CommonTypes;
 using Kingdoms;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
 using KingdomsUnity.Interface.Screens.ScreenStates.World;
 

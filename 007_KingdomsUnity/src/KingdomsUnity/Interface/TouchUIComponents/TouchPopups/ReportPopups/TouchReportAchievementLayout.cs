@@ -1,12 +1,11 @@
 using CommonTypes;
 using Kingdoms;
 using System.Drawing;
-using SvgSupport;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups

@@ -1,7 +1,6 @@
 using CommonTypes;
 using Kingdoms;
 using System.Drawing;
-using SvgSupport;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;

@@ -1,12 +1,11 @@
 using CommonTypes;
 using Kingdoms;
 using System.Drawing;
-using SvgSupport;
 using KingdomsUnity.Interface.Screens;
 using KingdomsUnity.Interface.TouchUIComponents;
 using KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes;
 using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 using KingdomsUnity.Interface.Screens.ScreenStates.Popups;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
@@ -74,7 +73,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
             // A link between the villages is drawn only when both village IDs are positive.
             if (report.fromVillage > 0 && report.toVillage > 0)
             {
-                VillageLink villageLink = new VillageLink(report.fromVillage, report.toVillage, JourneyIndicator.style.HORIZONTAL, (int)(InterfaceMgr.minButtonSize.Width * 6 + InterfaceMgr.padding));
+                JourneyIndicator villageLink = new JourneyIndicator(report.fromVillage, report.toVillage, JourneyIndicator.style.HORIZONTAL, (int)(InterfaceMgr.minButtonSize.Width * 6 + InterfaceMgr.padding));
                 addControl(villageLink);
                 villageLink.centerHorizontally(Height + InterfaceMgr.padding);
                 Height = villageLink.Rectangle.Bottom + InterfaceMgr.padding;
@@ -120,7 +119,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
 
             // Buttons are added to the owning popup directly, since the card's own layout is
             // already built by the time this runs.
-            TouchPopup p = (TouchPopup)mz;
+            TouchPopup p = (TouchPopup)parent;
             if (foundRequest)
             {
                 p.AddButtonAlt(confirmOffer, SK.Text("GENERIC_Accept", "Accept"));

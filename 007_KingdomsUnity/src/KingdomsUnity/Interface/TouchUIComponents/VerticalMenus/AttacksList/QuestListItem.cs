@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Kingdoms;
 using AssetLoading;
-using CommonTypes.NewQuests;
+using static CommonTypes.NewQuests;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.AttacksList
 {

@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using static Kingdoms.CustomSelfDrawPanel;
-using Kingdoms.RemoteServices;
+using static Kingdoms.RemoteServices;
 using CommonTypes;
 using Kingdoms;
-using HTTP;
 using AssetLoading;
 using KingdomsUnity.Interface.Screens;
 

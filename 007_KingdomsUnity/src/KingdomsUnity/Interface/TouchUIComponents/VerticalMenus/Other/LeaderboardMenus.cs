@@ -3,7 +3,7 @@ using Kingdoms;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
 using System.Drawing;
-using Kingdoms.CustomSelfDrawPanel;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Other
 {
