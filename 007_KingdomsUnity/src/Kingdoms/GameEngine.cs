@@ -119,6 +119,7 @@ namespace Kingdoms
 			GFX = mgr;
 			GFX.Initialize();
 			GFX.InitControl(null);
+			GameState.getInstance();
 			new InterfaceMgr();
 			AudioEngine = new Audio();
 			WorldMapTypesData = new WorldMapTypes();
@@ -633,12 +634,12 @@ namespace Kingdoms
 		}
 
 		/// <summary>
-		/// Plays a sound of the interface when effects are on; stopOthers first stops the effects
-		/// still playing.
+		/// Plays a sound of the interface when effects are on and the audio config gives the tag a
+		/// sound; stopOthers first stops the effects still playing.
 		/// </summary>
 		public void playInterfaceSound(string tag, bool stopOthers)
 		{
-			if (!Program.mySettings.SFX)
+			if (!Program.mySettings.SFX || AudioEngine.getFilenameFromTag(tag).Length == 0)
 			{
 				return;
 			}

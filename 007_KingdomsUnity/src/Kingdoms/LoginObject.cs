@@ -1,6 +1,7 @@
 using UnityEngine;
 using AssetLoading;
 using Kingdoms.Unity.Game;
+using Kingdoms.Unity.Helper;
 
 namespace Kingdoms
 {
@@ -23,6 +24,8 @@ namespace Kingdoms
 			Program.effectsBehaviour = new EffectsStandIn();
 			Program.shareBehaviour = new ShareStandIn();
 			Program.inviteBehaviour = new FriendInviteStandIn();
+			KingdomsAnalytics.behaviour = new AnalyticsStandIn();
+			Advertising.Behaviour = new AdStandIn();
 
 			AssetLoader.styleManager = new StyleManagerPhone();
 			AssetLoader.instance.onStartup();
