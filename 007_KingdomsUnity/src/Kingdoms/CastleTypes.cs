@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CommonTypes;
+using Stronghold.AuthClient;
 
 namespace Kingdoms
 {
@@ -130,15 +131,24 @@ namespace Kingdoms
 
 		public void LoadMobilePresetsFromServer(PresetsCallback callback)
 		{
-			startRequest(null, callback);
+			startRequest(callback);
 		}
 
+		/// <summary>
+		/// The presets file goes up through the profile server's "uploadpresetsfile" call.
+		/// </summary>
 		public void SendMobilePresetsToServer(PresetsCallback callback)
 		{
-			startRequest(Encoding.UTF8.GetBytes(m_presets ?? string.Empty), callback);
+			m_callback = callback;
+			XmlRpcPresetRequest request = new XmlRpcPresetRequest();
+			request.UserGUID = RemoteServices.Instance.UserGuidProfileSite;
+			request.SessionID = RemoteServices.Instance.SessionGuidProfileSite;
+			request.FileData = m_presets ?? string.Empty;
+			XmlRpcPresetProvider provider = XmlRpcPresetProvider.CreateForEndpoint(URLs.ProfileProtocol, URLs.ProfileServerAddressLogin, URLs.ProfileServerPort, URLs.ProfilePath, RPCGlobals.XMLRPC);
+			provider.UploadFileData(request, delegate(IPresetProvider sender, IPresetResponse response) { finish(response.SuccessCode == 1); }, null);
 		}
 
-		private void startRequest(byte[] postData, PresetsCallback callback)
+		private void startRequest(PresetsCallback callback)
 		{
 			m_callback = callback;
 			if (m_presetURL.Length == 0)
@@ -148,7 +158,7 @@ namespace Kingdoms
 				return;
 			}
 			string url = m_presetURL + "?user=" + Uri.EscapeDataString(RemoteServices.Instance.UserGuid.ToString());
-			m_request = postData == null ? new UnityEngine.WWW(url) : new UnityEngine.WWW(url, postData);
+			m_request = new UnityEngine.WWW(url);
 		}
 
 		/// <summary>
