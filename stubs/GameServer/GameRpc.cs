@@ -30,6 +30,14 @@ namespace GameServer
 		/// The tutorial stage the player is at (0 is its start; past 13 it is over): --tutorial-stage=.
 		/// </summary>
 		public static int TutorialStage = 0;
+		/// <summary>
+		/// A new player has no village until SetStartingCounty places one: --new-player.
+		/// </summary>
+		public static bool NewPlayer = false;
+		/// <summary>
+		/// The open starting counties of the map (makemap.py): 0, 1 and 2.
+		/// </summary>
+		public const int StartCounties = 3;
 		private static readonly List<int> tutorialRewards = new List<int>();
 		private static readonly Dictionary<int, List<CastleElement>> castles = new Dictionary<int, List<CastleElement>>();
 		private static long nextElementID = 1000;
@@ -60,8 +68,10 @@ namespace GameServer
 			Set(reply, "m_currentTime", DateTime.Now);
 			Set(reply, "currentTime", DateTime.Now);
 			Set(reply, "m_gameStartDate", DateTime.Now.AddDays(-1));
-			Set(reply, "userVillageList", new List<int> { VillageID });
-			Set(reply, "userVillageNameList", new List<string> { "Village" });
+			Set(reply, "userVillageList", NewPlayer ? new List<int>() : new List<int> { VillageID });
+			Set(reply, "userVillageNameList", NewPlayer ? new List<string>() : new List<string> { "Village" });
+			Set(reply, "newPlayer", NewPlayer);
+			Set(reply, "m_newPlayer", NewPlayer);
 			Set(reply, "m_houseData", Houses());
 			Set(reply, "m_gloryPoints", new int[HouseCount]);
 			Set(reply, "gloryPoints", new int[HouseCount]);
@@ -85,8 +95,31 @@ namespace GameServer
 			{
 				Set(reply, "elements", new List<CastleElement>(Castle(villageID)));
 			}
+			if (reply.GetType().GetField("m_newQuestsData") != null && reply.GetType().GetField("m_newQuestsData").FieldType == typeof(NewQuestsData))
+			{
+				// No quest is open or done yet.
+				NewQuestsData quests = (NewQuestsData)reply.GetType().GetField("m_newQuestsData").GetValue(reply);
+				quests.availableQuests = new int[0];
+				quests.completedQuests = new int[0];
+			}
 			switch (method)
 			{
+				case "GetVillageStartLocations":
+					// Each county: id, villages free, villages in all, maturity.
+					List<int> counties = new List<int>();
+					for (int county = 0; county < StartCounties; county++)
+					{
+						counties.AddRange(new[] { county, 100, 1000, 0 });
+					}
+					((GetVillageStartLocations_ReturnType)reply).availableCounties = counties;
+					break;
+				case "SetStartingCounty":
+					// The player's village is placed; from now on the player has it.
+					((SetStartingCounty_ReturnType)reply).villageID = VillageID;
+					((SetStartingCounty_ReturnType)reply).villageName = "Village";
+					((SetStartingCounty_ReturnType)reply).availableCounties = null;
+					NewPlayer = false;
+					break;
 				case "MobileTutorial":
 					// -1 asks for the stage, 0 to 13 end that stage, 10000 and up claim a reward.
 					int action = (int)args[2];

@@ -17,7 +17,8 @@ namespace GameServer
 	/// (BinaryFormatter), any other POST is an XML-RPC call to the profile, cards or shield server,
 	/// and /shield/data/... gives the (empty) shield files.
 	/// Options: --port=8443, --pfx=server.pfx (password "kingdoms"), --password=kingdoms (the
-	/// password every e-mail address signs in with), --tutorial-stage=0 (14: tutorial done).
+	/// password every e-mail address signs in with), --tutorial-stage=0 (14: tutorial done),
+	/// --new-player (the player has no village yet).
 	/// </summary>
 	public static class Program
 	{
@@ -33,6 +34,7 @@ namespace GameServer
 				else if (arg.StartsWith("--pfx=")) pfx = arg.Substring(6);
 				else if (arg.StartsWith("--password=")) Password = arg.Substring(11);
 				else if (arg.StartsWith("--tutorial-stage=")) GameRpc.TutorialStage = int.Parse(arg.Substring(17));
+				else if (arg == "--new-player") GameRpc.NewPlayer = true;
 			}
 			X509Certificate2 certificate = new X509Certificate2(pfx, "kingdoms");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, Port);

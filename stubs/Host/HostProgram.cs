@@ -1,4 +1,4 @@
-// Stand-in for the Unity player and the game's scene: creates the scene's GameObjects (LoginObject with the start behaviour, TheCamera) and runs frames until Application.Quit.
+// Stand-in for the Unity player and the game's scene: creates the scene's GameObjects (LoginObject with the start behaviour, TheCamera, the world map's layers) and runs frames until Application.Quit.
 using System;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -33,6 +33,10 @@ namespace KingdomsHost
 			camera.AddComponent<Camera>();
 			camera.tag = "MainCamera";
 			camera.transform.position = new Vector3(0f, 0f, 756.5f);
+
+			// The world map's layers: the terrain and the vector map of level 0.
+			new GameObject("WorldMapTerrain").AddComponent<Kingdoms.Unity.Game.KingdomsMapBehaviour>();
+			new GameObject("WorldMapVectors").AddComponent<Kingdoms.Unity.Game.KingdomsMapBehaviour>().vectorLevel = 0;
 
 			GameObject login = new GameObject("LoginObject");
 			login.AddComponent<Kingdoms.LoginObject>();

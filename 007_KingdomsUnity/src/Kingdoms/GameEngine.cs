@@ -119,6 +119,7 @@ namespace Kingdoms
 			GFX = mgr;
 			GFX.Initialize();
 			GFX.InitControl(null);
+			GFXLibrary.Instance.loadGFX(GFX);
 			GameState.getInstance();
 			new InterfaceMgr();
 			AudioEngine = new Audio();
@@ -169,6 +170,7 @@ namespace Kingdoms
 			pendingSessionExpiredStat = -1;
 			commonRemoteRunning = false;
 			flushVillages();
+			currentVillage = null;
 			InterfaceMgr.Instance.newAchievements.Clear();
 		}
 
@@ -265,6 +267,7 @@ namespace Kingdoms
 			commonRemoteRunning = false;
 			DoneUnityLogin = false;
 			flushVillages();
+			currentVillage = null;
 			CastleBattle = null;
 			CastleAttackerSetup = null;
 			if (Program.mainFinished)
@@ -574,10 +577,16 @@ namespace Kingdoms
 			}
 		}
 
+		/// <summary>
+		/// Drops the cached villages but the one on show, which the next screen goes on using.
+		/// </summary>
 		public void flushVillages()
 		{
 			villages.Clear();
-			currentVillage = null;
+			if (currentVillage != null)
+			{
+				villages[currentVillage.VillageID] = currentVillage;
+			}
 		}
 
 		/// <summary>

@@ -86,7 +86,7 @@ namespace Kingdoms
 		}
 
 		/// <summary>
-		/// Plays the token: the 7 and 30 day tokens make the account premium for that long,
+		/// Plays the token: the 2, 7 and 30 day tokens make the account premium for that long,
 		/// counted on from any premium time left.
 		/// </summary>
 		public void PlayToken(CardTypes.PremiumToken token, CardsEndResponseDelegate callback, object control = null)
@@ -98,7 +98,7 @@ namespace Kingdoms
 				if (response.SuccessCode == 1)
 				{
 					ProfilePremiumTokens.Remove(token.UserPremiumTokenID);
-					int days = token.Type == (int)CardTypes.PremiumToken.TokenType.Token_30Day ? 30 : token.Type == (int)CardTypes.PremiumToken.TokenType.Token_7Day ? 7 : 0;
+					int days = token.Type == (int)CardTypes.PremiumToken.TokenType.Token_30Day ? 30 : token.Type == (int)CardTypes.PremiumToken.TokenType.Token_7Day ? 7 : token.Type == (int)PremiumCards.ValidTypes.VT_2_6 ? 2 : 0;
 					if (days > 0)
 					{
 						DateTime from = PremiumInPlay ? cardData.premiumCardExpiry : VillageMap.getCurrentServerTime();

@@ -51,9 +51,14 @@ namespace Kingdoms
 		float dampen = 5.0f;
 		float zoomDampen = 5.0f;
 
+		/// <summary>
+		/// The map fills the screen.
+		/// </summary>
 		public WorldMap()
 		{
 			worldZoomCallback = applyWorldZoom;
+			m_screenWidth = Program.mySettings.ScreenWidth;
+			m_screenHeight = Program.mySettings.ScreenHeight;
 		}
 
 		/// <summary>
