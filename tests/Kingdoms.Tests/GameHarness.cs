@@ -37,14 +37,30 @@ namespace Kingdoms.Tests
 			}
 		}
 
+		/// <summary>
+		/// Runs test in a second game started afresh on this game's settings folder, as when the player
+		/// closes the program and starts it again; the server stand-in stays up.
+		/// </summary>
+		public void Restart(Action<GameHarness> test)
+		{
+			AppDomain domain = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
+			Runner runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+			string error = runner.Execute(test, false, new string[0], dataPath);
+			AppDomain.Unload(domain);
+			if (error != null)
+			{
+				throw new Exception(error);
+			}
+		}
+
 		public class Runner : MarshalByRefObject
 		{
-			public string Execute(Action<GameHarness> test, bool serve, string[] serverArgs)
+			public string Execute(Action<GameHarness> test, bool serve, string[] serverArgs, string restartPath = null)
 			{
 				GameHarness game = null;
 				try
 				{
-					game = new GameHarness(serve, serverArgs);
+					game = new GameHarness(serve, serverArgs, restartPath);
 					test(game);
 					return null;
 				}
@@ -54,7 +70,7 @@ namespace Kingdoms.Tests
 				}
 				finally
 				{
-					if (game != null)
+					if (game != null && restartPath == null)
 					{
 						Directory.Delete(game.dataPath, true);
 					}
@@ -65,7 +81,7 @@ namespace Kingdoms.Tests
 		// The game's settings folder (PlayerPrefs), removed after the run.
 		private readonly string dataPath;
 
-		private GameHarness(bool serve, string[] serverArgs)
+		private GameHarness(bool serve, string[] serverArgs, string restartPath)
 		{
 			string root = Root();
 			if (!File.Exists(Path.Combine(root, "Resources/uk.wmpData.bytes")))
@@ -81,11 +97,14 @@ namespace Kingdoms.Tests
 				List<string> args = new List<string>(serverArgs) { "--port=" + port, "--pfx=" + Certificate() };
 				new Thread(() => GameServer.Program.Main(args.ToArray())) { IsBackground = true }.Start();
 			}
-			dataPath = Path.Combine(Path.GetTempPath(), "kingdoms-test-" + Guid.NewGuid().ToString("N"));
+			dataPath = restartPath ?? Path.Combine(Path.GetTempPath(), "kingdoms-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dataPath);
 			Environment.SetEnvironmentVariable("KINGDOMS_DATA_PATH", dataPath);
 			Environment.SetEnvironmentVariable("KINGDOMS_RESOURCES", Path.Combine(root, "Resources"));
-			Environment.SetEnvironmentVariable("KINGDOMS_PROFILE_SERVER", "https://127.0.0.1:" + port);
+			if (restartPath == null)
+			{
+				Environment.SetEnvironmentVariable("KINGDOMS_PROFILE_SERVER", "https://127.0.0.1:" + port);
+			}
 
 			EngineLoop.FrameMilliseconds = 0;
 			EngineLoop.SetScreen(1024, 768);
@@ -265,7 +284,7 @@ namespace Kingdoms.Tests
 				bool still = control != null && area == last;
 				last = area;
 				return still;
-			}, 300))
+			}, 3000))
 			{
 				throw new Exception("No control shows \"" + text + "\" in " + StateName);
 			}

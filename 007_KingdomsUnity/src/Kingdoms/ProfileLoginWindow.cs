@@ -26,6 +26,10 @@ namespace Kingdoms
 			engine.setServerDownTime(returnData.serverDownTime);
 			engine.cardsManager.UserCardData = returnData.m_cardData;
 			VillageMap.setServerTime(returnData.m_currentTime);
+			if (returnData.m_villageBuildingData != null)
+			{
+				VillageMap.villageBuildingData = returnData.m_villageBuildingData;
+			}
 
 			world.initWorldMap(returnData.m_worldMapType);
 			world.setWorldStartDate(returnData.m_gameStartDate);
