@@ -1,4 +1,4 @@
-// Stand-in for the AmanithSVG renderer (Kingdoms.Unity.SVG, a native SVG library): not loaded here, so no surface is made and nothing is drawn.
+// Stand-in for the AmanithSVG renderer (Kingdoms.Unity.SVG, a native SVG library): not loaded here, so its surfaces draw nothing.
 using System;
 using UnityEngine;
 
@@ -58,16 +58,16 @@ namespace Kingdoms.Unity.SVG
 	public static class SVGAssets
 	{
 		/// <summary>
-		/// Null: without the native library no drawing surface can be made.
+		/// A surface that draws nothing: without the native library a shield renders blank.
 		/// </summary>
 		public static SVGSurface CreateSurface(uint width, uint height)
 		{
-			return null;
+			return new SVGSurface();
 		}
 
 		public static SVGDocument CreateDocument(string svg)
 		{
-			return null;
+			return new SVGDocument();
 		}
 	}
 }

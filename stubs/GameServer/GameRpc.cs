@@ -15,7 +15,8 @@ namespace GameServer
 	/// fields named like an argument take that argument (sendIndex, villageID, ...), and the
 	/// player's data is one user with one village, the world's 21 houses, a wheel ticket, one
 	/// letter, one report, one tourney and a short leaderboard. The only things kept between
-	/// calls are the tutorial stage, the tutorial rewards claimed and each village's castle.
+	/// calls are the tutorial stage, the tutorial rewards claimed, each village's castle,
+	/// buildings and rates, and whether the quest of --quest-done is handed in.
 	/// </summary>
 	public static class GameRpc
 	{
@@ -38,8 +39,61 @@ namespace GameServer
 		/// The open starting counties of the map (makemap.py): 0, 1 and 2.
 		/// </summary>
 		public const int StartCounties = 3;
+		/// <summary>
+		/// The quest the player is on, its goal reached, until CompleteAbandonNewQuest hands it in: --quest-done= (0: none).
+		/// </summary>
+		public static int QuestDone = 0;
+		/// <summary>
+		/// The player's village has a monk at home, the monks' research and faith points: --monks.
+		/// </summary>
+		public static bool Monks = false;
+		/// <summary>
+		/// The player's rank (0 is the lowest; parish votes need 3): --rank=.
+		/// </summary>
+		public static int Rank = 0;
+		/// <summary>
+		/// The player's parish capital (makemap.py: a parish's first village) and its tithe rate.
+		/// </summary>
+		public const int ParishCapitalID = 0;
+		public const int CapitalTaxRate = 2;
+		private static readonly Dictionary<int, int> parishVotes = new Dictionary<int, int>();
+		/// <summary>
+		/// The player has an army, a scout, reinforcements, a merchant and a monk on the way from
+		/// the village to village 2: --armies.
+		/// </summary>
+		public static bool Armies = false;
+		/// <summary>
+		/// The player's village has goods, troops and merchants, and the player research points:
+		/// --stocked.
+		/// </summary>
+		public static bool Stocked = false;
+		/// <summary>
+		/// The report holding a battle that can be watched.
+		/// </summary>
+		public const long BattleReportID = 2;
+		/// <summary>
+		/// The first parish (villages 0 to 32 of makemap.py's map) is on show: the player's village,
+		/// the other player's village 2, the AI castle 3 and empty villages.
+		/// </summary>
+		public const int ParishVillages = 33;
+		/// <summary>
+		/// The villages of makemap.py's map (57 by 56 parishes of 33), each named.
+		/// </summary>
+		public const int MapVillages = 57 * 56 * 33;
+		public const int OtherVillageID = 2;
+		public const int AICastleID = 3;
+		/// <summary>
+		/// A royal tower no house holds yet.
+		/// </summary>
+		public const int RoyalTowerID = 20;
+		/// <summary>
+		/// The server has ended the player's session: every call is refused with that error.
+		/// </summary>
+		public static bool SessionEnded = false;
 		private static readonly List<int> tutorialRewards = new List<int>();
 		private static readonly Dictionary<int, List<CastleElement>> castles = new Dictionary<int, List<CastleElement>>();
+		private static readonly Dictionary<int, List<VillageBuildingReturnData>> villageBuildings = new Dictionary<int, List<VillageBuildingReturnData>>();
+		private static readonly Dictionary<int, int[]> rates = new Dictionary<int, int[]>();
 		private static long nextElementID = 1000;
 
 		public static byte[] Answer(byte[] body)
@@ -51,6 +105,11 @@ namespace GameServer
 			Type returnType = contract != null ? contract.ReturnType : typeof(Common_ReturnData).Assembly.GetType("CommonTypes." + method + "_ReturnType");
 			Common_ReturnData reply = returnType != null ? (Common_ReturnData)Activator.CreateInstance(returnType) : new Common_ReturnData();
 			reply.SetAsSucceeded();
+			if (SessionEnded)
+			{
+				reply.SetAsFailed();
+				reply.m_errorCode = ErrorCodes.ErrorCode.CONNECTION_SESSION_ENDED;
+			}
 			FillEmpty(reply);
 			if (contract != null)
 			{
@@ -95,12 +154,67 @@ namespace GameServer
 			{
 				Set(reply, "elements", new List<CastleElement>(Castle(villageID)));
 			}
+			if (reply.GetType().GetField("villageResourcesAndStats") != null && villageID == ParishCapitalID)
+			{
+				((VillageResourceAndStatsReturnData)reply.GetType().GetField("villageResourcesAndStats").GetValue(reply)).capitalTaxRate = CapitalTaxRate;
+			}
+			if (Stocked && reply.GetType().GetField("villageResourcesAndStats") != null && villageID == VillageID)
+			{
+				// 1000 of each stockpile good, ten peasants and archers, five scouts, five merchants.
+				VillageResourceAndStatsReturnData stats = (VillageResourceAndStatsReturnData)reply.GetType().GetField("villageResourcesAndStats").GetValue(reply);
+				stats.woodLevel = stats.stoneLevel = stats.ironLevel = stats.pitchLevel = 1000;
+				stats.numTroops_Peasants = stats.numTroops_Archers = 10;
+				stats.numTroops_Scouts = 5;
+				stats.numTraders = 5;
+			}
+			foreach (string name in new[] { "m_researchData", "researchData" })
+			{
+				if (Stocked && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
+				{
+					ResearchData research = (ResearchData)reply.GetType().GetField(name).GetValue(reply);
+					research.research_points = 5;
+				}
+				if (Monks && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
+				{
+					// Research branch 52 lets the villages make monks.
+					((ResearchData)reply.GetType().GetField(name).GetValue(reply)).research[52] = 1;
+				}
+			}
+			if (method == "VillageBuildingChangeRates")
+			{
+				rates[villageID] = new[] { (int)args[3], (int)args[4], (int)args[5] };
+			}
+			if (reply.GetType().GetField("villageResourcesAndStats") != null)
+			{
+				// The parish capital has no research yet; the tax, rations and ale rations are the
+				// last set.
+				VillageResourceAndStatsReturnData stats = (VillageResourceAndStatsReturnData)reply.GetType().GetField("villageResourcesAndStats").GetValue(reply);
+				stats.capitalResearchData = new ResearchData();
+				if (rates.ContainsKey(villageID))
+				{
+					stats.taxLevel = rates[villageID][0];
+					stats.rationsLevel = rates[villageID][1];
+					stats.aleRationsLevel = rates[villageID][2];
+				}
+			}
 			if (reply.GetType().GetField("m_newQuestsData") != null && reply.GetType().GetField("m_newQuestsData").FieldType == typeof(NewQuestsData))
 			{
-				// No quest is open or done yet.
+				// No quest is open or done yet, or the one of --quest-done is reached and open.
 				NewQuestsData quests = (NewQuestsData)reply.GetType().GetField("m_newQuestsData").GetValue(reply);
 				quests.availableQuests = new int[0];
 				quests.completedQuests = new int[0];
+				if (QuestDone > 0 && method == "CompleteAbandonNewQuest")
+				{
+					// Handed in, or given up.
+					quests.completedQuests = (bool)args[3] ? new int[0] : new[] { QuestDone };
+					QuestDone = 0;
+				}
+				else if (QuestDone > 0)
+				{
+					quests.questID = QuestDone;
+					quests.data = 1000;
+					quests.availableQuests = new[] { QuestDone };
+				}
 			}
 			switch (method)
 			{
@@ -179,6 +293,14 @@ namespace GameServer
 				case "GetUserIDFromName":
 					((GetUserIDFromName_ReturnType)reply).userID = OtherUserID;
 					break;
+				case "RetrieveVillageUserInfo":
+					// The player asked about (targetUserID), with one village and one achievement at rank 1.
+					RetrieveVillageUserInfo_ReturnType userInfo = (RetrieveVillageUserInfo_ReturnType)reply;
+					userInfo.userID = (int)args[3];
+					userInfo.userName = userInfo.userID == OtherUserID ? OtherUserName : UserName;
+					userInfo.villages = new List<int> { VillageID };
+					userInfo.achievements = new List<int> { 0x10000000 | 1 };
+					break;
 				case "GetReportsList":
 					ReportListItem report = new ReportListItem();
 					report.reportID = 1;
@@ -186,11 +308,64 @@ namespace GameServer
 					report.reportTime = DateTime.Now;
 					report.otherUser = UserName;
 					report.otherUserID = UserID;
-					((GetReportsList_ReturnType)reply).reports = new List<ReportListItem> { report };
+					// Only reports above the highest one the client holds (clientHighest) are new to it.
+					((GetReportsList_ReturnType)reply).reports = (long)args[5] < report.reportID ? new List<ReportListItem> { report } : new List<ReportListItem>();
 					break;
 				case "GetReport":
 					((GetReport_ReturnType)reply).reportType = ReportTypes.REPORT_RESEARCH_COMPLETE;
 					((GetReport_ReturnType)reply).reportTime = DateTime.Now;
+					if ((long)args[2] == BattleReportID)
+					{
+						BattleReport((GetReport_ReturnType)reply);
+					}
+					break;
+				case "ViewBattle":
+					Battle((ViewBattle_ReturnType)reply);
+					break;
+				case "GetArmyData":
+					if (Armies)
+					{
+						// The whole list on the first call; later calls only say the armies are still there.
+						GetArmyData_ReturnType armies = (GetArmyData_ReturnType)reply;
+						armies.existingArmies = new List<long> { 1, 2 };
+						if ((long)args[2] == -2)
+						{
+							armies.armyData = new List<ArmyReturnData> { Army(1, CastlesCommon.CASTLE_ATTACK_TYPE_CAPTURE, false), Army(2, CastlesCommon.CASTLE_ATTACK_TYPE_SCOUTING, false) };
+							armies.armyData[1].numPeasants = 0;
+							armies.armyData[1].numScouts = 1;
+							armies.reinforcementData = new List<ArmyReturnData> { Army(3, 0, true) };
+						}
+						else
+						{
+							armies.armyData = armies.armyDataNew = armies.reinforcementData = null;
+						}
+					}
+					break;
+				case "GetUserTraders":
+				case "GetActiveTraders":
+					if (Armies)
+					{
+						reply.GetType().GetField("traders").SetValue(reply, new List<MarketTraderData> { new MarketTraderData { traderID = 1, homeVillageID = VillageID, targetVillageID = 2, startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), resource = 6, amount = 100, traderState = 1, numTraders = 1 } });
+					}
+					break;
+				case "GetUserPeople":
+				case "GetActivePeople":
+					if (Armies)
+					{
+						reply.GetType().GetField("people").SetValue(reply, new List<PersonData> { new PersonData { personID = 1, homeVillageID = VillageID, targetVillageID = 2, startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), personType = 4, state = 1 } });
+					}
+					if (Monks && method == "GetUserPeople")
+					{
+						((GetUserPeople_ReturnType)reply).people.Add(new PersonData { personID = 2, homeVillageID = VillageID, personType = 4, state = 0 });
+					}
+					break;
+				case "SendPeople":
+					// The monk at home sets off for the target.
+					SendPeople_ReturnType sent = (SendPeople_ReturnType)reply;
+					sent.villageID = (int)args[2];
+					sent.targetVillageID = (int)args[3];
+					sent.currentTime = DateTime.Now;
+					sent.people = new List<PersonData> { new PersonData { personID = 2, homeVillageID = (int)args[2], targetVillageID = (int)args[3], startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), personType = (int)args[4], state = 1, command = (int)args[6] } };
 					break;
 				case "LeaderBoard":
 					LeaderBoard_ReturnType board = (LeaderBoard_ReturnType)reply;
@@ -205,8 +380,114 @@ namespace GameServer
 					}
 					board.maxValue = names.Length;
 					break;
+				case "GetVillageNames":
+					List<string> villageNames = new List<string>();
+					for (int i = 0; i < MapVillages; i++)
+					{
+						villageNames.Add(i == VillageID ? "Village" : "Village " + i);
+					}
+					((GetVillageNames_ReturnType)reply).villageNames = villageNames;
+					break;
+				case "SendScouts":
+					// The scouts set off from the source (argument 3) for the target (argument 2).
+					SendScouts_ReturnType scouts = (SendScouts_ReturnType)reply;
+					scouts.targetVillage = (int)args[2];
+					scouts.sourceVillage = (int)args[3];
+					scouts.armyData = new ArmyReturnData { armyID = 10, userID = UserID, homeVillageID = scouts.sourceVillage, travelFromVillageID = scouts.sourceVillage, targetVillageID = scouts.targetVillage, attackType = CastlesCommon.CASTLE_ATTACK_TYPE_SCOUTING, numScouts = (int)args[4], lootType = -1, startTime = DateTime.Now, curTime = DateTime.Now, endTime = DateTime.Now.AddHours(1) };
+					scouts.cardData = null;
+					break;
+				case "GetAllVillageOwnerFactions":
+					// Rows of faction, owner, visible, connecter, special, terrain.
+					int[,] owners = new int[ParishVillages, 6];
+					for (int i = 0; i < ParishVillages; i++)
+					{
+						owners[i, 0] = -1;
+						owners[i, 1] = i == VillageID && !NewPlayer ? UserID : i == OtherVillageID ? OtherUserID : -1;
+						owners[i, 2] = 1;
+						owners[i, 4] = i == AICastleID ? SpecialVillageTypes.AI_RAT_CASTLE : i == RoyalTowerID ? SpecialVillageTypes.ROYAL_TOWER_00 : 0;
+					}
+					((GetAllVillageOwnerFactions_ReturnType)reply).villageOwnerFactions = owners;
+					break;
+				case "DoResearch":
+					// The step asked for is under way, for an hour, paid with a point.
+					ResearchData researching = ((DoResearch_ReturnType)reply).researchData;
+					researching.researchingType = (int)args[2];
+					researching.research_completionTime = DateTime.Now.AddHours(1);
+					researching.research_points--;
+					break;
+				case "SendMarketResources":
+				case "StockExchangeTrade":
+					// One merchant on its way from the village to the target with the goods.
+					reply.GetType().GetField("traders").SetValue(reply, new List<MarketTraderData> { new MarketTraderData { traderID = 1, homeVillageID = VillageID, targetVillageID = (int)args[3], startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), resource = (int)args[4], amount = (int)args[5], traderState = 1, numTraders = 1 } });
+					break;
 				case "GetVillageBuildingsList":
 					((GetVillageBuildingsList_ReturnType)reply).fullUpdate = true;
+					((GetVillageBuildingsList_ReturnType)reply).villageBuildings = new List<VillageBuildingReturnData>(Buildings(villageID));
+					break;
+				case "PlaceVillageBuildingI":
+					// Built at once where asked.
+					VillageBuildingReturnData placed = new VillageBuildingReturnData { buildingID = nextElementID++, buildingType = (int)args[3], buildingLocation = new RPCPoint((int)args[4], (int)args[5]), completionTime = DateTime.Now, active = true };
+					Buildings(villageID).Add(placed);
+					((PlaceVillageBuilding_ReturnType)reply).villageBuilding = placed;
+					((PlaceVillageBuilding_ReturnType)reply).buildingID = placed.buildingID;
+					((PlaceVillageBuilding_ReturnType)reply).buildingType = placed.buildingType;
+					((PlaceVillageBuilding_ReturnType)reply).m_cardData = null;
+					break;
+				case "MoveVillageBuildingI":
+					List<VillageBuildingReturnData> moved = Buildings(villageID).FindAll(building => building.buildingID == (long)args[3]);
+					moved.ForEach(building => building.buildingLocation = new RPCPoint((int)args[4], (int)args[5]));
+					((MoveVillageBuilding_ReturnType)reply).villageBuildings = moved;
+					break;
+				case "VillageRename":
+					((VillageRename_ReturnType)reply).renamedName = (string)args[3];
+					((VillageRename_ReturnType)reply).abandoned = (bool)args[4];
+					break;
+				case "DeleteVillageBuilding":
+					// Gone at once, with no other building changed.
+					Buildings(villageID).RemoveAll(building => building.buildingID == (long)args[3]);
+					((DeleteVillageBuilding_ReturnType)reply).villageBuildingsChanged = null;
+					break;
+				case "LoginUserGuid":
+					// Building types 0 to 123, each two tiles square, drawn with its first sprite.
+					VillageBuildingDataNew[] buildingData = new VillageBuildingDataNew[124];
+					for (int i = 0; i < buildingData.Length; i++)
+					{
+						buildingData[i] = new VillageBuildingDataNew { size = 2 };
+					}
+					((LoginUserGuid_ReturnType)reply).m_villageBuildingData = buildingData;
+					// Up to ten of each, free.
+					WorldData worldData = ((LoginUserGuid_ReturnType)reply).m_worldData;
+					for (int i = 0; i < worldData.constrMaxCount.Length; i++)
+					{
+						worldData.constrMaxCount[i] = 10;
+					}
+					break;
+				case "CreateFaction":
+					// The new faction, with the player as its leader.
+					CreateFaction_ReturnType created = (CreateFaction_ReturnType)reply;
+					created.yourFaction = new FactionData { factionID = 1, houseID = 0, numMembers = 1, active = true, factionName = (string)args[2], factionNameAbrv = (string)args[3], factionMotto = (string)args[4], flagData = (int)args[5] };
+					created.members = new[] { new FactionMemberData { userID = UserID, userName = UserName, status = FactionMemberData.STATUS_OWNER, numVillages = 1 } };
+					break;
+				case "SendVassalRequest":
+					// The request stands until the other player answers it.
+					((SendVassalRequest_ReturnType)reply).requestsYouveMade = new[] { new VassalRequestInfo { requesterVillageID = (int)args[2], vassalVillageID = (int)args[3], requesterUserID = UserID, vassalUserID = OtherUserID, requesterUserName = UserName, vassalUserName = OtherUserName, requestMadeTime = DateTime.Now } };
+					break;
+				case "GetUserVillages":
+					((GetUserVillages_ReturnType)reply).rank = Rank;
+					((GetUserVillages_ReturnType)reply).currentFaithPointsLevel = Monks ? 100 : 0;
+					break;
+				case "MakeParishVote":
+					// The player's votes go to the member voted for.
+					int voted = (int)args[3];
+					parishVotes[voted] = (parishVotes.ContainsKey(voted) ? parishVotes[voted] : 0) + 3;
+					((MakeParishVote_ReturnType)reply).returnData = ParishMembers(villageID);
+					break;
+				case "GetParishMembersList":
+					GetParishMembersList_ReturnType parish = ParishMembers(villageID);
+					((GetParishMembersList_ReturnType)reply).parishMembers = parish.parishMembers;
+					((GetParishMembersList_ReturnType)reply).parishID = villageID;
+					((GetParishMembersList_ReturnType)reply).voteCap = parish.voteCap;
+					((GetParishMembersList_ReturnType)reply).votingAllowed = true;
 					break;
 				case "AddCastleElement":
 					AddCastle((AddCastleElement_ReturnType)reply, args, Castle(villageID));
@@ -260,6 +541,15 @@ namespace GameServer
 			return new CastleElement { elementID = nextElementID++, elementType = type, xPos = x, yPos = y, reinforcement = reinforcement, completionTime = DateTime.Now };
 		}
 
+		private static List<VillageBuildingReturnData> Buildings(int villageID)
+		{
+			if (!villageBuildings.ContainsKey(villageID))
+			{
+				villageBuildings[villageID] = new List<VillageBuildingReturnData>();
+			}
+			return villageBuildings[villageID];
+		}
+
 		private static List<CastleElement> Castle(int villageID)
 		{
 			if (!castles.ContainsKey(villageID))
@@ -267,6 +557,70 @@ namespace GameServer
 				castles[villageID] = new List<CastleElement>();
 			}
 			return castles[villageID];
+		}
+
+		/// <summary>
+		/// The parish's members, the player (with 3 spare votes until cast) and one other, with the
+		/// votes cast so far.
+		/// </summary>
+		private static GetParishMembersList_ReturnType ParishMembers(int villageID)
+		{
+			GetParishMembersList_ReturnType parish = new GetParishMembersList_ReturnType { parishID = villageID, voteCap = 10, votingAllowed = true };
+			int[] ids = { UserID, OtherUserID };
+			string[] names = { UserName, OtherUserName };
+			parish.parishMembers = new ParishMember[ids.Length];
+			for (int i = 0; i < ids.Length; i++)
+			{
+				int votes = parishVotes.ContainsKey(ids[i]) ? parishVotes[ids[i]] : 0;
+				parish.parishMembers[i] = new ParishMember { userID = ids[i], userName = names[i], numVotesReceived = votes, numSpareVotes = ids[i] == UserID && parishVotes.Count == 0 ? 3 : 0 };
+			}
+			return parish;
+		}
+
+		/// <summary>
+		/// An army of ten peasants (or reinforcements) on its way from the village to village 2.
+		/// </summary>
+		private static ArmyReturnData Army(long armyID, int attackType, bool reinforcements)
+		{
+			return new ArmyReturnData { armyID = armyID, userID = UserID, homeVillageID = VillageID, travelFromVillageID = VillageID, targetVillageID = 2, attackType = attackType, reinforcements = reinforcements, numPeasants = 10, lootType = -1, startTime = DateTime.Now, curTime = DateTime.Now, endTime = DateTime.Now.AddHours(1) };
+		}
+
+		/// <summary>
+		/// The player's capture attack on village 2, defended by two archers, with its snapshot.
+		/// </summary>
+		private static void BattleReport(GetReport_ReturnType report)
+		{
+			report.reportType = ReportTypes.REPORT_TYPE_ATTACK_STARTED;
+			report.snapshotAvailable = true;
+			report.successStatus = true;
+			report.genericData30 = CastlesCommon.CASTLE_ATTACK_TYPE_CAPTURE;
+			report.genericData13 = 2;
+		}
+
+		/// <summary>
+		/// A small castle: a stone wall, two archers on it and ten peasants attacking from just
+		/// beside the keep, as 118 by 118 maps.
+		/// </summary>
+		private static void Battle(ViewBattle_ReturnType battle)
+		{
+			byte[] castle = new byte[118 * 118];
+			byte[] defenders = new byte[118 * 118];
+			byte[] attackers = new byte[118 * 118];
+			for (int x = 70; x < 80; x++)
+			{
+				castle[70 * 118 + x] = CastlesCommon.CASTLE_PIECE_STONE_WALL;
+			}
+			defenders[70 * 118 + 72] = CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER;
+			defenders[70 * 118 + 76] = CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER;
+			for (int x = 54; x < 64; x++)
+			{
+				attackers[50 * 118 + x] = CastlesCommon.CASTLE_UNIT_ATTACKER_PEASANT;
+			}
+			battle.castleMapSnapshot = CastlesCommon.compressCastleData(castle);
+			battle.castleTroopsSnapshot = CastlesCommon.compressCastleData(defenders);
+			battle.attackMapSnapshot = CastlesCommon.compressCastleData(attackers);
+			battle.damageMapSnapshot = null;
+			battle.keepLevel = 1;
 		}
 
 		/// <summary>

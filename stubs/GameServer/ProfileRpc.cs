@@ -11,8 +11,9 @@ namespace GameServer
 	/// <summary>
 	/// Answers each XML-RPC method with a struct. Sign-in takes any e-mail address with the
 	/// stand-in's password (and any guest); a wrong password is refused. Purchases are refused
-	/// (nothing is paid, the player has no crowns); every other call succeeds. The free card is
-	/// Woodsmanship; there is one tourney and one special offer.
+	/// (nothing is paid, the player has no crowns); every other call succeeds. The player holds
+	/// Woodsmanship and Apple Harvest and one food pack, which holds Stonemasonry and Baking; the
+	/// free card is Woodsmanship; there is one tourney and one special offer.
 	/// </summary>
 	public static class ProfileRpc
 	{
@@ -57,15 +58,22 @@ namespace GameServer
 					break;
 				case "loginbetauser":
 					SignedIn(reply, null);
-					foreach (string table in new[] { "rawcards", "rawtokens", "rawoffers", "rawpacks", "secondsbetweencards" })
+					foreach (string table in new[] { "rawtokens", "secondsbetweencards" })
 					{
 						reply[table] = new Hashtable();
 					}
+					// Two cards, and one pack held of the one pack on sale.
+					reply["rawcards"] = new Hashtable { { "1", new Hashtable { { "name", "CARDTYPE_WOODSMANSHIP" } } }, { "2", new Hashtable { { "name", "CARDTYPE_APPLE_HARVEST" } } } };
+					reply["rawoffers"] = new Hashtable { { "1", new Hashtable { { "id", 1 }, { "category", "FARMING" }, { "crowncost", 50 }, { "buyable", 1 } } } };
+					reply["rawpacks"] = new Hashtable { { "1", new Hashtable { { "offerid", 1 }, { "count", 1 } } } };
 					Veteran(reply);
 					break;
 				case "getfreecard":
 					reply["strings"] = nextCardID++ + ",CARDTYPE_WOODSMANSHIP";
 					Veteran(reply);
+					break;
+				case "opencardpack":
+					reply["strings"] = nextCardID++ + ":CARDTYPE_STONEMASONRY," + nextCardID++ + ":CARDTYPE_BAKING";
 					break;
 				case "getveteranlevel":
 				case "veteranlevelup":
@@ -94,11 +102,13 @@ namespace GameServer
 					reply["claimedprize"] = Prize();
 					break;
 				case "getunlockedelements":
+					// The one element of each kind (Resources/Shields) is unlocked; no charge is fixed.
 					reply["banned"] = 0;
-					foreach (string list in new[] { "fields", "ordinary", "sub-ordinary", "charge", "fixedCharges" })
+					foreach (string list in new[] { "fields", "ordinary", "sub-ordinary", "charge" })
 					{
-						reply[list] = new ArrayList();
+						reply[list] = new ArrayList { "blank" };
 					}
+					reply["fixedCharges"] = new ArrayList();
 					break;
 				case "getspecialoffers":
 					Hashtable offer = new Hashtable();

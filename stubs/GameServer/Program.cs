@@ -18,12 +18,19 @@ namespace GameServer
 	/// and /shield/data/... gives the (empty) shield files.
 	/// Options: --port=8443, --pfx=server.pfx (password "kingdoms"), --password=kingdoms (the
 	/// password every e-mail address signs in with), --tutorial-stage=0 (14: tutorial done),
-	/// --new-player (the player has no village yet).
+	/// --new-player (the player has no village yet), --rank=0 (the player's rank), --armies (the player's
+	/// units on the move), --stocked (goods, troops, merchants and research points), --quest-done=2
+	/// (the player's quest 2 is reached, until handed in), --monks (a monk at home, ready to send).
 	/// </summary>
 	public static class Program
 	{
 		public static int Port = 8443;
 		public static string Password = "kingdoms";
+
+		/// <summary>
+		/// False drops every request unanswered, as a server that has gone down.
+		/// </summary>
+		public static bool Answering = true;
 
 		public static int Main(string[] args)
 		{
@@ -35,6 +42,11 @@ namespace GameServer
 				else if (arg.StartsWith("--password=")) Password = arg.Substring(11);
 				else if (arg.StartsWith("--tutorial-stage=")) GameRpc.TutorialStage = int.Parse(arg.Substring(17));
 				else if (arg == "--new-player") GameRpc.NewPlayer = true;
+				else if (arg.StartsWith("--quest-done=")) GameRpc.QuestDone = int.Parse(arg.Substring(13));
+				else if (arg.StartsWith("--rank=")) GameRpc.Rank = int.Parse(arg.Substring(7));
+				else if (arg == "--monks") GameRpc.Monks = true;
+				else if (arg == "--armies") GameRpc.Armies = true;
+				else if (arg == "--stocked") GameRpc.Stocked = true;
 			}
 			X509Certificate2 certificate = new X509Certificate2(pfx, "kingdoms");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, Port);
@@ -49,6 +61,11 @@ namespace GameServer
 
 		private static void Serve(TcpClient client, X509Certificate2 certificate)
 		{
+			if (!Answering)
+			{
+				client.Close();
+				return;
+			}
 			try
 			{
 				using (client)

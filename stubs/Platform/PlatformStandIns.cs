@@ -17,22 +17,26 @@ namespace Kingdoms.Unity.Game
 		}
 	}
 
-	// The store offers no products and no purchase ever completes.
+	// The store offers one pack of crowns; every purchase finishes unpaid.
 	public class BillingStandIn : IBillingBehaviour, IBillingValidator
 	{
+		private ProductInfo product = new ProductInfo(0, 30, 0, 0.99, "USD");
+		private BillingTransaction current;
+
 		public void MakePurchase(ProductInfo product)
 		{
-			Debug.Log("Billing stand-in: purchase of " + product + " not made (unpaid)");
+			Debug.Log("Billing stand-in: purchase of " + product.Crowns + " crowns not made (unpaid)");
+			current = new BillingTransaction { Crowns = product.Crowns, Finished = true, Error = "unpaid" };
 		}
 
 		public int GetItemCount()
 		{
-			return 0;
+			return 1;
 		}
 
 		public ProductInfo GetItem(int i)
 		{
-			return null;
+			return i == 0 ? product : null;
 		}
 
 		public void OnInvoiceIDReceived(BillingTransaction response)
@@ -46,11 +50,12 @@ namespace Kingdoms.Unity.Game
 
 		public BillingTransaction getCurrentPurchase()
 		{
-			return null;
+			return current;
 		}
 
 		public void clearCurrentPurchase()
 		{
+			current = null;
 		}
 
 		public void restorePurchasesFromReceiptFile()

@@ -23,18 +23,20 @@ namespace Kingdoms
 		}
 
 		/// <summary>
-		/// A pack of the category that is on sale, or null.
+		/// The pack of the category, the one on sale first; with no pack of the category, one
+		/// that is not for sale (Buyable 0), as the store's callers test.
 		/// </summary>
 		public CardTypes.CardOffer getBuyablePackInCategory(string category)
 		{
+			CardTypes.CardOffer found = null;
 			foreach (CardTypes.CardOffer offer in ProfileCardOffers.Values)
 			{
-				if (offer.Category == category && offer.Buyable == 1)
+				if (offer.Category == category && (found == null || offer.Buyable == 1))
 				{
-					return offer;
+					found = offer;
 				}
 			}
-			return null;
+			return found ?? new CardTypes.CardOffer { Category = category };
 		}
 
 		public int CountOwnedCardPacksInCategory(string category)

@@ -468,7 +468,9 @@ namespace Kingdoms
 					CastleInputState nextCastle = castleInput.handleInput(activeCastle(), input, pinch);
 					if (nextCastle != null)
 					{
+						castleInput.exitState(activeCastle(), input);
 						castleInput = nextCastle;
+						castleInput.enterState(activeCastle(), input);
 					}
 					break;
 			}

@@ -826,9 +826,12 @@ namespace Kingdoms
 			GameEngine.Instance.GFX.drawPlaybackTexture = active;
 		}
 
+		/// <summary>
+		/// The royal towers each house holds, with End World, Find Royal Towers and Glory Race.
+		/// </summary>
 		public void showRoyalTowerPanel()
 		{
-			GetTouchInterface().ChangeStateReversible(new ScreenState_FindRoyalTowers());
+			GetTouchInterface().ChangeStateReversible(new ScreenState_EndWorld());
 		}
 
 		public void openPlayCardsWindow(int category)

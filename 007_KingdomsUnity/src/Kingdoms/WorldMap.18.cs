@@ -59,6 +59,7 @@ namespace Kingdoms
 			worldZoomCallback = applyWorldZoom;
 			m_screenWidth = Program.mySettings.ScreenWidth;
 			m_screenHeight = Program.mySettings.ScreenHeight;
+			resetLeaderboards();
 		}
 
 		/// <summary>
@@ -115,7 +116,11 @@ namespace Kingdoms
 		{
 			m_screenCentreX += dx;
 			m_screenCentreY += dy;
-			centreMap(false);
+			// Clamping would pull a running camera motion off its target.
+			if (CamMotion == null)
+			{
+				centreMap(false);
+			}
 		}
 
 		public void clearMomentum()

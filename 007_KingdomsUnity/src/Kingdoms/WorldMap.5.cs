@@ -367,6 +367,11 @@ namespace Kingdoms
                         WorldZoom = m_targetZoom;
                     }
                 }
+                // Short of the target the zoom takes this frame's step.
+                if (m_zoomDiff != 0)
+                {
+                    WorldZoom = newZoom;
+                }
 
                 // Only recentres on zoom-out or pan-only frames with no stage running. On zoom-in,
                 // clamping at the edge would pull the view off the requested point.

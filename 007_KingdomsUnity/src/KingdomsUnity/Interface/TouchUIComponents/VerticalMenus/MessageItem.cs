@@ -53,18 +53,22 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             }
             set
             {
-                this.Width = value.Width;
+                base.Size = new Size(value.Width, base.Size.Height);
                 sender.Width = Width - InterfaceMgr.padding - InterfaceMgr.padding;
                 sender.Height = sender.TextSize.Height;
                 label.Position = new Point(InterfaceMgr.padding, sender.Rectangle.Bottom + InterfaceMgr.border);
                 label.Width = Width - InterfaceMgr.minButtonSize.Width-InterfaceMgr.padding - InterfaceMgr.padding;
-                // Message width leaves room for one button on the right; the row height set here
-                // is overwritten after the time label is placed.
-                label.Height = this.Height = label.TextSize.Height + InterfaceMgr.padding + InterfaceMgr.padding;
+                // Message width leaves room for one button on the right; the row height is set
+                // after the time label is placed.
+                label.Height = label.TextSize.Height + InterfaceMgr.padding + InterfaceMgr.padding;
                 time.Width = Width - InterfaceMgr.padding - InterfaceMgr.padding;
                 time.Height = time.TextSize.Height;
                 time.Position = new Point(InterfaceMgr.padding, label.Rectangle.Bottom + InterfaceMgr.border);
-                this.Height = time.Rectangle.Bottom+InterfaceMgr.border;
+                // The row's own layout would stretch the message over the row: it keeps its place.
+                Rectangle message = label.Rectangle;
+                base.Size = new Size(Width, time.Rectangle.Bottom+InterfaceMgr.border);
+                label.Position = message.Location;
+                label.Size = message.Size;
 
             }
         }

@@ -79,8 +79,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
             title.Height = title.TextSize.Height + InterfaceMgr.border;
             addControl(title);
             // Resets Height to the title bottom, so any content already stacked below is no longer
-            // counted; subclasses set Size and title before adding content.
-            Height = title.Rectangle.Bottom;
+            // counted; subclasses set Size and title before adding content. base.Size, so that
+            // the Size override below does not rebuild the title again.
+            base.Size = new Size(Width, title.Rectangle.Bottom);
         }
 
         /// <summary>

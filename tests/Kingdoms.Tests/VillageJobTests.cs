@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using KingdomsUnity.Interface.Screens;
+using Xunit;
+using static Kingdoms.CustomSelfDrawPanel;
+
+namespace Kingdoms.Tests
+{
+	// Jobs 12 to 14: building and arranging the village, its economy, and managing villages.
+	public class VillageJobTests
+	{
+		// A control of the game's touch panel, by its field name.
+		static CSDControl PanelControl(string name)
+		{
+			object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
+			return (CSDControl)typeof(TouchInterfacePanel).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
+		}
+
+		// Signs in, enters the world and opens the player's village from the map's Village button.
+		static VillageMap EnterVillage(GameHarness game)
+		{
+			game.SignIn("player@example.com", "kingdoms");
+			game.Tap("Play");
+			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+			game.Tap(PanelControl("villageButton"));
+			Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null, 1000), game.StateName);
+			return GameEngine.Instance.Village;
+		}
+
+		// Taps the visible control of the named class whose Data is data, once it has stopped moving.
+		static void TapData(GameHarness game, string type, int data)
+		{
+			TapWhen(game, controls => controls.FirstOrDefault(c => c.Data == data && c.GetType().Name == type));
+		}
+
+		// Taps the control pick chooses from the visible ones, once it has stopped moving.
+		static void TapWhen(GameHarness game, Func<IEnumerable<CSDControl>, CSDControl> pick)
+		{
+			CSDControl control = null;
+			Rectangle last = Rectangle.Empty;
+			Assert.True(game.RunFramesUntil(() =>
+			{
+				control = pick(game.Controls());
+				bool still = control != null && control.DrawRectangle == last;
+				last = control == null ? Rectangle.Empty : control.DrawRectangle;
+				return still;
+			}, 300), game.StateName);
+			game.Tap(control);
+		}
+
+		// Build menu, the building's Build button, two nudges from the middle of the screen (handle
+		// 0 up, 1 right, 3 left), Place. The village's buttons take a few frames to come back.
+		static VillageMapBuilding Build(GameHarness game, VillageMap village, int buildingType, int nudge)
+		{
+			game.RunFramesUntil(() => false, 30);
+			game.Tap(PanelControl("buildButton"));
+			TapData(game, "CSDButton", buildingType);
+			Assert.True(game.RunUntilState("ScreenState_PlaceVillageBuilding"), game.StateName);
+			for (int i = 0; i < 2; i++)
+			{
+				TapData(game, "BuildingPlacementHandle", nudge);
+			}
+			game.Tap("Place");
+			Assert.True(game.RunFramesUntil(() => village.findBuildingType(buildingType) != null, 1000), game.StateName);
+			return village.findBuildingType(buildingType);
+		}
+
+		static void TapBuilding(GameHarness game, VillageMap village, VillageMapBuilding building)
+		{
+			Point screen = village.Camera.MapTileToScreenSpace(building.buildingLocation);
+			game.Tap(screen.X, screen.Y);
+		}
+
+		[Fact]
+		public void BuildingsArePlacedMovedAndRemovedInTheVillage()
+		{
+			GameHarness.Run(game =>
+			{
+				VillageMap village = EnterVillage(game);
+				Build(game, village, 2, 1);
+				Build(game, village, 3, 3);
+				VillageMapBuilding house = Build(game, village, 1, 0);
+				Point placed = house.buildingLocation;
+				Assert.Equal(3, village.countBuildings());
+
+				// Moving needs a premium token in play.
+				GameEngine.Instance.cardsManager.UserCardData.premiumCard = 1;
+				GameEngine.Instance.cardsManager.UserCardData.premiumCardExpiry = DateTime.Now.AddDays(1);
+				TapBuilding(game, village, house);
+				game.Tap("Move");
+				TapData(game, "BuildingPlacementHandle", 0);
+				game.Tap("Place");
+				Assert.True(game.RunFramesUntil(() => house.buildingLocation != placed, 1000), game.StateName);
+				Assert.Equal(new Point(placed.X, placed.Y - 1), house.buildingLocation);
+
+				// The moved house is still selected: the first tap drops the selection, the next opens it.
+				TapBuilding(game, village, house);
+				TapBuilding(game, village, house);
+				game.Tap("Delete");
+				Assert.True(game.RunFramesUntil(() => village.findBuildingType(1) == null, 1000), game.StateName);
+				Assert.Equal(2, village.countBuildings());
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void TaxRationsAndAleAreRaisedOnThePopularityScreen()
+		{
+			GameHarness.Run(game =>
+			{
+				VillageMap village = EnterVillage(game);
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("happinessButton"));
+				Assert.True(game.RunUntilState("ScreenState_Popularity"), game.StateName);
+
+				// Raise on the tax, rations and ale tiles, each once the server has the last.
+				Func<int>[] levels = { () => village.m_taxLevel, () => village.m_rationsLevel, () => village.m_aleRationsLevel };
+				for (int tile = 0; tile < levels.Length; tile++)
+				{
+					TapWhen(game, controls => controls.Where(c => c is CSDButton && ((CSDButton)c).Text.Text == "Raise").ElementAtOrDefault(tile));
+					Assert.True(game.RunFramesUntil(() => Rates().ContainsKey(1) && Rates()[1][tile] == 1, 1000));
+				}
+				game.RunFramesUntil(() => false, 50);
+				Assert.Equal(new[] { 1, 1, 1 }, Rates()[1]);
+				Assert.Equal(new[] { 1, 1, 1 }, levels.Select(level => level()));
+				Assert.NotNull(game.Find("Meagre Rations"));
+			}, true, "--tutorial-stage=14");
+		}
+
+		// The tax, rations and ale rations the server stand-in holds for each village.
+		static Dictionary<int, int[]> Rates()
+		{
+			return (Dictionary<int, int[]>)typeof(GameServer.GameRpc).GetField("rates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		}
+
+		// Opens Rename from the village's Settings, types name (if any) and taps Confirm.
+		static void Rename(GameHarness game, string name)
+		{
+			game.RunFramesUntil(() => false, 30);
+			game.Tap(PanelControl("villageSettingsButton"));
+			game.Tap("Rename");
+			Assert.True(game.RunUntilState("ScreenState_RenameVillage"), game.StateName);
+			TapData(game, "TouchTextField", 0);
+			game.Type(name);
+			game.Tap("Confirm");
+		}
+
+		[Fact]
+		public void TheVillagesAreListedOverviewedAndRenamed()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterVillage(game);
+				game.Tap("Menu");
+				game.Tap("Village Overview");
+				Assert.True(game.RunUntilState("ScreenState_VillageOverview"), game.StateName);
+				Assert.True(game.RunFramesUntil(() => game.Find("Village") != null, 3000));
+
+				// The player's own village list, as their profile's Villages button opens it.
+				Type list = typeof(ScreenState).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_VillageList");
+				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested((ScreenState)Activator.CreateInstance(list, RemoteServices.Instance.UserID));
+				Assert.True(game.RunFramesUntil(() => game.Controls().Any(c => c.GetType().Name == "SideMenuItem" && c.Data == 1), 3000), game.StateName);
+				// A village picked from the list is found on the map; from there, back into it.
+				game.Tap("Village");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("villageButton"));
+				Assert.True(game.RunUntilState("ScreenState_VillageNormal"), game.StateName);
+
+				Rename(game, "Oakham");
+				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.World.getVillageNameOnly(1) == "Oakham", 1000), game.StateName);
+				Assert.NotNull(game.Find("Village renamed"));
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void ARenameWithNoNameIsNotSent()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterVillage(game);
+				Rename(game, "");
+				game.RunFramesUntil(() => false, 100);
+
+				Assert.Equal("ScreenState_RenameVillage", game.StateName);
+				Assert.Equal("Village", GameEngine.Instance.World.getVillageNameOnly(1));
+				Assert.Null(game.Find("Village renamed"));
+				Assert.Null(game.Find("Rename Error"));
+				Assert.False(((CSDButton)game.Controls().First(c => c is CSDButton && ((CSDButton)c).Text.Text == "Confirm")).Enabled);
+			}, true, "--tutorial-stage=14");
+		}
+	}
+}

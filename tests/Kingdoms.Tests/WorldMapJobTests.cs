@@ -1,0 +1,99 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using KingdomsUnity.Interface.Screens;
+using Xunit;
+using static Kingdoms.CustomSelfDrawPanel;
+
+namespace Kingdoms.Tests
+{
+	// Jobs 6 to 8: searching the world map, inspecting map objects, attacking and scouting.
+	public class WorldMapJobTests
+	{
+		/// <summary>
+		/// From the world map: the main menu's search by village id, the id typed, "Find on map".
+		/// </summary>
+		private static void FindOnMap(GameHarness game, int villageID)
+		{
+			Type findByID = typeof(GameEngine).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_FindByID");
+			InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible((ScreenState)Activator.CreateInstance(findByID, true));
+			Assert.True(game.RunUntilState("ScreenState_FindByID"), game.StateName);
+			game.RunFramesUntil(() => false, 100);
+			game.Tap(game.Controls().OfType<CSDTextBoxUnity>().First());
+			game.Type(villageID.ToString());
+			game.Tap("Find on map");
+			Assert.True(game.RunUntilState("ScreenState_FindOnMap"), game.StateName);
+			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+		}
+
+		[Fact]
+		public void SearchingByVillageIdCentresTheMapOnIt()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				// A village in the middle of the map, away from the player's.
+				FindOnMap(game, 19750);
+
+				WorldMap world = GameEngine.Instance.World;
+				Assert.Equal(world.getVillageData(19750).x, world.ScreenCentreX, 0);
+				Assert.Equal(world.getVillageData(19750).y, world.ScreenCentreY, 0);
+				Assert.Equal(WorldMap.ZOOM_MAX_VAL, world.WorldZoom, 1);
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void TappingAnAICastleOpensItsPopover()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				FindOnMap(game, GameServer.GameRpc.AICastleID);
+
+				Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
+				game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+
+				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
+				Assert.Equal(GameServer.GameRpc.AICastleID, InterfaceMgr.Instance.SelectedVillage);
+				Assert.True(game.RunFramesUntil(() => game.Find("Attack") != null && game.Find("Scout") != null, 3000));
+			}, true, "--tutorial-stage=14");
+		}
+	
+		[Fact]
+		public void ScoutsSentToAnAICastleShowInTheUnitsList()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				FindOnMap(game, GameServer.GameRpc.AICastleID);
+				Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
+				game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
+				game.Tap("Scout");
+				Assert.True(game.RunUntilState("ScreenState_SendScout"), game.StateName);
+				game.Tap("Go");
+
+				// Sent, the popup goes back to the castle's popover.
+				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
+				WorldMap world = GameEngine.Instance.World;
+				Assert.True(game.RunFramesUntil(() => world.getArmyArray().Count == 1, 3000));
+				WorldMap.LocalArmyData scouts = world.getArmyArray().Cast<WorldMap.LocalArmyData>().Single();
+				Assert.Equal(GameServer.GameRpc.AICastleID, scouts.targetVillageID);
+				Assert.Equal(5, scouts.numScouts);
+				Assert.Equal(0, GameEngine.Instance.Village.m_numScouts);
+				// The main menu's "Units".
+				Type unitList = typeof(GameEngine).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_UnitList");
+				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested((ScreenState)Activator.CreateInstance(unitList, true));
+				Assert.True(game.RunUntilState("ScreenState_UnitList"), game.StateName);
+				Assert.True(game.RunFramesUntil(() => game.Controls().Count(control => control.GetType().Name == "AttackListItem") == 1, 3000));
+			}, true, "--tutorial-stage=14", "--stocked");
+		}
+	}
+}
