@@ -43,5 +43,36 @@ namespace Kingdoms.Tests
 				Assert.NotNull(game.Find("Connection Error"));
 			}, false);
 		}
+
+		[Fact]
+		public void NewPlayerGetsAGuestAccountAndEntersTheNewWorld()
+		{
+			GameHarness.Run(game =>
+			{
+				game.RunUntilState("ScreenState_NewPlayer");
+				game.Tap("I am a new player");
+
+				// A guest with no last world skips the world list: ProfileLogin logs it in to the
+				// new mobile/guest world, where the tutorial begins.
+				Assert.True(game.RunUntilState("ScreenState_FTUEWelcome"), game.StateName);
+				Assert.True(Program.mySettings.IsGuestAccount);
+				Assert.Equal(Program.mySettings.GuestID, Program.mySettings.Username);
+			});
+		}
+
+		[Fact]
+		public void EmptyPasswordIsRefusedByTheLoginBox()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "");
+				game.RunFramesUntil(() => false, 20);
+
+				// TouchLoginBox.isValid is false, so "Sign in" starts no ProfileLogin.
+				Assert.Equal("ScreenState_LoginBox", game.StateName);
+				Assert.NotNull(game.Find("Password"));
+				Assert.NotNull(game.Find("Sign in"));
+			});
+		}
 	}
 }

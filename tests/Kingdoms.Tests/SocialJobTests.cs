@@ -43,14 +43,6 @@ namespace Kingdoms.Tests
 			return (List<CSDControl>)Field(Field(Panel(), menu), "options");
 		}
 
-		// The main menu's own handler for a screen it does not list (clickMail, clickReports).
-		private static void OpenFromMainMenu(GameHarness game, string handler)
-		{
-			game.Tap("Menu");
-			object mainMenu = Field(Panel(), "mainMenu");
-			mainMenu.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mainMenu, null);
-		}
-
 		private static CSDControl WaitFor(GameHarness game, System.Func<CSDControl, bool> match)
 		{
 			CSDControl found = null;
@@ -84,7 +76,8 @@ namespace Kingdoms.Tests
 			GameHarness.Run(game =>
 			{
 				EnterWorld(game);
-				OpenFromMainMenu(game, "clickMail");
+				game.Tap("Menu");
+				game.Tap("Mail");
 				Assert.True(game.RunUntilState("ScreenState_MailFolder"), game.StateName);
 				TapSettled(game, WaitFor(game, c => Shows(c, "Welcome\n")));
 				Assert.NotNull(WaitFor(game, c => c.GetType().Name == "MessageItem"));
@@ -137,7 +130,8 @@ namespace Kingdoms.Tests
 			GameHarness.Run(game =>
 			{
 				EnterWorld(game);
-				OpenFromMainMenu(game, "clickReports");
+				game.Tap("Menu");
+				game.Tap("Reports");
 				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
 				game.Tap("Research Complete");
 				Assert.True(game.RunUntilState("ScreenState_ViewReport"), game.StateName);

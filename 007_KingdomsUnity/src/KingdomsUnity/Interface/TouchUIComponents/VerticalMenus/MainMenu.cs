@@ -53,6 +53,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             addNavItem(GFXLibrary.TouchSearch, CommonTypes.SK.Text("Stats_Seaarch", "Search"),
                 clickSearch);
 
+            addNavItem(GFXLibrary.TouchMailIcon, CommonTypes.SK.Text("MailScreen_Mail", "Mail"),
+                clickMail);
+
+            addNavItem(GFXLibrary.mrhp_reports, CommonTypes.SK.Text("Reports_Reports", "Reports"),
+                clickReports);
+
             CommonTypes.CardData cardData = GameEngine.Instance.cardsManager.UserCardData;
             // Shown only while the world is running and no premium card is active. When a premium
             // card is active, the entry further down replaces it.
