@@ -16,7 +16,8 @@ namespace GameServer
 	/// player's data is one user with one village, the world's 21 houses, a wheel ticket, one
 	/// letter, one report, one tourney and a short leaderboard. The only things kept between
 	/// calls are the tutorial stage, the tutorial rewards claimed, each village's castle,
-	/// buildings and rates, and whether the quest of --quest-done is handed in.
+	/// buildings and rates, the villages abandoned, and whether the quest of --quest-done is
+	/// handed in.
 	/// </summary>
 	public static class GameRpc
 	{
@@ -63,10 +64,33 @@ namespace GameServer
 		/// </summary>
 		public static bool Armies = false;
 		/// <summary>
-		/// The player's village has goods, troops and merchants, and the player research points:
-		/// --stocked.
+		/// The player's village has goods, troops and merchants, and the player research points
+		/// and honour: --stocked.
 		/// </summary>
 		public static bool Stocked = false;
+		/// <summary>
+		/// The player has researched the Plough, the research advisor's first task: --plough.
+		/// </summary>
+		public static bool Plough = false;
+		/// <summary>
+		/// The player's village has a market, and the player a second village to send goods to: --market.
+		/// </summary>
+		public static bool Market = false;
+		public const int SecondVillageID = 4;
+		/// <summary>
+		/// The player has researched Conscription and has gold and idle villagers to recruit; the
+		/// village's troops by type (70 to 74), at first ten peasants, change as they are made,
+		/// disbanded or sent: --barracks.
+		/// </summary>
+		public static bool Barracks = false;
+		private static readonly Dictionary<int, int> troops = new Dictionary<int, int> { { 70, 10 }, { 71, 0 }, { 72, 0 }, { 73, 0 }, { 74, 0 } };
+		/// <summary>
+		/// The other player's faction 2, in house 1, has invited the player: --invited. The player
+		/// leads faction 1, in house 1 beside faction 2: --faction.
+		/// </summary>
+		public static bool Invited = false;
+		public static bool InFaction = false;
+		public const int OtherFactionID = 2;
 		/// <summary>
 		/// The report holding a battle that can be watched.
 		/// </summary>
@@ -95,6 +119,10 @@ namespace GameServer
 		private static readonly Dictionary<int, List<VillageBuildingReturnData>> villageBuildings = new Dictionary<int, List<VillageBuildingReturnData>>();
 		private static readonly Dictionary<int, int[]> rates = new Dictionary<int, int[]>();
 		private static long nextElementID = 1000;
+		/// <summary>
+		/// The villages whose owner has changed, in turn; FullTick sends those past the client's place.
+		/// </summary>
+		private static readonly List<AreaUpdateListItem> villageChanges = new List<AreaUpdateListItem>();
 
 		public static byte[] Answer(byte[] body)
 		{
@@ -127,8 +155,8 @@ namespace GameServer
 			Set(reply, "m_currentTime", DateTime.Now);
 			Set(reply, "currentTime", DateTime.Now);
 			Set(reply, "m_gameStartDate", DateTime.Now.AddDays(-1));
-			Set(reply, "userVillageList", NewPlayer ? new List<int>() : new List<int> { VillageID });
-			Set(reply, "userVillageNameList", NewPlayer ? new List<string>() : new List<string> { "Village" });
+			Set(reply, "userVillageList", NewPlayer ? new List<int>() : Market ? new List<int> { VillageID, SecondVillageID } : new List<int> { VillageID });
+			Set(reply, "userVillageNameList", NewPlayer ? new List<string>() : Market ? new List<string> { "Village", "Village 4" } : new List<string> { "Village" });
 			Set(reply, "newPlayer", NewPlayer);
 			Set(reply, "m_newPlayer", NewPlayer);
 			Set(reply, "m_houseData", Houses());
@@ -160,24 +188,75 @@ namespace GameServer
 			}
 			if (Stocked && reply.GetType().GetField("villageResourcesAndStats") != null && villageID == VillageID)
 			{
-				// 1000 of each stockpile good, ten peasants and archers, five scouts, five merchants.
+				// 1000 of each stockpile good, 100 venison and wine for banquets, ten peasants and
+				// archers, five scouts, five merchants, a captain.
 				VillageResourceAndStatsReturnData stats = (VillageResourceAndStatsReturnData)reply.GetType().GetField("villageResourcesAndStats").GetValue(reply);
 				stats.woodLevel = stats.stoneLevel = stats.ironLevel = stats.pitchLevel = 1000;
+				stats.venisonLevel = stats.wineLevel = 100;
 				stats.numTroops_Peasants = stats.numTroops_Archers = 10;
 				stats.numTroops_Scouts = 5;
 				stats.numTraders = 5;
+				stats.numTroops_Captains = 1;
+			}
+			if (Stocked)
+			{
+				// Honour enough to pay for an attack, and with gold for a village.
+				Set(reply, "currentHonourLevel", 1000.0);
+				Set(reply, "currentGoldLevel", 1000.0);
 			}
 			foreach (string name in new[] { "m_researchData", "researchData" })
 			{
 				if (Stocked && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
 				{
+					// Five points, Craftsmanship (branch 6) at 1 for the first banquet, Fortification
+					// (branch 23) at 1 for the castle's wooden walls and gatehouse.
 					ResearchData research = (ResearchData)reply.GetType().GetField(name).GetValue(reply);
 					research.research_points = 5;
+					research.research[6] = 1;
+					research.research[23] = 1;
+				}
+				if (Barracks && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
+				{
+					// Research branch 30, Conscription, lets the villages recruit peasants.
+					((ResearchData)reply.GetType().GetField(name).GetValue(reply)).research[30] = 1;
+				}
+				if (Plough && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
+				{
+					((ResearchData)reply.GetType().GetField(name).GetValue(reply)).research[68] = 1;
 				}
 				if (Monks && reply.GetType().GetField(name) != null && reply.GetType().GetField(name).FieldType == typeof(ResearchData))
 				{
 					// Research branch 52 lets the villages make monks.
 					((ResearchData)reply.GetType().GetField(name).GetValue(reply)).research[52] = 1;
+				}
+			}
+			if (Barracks)
+			{
+				switch (method)
+				{
+					case "MakeTroop": troops[(int)args[3]] += (int)args[4]; break;
+					case "DisbandTroops": troops[(int)args[3]] -= (int)args[4]; break;
+					case "SendReinforcements":
+						troops[70] -= (int)args[4]; troops[72] -= (int)args[5]; troops[73] -= (int)args[6]; troops[71] -= (int)args[7]; troops[74] -= (int)args[8];
+						// They have already arrived, and can be sent home from the list.
+						((SendReinforcements_ReturnType)reply).villageID = VillageID;
+						((SendReinforcements_ReturnType)reply).armyData = Army(12, 20, true);
+						((SendReinforcements_ReturnType)reply).armyData.targetVillageID = (int)args[3];
+						((SendReinforcements_ReturnType)reply).armyData.numPeasants = (int)args[4];
+						((SendReinforcements_ReturnType)reply).armyData.endTime = DateTime.Now.AddMinutes(-1);
+						break;
+					case "ReturnReinforcements":
+						((ReturnReinforcements_ReturnType)reply).armyData = Army(12, 21, true);
+						((ReturnReinforcements_ReturnType)reply).armyData2 = null;
+						break;
+				}
+				Set(reply, "currentGoldLevel", 1000.0);
+				if (reply.GetType().GetField("villageResourcesAndStats") != null && villageID == VillageID)
+				{
+					VillageResourceAndStatsReturnData stats = (VillageResourceAndStatsReturnData)reply.GetType().GetField("villageResourcesAndStats").GetValue(reply);
+					stats.sparePeople = 10;
+					stats.numTroops_Peasants = troops[70]; stats.numTroops_Swordsmen = troops[71]; stats.numTroops_Archers = troops[72];
+					stats.numTroops_Pikemen = troops[73]; stats.numTroops_Catapults = troops[74];
 				}
 			}
 			if (method == "VillageBuildingChangeRates")
@@ -396,13 +475,25 @@ namespace GameServer
 					scouts.armyData = new ArmyReturnData { armyID = 10, userID = UserID, homeVillageID = scouts.sourceVillage, travelFromVillageID = scouts.sourceVillage, targetVillageID = scouts.targetVillage, attackType = CastlesCommon.CASTLE_ATTACK_TYPE_SCOUTING, numScouts = (int)args[4], lootType = -1, startTime = DateTime.Now, curTime = DateTime.Now, endTime = DateTime.Now.AddHours(1) };
 					scouts.cardData = null;
 					break;
+				case "PreAttackSetup":
+					// The stocked village's ten peasants, ten archers and a captain go.
+					((PreAttackSetup_ReturnType)reply).numPeasants = ((PreAttackSetup_ReturnType)reply).numArchers = Stocked ? 10 : 0;
+					((PreAttackSetup_ReturnType)reply).numCaptains = Stocked ? 1 : 0;
+					break;
+				case "LaunchCastleAttack":
+					// The army sets off from the source (argument 4) for the target (argument 3).
+					LaunchCastleAttack_ReturnType attack = (LaunchCastleAttack_ReturnType)reply;
+					attack.targetVillage = (int)args[3];
+					attack.sourceVillage = (int)args[4];
+					attack.armyData = new ArmyReturnData { armyID = 11, userID = UserID, homeVillageID = attack.sourceVillage, travelFromVillageID = attack.sourceVillage, targetVillageID = attack.targetVillage, attackType = (int)args[11], numPeasants = (int)args[6], numArchers = (int)args[7], numCaptains = (int)args[14], lootType = -1, startTime = DateTime.Now, curTime = DateTime.Now, endTime = DateTime.Now.AddHours(1) };
+					break;
 				case "GetAllVillageOwnerFactions":
 					// Rows of faction, owner, visible, connecter, special, terrain.
 					int[,] owners = new int[ParishVillages, 6];
 					for (int i = 0; i < ParishVillages; i++)
 					{
 						owners[i, 0] = -1;
-						owners[i, 1] = i == VillageID && !NewPlayer ? UserID : i == OtherVillageID ? OtherUserID : -1;
+						owners[i, 1] = (i == VillageID && !NewPlayer) || (i == SecondVillageID && Market) ? UserID : i == OtherVillageID ? OtherUserID : -1;
 						owners[i, 2] = 1;
 						owners[i, 4] = i == AICastleID ? SpecialVillageTypes.AI_RAT_CASTLE : i == RoyalTowerID ? SpecialVillageTypes.ROYAL_TOWER_00 : 0;
 					}
@@ -418,7 +509,17 @@ namespace GameServer
 				case "SendMarketResources":
 				case "StockExchangeTrade":
 					// One merchant on its way from the village to the target with the goods.
-					reply.GetType().GetField("traders").SetValue(reply, new List<MarketTraderData> { new MarketTraderData { traderID = 1, homeVillageID = VillageID, targetVillageID = (int)args[3], startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), resource = (int)args[4], amount = (int)args[5], traderState = 1, numTraders = 1 } });
+					reply.GetType().GetField("traders").SetValue(reply, new List<MarketTraderData> { new MarketTraderData { traderID = nextElementID++, homeVillageID = VillageID, targetVillageID = (int)args[3], startTime = DateTime.Now, endTime = DateTime.Now.AddHours(1), resource = (int)args[4], amount = (int)args[5], traderState = 1, numTraders = 1 } });
+					break;
+				case "GetVillageInfoForDonateCapitalGoods":
+					// The player's village can give the 1000 wood and stone it holds.
+					((GetVillageInfoForDonateCapitalGoods_ReturnType)reply).villageInfo = new List<VillageDonateInfo> { new VillageDonateInfo { villageID = VillageID, resourceLevel1 = 1000, resourceLevel2 = 1000 } };
+					break;
+				case "DonateCapitalGoods":
+					// The goods go to the building's slot for that resource.
+					VillageBuildingReturnData guild = Buildings((int)args[2]).Find(building => building.buildingID == (long)args[7]);
+					guild.capitalResourceLevels[VillageBuildingsData.getSlotPositionForDonateResource(guild.buildingType, (int)args[4])] += (int)args[5];
+					((DonateCapitalGoods_ReturnType)reply).updateBuildingData = guild;
 					break;
 				case "GetVillageBuildingsList":
 					((GetVillageBuildingsList_ReturnType)reply).fullUpdate = true;
@@ -438,9 +539,43 @@ namespace GameServer
 					moved.ForEach(building => building.buildingLocation = new RPCPoint((int)args[4], (int)args[5]));
 					((MoveVillageBuilding_ReturnType)reply).villageBuildings = moved;
 					break;
+				case "VillageHoldBanquet":
+					// Honour for the goods served (venison, wine, ...: arguments 3 to 10) times the
+					// kinds served; the stocked venison and wine served are gone.
+					VillageHoldBanquet_ReturnType banquet = (VillageHoldBanquet_ReturnType)reply;
+					int servedGoods = 0, servedKinds = 0;
+					for (int i = 3; i <= 10; i++)
+					{
+						servedGoods += (int)args[i];
+						servedKinds += (int)args[i] > 0 ? 1 : 0;
+					}
+					banquet.currentHonourLevel += servedGoods * servedKinds;
+					banquet.villageResourcesAndStats.venisonLevel -= (int)args[3];
+					banquet.villageResourcesAndStats.wineLevel -= (int)args[4];
+					break;
 				case "VillageRename":
 					((VillageRename_ReturnType)reply).renamedName = (string)args[3];
 					((VillageRename_ReturnType)reply).abandoned = (bool)args[4];
+					// Abandoning the village leaves it to no one and the player with none, as a new player.
+					if ((bool)args[4])
+					{
+						villageChanges.Add(new AreaUpdateListItem { areaID = (int)args[2], newOwnerID = -1, newFactionID = -1, mapTerrain = -1 });
+						NewPlayer |= (int)args[2] == VillageID;
+					}
+					break;
+				case "BuyVillage":
+					// A captain sets off from the village (argument 2) to found the new one (argument 3).
+					((BuyVillage_ReturnType)reply).m_villageID = (int)args[2];
+					((BuyVillage_ReturnType)reply).armyData = new ArmyReturnData { armyID = 13, userID = UserID, homeVillageID = (int)args[2], travelFromVillageID = (int)args[2], targetVillageID = (int)args[3], attackType = CastlesCommon.CASTLE_ATTACK_TYPE_CAPTAIN_BUY_VILLAGE, numCaptains = 1, lootType = -1, startTime = DateTime.Now, curTime = DateTime.Now, endTime = DateTime.Now.AddHours(1) };
+					break;
+				case "ConvertVillage":
+					// The buildings go with the village's old land.
+					Buildings(villageID).Clear();
+					break;
+				case "FullTick":
+					int changesSeen = (int)(long)args[2];
+					((FullTick_ReturnType)reply).villageUpdateList = villageChanges.GetRange(changesSeen, villageChanges.Count - changesSeen).ToArray();
+					((FullTick_ReturnType)reply).currentVillageChangePos = villageChanges.Count;
 					break;
 				case "DeleteVillageBuilding":
 					// Gone at once, with no other building changed.
@@ -460,6 +595,8 @@ namespace GameServer
 					for (int i = 0; i < worldData.constrMaxCount.Length; i++)
 					{
 						worldData.constrMaxCount[i] = 10;
+						// A merchant carries 100 of any good.
+						worldData.traderCarryingLevels[i] = 100;
 					}
 					break;
 				case "CreateFaction":
@@ -467,6 +604,33 @@ namespace GameServer
 					CreateFaction_ReturnType created = (CreateFaction_ReturnType)reply;
 					created.yourFaction = new FactionData { factionID = 1, houseID = 0, numMembers = 1, active = true, factionName = (string)args[2], factionNameAbrv = (string)args[3], factionMotto = (string)args[4], flagData = (int)args[5] };
 					created.members = new[] { new FactionMemberData { userID = UserID, userName = UserName, status = FactionMemberData.STATUS_OWNER, numVillages = 1 } };
+					break;
+				case "GetFactionData":
+					GetFactionData_ReturnType factions = (GetFactionData_ReturnType)reply;
+					factions.factionsList = new List<FactionData> { Faction(OtherFactionID) };
+					factions.yourFaction = InFaction ? Faction(1) : null;
+					if (InFaction)
+					{
+						factions.factionsList.Add(factions.yourFaction);
+						factions.members = new[] { new FactionMemberData { userID = UserID, userName = UserName, status = FactionMemberData.STATUS_OWNER, numVillages = 1 } };
+					}
+					factions.invites = Invited ? new[] { new FactionInviteData { factionID = OtherFactionID } } : new FactionInviteData[0];
+					break;
+				case "FactionReplyToInvite":
+					// Accepted, the player is a member of faction 2 and its invite is gone.
+					FactionReplyToInvite_ReturnType replied = (FactionReplyToInvite_ReturnType)reply;
+					replied.yourFaction = (bool)args[3] ? Faction(OtherFactionID) : null;
+					replied.members = new[] { new FactionMemberData { userID = OtherUserID, userName = OtherUserName, status = FactionMemberData.STATUS_OWNER }, new FactionMemberData { userID = UserID, userName = UserName, status = FactionMemberData.STATUS_MEMBER } };
+					break;
+				case "FactionSendInvite":
+					// The invited player is listed beside the leader.
+					((FactionSendInvite_ReturnType)reply).members = new[] { new FactionMemberData { userID = UserID, userName = UserName, status = FactionMemberData.STATUS_OWNER }, new FactionMemberData { userID = OtherUserID, userName = (string)args[2], status = FactionMemberData.STATUS_INVITE_SENT } };
+					break;
+				case "HouseVoteHouseLeader":
+					// The player's faction holds its vote for the house's leader.
+					HouseVoteHouseLeader_ReturnType leaderVote = (HouseVoteHouseLeader_ReturnType)reply;
+					leaderVote.yourFaction = Faction(1);
+					leaderVote.yourFaction.houseLeaderVote = (int)args[4];
 					break;
 				case "SendVassalRequest":
 					// The request stands until the other player answers it.
@@ -546,6 +710,16 @@ namespace GameServer
 			if (!villageBuildings.ContainsKey(villageID))
 			{
 				villageBuildings[villageID] = new List<VillageBuildingReturnData>();
+				if (Market && villageID == VillageID)
+				{
+					// The market (building type 78) in the middle of the village.
+					villageBuildings[villageID].Add(new VillageBuildingReturnData { buildingID = nextElementID++, buildingType = 78, buildingLocation = new RPCPoint(32, 32), completionTime = DateTime.Now, active = true });
+				}
+				if (villageID == ParishCapitalID)
+				{
+					// The parish capital's Guild of Woodcutters (type 79), nothing donated to it yet.
+					villageBuildings[villageID].Add(new VillageBuildingReturnData { buildingID = nextElementID++, buildingType = 79, buildingLocation = new RPCPoint(32, 32), completionTime = DateTime.Now.AddHours(-1), active = true, capitalResourceLevels = new int[8] });
+				}
 			}
 			return villageBuildings[villageID];
 		}
@@ -621,6 +795,14 @@ namespace GameServer
 			battle.attackMapSnapshot = CastlesCommon.compressCastleData(attackers);
 			battle.damageMapSnapshot = null;
 			battle.keepLevel = 1;
+		}
+
+		/// <summary>
+		/// Faction 1 (the player's under --faction) or 2 (the other player's), one member each, in house 1.
+		/// </summary>
+		private static FactionData Faction(int factionID)
+		{
+			return new FactionData { factionID = factionID, houseID = 1, numMembers = 1, active = true, factionName = "Faction " + factionID, factionNameAbrv = "FAC" + factionID };
 		}
 
 		/// <summary>

@@ -21,6 +21,11 @@ namespace GameServer
 		private static readonly string sessionGuid = Guid.NewGuid().ToString("N");
 		private static int nextCardID = 100;
 
+		/// <summary>
+		/// True shuts today's nine advent calendar doors, with one chance; else there are none today.
+		/// </summary>
+		public static bool Advent;
+
 		public static string Answer(string xml)
 		{
 			XmlDocument doc = new XmlDocument();
@@ -150,6 +155,20 @@ namespace GameServer
 			}
 			reply["veterancurrentlevel"] = 0;
 			reply["veteransecondsleft"] = 0;
+		}
+
+		/// <summary>
+		/// The advent calendar's web API (a form with interface and data): on login today's doors, and
+		/// a picked door opens on a card pack.
+		/// </summary>
+		public static string AdventCalendar(string form)
+		{
+			if (form.Contains("IChristmas_pickDoor"))
+			{
+				return "{ \"compo\" : { \"today\" : { \"guesses\" : 1, \"won\" : true, \"doors\" : [1,1,1,1,1,1,1,1,1], \"actual_prizes\" : [1] }, \"chances\" : 1 } }";
+			}
+			string doors = Advent ? "[0,0,0,0,0,0,0,0,0]" : "[]";
+			return "{ \"compo\" : { \"today\" : { \"guesses\" : 0, \"won\" : false, \"doors\" : " + doors + " }, \"chances\" : 1 }, \"daystogo\" : 12 }";
 		}
 
 		/// <summary>

@@ -19,8 +19,13 @@ namespace GameServer
 	/// Options: --port=8443, --pfx=server.pfx (password "kingdoms"), --password=kingdoms (the
 	/// password every e-mail address signs in with), --tutorial-stage=0 (14: tutorial done),
 	/// --new-player (the player has no village yet), --rank=0 (the player's rank), --armies (the player's
-	/// units on the move), --stocked (goods, troops, merchants and research points), --quest-done=2
-	/// (the player's quest 2 is reached, until handed in), --monks (a monk at home, ready to send).
+	/// units on the move), --stocked (goods, troops, merchants, research points and honour), --quest-done=2
+	/// (the player's quest 2 is reached, until handed in), --monks (a monk at home, ready to send),
+	/// --advent (today's advent calendar doors are shut, and the one chance wins),
+	/// --plough (the Plough researched, the research advisor's first task),
+	/// --barracks (Conscription researched, gold and idle villagers, troops kept as they change),
+	/// --invited (another faction invites the player), --faction (the player leads a faction in a house),
+	/// --market (a market in the village and a second village, 4).
 	/// </summary>
 	public static class Program
 	{
@@ -47,6 +52,12 @@ namespace GameServer
 				else if (arg == "--monks") GameRpc.Monks = true;
 				else if (arg == "--armies") GameRpc.Armies = true;
 				else if (arg == "--stocked") GameRpc.Stocked = true;
+				else if (arg == "--market") GameRpc.Market = true;
+				else if (arg == "--advent") ProfileRpc.Advent = true;
+				else if (arg == "--plough") GameRpc.Plough = true;
+				else if (arg == "--invited") GameRpc.Invited = true;
+				else if (arg == "--faction") GameRpc.InFaction = true;
+				else if (arg == "--barracks") GameRpc.Barracks = true;
 			}
 			X509Certificate2 certificate = new X509Certificate2(pfx, "kingdoms");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, Port);
@@ -87,6 +98,11 @@ namespace GameServer
 					{
 						type = "application/octet-stream";
 						reply = GameRpc.Answer(body);
+					}
+					else if (path.StartsWith("/christmas/api/", StringComparison.OrdinalIgnoreCase))
+					{
+						type = "application/json";
+						reply = Encoding.UTF8.GetBytes(ProfileRpc.AdventCalendar(Encoding.UTF8.GetString(body)));
 					}
 					else if (body.Length > 0)
 					{

@@ -45,7 +45,25 @@ namespace Kingdoms.Unity.Game
 
 		public object ParseJSON(string json)
 		{
-			return new JavaScriptSerializer().DeserializeObject(json);
+			return lists(new JavaScriptSerializer().DeserializeObject(json));
+		}
+
+		// The plug-in gives JSON arrays as List<object>, as its callers read them.
+		private static object lists(object value)
+		{
+			if (value is object[])
+			{
+				return new List<object>(System.Array.ConvertAll((object[])value, lists));
+			}
+			Dictionary<string, object> members = value as Dictionary<string, object>;
+			if (members != null)
+			{
+				foreach (string key in new List<string>(members.Keys))
+				{
+					members[key] = lists(members[key]);
+				}
+			}
+			return value;
 		}
 
 		public BillingTransaction getCurrentPurchase()

@@ -307,6 +307,29 @@ namespace Kingdoms.Tests
 		}
 
 		/// <summary>
+		/// A finger put down at x1, y1, moved a few pixels a frame to x2, y2 (each frame reporting
+		/// its deltaPosition), and lifted there.
+		/// </summary>
+		public void Drag(int x1, int y1, int x2, int y2)
+		{
+			Vector2 last = new Vector2(x1, Screen.height - y1);
+			InputSim.SetTouches(new Touch { position = last, phase = TouchPhase.Began, deltaTime = 0.016f });
+			EngineLoop.RunFrame();
+			int steps = Math.Max(1, Math.Max(Math.Abs(x2 - x1), Math.Abs(y2 - y1)) / 4);
+			for (int step = 1; step <= steps; step++)
+			{
+				Vector2 next = new Vector2(x1 + (x2 - x1) * step / steps, Screen.height - (y1 + (y2 - y1) * step / steps));
+				InputSim.SetTouches(new Touch { position = next, deltaPosition = next - last, phase = TouchPhase.Moved, deltaTime = 0.016f });
+				EngineLoop.RunFrame();
+				last = next;
+			}
+			InputSim.SetTouches(new Touch { position = last, phase = TouchPhase.Ended, deltaTime = 0.016f });
+			EngineLoop.RunFrame();
+			InputSim.SetTouches();
+			EngineLoop.RunFrame();
+		}
+
+		/// <summary>
 		/// From the first screen: "I have an account", the e-mail and password typed into the login
 		/// box, "Sign in".
 		/// </summary>

@@ -58,7 +58,7 @@ namespace Kingdoms.Tests
 			Assert.True(game.RunUntilState("ScreenState_Politics"), game.StateName);
 			game.Tap("Create Faction");
 			Assert.True(game.RunUntilState("ScreenState_CreateFaction"), game.StateName);
-			game.RunFramesUntil(() => false, 30);
+			game.RunFramesUntil(() => false, 150);
 			CSDTextBoxUnity[] boxes = game.Controls().OfType<CSDTextBoxUnity>().ToArray();
 			string[] texts = { name, shortName, motto };
 			for (int i = 0; i < texts.Length; i++)
@@ -116,6 +116,69 @@ namespace Kingdoms.Tests
 		}
 
 		/// <summary>
+		/// Into the world, once its download has brought the faction data (it goes on after the map shows).
+		/// </summary>
+		private static void EnterWorldWithFactionData(GameHarness game)
+		{
+			game.SignIn("player@example.com", "kingdoms");
+			game.Tap("Play");
+			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+			Assert.True(game.RunFramesUntil(() => GameEngine.Instance.World.isDownloadFullyComplete(), 3000));
+		}
+
+		[Fact]
+		public void TheFactionLeaderInvitesAPlayerFoundByName()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterWorldWithFactionData(game);
+				game.Tap("Menu");
+				game.Tap("Search");
+				game.RunFramesUntil(() => false, 150);
+				game.Tap(game.Controls().OfType<CSDTextBoxUnity>().First());
+				game.Type("Play");
+				game.Tap("Player2");
+				Assert.True(game.RunUntilState("ScreenState_UserInfo"), game.StateName);
+				game.Tap("Invite To Faction");
+
+				Assert.True(game.RunFramesUntil(() => game.Find("Faction Invite successfully sent to Player2!") != null, 3000));
+				Assert.Equal(CommonTypes.FactionMemberData.STATUS_INVITE_SENT, GameEngine.Instance.World.FactionMembers.Single(member => member.userName == "Player2").status);
+			}, true, "--tutorial-stage=14", "--faction");
+		}
+
+		[Fact]
+		public void AFactionInviteLoadedWithTheWorldIsAccepted()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterWorldWithFactionData(game);
+				game.Tap("Politics");
+				game.Tap("Faction Invites (1)");
+				game.Tap("Accept");
+				game.Tap("Yes");
+
+				Assert.True(game.RunFramesUntil(() => RemoteServices.Instance.UserFactionID == 2, 3000));
+				Assert.Equal("Faction 2", GameEngine.Instance.World.YourFaction.factionName);
+			}, true, "--tutorial-stage=14", "--invited");
+		}
+
+		[Fact]
+		public void TheFactionLeaderVotesForTheLeaderOfTheirHouse()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterWorldWithFactionData(game);
+				game.Tap("Politics");
+				game.Tap("My House");
+				Assert.True(game.RunUntilState("ScreenState_ViewHouseFactions"), game.StateName);
+				game.RunFramesUntil(() => false, 150);
+				game.Tap(game.Controls().OfType<KingdomsUnity.Interface.TouchUIComponents.OtherWidgets.TouchRadioButton>().Single(vote => vote.Data == 2));
+
+				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.World.YourFaction.houseLeaderVote == 2, 3000));
+			}, true, "--tutorial-stage=14", "--faction");
+		}
+
+		/// <summary>
 		/// Opens a screen state of the game the way its own code does (the states are internal).
 		/// </summary>
 		private static void Open(string state, params object[] args)
@@ -132,8 +195,9 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				// Nothing in the tree opens the invite (the other player's village popover is missing).
-				Open("KingdomsUnity.Interface.Screens.ScreenStates.Popups.ScreenState_SendVassalInvite", 1, 2);
+				WorldMapJobTests.TapVillage(game, 2);
+				Assert.True(game.RunUntilState("ScreenState_SelectOtherPlayerVillage"), game.StateName);
+				game.Tap("Vassal");
 				Assert.True(game.RunFramesUntil(() => game.Find("Vassal Invitation") != null, 3000), game.StateName);
 				game.Tap("Send");
 
@@ -150,10 +214,9 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				// The other player's village (2) is picked on the map; nothing in the tree opens the
-				// monk popup from it (its popover is missing), so it is opened as its callers would.
-				InterfaceMgr.Instance.displaySelectedVillagePanel(2, false, true, false, false);
-				Open("KingdomsUnity.Interface.Screens.ScreenState_SendMonk", 1, 2);
+				WorldMapJobTests.TapVillage(game, 2);
+				Assert.True(game.RunUntilState("ScreenState_SelectOtherPlayerVillage"), game.StateName);
+				game.Tap("Monks");
 				game.Tap("Go");
 
 				Assert.True(game.RunFramesUntil(() => game.Find("Monks dispatched") != null, 3000));
@@ -171,8 +234,10 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				// Nothing in the tree opens either diplomacy screen (the other player's popover is missing).
-				Open("KingdomsUnity.Interface.Screens.ScreenStates.General.ScreenState_SetDiplomacyPopup", new WorldMap.CachedUserInfo { userID = 2, userName = "Player2" });
+				WorldMapJobTests.TapVillage(game, 2);
+				// The owner's name shows once the popover has loaded the owner's details.
+				Assert.True(game.RunFramesUntil(() => game.Find("(Player2)") != null, 3000), game.StateName);
+				game.Tap("Relation");
 				game.Tap("Set As Enemy");
 
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using KingdomsUnity.GameWorld.TouchFTUE;
 using KingdomsUnity.Interface.Screens;
 using UnityEngine;
 using Xunit;
@@ -46,9 +48,12 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
+				// The shop's "Open Packs" tile, then the food pack's.
 				game.Tap("Store");
-				Assert.True(game.RunUntilState("ScreenState_Store"), game.StateName);
-				game.Tap("Open\nPacks");
+				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
+				TapShopItem(game, "Store_MenuItem", 4);
+				Assert.True(game.RunUntilState("ScreenState_Store_OpenPacks"), game.StateName);
+				TapShopItem(game, "Store_CardPackItem", 0);
 
 				CardsManager cards = GameEngine.Instance.cardsManager;
 				Assert.True(game.RunFramesUntil(() => cards.ProfileCards.Count == 4, 1000), game.StateName);
@@ -68,12 +73,13 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
 				game.Tap("Store");
-				Assert.True(game.RunUntilState("ScreenState_Store"), game.StateName);
-				game.Tap("Crowns");
-				game.Tap("Buy\nCrowns");
+				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
+				TapShopItem(game, "Store_MenuItem", 1);
+				Assert.True(game.RunUntilState("ScreenState_Store_BuyCrowns"), game.StateName);
+				TapShopItem(game, "Store_CrownsItem", 0);
 
 				Assert.True(game.RunFramesUntil(() => game.Find("unpaid") != null, 3000), game.StateName);
-				Assert.Equal("ScreenState_Store", game.StateName);
+				Assert.Equal("ScreenState_Store_BuyCrowns", game.StateName);
 				Assert.Equal(0, GameEngine.Instance.World.ProfileCrowns);
 				Assert.Null(Program.billingValidator.getCurrentPurchase());
 			}, true, "--tutorial-stage=14");
@@ -88,13 +94,17 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
-				// The food pack costs 50 crowns; the player has none.
+				// The food pack costs 50 crowns; the player has none. The popup's first button buys.
 				game.Tap("Store");
-				Assert.True(game.RunUntilState("ScreenState_Store"), game.StateName);
-				game.Tap("Purchase");
+				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
+				TapShopItem(game, "Store_MenuItem", 2);
+				Assert.True(game.RunUntilState("ScreenState_Store_BuyPacks"), game.StateName);
+				TapShopItem(game, "Store_CardPackItem", 0);
+				Assert.True(game.RunUntilState("ScreenState_Store_BuyPacksPopup"), game.StateName);
+				game.Tap(game.Controls().SkipWhile(c => c.GetType().Name != "TouchStorePopup").First(c => c.GetType().Name == "TouchStoreButton"));
 
-				Assert.True(game.RunFramesUntil(() => game.Find("Crown stocks are too low m'lord") != null, 3000), game.StateName);
-				Assert.Equal("ScreenState_Store", game.StateName);
+				Assert.True(game.RunFramesUntil(() => game.Find("You Don't Have Enough Crowns") != null, 3000), game.StateName);
+				Assert.Equal("ScreenState_Store_BuyPacksPopup", game.StateName);
 				Assert.Equal(1, GameEngine.Instance.cardPackManager.CountOwnedCardPacksInCategory("FARMING"));
 			}, true, "--tutorial-stage=14");
 		}
@@ -149,6 +159,67 @@ namespace Kingdoms.Tests
 		}
 
 		[Fact]
+		public void TheFreeCardIsRevealedIntoTheCards()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				// The stand-in's free card is ready at once: Woodsmanship.
+				game.Tap("Free!");
+
+				Assert.True(game.RunUntilState("ScreenState_GotCardReward"), game.StateName);
+				Assert.Equal("CARDTYPE_WOODSMANSHIP", GameEngine.Instance.cardsManager.ProfileCards[100].name);
+				Assert.Equal(3, GameEngine.Instance.cardsManager.ProfileCards.Count);
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void ADoorOfTheAdventCalendarIsOpenedAfterSigningIn()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				Assert.True(game.RunUntilState("ScreenState_AdventCalendar"), game.StateName);
+				CSDControl door = null;
+				Assert.True(game.RunFramesUntil(() => (door = game.Controls().SkipWhile(c => c.GetType().Name != "AdventCalendarPopupLayout").FirstOrDefault(c => c is CSDButton)) != null, 3000));
+				AdventCalendarState calendar = (AdventCalendarState)game.CurrentState.GetType().GetField("m_CalendarState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.CurrentState);
+				// The doors' art is a placeholder of no size: the first door is clicked as a tap clicks it.
+				typeof(CSDControl).GetMethod("click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(door, null);
+
+				// The stand-in's door holds a random card pack (prize 1).
+				Assert.True(game.RunFramesUntil(() => calendar.Won, 3000));
+				Assert.Equal(new[] { 1 }, calendar.Prizes);
+				game.Tap("Close");
+				Assert.True(game.RunUntilState("ScreenState_PickWorld"), game.StateName);
+			}, true, "--tutorial-stage=14", "--advent");
+		}
+
+		[Fact]
+		public void TheResearchAdvisorsRewardIsCollected()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				// The Plough is researched: the research advisor's task is done.
+				game.Tap("Advisors");
+				Assert.True(game.RunUntilState("ScreenState_Advisors"), game.StateName);
+				game.Tap("Collect");
+
+				// Handed in, the next research task (Blacksmithing) is shown, not yet done.
+				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_Advisors" && game.Find("Collect") == null, 3000), game.StateName);
+				FTUEQuest research = GameEngine.Instance.FTUEAdvisors.GetOpenTasks()[FTUEAdvisorManager.Advisor.RESEARCH];
+				Assert.Contains("Blacksmithing", research.getTitle());
+				Assert.False(research.isComplete());
+			}, true, "--tutorial-stage=14", "--plough");
+		}
+
+		[Fact]
 		public void ATourneyOpensFromTheTourneyList()
 		{
 			GameHarness.Run(game =>
@@ -179,13 +250,10 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
-				// The shop's main menu, as its own back buttons open it; its "Invite a Friend" tile.
-				Type shop = typeof(InterfaceMgr).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenStates.Menu.ScreenState_Store_MainMenu");
-				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested((ScreenState)Activator.CreateInstance(shop));
+				// The shop's "Invite a Friend" tile.
+				game.Tap("Store");
 				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
-				CSDControl tile = null;
-				Assert.True(game.RunFramesUntil(() => (tile = game.Controls().LastOrDefault(c => c.GetType().Name == "Store_MenuItem")) != null, 3000));
-				game.Tap(tile);
+				TapShopItem(game, "Store_MenuItem", 5);
 				Assert.True(game.RunUntilState("ScreenState_Store_FriendInvite"), game.StateName);
 				game.Tap("Invite!");
 
@@ -193,6 +261,17 @@ namespace Kingdoms.Tests
 				Assert.Equal(new[] { RemoteServices.Instance.UserGuid.ToString("N") }, Program.inviteBehaviour.GetInviteTokens().ToArray());
 				Assert.Equal(1, PlayerPrefs.GetInt("MYSETTINGS_QuestIAF_WaitForInvite"));
 			}, true, "--tutorial-stage=14");
+		}
+
+		/// <summary>
+		/// Taps the index-th shown shop item of the type once it has come in and stopped moving.
+		/// </summary>
+		private static void TapShopItem(GameHarness game, string type, int index)
+		{
+			CSDControl item = null;
+			Rectangle last = Rectangle.Empty;
+			Assert.True(game.RunFramesUntil(() => (item = game.Controls().Where(c => c.GetType().Name == type).ElementAtOrDefault(index)) != null && !item.IsEasing() && last == (last = item.DrawRectangle), 3000), game.StateName);
+			game.Tap(item);
 		}
 	}
 }

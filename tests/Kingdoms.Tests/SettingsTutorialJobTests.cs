@@ -79,7 +79,7 @@ namespace Kingdoms.Tests
 				// The orchard stands, its reward is claimed and the server has moved the tutorial on.
 				Assert.True(game.RunUntilState("ScreenState_FTUEWoodAndStone"), game.StateName);
 				Assert.Equal(1, GameEngine.Instance.Village.numBuildingsOfType(13));
-				Assert.Equal(FTUEAdvisorManager.WOODCUTTER, GameEngine.Instance.FTUEAdvisors.currentFTUEStep);
+				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.FTUEAdvisors.currentFTUEStep == FTUEAdvisorManager.WOODCUTTER, 3000));
 			}, true, "--new-player", "--tutorial-stage=0");
 		}
 

@@ -135,6 +135,115 @@ namespace Kingdoms.Tests
 			return (Dictionary<int, int[]>)typeof(GameServer.GameRpc).GetField("rates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		}
 
+		[Fact]
+		public void ABanquetIsHeldForHonour()
+		{
+			GameHarness.Run(game =>
+			{
+				VillageMap village = EnterVillage(game);
+				Assert.True(game.RunFramesUntil(() => village.getResourceLevel(22) == 100, 3000));
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("honourButton"));
+				Assert.True(game.RunUntilState("ScreenState_Honour"), game.StateName);
+				TapWhen(game, controls => controls.FirstOrDefault(c => c == PanelControl("banquetButton")));
+				Assert.True(game.RunUntilState("ScreenState_Banquet"), game.StateName);
+
+				// Craftsmanship 1 opens the first banquet: the 100 venison, for 100 more honour.
+				Func<IEnumerable<CSDControl>, CSDControl> hold = controls => controls.FirstOrDefault(c => c is CSDButton && ((CSDButton)c).Text.Text.StartsWith("Hold") && c.Enabled);
+				TapWhen(game, hold);
+				Assert.True(game.RunFramesUntil(() => village.getResourceLevel(22) == 0, 3000), game.StateName);
+				Assert.Equal(1100, GameEngine.Instance.World.getCurrentHonour(), 0);
+				Assert.Equal(100, village.getResourceLevel(33));
+				Assert.Null(hold(game.Controls()));
+			}, true, "--tutorial-stage=14", "--stocked");
+		}
+
+		[Fact]
+		public void TheVillageIsAbandoned()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterVillage(game);
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("villageSettingsButton"));
+				game.Tap("Abandon");
+				Assert.True(game.RunUntilState("ScreenState_AbandonVillagePopup"), game.StateName);
+				game.Tap("Yes");
+
+				// The server's next tick has the village without an owner: with none left, a new one is picked.
+				Assert.True(game.RunUntilState("ScreenState_PickVillage"), game.StateName);
+				Assert.Equal(0, GameEngine.Instance.World.numVillagesOwned());
+				Assert.False(GameEngine.Instance.World.isUserVillage(GameServer.GameRpc.VillageID));
+				Assert.NotNull(game.Find("Find a new village"));
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void TheVillageIsConverted()
+		{
+			GameHarness.Run(game =>
+			{
+				VillageMap village = EnterVillage(game);
+				Build(game, village, 2, 1);
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("villageSettingsButton"));
+				game.Tap("Convert");
+				Assert.True(game.RunUntilState("ScreenState_ConvertVillageMenu"), game.StateName);
+				TapWhen(game, controls => controls.FirstOrDefault(c => c is CSDButton && ((CSDButton)c).Text.Text == "Convert"));
+				Assert.True(game.RunUntilState("ScreenState_ConvertVillagePopup"), game.StateName);
+				game.Tap("Yes");
+
+				// Once the village is loaded again, without its buildings, the popup closes.
+				Assert.True(game.RunUntilState("ScreenState_ConvertVillageMenu"), game.StateName);
+				Assert.NotSame(village, GameEngine.Instance.Village);
+				Assert.Equal(0, GameEngine.Instance.Village.countBuildings());
+			}, true, "--tutorial-stage=14");
+		}
+
+		// From the world map: the charter of village 5 tapped, Buy; the Establish Village buttons.
+		static IEnumerable<CSDControl> BuyVillage(GameHarness game)
+		{
+			game.SignIn("player@example.com", "kingdoms");
+			game.Tap("Play");
+			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+			WorldMapJobTests.TapVillage(game, 5);
+			Assert.True(game.RunUntilState("ScreenState_SelectVillageCharter"), game.StateName);
+			game.Tap("Buy");
+			Assert.True(game.RunUntilState("ScreenState_BuyVillage"), game.StateName);
+			Assert.True(game.RunFramesUntil(() => game.Controls().Any(c => c.GetType().Name == "BuyVillageTile"), 300));
+			return game.Controls().Where(c => c is CSDButton && ((CSDButton)c).Text.Text.StartsWith("Establish"));
+		}
+
+		[Fact]
+		public void AVillageIsBoughtFromItsCharter()
+		{
+			GameHarness.Run(game =>
+			{
+				BuyVillage(game);
+				TapWhen(game, controls => controls.FirstOrDefault(c => c is CSDButton && ((CSDButton)c).Text.Text.StartsWith("Establish") && c.Enabled));
+
+				// The village's captain sets off to found the village.
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				WorldMap world = GameEngine.Instance.World;
+				Assert.True(game.RunFramesUntil(() => world.getArmyArray().Count == 1, 3000));
+				WorldMap.LocalArmyData captain = world.getArmyArray().Cast<WorldMap.LocalArmyData>().Single();
+				Assert.Equal(5, captain.targetVillageID);
+				Assert.Equal(GameServer.GameRpc.VillageID, captain.homeVillageID);
+				Assert.Equal(0, GameEngine.Instance.Village.m_numCaptains);
+			}, true, "--tutorial-stage=14", "--stocked");
+		}
+
+		[Fact]
+		public void NoVillageIsBoughtWithoutACaptainAndHonour()
+		{
+			GameHarness.Run(game =>
+			{
+				List<CSDControl> establish = BuyVillage(game).ToList();
+				Assert.Equal(10, establish.Count);
+				Assert.All(establish, button => Assert.False(button.Enabled));
+			}, true, "--tutorial-stage=14");
+		}
+
 		// Opens Rename from the village's Settings, types name (if any) and taps Confirm.
 		static void Rename(GameHarness game, string name)
 		{

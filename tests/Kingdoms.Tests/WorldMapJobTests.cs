@@ -26,6 +26,16 @@ namespace Kingdoms.Tests
 			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 		}
 
+		/// <summary>
+		/// From the world map: the village found by its id, then tapped on the map.
+		/// </summary>
+		internal static void TapVillage(GameHarness game, int villageID)
+		{
+			FindOnMap(game, villageID);
+			Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(villageID);
+			game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+		}
+
 		[Fact]
 		public void SearchingByVillageIdCentresTheMapOnIt()
 		{
@@ -53,14 +63,29 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				FindOnMap(game, GameServer.GameRpc.AICastleID);
-
-				Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
-				game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+				TapVillage(game, GameServer.GameRpc.AICastleID);
 
 				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
 				Assert.Equal(GameServer.GameRpc.AICastleID, InterfaceMgr.Instance.SelectedVillage);
 				Assert.True(game.RunFramesUntil(() => game.Find("Attack") != null && game.Find("Scout") != null, 3000));
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void ATapElsewhereOnTheMapClosesAPopover()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				TapVillage(game, GameServer.GameRpc.AICastleID);
+				Assert.True(game.RunFramesUntil(() => game.Find("Attack") != null, 3000), game.StateName);
+
+				// Open map in the bottom right corner, away from the popover by the castle.
+				game.Tap(1000, 700);
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				Assert.True(game.RunFramesUntil(() => game.Find("Attack") == null, 3000));
 			}, true, "--tutorial-stage=14");
 		}
 	
@@ -72,16 +97,14 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				FindOnMap(game, GameServer.GameRpc.AICastleID);
-				Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
-				game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+				TapVillage(game, GameServer.GameRpc.AICastleID);
 				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
 				game.Tap("Scout");
 				Assert.True(game.RunUntilState("ScreenState_SendScout"), game.StateName);
 				game.Tap("Go");
 
-				// Sent, the popup goes back to the castle's popover.
-				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
+				// Sent, the popup goes back to the world map.
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 				WorldMap world = GameEngine.Instance.World;
 				Assert.True(game.RunFramesUntil(() => world.getArmyArray().Count == 1, 3000));
 				WorldMap.LocalArmyData scouts = world.getArmyArray().Cast<WorldMap.LocalArmyData>().Single();

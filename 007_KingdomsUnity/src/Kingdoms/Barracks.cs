@@ -157,16 +157,19 @@ namespace Kingdoms
 			return techRequired == null && buildingRequired == 0;
 		}
 
+		/// <summary>
+		/// The units the village has, troops recruited and not yet answered by the server included.
+		/// </summary>
 		public int GetCount(int unitID)
 		{
 			switch (unitID)
 			{
-				case 70: return m_village.m_numPeasants;
-				case 72: return m_village.m_numArchers;
-				case 73: return m_village.m_numPikemen;
-				case 71: return m_village.m_numSwordsmen;
-				case 74: return m_village.m_numCatapults;
-				case 100: return m_village.m_numCaptains;
+				case 70: return m_village.m_numPeasants + m_village.LocallyMade_Peasants;
+				case 72: return m_village.m_numArchers + m_village.LocallyMade_Archers;
+				case 73: return m_village.m_numPikemen + m_village.LocallyMade_Pikemen;
+				case 71: return m_village.m_numSwordsmen + m_village.LocallyMade_Swordsmen;
+				case 74: return m_village.m_numCatapults + m_village.LocallyMade_Catapults;
+				case 100: return m_village.m_numCaptains + m_village.LocallyMade_Captains;
 				case 4: return m_village.calcTotalScoutsAtHome();
 				case 2: return m_village.numTraders();
 				case 1: return m_village.calcTotalMonksAtHome();

@@ -86,8 +86,9 @@ namespace Kingdoms {
 					touchCounter = 0;
 					swipedDistance = 0;
 
-					// want to make sure we are not taping out/in of menu
-					if ( InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu() )
+					// want to make sure we are not taping out/in of menu; a press on a placement
+					// handle has begun a gesture (and may have changed the screen this frame)
+					if ( castle.gesture == CastleMap.Gesture.NONE && InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu() )
 					{	
 						// onTouchBegin is skipped here, so a tap that closes a menu never places
 						// or selects anything.

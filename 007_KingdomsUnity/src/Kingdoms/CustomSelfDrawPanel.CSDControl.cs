@@ -97,16 +97,20 @@ namespace Kingdoms
 				set { Position = value; }
 			}
 
+			/// <summary>
+			/// X and Y move the control without the Position setter, as an ease does each frame (a
+			/// Position override restarts the control's ease).
+			/// </summary>
 			public int X
 			{
 				get { return Position.X; }
-				set { Position = new Point(value, Position.Y); }
+				set { position.X = value; }
 			}
 
 			public int Y
 			{
 				get { return Position.Y; }
-				set { Position = new Point(Position.X, value); }
+				set { position.Y = value; }
 			}
 
 			public int Width

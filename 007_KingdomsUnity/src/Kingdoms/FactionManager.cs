@@ -235,6 +235,40 @@ namespace Kingdoms
 			done(returnData);
 		}
 
+		/// <summary>
+		/// The factions, the player's own with its members, invites and relations, and the houses,
+		/// fetched as the world map downloads.
+		/// </summary>
+		public void getFactionData()
+		{
+			RemoteServices.Instance.set_GetFactionData_UserCallBack(factionDataCallback);
+			RemoteServices.Instance.GetFactionData(RemoteServices.Instance.UserFactionID, -1);
+		}
+
+		private void factionDataCallback(GetFactionData_ReturnType returnData)
+		{
+			if (returnData.Success)
+			{
+				WorldMap world = GameEngine.Instance.World;
+				if (returnData.factionsList != null)
+				{
+					world.processFactionsList(returnData.factionsList, returnData.currentFactionChangePos);
+				}
+				setYourFaction(returnData.yourFaction, returnData.members);
+				setInvites(returnData.invites, returnData.applications);
+				if (returnData.m_houseData != null)
+				{
+					world.HouseInfo = returnData.m_houseData;
+				}
+				world.HouseVoteInfo = returnData.m_houseVoteData;
+				world.FactionAllies = returnData.yourAllies;
+				world.FactionEnemies = returnData.yourEnemies;
+				world.HouseAllies = returnData.yourHouseAllies;
+				world.HouseEnemies = returnData.yourHouseEnemies;
+				world.YourFactionVote = returnData.yourLeaderVote;
+			}
+		}
+
 		private void setYourFaction(FactionData faction, FactionMemberData[] members)
 		{
 			if (faction == null)

@@ -558,6 +558,11 @@ namespace Kingdoms
 			if (returnData.villageID == InterfaceMgr.Instance.OwnSelectedVillage)
 			{
 				currentVillage = village;
+				// A village converted to another type has come back.
+				if (convertVillageCallback != null)
+				{
+					convertVillageCallback();
+				}
 			}
 		}
 

@@ -521,69 +521,21 @@ namespace Kingdoms
 		}
 
 		/// <summary>
-		/// Opens the map popover for the tapped village: the player's own villages are selected,
-		/// the others show the popover for their kind.
+		/// Opens the map popover for the tapped village, which a tap elsewhere on the map closes
+		/// again; the player's own villages are selected instead.
 		/// </summary>
 		public void displaySelectedVillagePanel(int villageID, bool doubleClick, bool fromMap, bool showRename, bool selectOnly)
 		{
-			WorldMap world = GameEngine.Instance.World;
 			SelectedVillage = villageID;
-			ScreenState state = null;
-			if (world.PickingStartCounty)
+			ScreenState state = GameEngine.Instance.World.getMapObjectPopover(villageID);
+			if (state != null)
 			{
-				state = new ScreenState_SelectStartingCounty(villageID);
+				GetTouchInterface().ChangeStateReversible(state);
 			}
-			else if (world.isUserVillage(villageID))
+			else if (GameEngine.Instance.World.isUserVillage(villageID))
 			{
 				selectUserVillage(villageID, false);
 			}
-			else if (world.isSpecial(villageID))
-			{
-				state = specialVillageState(villageID, world.getSpecial(villageID));
-			}
-			else if (!world.isCapital(villageID) && world.getVillageUserID(villageID) < 0)
-			{
-				state = new ScreenState_SelectVillageCharter(villageID);
-			}
-			if (state != null)
-			{
-				GetTouchInterface().ChangeState(state);
-			}
-		}
-
-		private ScreenState specialVillageState(int villageID, int special)
-		{
-			if (SpecialVillageTypes.IS_TREASURE_CASTLE(special))
-			{
-				return new ScreenState_SelectTreasureCastle(villageID);
-			}
-			if (SpecialVillageTypes.IS_ROYAL_TOWER(special))
-			{
-				return new ScreenState_SelectRoyalTower(villageID);
-			}
-			switch (special)
-			{
-				case (int)VillageSpecialID.aiwolfLair_01:
-				case (int)VillageSpecialID.aiwolfLair_05:
-				case (int)VillageSpecialID.aiwolfLair_10:
-				case (int)VillageSpecialID.aiwolfLair_15:
-				case (int)VillageSpecialID.aiwolfLair_20:
-				case (int)VillageSpecialID.aiwolfLair_25:
-					return new ScreenState_SelectAICastle(villageID);
-				case (int)VillageSpecialID.aiwolfCamp_01:
-					return new ScreenState_SelectWolfLair(villageID);
-				case (int)VillageSpecialID.aibanditCamp_01:
-					return new ScreenState_SelectBanditCamp(villageID);
-				case (int)VillageSpecialID.enemycamp:
-					return new ScreenState_SelectEnemySiegeCamp(villageID);
-				case (int)VillageSpecialID.resourcestash_unknown:
-					return new ScreenState_SelectCoveredStash(villageID);
-			}
-			if (special > (int)VillageSpecialID.resourcestash_unknown && special <= (int)VillageSpecialID.resourcestash_base + (int)VillageSpecialID.MAX_NUM_RESOURCESTASH_TYPES)
-			{
-				return new ScreenState_SelectUncoveredStash(villageID);
-			}
-			return null;
 		}
 
 		/// <summary>
@@ -607,7 +559,7 @@ namespace Kingdoms
 
 		public void displayArmySelectPanel(long armyID)
 		{
-			GetTouchInterface().ChangeState(new ScreenState_SelectArmy(armyID));
+			GetTouchInterface().ChangeStateReversible(new ScreenState_SelectArmy(armyID));
 		}
 
 		public void displayReinforcementSelectPanel(long armyID)
@@ -618,13 +570,13 @@ namespace Kingdoms
 		public void displayTraderInfoPanel(long traderID)
 		{
 			MapSelectedTrader = traderID;
-			GetTouchInterface().ChangeState(new ScreenState_SelectTrader(traderID));
+			GetTouchInterface().ChangeStateReversible(new ScreenState_SelectTrader(traderID));
 		}
 
 		public void displayPersonInfoPanel(long personID)
 		{
 			MapSelectedPerson = personID;
-			GetTouchInterface().ChangeState(new ScreenState_SelectMonk(personID));
+			GetTouchInterface().ChangeStateReversible(new ScreenState_SelectMonk(personID));
 		}
 
 		public void closeArmySelectedPanel()
@@ -680,9 +632,17 @@ namespace Kingdoms
 			SelectedVillage = villageID;
 		}
 
+		/// <summary>
+		/// A village picked as the target of reinforcements opens the send screen from the
+		/// player's selected village.
+		/// </summary>
 		public void setReinforcementTargetSidePanelVillage(int villageID)
 		{
 			SelectedVillage = villageID;
+			if (villageID >= 0)
+			{
+				GetTouchInterface().ChangeStateReversible(new ScreenState_Reinforce(OwnSelectedVillage, villageID));
+			}
 		}
 
 		public void setVassalSelectSidePanelVillage(int villageID)
@@ -741,8 +701,12 @@ namespace Kingdoms
 		{
 		}
 
+		/// <summary>
+		/// The world map's download fetches the faction data here, its invites among them.
+		/// </summary>
 		public void downCurrentFactionInfo()
 		{
+			GameEngine.Instance.factionManager.getFactionData();
 		}
 
 		public void flushParishFrontPageInfo(int villageID)

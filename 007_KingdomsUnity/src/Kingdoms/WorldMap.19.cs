@@ -288,8 +288,7 @@ namespace Kingdoms
 
 		/// <summary>
 		/// The popover state for a tapped map object, as the tap handling in WorldMap.4 has
-		/// decided what was hit; null for a player's village or capital, which keep the selected
-		/// village panel.
+		/// decided what was hit; null for the player's own villages and for capitals.
 		/// </summary>
 		public ScreenState getMapObjectPopover(int villageID)
 		{
@@ -356,9 +355,13 @@ namespace Kingdoms
 			{
 				return new ScreenState_SelectPaladinCastle(villageID);
 			}
-			if (!isSpecial(villageID) && !isCapital(villageID) && getVillageUserID(villageID) < 0)
+			if (!isSpecial(villageID) && !isCapital(villageID) && !isUserVillage(villageID))
 			{
-				return new ScreenState_SelectVillageCharter(villageID);
+				if (getVillageUserID(villageID) < 0)
+				{
+					return new ScreenState_SelectVillageCharter(villageID);
+				}
+				return new ScreenState_SelectOtherPlayerVillage(villageID);
 			}
 			return null;
 		}

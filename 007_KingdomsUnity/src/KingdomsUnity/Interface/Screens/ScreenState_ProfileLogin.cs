@@ -276,7 +276,13 @@ namespace KingdomsUnity.Interface.Screens
                     // Need to trigger image downloads now that we are logged in
                     LoadShieldImages();
                     
-                    if (lastWorld != 0)
+                    if (!Program.mySettings.IsNewPlayer)
+                    {
+                        // Today's advent calendar first (when the web server has one); it then
+                        // goes on to the world as below.
+                        InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_AdventCalendar(lastWorld));
+                    }
+                    else if (lastWorld != 0)
                     {
                         // Auto Login and skip the pick world panel
                         InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_LogInToWorld(lastWorld,true));

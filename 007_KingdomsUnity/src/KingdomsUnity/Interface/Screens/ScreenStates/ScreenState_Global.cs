@@ -133,7 +133,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
         private void openStore()
         {
-            InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible( new ScreenState_Store(0));
+            InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible( new Menu.ScreenState_Store_MainMenu());
         }
 
         /// <summary>

@@ -44,6 +44,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             addNavItem(GFXLibrary.VillageTabBar_6_Normal, CommonTypes.SK.Text("UnitsPanel_Units", "Units"),
                 clickUnits);
 
+            addNavItem(GFXLibrary.TouchAttacks, CommonTypes.SK.Text("AllArmiesPanel_Attacks", "Attacks"),
+                clickAttacks);
+
             addNavItem(GFXLibrary.tab_4_normal, CommonTypes.SK.Text("GENERIC_Achievements", "Achievements"),
                 openAchievements);
 

@@ -55,6 +55,11 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Village
                         buildingSelectPopover = InterfaceMgr.Instance.getTouchOverlay().GetPopOver(popupBounds, true);
                         buildingSelectPopover.AttachLayout(new StockpileBuildingPopoverLayout(m_building));
                     }
+                    else if (m_building.buildingType == 78) // the market
+                    {
+                        buildingSelectPopover = InterfaceMgr.Instance.getTouchOverlay().GetPopOver(popupBounds, true);
+                        buildingSelectPopover.AttachLayout(new MarketBuildingPopoverLayout(m_building));
+                    }
                     else if (m_building.buildingType >= 79) // parish buildings have IDs of 79 and above
                     {
                         buildingSelectPopover = InterfaceMgr.Instance.getTouchOverlay().GetPopOver(popupBounds, true);
