@@ -15,7 +15,7 @@ namespace GameServer
 	/// fields named like an argument take that argument (sendIndex, villageID, ...), and the
 	/// player's data is one user with one village, the world's 21 houses, a wheel ticket, one
 	/// letter, one report, one tourney and a short leaderboard. The only things kept between
-	/// calls are the tutorial stage, the tutorial rewards claimed, each village's castle,
+	/// calls are the tutorial stage, the tutorial rewards claimed, the rank, each village's castle,
 	/// buildings and rates, the villages abandoned, and whether the quest of --quest-done is
 	/// handed in.
 	/// </summary>
@@ -90,11 +90,20 @@ namespace GameServer
 		/// </summary>
 		public static bool Invited = false;
 		public static bool InFaction = false;
+		/// <summary>
+		/// The player has a 7 day premium token in play, with six days left: --premium.
+		/// </summary>
+		public static bool Premium = false;
 		public const int OtherFactionID = 2;
 		/// <summary>
 		/// The report holding a battle that can be watched.
 		/// </summary>
 		public const long BattleReportID = 2;
+		/// <summary>
+		/// The report of a tourney prize sent (the client's report type 145).
+		/// </summary>
+		public const long PrizeReportID = 3;
+		private const short ContestPrizeSent = 145;
 		/// <summary>
 		/// The first parish (villages 0 to 32 of makemap.py's map) is on show: the player's village,
 		/// the other player's village 2, the AI castle 3 and empty villages.
@@ -259,6 +268,20 @@ namespace GameServer
 					stats.numTroops_Pikemen = troops[73]; stats.numTroops_Catapults = troops[74];
 				}
 			}
+			foreach (FieldInfo field in Premium ? reply.GetType().GetFields() : new FieldInfo[0])
+			{
+				CardData cardData = field.GetValue(reply) as CardData;
+				if (cardData != null)
+				{
+					cardData.premiumCard = (int)CardTypes.PremiumToken.TokenType.Token_7Day;
+					cardData.premiumCardExpiry = DateTime.Now.AddDays(6);
+				}
+			}
+			if (method == "SetVacationMode")
+			{
+				// Kept for the player's next sign-in.
+				ProfileRpc.VacationDays = (int)args[2];
+			}
 			if (method == "VillageBuildingChangeRates")
 			{
 				rates[villageID] = new[] { (int)args[3], (int)args[4], (int)args[5] };
@@ -337,6 +360,11 @@ namespace GameServer
 				case "SpinTheWheel":
 					((SpinTheWheel_ReturnType)reply).reward = new WheelReward(5, 500);
 					break;
+				case "UpgradeRank":
+					// The world has no sub-levels: the player goes up a whole rank.
+					Rank = (int)args[2] + 1;
+					((UpgradeRank_ReturnType)reply).rank = Rank;
+					break;
 				case "GetUserContestData":
 					GetUserContestData_ReturnType contestUser = (GetUserContestData_ReturnType)reply;
 					contestUser.userInfo = new ContestServerEntry(UserID, 1, 0, 10);
@@ -354,7 +382,13 @@ namespace GameServer
 					thread.otherUser = new[] { OtherUserName };
 					thread.mailTime = DateTime.Now;
 					thread.readStatus = false;
-					((GetMailThreadList_ReturnType)reply).items = new List<MailThreadListItem> { thread };
+					// A read thread among the player and 41 others.
+					MailThreadListItem many = new MailThreadListItem { mailThreadID = 2, subject = "To all", otherUser = new string[41], mailTime = DateTime.Now };
+					for (int i = 0; i < many.otherUser.Length; i++)
+					{
+						many.otherUser[i] = "Player" + (i + 1);
+					}
+					((GetMailThreadList_ReturnType)reply).items = new List<MailThreadListItem> { thread, many };
 					((GetMailThreadList_ReturnType)reply).currentSystemTime = DateTime.Now;
 					break;
 				case "GetMailThread":
@@ -387,8 +421,12 @@ namespace GameServer
 					report.reportTime = DateTime.Now;
 					report.otherUser = UserName;
 					report.otherUserID = UserID;
+					// The battle report, already read, beside it.
+					ReportListItem battle = new ReportListItem { reportID = BattleReportID, reportType = ReportTypes.REPORT_TYPE_ATTACK_STARTED, reportTime = DateTime.Now, otherUser = UserName, otherUserID = UserID, targetVillage = 2, readStatus = true };
+					// And the report of the tourney prize sent to the player, read too.
+					ReportListItem prize = new ReportListItem { reportID = PrizeReportID, reportType = ContestPrizeSent, reportTime = DateTime.Now, otherUser = UserName, otherUserID = UserID, readStatus = true };
 					// Only reports above the highest one the client holds (clientHighest) are new to it.
-					((GetReportsList_ReturnType)reply).reports = (long)args[5] < report.reportID ? new List<ReportListItem> { report } : new List<ReportListItem>();
+					((GetReportsList_ReturnType)reply).reports = new List<ReportListItem> { report, battle, prize }.FindAll(item => (long)args[5] < item.reportID);
 					break;
 				case "GetReport":
 					((GetReport_ReturnType)reply).reportType = ReportTypes.REPORT_RESEARCH_COMPLETE;
@@ -396,6 +434,13 @@ namespace GameServer
 					if ((long)args[2] == BattleReportID)
 					{
 						BattleReport((GetReport_ReturnType)reply);
+					}
+					if ((long)args[2] == PrizeReportID)
+					{
+						// Prize 1 of tourney 1 (ProfileRpc's).
+						((GetReport_ReturnType)reply).reportType = ContestPrizeSent;
+						((GetReport_ReturnType)reply).genericData1 = 1;
+						((GetReport_ReturnType)reply).genericData2 = 1;
 					}
 					break;
 				case "ViewBattle":

@@ -13,18 +13,32 @@ namespace GameServer
 	/// stand-in's password (and any guest); a wrong password is refused. Purchases are refused
 	/// (nothing is paid, the player has no crowns); every other call succeeds. The player holds
 	/// Woodsmanship and Apple Harvest and one food pack, which holds Stonemasonry and Baking; the
-	/// free card is Woodsmanship; there is one tourney and one special offer.
+	/// free card is Woodsmanship; there is one tourney and one special offer. The player has
+	/// reached the first veteran level's goal, and n cards a week come at veteran level n.
 	/// </summary>
 	public static class ProfileRpc
 	{
 		private static readonly string userGuid = Guid.NewGuid().ToString("N");
 		private static readonly string sessionGuid = Guid.NewGuid().ToString("N");
 		private static int nextCardID = 100;
+		/// <summary>
+		/// The veteran levels unlocked, one more at each level-up.
+		/// </summary>
+		private static int veteranLevel;
 
 		/// <summary>
 		/// True shuts today's nine advent calendar doors, with one chance; else there are none today.
 		/// </summary>
 		public static bool Advent;
+		/// <summary>
+		/// The days of vacation mode the player has started (0: none); from then on sign-in answers
+		/// that the player is on vacation, cancellable after 3 days, and refuses entry to the world.
+		/// </summary>
+		public static int VacationDays;
+		/// <summary>
+		/// The account is under 30 days old, so vacation mode is not yet possible.
+		/// </summary>
+		public static bool NewAccount;
 
 		public static string Answer(string xml)
 		{
@@ -62,11 +76,21 @@ namespace GameServer
 					reply["worlds"] = Worlds();
 					break;
 				case "loginbetauser":
-					SignedIn(reply, null);
-					foreach (string table in new[] { "rawtokens", "secondsbetweencards" })
+					if (VacationDays > 0)
 					{
-						reply[table] = new Hashtable();
+						reply["successcode"] = 0;
+						reply["message"] = "On Vacation.";
+						break;
 					}
+					SignedIn(reply, null);
+					reply["rawtokens"] = new Hashtable();
+					// Veteran level n gives n free cards a week.
+					Hashtable secondsBetweenCards = new Hashtable();
+					for (int level = 1; level <= 10; level++)
+					{
+						secondsBetweenCards[level.ToString()] = 604800 / level;
+					}
+					reply["secondsbetweencards"] = secondsBetweenCards;
 					// Two cards, and one pack held of the one pack on sale.
 					reply["rawcards"] = new Hashtable { { "1", new Hashtable { { "name", "CARDTYPE_WOODSMANSHIP" } } }, { "2", new Hashtable { { "name", "CARDTYPE_APPLE_HARVEST" } } } };
 					reply["rawoffers"] = new Hashtable { { "1", new Hashtable { { "id", 1 }, { "category", "FARMING" }, { "crowncost", 50 }, { "buyable", 1 } } } };
@@ -81,7 +105,10 @@ namespace GameServer
 					reply["strings"] = nextCardID++ + ":CARDTYPE_STONEMASONRY," + nextCardID++ + ":CARDTYPE_BAKING";
 					break;
 				case "getveteranlevel":
+					Veteran(reply);
+					break;
 				case "veteranlevelup":
+					veteranLevel++;
 					Veteran(reply);
 					break;
 				case "buymultiplecards":
@@ -144,16 +171,24 @@ namespace GameServer
 			{
 				reply[zero] = 0;
 			}
-			reply["vacationpossible"] = 1;
+			reply["vacationpossible"] = NewAccount ? -1 : 1;
+			if (VacationDays > 0)
+			{
+				reply["onvacation"] = 1;
+				reply["vacationstaken"] = 1;
+				reply["vacationsecondsleft"] = VacationDays * 86400;
+				reply["vacationsecondstocancel"] = 3 * 86400;
+			}
 		}
 
 		private static void Veteran(Hashtable reply)
 		{
+			// The first level's goal, a village placed, is reached once the player has one.
 			for (int level = 1; level <= 10; level++)
 			{
-				reply["veteranlevel" + level] = 0;
+				reply["veteranlevel" + level] = level == 1 && !GameRpc.NewPlayer ? 1 : 0;
 			}
-			reply["veterancurrentlevel"] = 0;
+			reply["veterancurrentlevel"] = veteranLevel;
 			reply["veteransecondsleft"] = 0;
 		}
 

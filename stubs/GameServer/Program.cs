@@ -25,7 +25,8 @@ namespace GameServer
 	/// --plough (the Plough researched, the research advisor's first task),
 	/// --barracks (Conscription researched, gold and idle villagers, troops kept as they change),
 	/// --invited (another faction invites the player), --faction (the player leads a faction in a house),
-	/// --market (a market in the village and a second village, 4).
+	/// --market (a market in the village and a second village, 4), --premium (a 7 day premium token in
+	/// play), --new-account (the account is under 30 days old, too young for vacation mode).
 	/// </summary>
 	public static class Program
 	{
@@ -58,6 +59,8 @@ namespace GameServer
 				else if (arg == "--invited") GameRpc.Invited = true;
 				else if (arg == "--faction") GameRpc.InFaction = true;
 				else if (arg == "--barracks") GameRpc.Barracks = true;
+				else if (arg == "--premium") GameRpc.Premium = true;
+				else if (arg == "--new-account") ProfileRpc.NewAccount = true;
 			}
 			X509Certificate2 certificate = new X509Certificate2(pfx, "kingdoms");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, Port);

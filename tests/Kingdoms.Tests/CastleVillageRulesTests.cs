@@ -30,6 +30,7 @@ namespace Kingdoms.Tests
 
 		static CastleVillageRulesTests()
 		{
+			GameHarness.Root();
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";

@@ -84,10 +84,6 @@ namespace Kingdoms.Tests
 		private GameHarness(bool serve, string[] serverArgs, string restartPath)
 		{
 			string root = Root();
-			if (!File.Exists(Path.Combine(root, "Resources/uk.wmpData.bytes")))
-			{
-				Process.Start("python3", Path.Combine(root, "stubs/GameServer/makemap.py")).WaitForExit();
-			}
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -119,18 +115,22 @@ namespace Kingdoms.Tests
 		}
 
 		/// <summary>
-		/// The folder holding Resources/ and stubs/.
+		/// The folder holding Resources/ and stubs/, with the world map made by the stand-in's script
+		/// where it is missing.
 		/// </summary>
-		private static string Root()
+		internal static string Root()
 		{
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+			DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+			while (dir.Parent != null && !Directory.Exists(Path.Combine(dir.FullName, "stubs/GameServer")))
 			{
-				if (Directory.Exists(Path.Combine(dir.FullName, "stubs/GameServer")))
-				{
-					return dir.FullName;
-				}
+				dir = dir.Parent;
 			}
-			return Directory.GetCurrentDirectory();
+			string root = dir.Parent != null ? dir.FullName : Directory.GetCurrentDirectory();
+			if (!File.Exists(Path.Combine(root, "Resources/uk.wmpData.bytes")))
+			{
+				Process.Start("python3", Path.Combine(root, "stubs/GameServer/makemap.py")).WaitForExit();
+			}
+			return root;
 		}
 
 		/// <summary>

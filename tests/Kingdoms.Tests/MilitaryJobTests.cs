@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using CommonTypes;
@@ -19,13 +18,13 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
-				// The battle report, opened as the report popup's "View Battle" opens it.
-				GetReport_ReturnType report = null;
-				RemoteServices.Instance.set_GetReport_UserCallBack(reply => report = reply);
-				RemoteServices.Instance.GetReport(2);
-				Assert.True(game.RunFramesUntil(() => report != null, 3000));
-				Type loadBattle = typeof(ScreenState).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_LoadBattle");
-				InterfaceMgr.Instance.GetTouchInterface().ChangeState((ScreenState)Activator.CreateInstance(loadBattle, report));
+				// The battle report from the main menu's Reports, then its "View Battle".
+				game.Tap("Menu");
+				game.Tap("Reports");
+				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
+				game.Tap("Village Attack - Village 2");
+				Assert.True(game.RunUntilState("ScreenState_ViewReport"), game.StateName);
+				game.Tap("View Battle");
 
 				Assert.True(game.RunUntilState("ScreenState_WatchBattle"), game.StateName);
 				CastleCombat combat = GameEngine.Instance.CastleBattle.castleCombat;
@@ -149,17 +148,8 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				// The main menu's search by village id finds the AI castle; a tap on it, its "Attack".
-				Type findByID = typeof(ScreenState).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_FindByID");
-				InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible((ScreenState)Activator.CreateInstance(findByID, true));
-				game.RunFramesUntil(() => false, 100);
-				game.Tap(game.Controls().OfType<CustomSelfDrawPanel.CSDTextBoxUnity>().First());
-				game.Type(GameServer.GameRpc.AICastleID.ToString());
-				game.Tap("Find on map");
-				Assert.True(game.RunUntilState("ScreenState_FindOnMap"), game.StateName);
-				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				System.Drawing.Rectangle area = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
-				game.Tap(area.X + area.Width / 2, area.Y + area.Height / 2);
+				// The AI castle found by its id and tapped, then its "Attack".
+				WorldMapJobTests.TapVillage(game, GameServer.GameRpc.AICastleID);
 				Assert.True(game.RunUntilState("ScreenState_SelectAICastle"), game.StateName);
 				game.Tap("Attack");
 				Assert.True(game.RunUntilState("ScreenState_PlaceOffensiveTroops"), game.StateName);

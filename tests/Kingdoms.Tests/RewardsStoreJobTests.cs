@@ -186,8 +186,7 @@ namespace Kingdoms.Tests
 				CSDControl door = null;
 				Assert.True(game.RunFramesUntil(() => (door = game.Controls().SkipWhile(c => c.GetType().Name != "AdventCalendarPopupLayout").FirstOrDefault(c => c is CSDButton)) != null, 3000));
 				AdventCalendarState calendar = (AdventCalendarState)game.CurrentState.GetType().GetField("m_CalendarState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.CurrentState);
-				// The doors' art is a placeholder of no size: the first door is clicked as a tap clicks it.
-				typeof(CSDControl).GetMethod("click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(door, null);
+				game.Tap(door);
 
 				// The stand-in's door holds a random card pack (prize 1).
 				Assert.True(game.RunFramesUntil(() => calendar.Won, 3000));
@@ -238,6 +237,28 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunFramesUntil(() => game.Find("(Score: 5)") != null, 1000));
 				Assert.Equal(1, ContestManager.Instance.CurrentContest.ContestID);
 				Assert.NotNull(game.Find("Show Prize Bundles"));
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void APrizeReportShowsThePrizeOfItsTourney()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				game.Tap("Menu");
+				game.Tap("Reports");
+				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
+				game.Tap("Report");
+				Assert.True(game.RunUntilState("ScreenState_ViewReport"), game.StateName);
+				game.Tap("View Prizes");
+
+				Assert.True(game.RunUntilState("ScreenState_ViewContestPrize"), game.StateName);
+				Assert.Equal(1, ContestManager.Instance.CurrentContest.ContestID);
+				Assert.NotNull(game.Find("Gold chest"));
 			}, true, "--tutorial-stage=14");
 		}
 

@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using KingdomsUnity.GameWorld.TouchFTUE;
 using KingdomsUnity.Interface.TouchUIComponents.VerticalMenus;
@@ -37,6 +39,26 @@ namespace Kingdoms.Tests
 					Assert.False(music.IsHighlighted);
 					Assert.True(again.Controls().OfType<SideNavItem>().First(item => item.Text == "SFX").IsHighlighted);
 				});
+			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void SupportMenuOpensThePrivacyPolicyInTheBrowser()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				game.Tap("Menu");
+				game.Tap("Support");
+				Assert.Equal("ScreenState_SupportMenu", game.StateName);
+
+				// The engine stand-in's browser writes each page it opens to the console.
+				StringWriter console = new StringWriter();
+				Console.SetOut(console);
+				game.Tap("Privacy Policy");
+				Assert.Contains("Application.OpenURL: " + URLs.PrivacyPolicy, console.ToString());
 			}, true, "--tutorial-stage=14");
 		}
 

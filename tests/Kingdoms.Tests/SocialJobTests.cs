@@ -108,11 +108,13 @@ namespace Kingdoms.Tests
 			GameHarness.Run(game =>
 			{
 				EnterWorld(game);
-				string[] names = Enumerable.Range(1, 41).Select(i => "Player" + i).ToArray();
-				ScreenState draft = (ScreenState)System.Activator.CreateInstance(typeof(ScreenState).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_DraftMail"), new object[] { names });
-				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(draft);
+				// The Reply of a thread among the player and 41 others.
+				game.Tap("Menu");
+				game.Tap("Mail");
+				TapSettled(game, WaitFor(game, c => Shows(c, "To all\n")));
+				Assert.NotNull(WaitFor(game, c => c.GetType().Name == "MessageItem"));
+				TapSettled(game, Options("mailboxesMenu")[1]);
 				Assert.True(game.RunUntilState("ScreenState_DraftMail"), game.StateName);
-				TypeInto(game, 0, "To all");
 				TypeInto(game, 1, "A letter");
 				TapSettled(game, (CSDControl)Field(Field(Panel(), "draftMailMenu"), "sendMailButton"));
 

@@ -267,9 +267,13 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunUntilState("ScreenState_VillageOverview"), game.StateName);
 				Assert.True(game.RunFramesUntil(() => game.Find("Village") != null, 3000));
 
-				// The player's own village list, as their profile's Villages button opens it.
-				Type list = typeof(ScreenState).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_VillageList");
-				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested((ScreenState)Activator.CreateInstance(list, RemoteServices.Instance.UserID));
+				// The player's own village list: their profile, from their leaderboard entry, "View villages".
+				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
+				game.Tap("Menu");
+				game.Tap("Leaderboard");
+				game.Tap("View");
+				TapWhen(game, controls => controls.FirstOrDefault(c => c is CSDLabel && ((CSDLabel)c).Text.StartsWith("1 Player\n")));
+				game.Tap("View villages");
 				Assert.True(game.RunFramesUntil(() => game.Controls().Any(c => c.GetType().Name == "SideMenuItem" && c.Data == 1), 3000), game.StateName);
 				// A village picked from the list is found on the map; from there, back into it.
 				game.Tap("Village");

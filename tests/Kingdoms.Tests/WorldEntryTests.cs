@@ -1,6 +1,8 @@
 using System.Drawing;
+using System.Linq;
 using Kingdoms.Unity.Game;
 using Xunit;
+using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
@@ -71,6 +73,56 @@ namespace Kingdoms.Tests
 				Assert.Null(GameEngine.Instance.Village);
 				Assert.NotNull(game.Find("World 1"));
 			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void VacationModeFromTheMenuLogsOutAndTheNextLoginShowsIt()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				// Three days (the slider's least), confirmed twice.
+				game.Tap("Menu");
+				game.Tap("Vacation Mode");
+				game.Tap("Yes");
+				game.Tap("Yes");
+				Assert.True(game.RunUntilState("ScreenState_PickWorld"), game.StateName);
+				Assert.False(Program.mainFinished);
+
+				// The next start shows the vacation, and the world refuses entry while it lasts.
+				game.Restart(again =>
+				{
+					Assert.True(again.RunUntilState("ScreenState_OnVacation"), again.StateName);
+					Assert.True(again.RunFramesUntil(() => again.Find("Currently on vacation") != null, 3000), again.StateName);
+					Assert.Equal("ScreenState_OnVacation", again.StateName);
+					Assert.Contains(again.Controls().OfType<CSDLabel>(), label => label.Text.StartsWith("Vacation Mode Expires in - 3d"));
+					Assert.Equal(1, GameEngine.Instance.World.NumVacationsAvailable);
+				});
+			}, true, "--tutorial-stage=14", "--premium");
+		}
+
+		[Fact]
+		public void VacationModeIsRefusedToAnAccountUnder30DaysOld()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+
+				game.Tap("Menu");
+				game.Tap("Vacation Mode");
+				Assert.Contains(game.Controls().OfType<CSDLabel>(), label => label.Text.EndsWith("must be at least 30 days old to be able to access Vacation Mode."));
+				game.Tap("OK");
+
+				// Back to the menu, still in the world, and nothing asked of the server.
+				Assert.True(game.RunUntilState("ScreenState_NewInbox"), game.StateName);
+				Assert.True(Program.mainFinished);
+				Assert.Equal(0, GameServer.ProfileRpc.VacationDays);
+			}, true, "--tutorial-stage=14", "--premium", "--new-account");
 		}
 	}
 }

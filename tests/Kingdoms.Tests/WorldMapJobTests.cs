@@ -15,8 +15,8 @@ namespace Kingdoms.Tests
 		/// </summary>
 		private static void FindOnMap(GameHarness game, int villageID)
 		{
-			Type findByID = typeof(GameEngine).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_FindByID");
-			InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible((ScreenState)Activator.CreateInstance(findByID, true));
+			game.Tap("Menu");
+			game.Tap("Search By Village ID");
 			Assert.True(game.RunUntilState("ScreenState_FindByID"), game.StateName);
 			game.RunFramesUntil(() => false, 100);
 			game.Tap(game.Controls().OfType<CSDTextBoxUnity>().First());
@@ -111,9 +111,8 @@ namespace Kingdoms.Tests
 				Assert.Equal(GameServer.GameRpc.AICastleID, scouts.targetVillageID);
 				Assert.Equal(5, scouts.numScouts);
 				Assert.Equal(0, GameEngine.Instance.Village.m_numScouts);
-				// The main menu's "Units".
-				Type unitList = typeof(GameEngine).Assembly.GetType("KingdomsUnity.Interface.Screens.ScreenState_UnitList");
-				InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested((ScreenState)Activator.CreateInstance(unitList, true));
+				game.Tap("Menu");
+				game.Tap("Units");
 				Assert.True(game.RunUntilState("ScreenState_UnitList"), game.StateName);
 				Assert.True(game.RunFramesUntil(() => game.Controls().Count(control => control.GetType().Name == "AttackListItem") == 1, 3000));
 			}, true, "--tutorial-stage=14", "--stocked");

@@ -266,7 +266,7 @@ namespace Kingdoms
 			private readonly CSDLabel text = new CSDLabel();
 			private CSDImage icon;
 			private BaseImage imageOver;
-			public BaseImage ImageNorm;
+			private BaseImage imageNorm;
 			public Color tint = Color.White;
 			public string buttonDownSFX = string.Empty;
 			public string buttonUpSFX = string.Empty;
@@ -320,6 +320,25 @@ namespace Kingdoms
 				get { return text; }
 			}
 
+			/// <summary>
+			/// A button that has no size yet takes the size of its first image.
+			/// </summary>
+			public BaseImage ImageNorm
+			{
+				get { return imageNorm; }
+				set
+				{
+					imageNorm = value;
+					if (Size.IsEmpty && value != null)
+					{
+						Size = value.Size;
+					}
+				}
+			}
+
+			/// <summary>
+			/// Resets the button to the image's own size.
+			/// </summary>
 			public BaseImage ImageNormAndOver
 			{
 				get { return ImageNorm; }
@@ -327,6 +346,7 @@ namespace Kingdoms
 				{
 					ImageNorm = value;
 					imageOver = value;
+					Size = value.Size;
 				}
 			}
 

@@ -276,10 +276,11 @@ namespace KingdomsUnity.Interface.Screens
                     // Need to trigger image downloads now that we are logged in
                     LoadShieldImages();
                     
-                    if (!Program.mySettings.IsNewPlayer)
+                    if (!Program.mySettings.IsNewPlayer && onvacation == 0)
                     {
                         // Today's advent calendar first (when the web server has one); it then
-                        // goes on to the world as below.
+                        // goes on to the world as below. A player on vacation gets the vacation
+                        // notice below instead, which the calendar's reply must not replace.
                         InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_AdventCalendar(lastWorld));
                     }
                     else if (lastWorld != 0)

@@ -56,6 +56,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
             addNavItem(GFXLibrary.TouchSearch, CommonTypes.SK.Text("Stats_Seaarch", "Search"),
                 clickSearch);
 
+            addNavItem(GFXLibrary.TouchSearch, CommonTypes.SK.Text("SearchForVillagePopup_search_by_ID", "Search By Village ID"),
+                findVillage);
+
             addNavItem(GFXLibrary.TouchMailIcon, CommonTypes.SK.Text("MailScreen_Mail", "Mail"),
                 clickMail);
 

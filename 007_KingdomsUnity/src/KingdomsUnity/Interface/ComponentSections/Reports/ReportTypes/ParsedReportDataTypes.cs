@@ -188,6 +188,10 @@ namespace KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes
 				case ((short)ReportTypes.REPORT_TYPE_VILLAGE_CHARTER_FAILED_TOO_MANY):
 					return new ParsedVillageCharterReport(returnData);
 					
+				case ((short)ReportData.ReportType.ContestPrizeWon):
+				case ((short)ReportData.ReportType.ContestPrizeSent):
+					return new ParsedContestPrizeReport(returnData);
+					
 				// Any unlisted report type yields null rather than a generic report.
 				default:
 					return null;	
@@ -1883,14 +1887,14 @@ namespace KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes
 
 		/// <summary>
 		/// Report types of the contest prize reports, numbered after the last type of
-		/// CommonTypes.ReportTypes.
+		/// CommonTypes.ReportTypes (REPORT_TYPE_VADVENTURE_SCOUT_SENT, 143).
 		/// </summary>
 		public class ReportData
 		{
 			public enum ReportType
 			{
-				ContestPrizeWon = 137,
-				ContestPrizeSent = 138
+				ContestPrizeWon = 144,
+				ContestPrizeSent = 145
 			}
 		}
 

@@ -311,6 +311,11 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups
             if (reportType == 1 || reportType == 3) {
                 return new TouchReportAttackLayout((ParsedReportDataTypes.ParsedAttackReport)report, false);
             }
+
+            // The contest prize reports, won and sent.
+            if (reportType == (int)ParsedReportDataTypes.ReportData.ReportType.ContestPrizeWon || reportType == (int)ParsedReportDataTypes.ReportData.ReportType.ContestPrizeSent) {
+                return new TouchContestPrizeReport((ParsedReportDataTypes.ParsedContestPrizeReport)report);
+            }
 			
 			return new TouchReportLayout(report);
         }

@@ -58,10 +58,16 @@ namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
 
         private void viewPrize()
         {
-            ScreenState state = new ScreenState_ViewContestPrize(m_report.prize, false, false);
-            // Going back from the prize view lands on the normal world screen, not this report.
-            state.SetBackState(new ScreenState_WorldNormal());
-            InterfaceMgr.Instance.GetTouchInterface().ChangeState(state);
+            // The prize is the one of that ID in its contest's prize list, loaded with the contest.
+            ContestManager.Instance.ChangeCurrentContest(m_contestID, delegate(bool success) {
+                if (!success)
+                    return;
+                m_report.prize = ContestManager.Instance.CurrentContest.Prizes.Find(X => X.Content.ID == m_prizeID).Content;
+                ScreenState state = new ScreenState_ViewContestPrize(m_report.prize, false, false);
+                // Going back from the prize view lands on the normal world screen, not this report.
+                state.SetBackState(new ScreenState_WorldNormal());
+                InterfaceMgr.Instance.GetTouchInterface().ChangeState(state);
+            });
         }
 
         private void openClaimPrizePopup()
