@@ -75,17 +75,23 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunUntilState("ScreenState_CastleEditMenu"), game.StateName);
 				CommonTypes.CastleElement gatehouse = castle.elements.Single(e => e.elementType == 39);
 
-				// The village's ten archers, by the troop menu's 5x5 brush north of the keep.
+				// The village's ten archers, by the troop menu's 5x5 brush north of the keep; the brush
+				// then cycled to 1x1, which the delete tool's eraser shares.
 				TapPanel(game, "pickTroopsButton", "ScreenState_PlaceDefensiveTroops");
 				game.Tap(game.Controls().First(c => c.Data == CommonTypes.CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER && c.GetType().Name == "TouchArtButton"));
 				Point tile = castle.Camera.MapTileToScreenSpace(new Point(60, 50));
 				game.Tap(tile.X, tile.Y);
+				game.Tap("5x5");
 				game.Tap("Back");
 				Assert.True(game.RunUntilState("ScreenState_CastleEditMenu"), game.StateName);
 
-				// The gatehouse erased again, then SAVE.
+				// The delete tool (its ALL filter takes troops too) erases the gatehouse and one archer
+				// until its Remove, then SAVE.
 				TapPanel(game, "deleteButton", "ScreenState_CastleEditMenu");
 				tile = castle.Camera.MapTileToScreenSpace(new Point(gatehouse.xPos, gatehouse.yPos));
+				game.Tap(tile.X, tile.Y);
+				CommonTypes.CastleElement archer = castle.elements.First(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER);
+				tile = castle.Camera.MapTileToScreenSpace(new Point(archer.xPos, archer.yPos));
 				game.Tap(tile.X, tile.Y);
 				game.Tap("Remove");
 				TapPanel(game, "commitBuildCommitButton", "ScreenState_CastleNormal");
@@ -93,9 +99,9 @@ namespace Kingdoms.Tests
 				// The castle as the server's reply gives it: every piece numbered by the server.
 				Assert.True(game.RunFramesUntil(() => castle.elements.All(e => e.elementID > 0), 3000));
 				Assert.Equal(wall.Width * wall.Height, castle.elements.Count(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_PIECE_WOOD_WALL && wall.Contains(e.xPos, e.yPos)));
-				Assert.Equal(10, castle.elements.Count(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER));
+				Assert.Equal(9, castle.elements.Count(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER));
 				Assert.DoesNotContain(castle.elements, e => e.elementType == 39);
-				Assert.Equal(castle.elements.Count, wall.Width * wall.Height + 10);
+				Assert.Equal(castle.elements.Count, wall.Width * wall.Height + 9);
 			}, true, "--tutorial-stage=14", "--stocked");
 		}
 	}

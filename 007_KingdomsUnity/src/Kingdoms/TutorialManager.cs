@@ -4,7 +4,7 @@ namespace Kingdoms
 {
 	/// <summary>
 	/// The mobile tutorial's requests to the game server. Screens set the UI callbacks before a
-	/// request and clear them when they leave, so a late reply reaches no screen.
+	/// request and clear them when they leave, so a late reward or advisor reply reaches no screen.
 	/// </summary>
 	public static class TutorialManager
 	{
@@ -13,6 +13,15 @@ namespace Kingdoms
 		/// to 13 and reward IDs start at 10000.
 		/// </summary>
 		private const int ACTION_GET_STAGE = -1;
+
+		private const int FIRST_REWARD_ID = 10000;
+
+		/// <summary>
+		/// The UI callback a stage request was sent with. Stage requests and reward claims share one
+		/// call and replies can come in any order, so a stage reply goes here even when a reward
+		/// claim has set UIStageCallback since.
+		/// </summary>
+		private static RemoteServices.MobileTutorial_UserCallBack stageRequester;
 
 		public static RemoteServices.MobileTutorial_UserCallBack UIStageCallback;
 		public static RemoteServices.MobileTutorialAdvisor_UserCallBack UIAdvisorCallback;
@@ -50,15 +59,25 @@ namespace Kingdoms
 
 		private static void sendAction(int action)
 		{
+			if (action < FIRST_REWARD_ID)
+			{
+				stageRequester = UIStageCallback;
+			}
 			RemoteServices.Instance.set_MobileTutorial_UserCallBack(stageReply);
 			RemoteServices.Instance.MobileTutorial(action);
 		}
 
 		private static void stageReply(MobileTutorial_ReturnType returnData)
 		{
-			if (UIStageCallback != null)
+			// A stage request's reply gives the stage, a reward claim's the reward ID.
+			RemoteServices.MobileTutorial_UserCallBack callback = UIStageCallback;
+			if (returnData != null && returnData.Success && returnData.rewardTypeGiven < FIRST_REWARD_ID)
 			{
-				UIStageCallback(returnData);
+				callback = stageRequester;
+			}
+			if (callback != null)
+			{
+				callback(returnData);
 			}
 		}
 
