@@ -85,7 +85,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 		
 		private void btnScout_Click()
 		{
-			// A reversible change, so backing out of the scout screen returns to this popover.
+			// A reversible change, so backing out of the scout screen returns to the map this popover was opened from.
 			InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible(new ScreenState_SendScout(InterfaceMgr.Instance.OwnSelectedVillage, villageID));
 		}
 

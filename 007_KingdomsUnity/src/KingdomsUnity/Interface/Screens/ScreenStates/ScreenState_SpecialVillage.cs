@@ -79,7 +79,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         private void btnScout_Click()
         {
             TouchInterface p = InterfaceMgr.Instance.GetTouchInterface();
-            // Reversible, so backing out of the scout screen returns to this popover.
+            // Reversible, so backing out of the scout screen returns to the map this popover was opened from.
             p.ChangeStateReversible(new ScreenState_SendScout(InterfaceMgr.Instance.OwnSelectedVillage, villageID)); 
         }
 
@@ -87,7 +87,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         {
             string tmp = CommonTypes.SK.Text("TOUCH_X_StashInfo2", "This stash has been uncovered. You can send SCOUTS to claim the resources it contains.");
             TouchInterface panel = InterfaceMgr.Instance.GetTouchInterface();
-            // Reversible, so closing the help text returns to this popover.
+            // Reversible, so closing the help text returns to the map this popover was opened from.
             panel.ChangeStateReversible(new ScreenState_HelpPopup(tmp));
         }
 
