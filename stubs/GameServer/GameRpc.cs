@@ -16,8 +16,8 @@ namespace GameServer
 	/// player's data is one user with one village, the world's 21 houses, a wheel ticket, one
 	/// letter, one report, one tourney and a short leaderboard. The only things kept between
 	/// calls are the tutorial stage, the tutorial rewards claimed, the rank, each village's castle,
-	/// buildings and rates, the villages abandoned, and whether the quest of --quest-done is
-	/// handed in.
+	/// buildings and rates, the villages abandoned, whether the quest of --quest-done is
+	/// handed in, and whether a liege lord's offer is accepted.
 	/// </summary>
 	public static class GameRpc
 	{
@@ -57,6 +57,10 @@ namespace GameServer
 		/// </summary>
 		public const int ParishCapitalID = 0;
 		public const int CapitalTaxRate = 2;
+		/// <summary>
+		/// The player is the parish's elected steward, who holds its capital and builds there: --steward.
+		/// </summary>
+		public static bool Steward = false;
 		private static readonly Dictionary<int, int> parishVotes = new Dictionary<int, int>();
 		/// <summary>
 		/// The player has an army, a scout, reinforcements, a merchant and a monk on the way from
@@ -94,6 +98,12 @@ namespace GameServer
 		/// The player has a 7 day premium token in play, with six days left: --premium.
 		/// </summary>
 		public static bool Premium = false;
+		/// <summary>
+		/// The other player's village 2 asks the player's village to be its vassal: --vassal-invite.
+		/// Once accepted, village 2 is the village's liege lord.
+		/// </summary>
+		public static bool VassalInvite = false;
+		private static bool liegeAccepted = false;
 		public const int OtherFactionID = 2;
 		/// <summary>
 		/// The report holding a battle that can be watched.
@@ -538,7 +548,7 @@ namespace GameServer
 					for (int i = 0; i < ParishVillages; i++)
 					{
 						owners[i, 0] = -1;
-						owners[i, 1] = (i == VillageID && !NewPlayer) || (i == SecondVillageID && Market) ? UserID : i == OtherVillageID ? OtherUserID : -1;
+						owners[i, 1] = (i == VillageID && !NewPlayer) || (i == SecondVillageID && Market) || (i == ParishCapitalID && Steward) ? UserID : i == OtherVillageID ? OtherUserID : -1;
 						owners[i, 2] = 1;
 						owners[i, 4] = i == AICastleID ? SpecialVillageTypes.AI_RAT_CASTLE : i == RoyalTowerID ? SpecialVillageTypes.ROYAL_TOWER_00 : 0;
 					}
@@ -680,6 +690,21 @@ namespace GameServer
 				case "SendVassalRequest":
 					// The request stands until the other player answers it.
 					((SendVassalRequest_ReturnType)reply).requestsYouveMade = new[] { new VassalRequestInfo { requesterVillageID = (int)args[2], vassalVillageID = (int)args[3], requesterUserID = UserID, vassalUserID = OtherUserID, requesterUserName = UserName, vassalUserName = OtherUserName, requestMadeTime = DateTime.Now } };
+					break;
+				case "VassalInfo":
+				case "HandleVassalRequest":
+					if (method == "HandleVassalRequest" && (int)args[2] == 0)
+					{
+						liegeAccepted = true;
+					}
+					if (liegeAccepted)
+					{
+						Set(reply, "liegeLordInfo", new VassalInfo { yourVillageID = VillageID, villageID = OtherVillageID, liegelordname = OtherUserName });
+					}
+					else if (VassalInvite && method == "VassalInfo")
+					{
+						Set(reply, "requestsOfYou", new[] { new VassalRequestInfo { requesterVillageID = OtherVillageID, vassalVillageID = VillageID, requesterUserID = OtherUserID, vassalUserID = UserID, requesterUserName = OtherUserName, vassalUserName = UserName, requestMadeTime = DateTime.Now } });
+					}
 					break;
 				case "GetUserVillages":
 					((GetUserVillages_ReturnType)reply).rank = Rank;

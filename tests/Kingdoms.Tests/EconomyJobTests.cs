@@ -7,7 +7,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 16, 17 and 19: research, trade and transfer, the capital's donation.
+	// Jobs 16, 17 and 19: research, trade and transfer, the capital's donation and building.
 	public class EconomyJobTests
 	{
 		// A control of the game's touch panel, by its field name.
@@ -127,6 +127,33 @@ namespace Kingdoms.Tests
 
 				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.Village.findBuildingType(79).capitalResourceLevels[0] == 1000, 3000), game.StateName);
 			}, true, "--tutorial-stage=14");
+		}
+
+		[Fact]
+		public void ATownHallIsBuiltInTheParishCapitalByItsSteward()
+		{
+			GameHarness.Run(game =>
+			{
+				EnterWorld(game);
+				game.Tap("Parish");
+				for (int i = 0; i < 4; i++)
+				{
+					game.Tap("Continue");
+				}
+				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_CapitalNormal" && GameEngine.Instance.Village != null && GameEngine.Instance.Village.findBuildingType(79) != null, 3000), game.StateName);
+				VillageMap capital = GameEngine.Instance.Village;
+				game.RunFramesUntil(() => false, 30);
+				game.Tap(PanelControl("buildButton"));
+				Assert.True(game.RunUntilState("ScreenState_CapitalBuildMenu"), game.StateName);
+				// The civil tab opens first; the town hall's (117) Build button, once its tile has come in.
+				game.RunFramesUntil(() => false, 60);
+				game.Tap(game.Controls().OfType<CSDButton>().Single(b => b.Data == 117));
+				Assert.True(game.RunUntilState("ScreenState_PlaceVillageBuilding"), game.StateName);
+				game.Tap("Place");
+
+				Assert.True(game.RunFramesUntil(() => capital.findBuildingType(117) != null, 3000), game.StateName);
+				Assert.Equal(GameServer.GameRpc.ParishCapitalID, capital.VillageID);
+			}, true, "--tutorial-stage=14", "--steward");
 		}
 	}
 }

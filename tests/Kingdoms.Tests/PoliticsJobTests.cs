@@ -207,6 +207,35 @@ namespace Kingdoms.Tests
 		}
 
 		[Fact]
+		public void AVassalInviteToTheVillageIsAcceptedAndItsLiegeLordShown()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+				// The map's Village button, then the village's Vassal button.
+				object panel = typeof(KingdomsUnity.Interface.Screens.TouchInterface).GetField("interfacePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
+				game.Tap((CSDControl)typeof(KingdomsUnity.Interface.Screens.TouchInterfacePanel).GetField("villageButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel));
+				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null, 3000), game.StateName);
+				game.Tap("Vassal");
+				game.Tap("Current Village Vassals");
+				Assert.True(game.RunUntilState("ScreenState_VassalList"), game.StateName);
+				game.Tap("Request from: Player2");
+				Assert.True(game.RunUntilState("ScreenState_VassalInvitePopup"), game.StateName);
+				game.Tap("Ok!");
+
+				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.vassalsManager.GetLiegeLord().villageID == 2, 3000));
+				Assert.True(game.RunUntilState("ScreenState_VassalList"), game.StateName);
+				game.RunFramesUntil(() => false, 2);
+				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
+				Assert.True(game.RunUntilState("ScreenState_VillageNormal"), game.StateName);
+				game.Tap("Vassal");
+				Assert.True(game.RunFramesUntil(() => game.Find("The Liege Lord of this Village is: Player2") != null, 3000));
+			}, true, "--tutorial-stage=14", "--vassal-invite");
+		}
+
+		[Fact]
 		public void AMonkIsSentToAnotherPlayersVillage()
 		{
 			GameHarness.Run(game =>
