@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using KingdomsUnity.Interface.Screens;
 using Xunit;
 using static Kingdoms.CustomSelfDrawPanel;
@@ -10,13 +9,6 @@ namespace Kingdoms.Tests
 	// Job 15: designing the castle and its defences.
 	public class CastleJobTests
 	{
-		// A control of the game's touch panel, by its field name.
-		static CSDControl PanelControl(string name)
-		{
-			object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
-			return (CSDControl)typeof(TouchInterfacePanel).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
-		}
-
 		// Runs frames until no menu is sliding in or away (a sliding menu still takes taps).
 		static void Settle(GameHarness game)
 		{
@@ -27,7 +19,7 @@ namespace Kingdoms.Tests
 		static void TapPanel(GameHarness game, string name, string state)
 		{
 			Settle(game);
-			game.Tap(PanelControl(name));
+			game.Tap(GameHarness.PanelControl(name));
 			Assert.True(game.RunUntilState(state), game.StateName);
 		}
 

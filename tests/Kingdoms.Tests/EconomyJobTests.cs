@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using KingdomsUnity.Interface.Screens;
 using Xunit;
 using static Kingdoms.CustomSelfDrawPanel;
@@ -10,18 +9,25 @@ namespace Kingdoms.Tests
 	// Jobs 16, 17 and 19: research, trade and transfer, the capital's donation and building.
 	public class EconomyJobTests
 	{
-		// A control of the game's touch panel, by its field name.
-		static CSDControl PanelControl(string name)
-		{
-			object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
-			return (CSDControl)typeof(TouchInterfacePanel).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
-		}
-
 		static void EnterWorld(GameHarness game)
 		{
 			game.SignIn("player@example.com", "kingdoms");
 			game.Tap("Play");
 			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+			game.RunFramesUntil(() => false, 30);
+		}
+
+		// From the world map to the parish capital, past its introduction, once its guild has loaded.
+		static void EnterParishCapital(GameHarness game)
+		{
+			EnterWorld(game);
+			game.Tap("Parish");
+			Assert.True(game.RunUntilState("ScreenState_ParishFTUE"), game.StateName);
+			for (int i = 0; i < 4; i++)
+			{
+				game.Tap("Continue");
+			}
+			Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_CapitalNormal" && GameEngine.Instance.Village != null && GameEngine.Instance.Village.findBuildingType(79) != null, 3000), game.StateName);
 			game.RunFramesUntil(() => false, 30);
 		}
 
@@ -31,7 +37,7 @@ namespace Kingdoms.Tests
 			GameHarness.Run(game =>
 			{
 				EnterWorld(game);
-				game.Tap(PanelControl("researchButton"));
+				game.Tap(GameHarness.PanelControl("researchButton"));
 				Assert.True(game.RunUntilState("ScreenState_Research"), game.StateName);
 				Assert.True(game.RunFramesUntil(() => game.Find("Research") != null, 3000), game.StateName);
 				int type = game.Find("Research").Data;
@@ -49,7 +55,7 @@ namespace Kingdoms.Tests
 		static VillageMap OpenMarket(GameHarness game)
 		{
 			EnterWorld(game);
-			game.Tap(PanelControl("villageButton"));
+			game.Tap(GameHarness.PanelControl("villageButton"));
 			Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null && GameEngine.Instance.Village.findBuildingType(78) != null, 3000), game.StateName);
 			VillageMap village = GameEngine.Instance.Village;
 			game.RunFramesUntil(() => false, 30);
@@ -106,16 +112,8 @@ namespace Kingdoms.Tests
 		{
 			GameHarness.Run(game =>
 			{
-				EnterWorld(game);
-				game.Tap("Parish");
-				Assert.True(game.RunUntilState("ScreenState_ParishFTUE"), game.StateName);
-				for (int i = 0; i < 4; i++)
-				{
-					game.Tap("Continue");
-				}
-				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_CapitalNormal" && GameEngine.Instance.Village != null && GameEngine.Instance.Village.findBuildingType(79) != null, 3000), game.StateName);
+				EnterParishCapital(game);
 				VillageMapBuilding guild = GameEngine.Instance.Village.findBuildingType(79);
-				game.RunFramesUntil(() => false, 30);
 				Point tile = GameEngine.Instance.Village.Camera.MapTileToScreenSpace(guild.buildingLocation);
 				game.Tap(tile.X, tile.Y);
 				game.Tap("Donate");
@@ -134,16 +132,9 @@ namespace Kingdoms.Tests
 		{
 			GameHarness.Run(game =>
 			{
-				EnterWorld(game);
-				game.Tap("Parish");
-				for (int i = 0; i < 4; i++)
-				{
-					game.Tap("Continue");
-				}
-				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_CapitalNormal" && GameEngine.Instance.Village != null && GameEngine.Instance.Village.findBuildingType(79) != null, 3000), game.StateName);
+				EnterParishCapital(game);
 				VillageMap capital = GameEngine.Instance.Village;
-				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("buildButton"));
+				game.Tap(GameHarness.PanelControl("buildButton"));
 				Assert.True(game.RunUntilState("ScreenState_CapitalBuildMenu"), game.StateName);
 				// The civil tab opens first; the town hall's (117) Build button, once its tile has come in.
 				game.RunFramesUntil(() => false, 60);

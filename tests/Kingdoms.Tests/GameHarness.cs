@@ -262,6 +262,15 @@ namespace Kingdoms.Tests
 		}
 
 		/// <summary>
+		/// A control of the game's touch panel, by its field name.
+		/// </summary>
+		public static CSDControl PanelControl(string name)
+		{
+			object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
+			return (CSDControl)typeof(TouchInterfacePanel).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
+		}
+
+		/// <summary>
 		/// Taps the middle of the control.
 		/// </summary>
 		public void Tap(CSDControl control)

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
 using Xunit;
@@ -78,12 +77,11 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 				// The map's Village button, then the village's Army button.
-				object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
-				game.Tap((CustomSelfDrawPanel.CSDControl)typeof(TouchInterfacePanel).GetField("villageButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel));
+				game.Tap(GameHarness.PanelControl("villageButton"));
 				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null, 3000), game.StateName);
 				VillageMap village = GameEngine.Instance.Village;
 				game.RunFramesUntil(() => false, 30);
-				game.Tap((CustomSelfDrawPanel.CSDControl)typeof(TouchInterfacePanel).GetField("recruitButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel));
+				game.Tap(GameHarness.PanelControl("recruitButton"));
 				Assert.True(game.RunUntilState("ScreenState_Recruit"), game.StateName);
 
 				// The peasants' tile: its "5" button, then the server's reply.

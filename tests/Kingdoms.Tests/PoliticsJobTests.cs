@@ -215,8 +215,7 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 				// The map's Village button, then the village's Vassal button.
-				object panel = typeof(KingdomsUnity.Interface.Screens.TouchInterface).GetField("interfacePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
-				game.Tap((CSDControl)typeof(KingdomsUnity.Interface.Screens.TouchInterfacePanel).GetField("villageButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel));
+				game.Tap(GameHarness.PanelControl("villageButton"));
 				Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null, 3000), game.StateName);
 				game.Tap("Vassal");
 				game.Tap("Current Village Vassals");

@@ -12,20 +12,13 @@ namespace Kingdoms.Tests
 	// Jobs 12 to 14: building and arranging the village, its economy, and managing villages.
 	public class VillageJobTests
 	{
-		// A control of the game's touch panel, by its field name.
-		static CSDControl PanelControl(string name)
-		{
-			object panel = typeof(TouchInterface).GetField("interfacePanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceMgr.Instance.GetTouchInterface());
-			return (CSDControl)typeof(TouchInterfacePanel).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
-		}
-
 		// Signs in, enters the world and opens the player's village from the map's Village button.
 		static VillageMap EnterVillage(GameHarness game)
 		{
 			game.SignIn("player@example.com", "kingdoms");
 			game.Tap("Play");
 			Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-			game.Tap(PanelControl("villageButton"));
+			game.Tap(GameHarness.PanelControl("villageButton"));
 			Assert.True(game.RunFramesUntil(() => game.StateName == "ScreenState_VillageNormal" && GameEngine.Instance.Village != null, 1000), game.StateName);
 			return GameEngine.Instance.Village;
 		}
@@ -56,7 +49,7 @@ namespace Kingdoms.Tests
 		static VillageMapBuilding Build(GameHarness game, VillageMap village, int buildingType, int nudge)
 		{
 			game.RunFramesUntil(() => false, 30);
-			game.Tap(PanelControl("buildButton"));
+			game.Tap(GameHarness.PanelControl("buildButton"));
 			TapData(game, "CSDButton", buildingType);
 			Assert.True(game.RunUntilState("ScreenState_PlaceVillageBuilding"), game.StateName);
 			for (int i = 0; i < 2; i++)
@@ -112,7 +105,7 @@ namespace Kingdoms.Tests
 			{
 				VillageMap village = EnterVillage(game);
 				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("happinessButton"));
+				game.Tap(GameHarness.PanelControl("happinessButton"));
 				Assert.True(game.RunUntilState("ScreenState_Popularity"), game.StateName);
 
 				// Raise on the tax, rations and ale tiles, each once the server has the last.
@@ -143,9 +136,9 @@ namespace Kingdoms.Tests
 				VillageMap village = EnterVillage(game);
 				Assert.True(game.RunFramesUntil(() => village.getResourceLevel(22) == 100, 3000));
 				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("honourButton"));
+				game.Tap(GameHarness.PanelControl("honourButton"));
 				Assert.True(game.RunUntilState("ScreenState_Honour"), game.StateName);
-				TapWhen(game, controls => controls.FirstOrDefault(c => c == PanelControl("banquetButton")));
+				TapWhen(game, controls => controls.FirstOrDefault(c => c == GameHarness.PanelControl("banquetButton")));
 				Assert.True(game.RunUntilState("ScreenState_Banquet"), game.StateName);
 
 				// Craftsmanship 1 opens the first banquet: the 100 venison, for 100 more honour.
@@ -165,7 +158,7 @@ namespace Kingdoms.Tests
 			{
 				EnterVillage(game);
 				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("villageSettingsButton"));
+				game.Tap(GameHarness.PanelControl("villageSettingsButton"));
 				game.Tap("Abandon");
 				Assert.True(game.RunUntilState("ScreenState_AbandonVillagePopup"), game.StateName);
 				game.Tap("Yes");
@@ -186,7 +179,7 @@ namespace Kingdoms.Tests
 				VillageMap village = EnterVillage(game);
 				Build(game, village, 2, 1);
 				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("villageSettingsButton"));
+				game.Tap(GameHarness.PanelControl("villageSettingsButton"));
 				game.Tap("Convert");
 				Assert.True(game.RunUntilState("ScreenState_ConvertVillageMenu"), game.StateName);
 				TapWhen(game, controls => controls.FirstOrDefault(c => c is CSDButton && ((CSDButton)c).Text.Text == "Convert"));
@@ -248,7 +241,7 @@ namespace Kingdoms.Tests
 		static void Rename(GameHarness game, string name)
 		{
 			game.RunFramesUntil(() => false, 30);
-			game.Tap(PanelControl("villageSettingsButton"));
+			game.Tap(GameHarness.PanelControl("villageSettingsButton"));
 			game.Tap("Rename");
 			Assert.True(game.RunUntilState("ScreenState_RenameVillage"), game.StateName);
 			TapData(game, "TouchTextField", 0);
@@ -279,7 +272,7 @@ namespace Kingdoms.Tests
 				game.Tap("Village");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 				game.RunFramesUntil(() => false, 30);
-				game.Tap(PanelControl("villageButton"));
+				game.Tap(GameHarness.PanelControl("villageButton"));
 				Assert.True(game.RunUntilState("ScreenState_VillageNormal"), game.StateName);
 
 				Rename(game, "Oakham");

@@ -60,11 +60,7 @@ namespace Kingdoms
 			{
 				setYourFaction(returnData.yourFaction, returnData.members);
 				setInvites(returnData.invites, returnData.applications);
-				WorldMap world = GameEngine.Instance.World;
-				world.FactionAllies = returnData.yourAllies;
-				world.FactionEnemies = returnData.yourEnemies;
-				world.HouseAllies = returnData.yourHouseAllies;
-				world.HouseEnemies = returnData.yourHouseEnemies;
+				setRelations(returnData.yourAllies, returnData.yourEnemies, returnData.yourHouseAllies, returnData.yourHouseEnemies);
 			}
 			done(returnData);
 		}
@@ -261,10 +257,7 @@ namespace Kingdoms
 					world.HouseInfo = returnData.m_houseData;
 				}
 				world.HouseVoteInfo = returnData.m_houseVoteData;
-				world.FactionAllies = returnData.yourAllies;
-				world.FactionEnemies = returnData.yourEnemies;
-				world.HouseAllies = returnData.yourHouseAllies;
-				world.HouseEnemies = returnData.yourHouseEnemies;
+				setRelations(returnData.yourAllies, returnData.yourEnemies, returnData.yourHouseAllies, returnData.yourHouseEnemies);
 				world.YourFactionVote = returnData.yourLeaderVote;
 			}
 		}
@@ -281,6 +274,15 @@ namespace Kingdoms
 			{
 				GameEngine.Instance.World.setFactionMemberData(faction.factionID, members);
 			}
+		}
+
+		private void setRelations(int[] factionAllies, int[] factionEnemies, int[] houseAllies, int[] houseEnemies)
+		{
+			WorldMap world = GameEngine.Instance.World;
+			world.FactionAllies = factionAllies;
+			world.FactionEnemies = factionEnemies;
+			world.HouseAllies = houseAllies;
+			world.HouseEnemies = houseEnemies;
 		}
 
 		private void setInvites(FactionInviteData[] invites, List<FactionInviteData> applications)
