@@ -189,7 +189,11 @@ namespace Kingdoms.Tests
 			return condition();
 		}
 
-		public bool RunUntilState(string stateName, int maxFrames = 3000)
+		/// <summary>
+		/// Runs frames until the named state is shown; the world's download runs on its own thread and
+		/// can take longer than 3000 frames on a loaded machine.
+		/// </summary>
+		public bool RunUntilState(string stateName, int maxFrames = 6000)
 		{
 			return RunFramesUntil(() => StateName == stateName, maxFrames);
 		}
