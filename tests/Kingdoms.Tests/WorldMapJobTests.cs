@@ -72,20 +72,32 @@ namespace Kingdoms.Tests
 		}
 
 		[Fact]
-		public void ATapElsewhereOnTheMapClosesAPopover()
+		public void ATapElsewhereOnTheMapClosesAPopoverAndASecondTapOpensItAgain()
 		{
 			GameHarness.Run(game =>
 			{
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				TapVillage(game, GameServer.GameRpc.AICastleID);
-				Assert.True(game.RunFramesUntil(() => game.Find("Attack") != null, 3000), game.StateName);
 
-				// Open map in the bottom right corner, away from the popover by the castle.
-				game.Tap(1000, 700);
-				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				Assert.True(game.RunFramesUntil(() => game.Find("Attack") == null, 3000));
+				// Several ticks of the map: the resource strips stay at the right edge, clear of the
+				// villages in the map's top band, such as the castle found.
+				float start = UnityEngine.Time.time;
+				game.RunFramesUntil(() => UnityEngine.Time.time > start + 4, 100000);
+				Assert.InRange(GameHarness.PanelControl("worldResources").X, 0, 1023);
+				Assert.InRange(GameHarness.PanelControl("worldShortcuts").X, 0, 1023);
+				FindOnMap(game, GameServer.GameRpc.AICastleID);
+				Rectangle castle = GameEngine.Instance.World.getVillageDrawRectangle(GameServer.GameRpc.AICastleID);
+				for (int tap = 0; tap < 2; tap++)
+				{
+					game.Tap(castle.X + castle.Width / 2, castle.Y + castle.Height / 2);
+					Assert.True(game.RunFramesUntil(() => game.Find("Attack") != null, 3000), game.StateName);
+
+					// Open map in the bottom right corner, away from the popover by the castle.
+					game.Tap(1000, 700);
+					Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
+					Assert.True(game.RunFramesUntil(() => game.Find("Attack") == null, 3000));
+				}
 			}, true, "--tutorial-stage=14");
 		}
 	

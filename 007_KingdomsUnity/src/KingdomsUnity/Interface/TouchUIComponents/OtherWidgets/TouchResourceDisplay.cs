@@ -37,7 +37,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 				addControl(circle);
 				circles.Add(circle);
 			}
-			Size = new Size(InterfaceMgr.padding + circles.Count * (InterfaceMgr.minButtonSize.Width + InterfaceMgr.padding), InterfaceMgr.minButtonSize.Height + InterfaceMgr.border * 2);
+			Size = new Size(CirclesWidth(), InterfaceMgr.minButtonSize.Height + InterfaceMgr.border * 2);
+		}
+
+		private int CirclesWidth()
+		{
+			return InterfaceMgr.padding + circles.Count * (InterfaceMgr.minButtonSize.Width + InterfaceMgr.padding);
 		}
 
 		public TouchResourceDisplay(Dictionary<GameResource, double> requirements) : this(new List<GameResource>(requirements.Keys).ToArray())
@@ -46,8 +51,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 			ShowResources();
 		}
 
+		/// <summary>
+		/// Reads the amounts again, and sets the strip back to the width of its circles.
+		/// </summary>
 		public void ShowResources()
 		{
+			Width = CirclesWidth();
 			foreach (TouchResourceCircle circle in circles)
 			{
 				if (requirements != null)
