@@ -94,8 +94,19 @@ namespace Kingdoms.Tests
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
 
-				// The food pack costs 50 crowns; the player has none. The popup's first button buys.
+				// The special offer (100 crowns) is refused by the server: the crowns stay as they were.
 				game.Tap("Store");
+				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
+				TapShopItem(game, "Store_PremiumOfferItem", 0);
+				Assert.True(game.RunUntilState("ScreenState_Store_ViewPremiumOffer"), game.StateName);
+				TapShopItem(game, "TouchStoreButton", 0);
+				Assert.True(game.RunUntilState("ScreenState_Store_ConfirmOfferPurchase"), game.StateName);
+				game.Tap(game.Controls().SkipWhile(c => c.GetType().Name != "TouchStorePopup").First(c => c.GetType().Name == "TouchStoreButton"));
+				Assert.True(game.RunFramesUntil(() => game.Find("Not enough crowns") != null, 3000), game.StateName);
+				Assert.Equal(0, GameEngine.Instance.World.ProfileCrowns);
+				game.Tap(game.Controls().First(c => c is CSDButton && ((CSDButton)c).ImageNorm == GFXLibrary.store_green_arrow_left));
+
+				// The food pack costs 50 crowns; the player has none. The popup's first button buys.
 				Assert.True(game.RunUntilState("ScreenState_Store_MainMenu"), game.StateName);
 				TapShopItem(game, "Store_MenuItem", 2);
 				Assert.True(game.RunUntilState("ScreenState_Store_BuyPacks"), game.StateName);

@@ -193,9 +193,6 @@ namespace KingdomsUnity.Interface.Screens
             }
             else
             {
-                // Refund crowns.
-                GameEngine.Instance.World.ProfileCrowns += m_offerData.CrownsPrice;
-
                 // Failed.
                 InterfaceMgr.Instance.showAlert(response.ErrorMessage);
                 InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
