@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using CommonTypes;
 using KingdomsUnity.Interface.Screens;
@@ -64,6 +65,19 @@ namespace Kingdoms.Tests
 					string title = titles[i], item = items[i];
 					Assert.True(game.RunFramesUntil(() => game.Find(title) != null, 3000), title);
 					Assert.Single(game.Controls(), control => control.GetType().Name == item);
+				}
+
+				// Back to the merchants: once the list has settled, the merchant's load circle and its
+				// number lie inside the row and the screen.
+				game.Tap(filters[2]);
+				CustomSelfDrawPanel.CSDControl row = null;
+				Rectangle last = Rectangle.Empty;
+				Assert.True(game.RunFramesUntil(() => (row = game.Controls().FirstOrDefault(control => control.GetType().Name == "MerchantListItem")) != null && last == (last = row.DrawRectangle), 3000));
+				Rectangle screen = new Rectangle(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height);
+				CustomSelfDrawPanel.CSDControl circle = game.Controls().SkipWhile(control => control != row).First(control => control is TouchResourceCircle);
+				foreach (CustomSelfDrawPanel.CSDControl shown in new[] { circle, game.Controls().SkipWhile(control => control != circle).First(control => control is CustomSelfDrawPanel.CSDLabel && ((CustomSelfDrawPanel.CSDLabel)control).Text == "100") })
+				{
+					Assert.True(row.DrawRectangle.Contains(shown.DrawRectangle) && screen.Contains(shown.DrawRectangle), shown.DrawRectangle + " in " + row.DrawRectangle);
 				}
 			}, true, "--tutorial-stage=14", "--armies");
 		}

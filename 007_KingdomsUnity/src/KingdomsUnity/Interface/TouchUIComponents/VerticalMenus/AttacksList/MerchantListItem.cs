@@ -20,6 +20,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.AttacksList
 		bool friendly;
 
 		CSDLabel timeLabel = CSDLabel.LabelText();
+		TouchResourceCircle res;
 
 		public MerchantListItem(LocalTrader merchant)
 		{
@@ -43,13 +44,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.AttacksList
 
 			int resource = m_merchant.trader.resource;
 			int quantity = merchant.trader.amount;
-			// The cargo circle is added only for a positive amount, placed at the right edge and
-			// inset by the padding.
+			// The cargo circle is added only for a positive amount; it is placed when the row is
+			// sized.
 			if (quantity > 0)
 			{
 				GameResource gr = VillageMap.getResourceProducedByBuildingType(resource);
-				TouchResourceCircle res = new TouchResourceCircle(gr);
-				res.X = Width - res.Width - InterfaceMgr.padding;
+				res = new TouchResourceCircle(gr);
 
 				addControl(res);
 				res.ShowCustom(VillageMap.createShortQuantityString(quantity));
@@ -75,6 +75,27 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.AttacksList
 			label.Alignment = CSD_Text_Alignment.TOP_LEFT;
 
 			label.Text = journey;
+		}
+
+		/// <summary>
+		/// The cargo circle sits left of the arrow icon, inset by the padding, and the labels end
+		/// left of it.
+		/// </summary>
+		public override Size Size
+		{
+			get
+			{
+				return base.Size;
+			}
+			set
+			{
+				base.Size = value;
+				if (res != null)
+				{
+					res.X = actionIcon.X - res.Width - InterfaceMgr.padding;
+					label.Width = res.X - label.X - InterfaceMgr.padding;
+				}
+			}
 		}
 
 		/// <summary>
