@@ -17,7 +17,7 @@ namespace GameServer
 	/// letter, one report, one tourney and a short leaderboard. The only things kept between
 	/// calls are the tutorial stage, the tutorial rewards claimed, the rank, each village's castle,
 	/// buildings and rates, the villages abandoned, whether the quest of --quest-done is
-	/// handed in, and whether a liege lord's offer is accepted.
+	/// handed in, whether a liege lord's offer is accepted, and the reports deleted.
 	/// </summary>
 	public static class GameRpc
 	{
@@ -114,6 +114,10 @@ namespace GameServer
 		/// </summary>
 		public const long PrizeReportID = 3;
 		private const short ContestPrizeSent = 145;
+		/// <summary>
+		/// The reports the player has deleted: GetReportsList lists them no more.
+		/// </summary>
+		public static readonly List<long> DeletedReports = new List<long>();
 		/// <summary>
 		/// The first parish (villages 0 to 32 of makemap.py's map) is on show: the player's village,
 		/// the other player's village 2, the AI castle 3 and empty villages.
@@ -436,7 +440,7 @@ namespace GameServer
 					// And the report of the tourney prize sent to the player, read too.
 					ReportListItem prize = new ReportListItem { reportID = PrizeReportID, reportType = ContestPrizeSent, reportTime = DateTime.Now, otherUser = UserName, otherUserID = UserID, readStatus = true };
 					// Only reports above the highest one the client holds (clientHighest) are new to it.
-					((GetReportsList_ReturnType)reply).reports = new List<ReportListItem> { report, battle, prize }.FindAll(item => (long)args[5] < item.reportID);
+					((GetReportsList_ReturnType)reply).reports = new List<ReportListItem> { report, battle, prize }.FindAll(item => (long)args[5] < item.reportID && !DeletedReports.Contains(item.reportID));
 					break;
 				case "GetReport":
 					((GetReport_ReturnType)reply).reportType = ReportTypes.REPORT_RESEARCH_COMPLETE;
@@ -451,6 +455,13 @@ namespace GameServer
 						((GetReport_ReturnType)reply).reportType = ContestPrizeSent;
 						((GetReport_ReturnType)reply).genericData1 = 1;
 						((GetReport_ReturnType)reply).genericData2 = 1;
+					}
+					break;
+				case "DeleteOrMoveReports":
+					// Mode 0 deletes the reports (1 moves them to a folder, 2 marks them read).
+					if ((int)args[2] == 0)
+					{
+						DeletedReports.AddRange((long[])args[3]);
 					}
 					break;
 				case "ViewBattle":

@@ -141,6 +141,20 @@ namespace Kingdoms.Tests
 				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
 				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
 
+				// The battle report deleted from its popup stays gone once the reports are opened again.
+				game.Tap("Village Attack - Village 2");
+				Assert.True(game.RunUntilState("ScreenState_ViewReport"), game.StateName);
+				TapSettled(game, WaitFor(game, c => c is CSDButton && ((CSDButton)c).ImageNorm == GFXLibrary.TouchDelete));
+				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
+				Assert.NotNull(WaitFor(game, c => Shows(c, "No more reports")));
+				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
+				game.Tap("Reports");
+				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
+				Assert.NotNull(WaitFor(game, c => Shows(c, "No more reports")));
+				Assert.NotNull(game.Find("Research Complete"));
+				Assert.Null(game.Find("Village Attack - Village 2"));
+				Assert.Contains(GameServer.GameRpc.BattleReportID, GameServer.GameRpc.DeletedReports);
+
 				TapSettled(game, Options("reportsMenu")[0]);
 				Assert.True(game.RunUntilState("ScreenState_ReportFiltering"), game.StateName);
 				game.Tap("Unread Only");

@@ -852,6 +852,7 @@ namespace Kingdoms
 		public void deleteReport(long reportID)
 		{
 			reportData.Remove(reportID);
+			ReportsManager.instance.deleteReport(reportID);
 		}
 
 		#endregion

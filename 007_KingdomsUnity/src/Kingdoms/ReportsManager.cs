@@ -136,6 +136,17 @@ namespace Kingdoms
 		}
 
 		/// <summary>
+		/// Drops the report from the stored entries and bodies and asks the server to delete it.
+		/// </summary>
+		public void deleteReport(long reportID)
+		{
+			storedReports.Remove(reportID);
+			storedReportBodies.Remove(reportID);
+			RemoteServices.Instance.DeleteReports(new long[] { reportID });
+			saveReports();
+		}
+
+		/// <summary>
 		/// The title of a report in the list: the name of its type, then the village it is about.
 		/// </summary>
 		public static string getReportTitle(ReportListItem item)
