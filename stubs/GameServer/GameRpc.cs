@@ -95,7 +95,7 @@ namespace GameServer
 		public static bool Invited = false;
 		public static bool InFaction = false;
 		/// <summary>
-		/// The player has a 7 day premium token in play, with six days left: --premium.
+		/// The player has a 7 day premium token in play, with six days left: set by a test's own call.
 		/// </summary>
 		public static bool Premium = false;
 		/// <summary>

@@ -25,8 +25,8 @@ namespace GameServer
 	/// --plough (the Plough researched, the research advisor's first task),
 	/// --barracks (Conscription researched, gold and idle villagers, troops kept as they change),
 	/// --invited (another faction invites the player), --faction (the player leads a faction in a house),
-	/// --market (a market in the village and a second village, 4), --premium (a 7 day premium token in
-	/// play), --new-account (the account is under 30 days old, too young for vacation mode),
+	/// --market (a market in the village and a second village, 4),
+	/// --new-account (the account is under 30 days old, too young for vacation mode),
 	/// --vassal-invite (the other player's village asks the player's village to be its vassal),
 	/// --steward (the player is the parish's steward, holding its capital).
 	/// </summary>
@@ -61,7 +61,6 @@ namespace GameServer
 				else if (arg == "--invited") GameRpc.Invited = true;
 				else if (arg == "--faction") GameRpc.InFaction = true;
 				else if (arg == "--barracks") GameRpc.Barracks = true;
-				else if (arg == "--premium") GameRpc.Premium = true;
 				else if (arg == "--vassal-invite") GameRpc.VassalInvite = true;
 				else if (arg == "--steward") GameRpc.Steward = true;
 				else if (arg == "--new-account") ProfileRpc.NewAccount = true;

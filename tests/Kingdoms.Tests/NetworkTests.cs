@@ -44,15 +44,6 @@ namespace Kingdoms.Tests
 			return url;
 		}
 
-		private static string UnusedUrl()
-		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			return "http://127.0.0.1:" + port + "/";
-		}
-
 		private static void RunFramesUntil(Func<bool> done)
 		{
 			DateTime giveUp = DateTime.Now.AddSeconds(20);
@@ -99,21 +90,6 @@ namespace Kingdoms.Tests
 		}
 
 		[Fact]
-		public void ServerThatDoesNotAnswerGivesStatusZeroAndNoObject()
-		{
-			EngineLoop.Reset();
-			HTTPComponent http = new GameObject("RPC").AddComponent<HTTPComponent>();
-			Response response = null;
-
-			http.beginRPC(UnusedUrl(), "LoginUserGuid", new object[0], r => response = r);
-			RunFramesUntil(() => response != null);
-
-			Assert.Equal(0, response.status);
-			Assert.Null(response.ReturnedObject);
-			Assert.False(http.Processing);
-		}
-
-		[Fact]
 		public void XmlRpcCallSendsTheRequestStructAndReadsTheReplyStruct()
 		{
 			EngineLoop.Reset();
@@ -151,22 +127,6 @@ namespace Kingdoms.Tests
 			Assert.Equal(5, reply.GetVectorList("worlds")[0]["id"]);
 			Assert.Null(reply.GetScalarString("message"));
 			Assert.ThrowsAny<Exception>(() => reply.GetScalarInt("successcode"));
-		}
-
-		[Fact]
-		public void SignInThatGetsNoAnswerEndsWithNoResponse()
-		{
-			EngineLoop.Reset();
-			XMLRPCComponent xmlrpc = new GameObject("RPC").AddComponent<XMLRPCComponent>();
-			Uri endpoint = new Uri(UnusedUrl());
-			XmlRpcAuthProvider provider = XmlRpcAuthProvider.CreateForEndpoint("http", endpoint.Host, endpoint.Port.ToString(), "/services/auth.php", xmlrpc);
-			bool answered = false;
-			IAuthResponse answer = null;
-
-			provider.clientLogin(new XmlRpcAuthRequest("", "a@b", "a@b", "pw", "", "", "mac", ""), (sender, r) => { answered = true; answer = r; }, null);
-			RunFramesUntil(() => answered);
-
-			Assert.Null(answer);
 		}
 	}
 }

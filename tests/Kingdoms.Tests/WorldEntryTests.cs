@@ -80,6 +80,8 @@ namespace Kingdoms.Tests
 		{
 			GameHarness.Run(game =>
 			{
+				// Vacation mode needs a 7 day premium token in play.
+				GameServer.GameRpc.Premium = true;
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
@@ -101,7 +103,7 @@ namespace Kingdoms.Tests
 					Assert.Contains(again.Controls().OfType<CSDLabel>(), label => label.Text.StartsWith("Vacation Mode Expires in - 3d"));
 					Assert.Equal(1, GameEngine.Instance.World.NumVacationsAvailable);
 				});
-			}, true, "--tutorial-stage=14", "--premium");
+			}, true, "--tutorial-stage=14");
 		}
 
 		[Fact]
@@ -109,6 +111,8 @@ namespace Kingdoms.Tests
 		{
 			GameHarness.Run(game =>
 			{
+				// Premium, so the account's age alone refuses it.
+				GameServer.GameRpc.Premium = true;
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
@@ -122,7 +126,7 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunUntilState("ScreenState_NewInbox"), game.StateName);
 				Assert.True(Program.mainFinished);
 				Assert.Equal(0, GameServer.ProfileRpc.VacationDays);
-			}, true, "--tutorial-stage=14", "--premium", "--new-account");
+			}, true, "--tutorial-stage=14", "--new-account");
 		}
 	}
 }

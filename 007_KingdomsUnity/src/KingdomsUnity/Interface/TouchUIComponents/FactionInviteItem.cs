@@ -1,5 +1,5 @@
 using Kingdoms;
-using static Kingdoms.CustomSelfDrawPanel;
+using Kingdoms.CustomSelfDrawPanel;
 using System.Drawing;
 using CommonTypes;
 using AssetLoading;

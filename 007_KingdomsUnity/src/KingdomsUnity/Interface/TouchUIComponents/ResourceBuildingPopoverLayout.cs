@@ -1,6 +1,6 @@
 using Kingdoms;
 using System.Drawing;
-using static Kingdoms.CustomSelfDrawPanel;
+using Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

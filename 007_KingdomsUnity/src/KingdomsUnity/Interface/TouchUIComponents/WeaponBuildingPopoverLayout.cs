@@ -1,7 +1,7 @@
 using System;
 using Kingdoms;
 using System.Drawing;
-using static Kingdoms.CustomSelfDrawPanel;
+using Kingdoms.CustomSelfDrawPanel;
 using AssetLoading;
 
 namespace KingdomsUnity.Interface.TouchUIComponents

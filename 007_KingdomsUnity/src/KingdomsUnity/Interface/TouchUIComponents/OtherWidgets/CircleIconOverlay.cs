@@ -1,6 +1,6 @@
 using System.Drawing;
 using Kingdoms;
-using static Kingdoms.CustomSelfDrawPanel;
+using Kingdoms.CustomSelfDrawPanel;
 
 
 namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
