@@ -213,6 +213,7 @@ namespace Kingdoms.Tests
 				Assert.NotNull(game.Find("Points Leaderboard"));
 				Assert.NotNull(WaitFor(game, c => Shows(c, "1 Player\n")));
 				Assert.NotNull(WaitFor(game, c => Shows(c, "2 Player2\n")));
+				Assert.NotNull(WaitFor(game, c => Shows(c, "3 Player3\n")));
 			}, true, "--tutorial-stage=14");
 		}
 

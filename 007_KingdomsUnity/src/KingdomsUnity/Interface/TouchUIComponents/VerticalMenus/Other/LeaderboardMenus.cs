@@ -238,9 +238,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Other
             int endIndex = m_currentTopRow + pageSize+ pageSize;
             bool startHit = false;
             bool endHit = false;
-            if (endIndex > maxEntries)
+            if (endIndex > maxEntries + 1)
             {
-                endIndex = maxEntries;
+                endIndex = maxEntries + 1;
                 endHit = true;
             }
             if (i < 1)
