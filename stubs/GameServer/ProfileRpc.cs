@@ -39,6 +39,10 @@ namespace GameServer
 		/// The account is under 30 days old, so vacation mode is not yet possible.
 		/// </summary>
 		public static bool NewAccount;
+		/// <summary>
+		/// The world is in its seventh age, the age of the royal towers.
+		/// </summary>
+		public static bool SeventhAge;
 
 		public static string Answer(string xml)
 		{
@@ -263,6 +267,10 @@ namespace GameServer
 			world["MapCulture"] = "en";
 			world["IsMobileOnly"] = true;
 			world["HostExt"] = "127.0.0.1:" + Program.Port;
+			if (SeventhAge)
+			{
+				world["ActiveAge"] = 7;
+			}
 			return new ArrayList { world };
 		}
 

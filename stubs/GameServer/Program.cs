@@ -28,7 +28,8 @@ namespace GameServer
 	/// --market (a market in the village and a second village, 4), --premium (a 7 day premium token in
 	/// play), --new-account (the account is under 30 days old, too young for vacation mode),
 	/// --vassal-invite (the other player's village asks the player's village to be its vassal),
-	/// --steward (the player is the parish's steward, holding its capital).
+	/// --steward (the player is the parish's steward, holding its capital),
+	/// --seventh-age (the world is in its seventh age, the age of the royal towers).
 	/// </summary>
 	public static class Program
 	{
@@ -65,6 +66,7 @@ namespace GameServer
 				else if (arg == "--vassal-invite") GameRpc.VassalInvite = true;
 				else if (arg == "--steward") GameRpc.Steward = true;
 				else if (arg == "--new-account") ProfileRpc.NewAccount = true;
+				else if (arg == "--seventh-age") ProfileRpc.SeventhAge = true;
 			}
 			X509Certificate2 certificate = new X509Certificate2(pfx, "kingdoms");
 			TcpListener listener = new TcpListener(IPAddress.Loopback, Port);

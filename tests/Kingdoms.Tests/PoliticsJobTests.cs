@@ -283,15 +283,15 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				// As a tap on the seventh-age tower box of the map does.
-				InterfaceMgr.Instance.showRoyalTowerPanel();
+				// The royal tower box on the left of a seventh-age world's map.
+				game.Tap(45, 300);
 				Assert.True(game.RunUntilState("ScreenState_EndWorld"), game.StateName);
 				game.RunFramesUntil(() => game.Find("End World") != null, 3000);
 
 				Assert.False(((CSDButton)game.Find("End World")).Enabled);
 				game.Tap("Find Royal Towers");
 				Assert.True(game.RunUntilState("ScreenState_FindRoyalTowers"), game.StateName);
-			}, true, "--tutorial-stage=14");
+			}, true, "--tutorial-stage=14", "--seventh-age");
 		}
 	}
 }

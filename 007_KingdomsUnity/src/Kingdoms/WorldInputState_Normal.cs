@@ -64,9 +64,9 @@ namespace Kingdoms
 
                 if (input.touchPhase == TouchPhase.Ended)
                 {
-                    // Ending a touch that never became a drag or pinch is treated as a click on a
-                    // map icon.
-                    world.clickOnMapIcon(input.dxMousePos, false);
+                    // Ending a touch that never became a drag or pinch is a click on the map: its
+                    // boxes (the seventh age's royal towers, ...), else a map icon.
+                    world.windowClicked(input.dxMousePos, false);
                 }
             }
 

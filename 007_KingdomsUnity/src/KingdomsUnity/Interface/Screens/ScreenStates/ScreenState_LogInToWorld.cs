@@ -150,6 +150,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 					m_selectedVillageOverlay.ResetName(SK.Text("TOUCH_X_SigningIntoWORLD", "Signing in to") + " " + worldName, SK.Text("TOUCH_X_PleaseWait", "Please wait"));
 
 					chosenworld = info;
+					// The login reply tells the ages up to the fifth; the world list tells the world's age.
+					GameEngine.Instance.World.SeventhAgeWorld = info.ActiveAge == 7;
 					// The game RPC URL is built from the chosen world's host, so it must be set
 					// before the beta login.
 					RPCGlobals.URL_CURRENT_GAME_WEB_SERVER = "https://" + info.HostExt + "/KingdomsRPC/rpc.aspx";
