@@ -26,6 +26,8 @@ namespace Kingdoms.Tests
 				// The current rank's tile, the only one with an active "Rank Up" button.
 				game.Tap(Still(game, c => c is CSDButton && ((CSDButton)c).Text.Text.Replace("\n", " ") == "Rank Up"));
 				Assert.True(game.RunUntilState("ScreenState_RankUpAnimation"), game.StateName);
+				// The new rank's name, from the strings loaded at the start.
+				Assert.True(game.RunFramesUntil(() => game.Find("Peasant") != null, 300));
 				game.Tap("Confirm");
 
 				WorldMap world = GameEngine.Instance.World;

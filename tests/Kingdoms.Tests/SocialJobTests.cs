@@ -141,19 +141,22 @@ namespace Kingdoms.Tests
 				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
 				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
 
-				// The battle report deleted from its popup stays gone once the reports are opened again.
-				game.Tap("Village Attack - Village 2");
+				// The newest report deleted from its popup stays gone once the reports are opened
+				// again, though the server's next list still holds it, as a list answered before
+				// the delete does.
+				game.Tap("Report");
 				Assert.True(game.RunUntilState("ScreenState_ViewReport"), game.StateName);
 				TapSettled(game, WaitFor(game, c => c is CSDButton && ((CSDButton)c).ImageNorm == GFXLibrary.TouchDelete));
 				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
 				Assert.NotNull(WaitFor(game, c => Shows(c, "No more reports")));
+				Assert.True(game.RunFramesUntil(() => GameServer.GameRpc.DeletedReports.Remove(GameServer.GameRpc.PrizeReportID), 3000));
 				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
 				game.Tap("Reports");
 				Assert.True(game.RunUntilState("ScreenState_Reports"), game.StateName);
 				Assert.NotNull(WaitFor(game, c => Shows(c, "No more reports")));
 				Assert.NotNull(game.Find("Research Complete"));
-				Assert.Null(game.Find("Village Attack - Village 2"));
-				Assert.Contains(GameServer.GameRpc.BattleReportID, GameServer.GameRpc.DeletedReports);
+				Assert.NotNull(game.Find("Village Attack - Village 2"));
+				Assert.Null(game.Find("Report"));
 
 				TapSettled(game, Options("reportsMenu")[0]);
 				Assert.True(game.RunUntilState("ScreenState_ReportFiltering"), game.StateName);

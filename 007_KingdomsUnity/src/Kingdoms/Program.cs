@@ -146,6 +146,13 @@ namespace Kingdoms
 
                 xmas_period = CommonTypes.HolidayPeriods.xmas(now);
 
+				// The strings of the chosen language, read once before the first screen.
+				TextAsset strings = Resources.Load<TextAsset>("Localization/" + mySettings.LanguageIdent);
+				if (strings != null)
+				{
+					CommonTypes.SKLocalization.LoadLocalizationUnity(mySettings.LanguageIdent, strings.bytes);
+				}
+
                 GameEngine engine = new GameEngine();
 
 				LogHelper.EndProfile();

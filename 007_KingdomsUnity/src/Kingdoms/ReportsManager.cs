@@ -42,6 +42,11 @@ namespace Kingdoms
 		};
 
 		Dictionary<long, ReportListItem> storedReports = new Dictionary<long, ReportListItem>();
+		/// <summary>
+		/// The reports deleted in this run: a list reply the server sent before it had the delete
+		/// holds them still, and they are not stored again.
+		/// </summary>
+		HashSet<long> deletedReports = new HashSet<long>();
 		RemoteServices.GetReportsList_UserCallBack uiCallback;
 		string loadedReportsFile;
 		DateTime lastUpdate = DateTime.MinValue;
@@ -88,7 +93,10 @@ namespace Kingdoms
 			{
 				foreach (ReportListItem report in returnData.reports)
 				{
-					storedReports[report.reportID] = report;
+					if (!deletedReports.Contains(report.reportID))
+					{
+						storedReports[report.reportID] = report;
+					}
 				}
 				saveReports();
 			}
@@ -142,6 +150,7 @@ namespace Kingdoms
 		{
 			storedReports.Remove(reportID);
 			storedReportBodies.Remove(reportID);
+			deletedReports.Add(reportID);
 			RemoteServices.Instance.DeleteReports(new long[] { reportID });
 			saveReports();
 		}

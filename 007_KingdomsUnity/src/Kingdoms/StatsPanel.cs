@@ -8,11 +8,11 @@ namespace Kingdoms
 	/// </summary>
 	public static class StatsPanel
 	{
-		static readonly string[] mainKeys = new string[] { "POINTS", "FACTIONS", "HOUSES", "PARISHFLAGS", "RANK", "VILLAGES" };
+		static readonly string[] mainKeys = new string[] { "POINTS", "FACTIONS", "HOUSES", "PARISH_FLAGS", "RANK", "VILLAGES" };
 		static readonly string[] mainTitles = new string[] { "Points", "Factions", "Houses", "Parish Flags", "Rank", "Villages" };
-		static readonly string[] statKeys = new string[] { "PILLAGER", "DEFENDER", "DESTROYER", "WOLFBANE", "BANDITSLAYER", "AIKILLER", "MERCHANT", "FORGER", "WORKER", "FARMER", "BREWER", "BLACKSMITH", "BANQUET", "ACHIEVER", "DONATOR", "CAPTURE", "RAZE", "GLORY", "KILLSTREAK" };
-		static readonly string[] statTitles = new string[] { "Pillager", "Defender", "Destroyer", "Wolfbane", "Bandit Slayer", "AI Killer", "Merchant", "Forger", "Worker", "Farmer", "Brewer", "Blacksmith", "Banqueter", "Achiever", "Donator", "Conqueror", "Razer", "Glory", "Killing Spree" };
-		static readonly string[] statDescriptions = new string[] { "Most resources pillaged", "Most attacks defended", "Most castle pieces destroyed", "Most wolves killed", "Most bandits killed", "Most AI troops killed", "Most goods traded", "Most weapons made", "Most resources gathered", "Most food produced", "Most ale brewed", "Most armour made", "Most banquets held", "Most achievements", "Most goods donated", "Most villages captured", "Most villages razed", "Most glory earned", "Longest run of victories" };
+		static readonly string[] statKeys = new string[] { "PILLAGER", "DEFENDER", "DESTROYER", "WOLFBANE", "BANDITSLAYER", "AIKILLER", "MERCHANT", "FORAGER", "WORKER", "FARMER", "BREWER", "BLACKSMITH", "BANQUET", "QUESTER", "DONATOR", "CAPTURE", "RAZE", "GLORY", "KILLSTREAK" };
+		static readonly string[] statTitles = new string[] { "Pillager", "Defender", "Destroyer", "Wolfbane", "Bandit Slayer", "AI Killer", "Merchant", "Forager", "Worker", "Farmer", "Brewer", "Blacksmith", "Banqueter", "Quester", "Donator", "Conqueror", "Razer", "Glory", "Killing Spree" };
+		static readonly string[] statDescriptions = new string[] { "Most resources pillaged", "Most attacks defended", "Most castle pieces destroyed", "Most wolves killed", "Most bandits killed", "Most AI troops killed", "Most goods traded", "Most goods foraged", "Most resources gathered", "Most food produced", "Most ale brewed", "Most armour made", "Most banquets held", "Most quests completed", "Most goods donated", "Most villages captured", "Most villages razed", "Most glory earned", "Longest run of victories" };
 
 		public static string getCategoryTitle(int category)
 		{
