@@ -56,10 +56,10 @@ namespace AssetLoading
 
             Rectangle rec = new Rectangle(0, 0, tempImage.Width, tempImage.Height);
             Bitmap bm = (Bitmap)tempImage;
-            System.Drawing.Imaging.BitmapData bmd = bm.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadOnly, bm.PixelFormat);
+            System.Drawing.Imaging.BitmapData bmd = bm.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             IntPtr ptr = bmd.Scan0;
-            // Copies width*height*4 bytes in one block. This assumes 4 bytes per pixel and rows
-            // with no padding.
+            // Copies width*height*4 bytes in one block. The bits are locked as 32bpp ARGB, so
+            // each pixel takes 4 bytes with alpha last and rows have no padding.
             System.Runtime.InteropServices.Marshal.Copy(ptr, Shrink_RgbBytes, 0, bmSize);
             bm.UnlockBits(bmd);
 
@@ -104,7 +104,7 @@ namespace AssetLoading
             // Example: a 10x8 image with 2 blank rows on top, 1 at the bottom, 3 blank columns on
             // the left and none on the right gives topCorner (3,2) and size 7x5.
             sction.topCorner = new Point(leftBlank, topBlank);
-            sction.size = new Size(tempImage.Width - leftBlank - rightBlank, tempImage.Height - topBlank - bottomBlank);
+            sction.size = new Size(Math.Max(1, tempImage.Width - leftBlank - rightBlank), Math.Max(1, tempImage.Height - topBlank - bottomBlank));
             Bitmap newImage = new Bitmap(sction.size.Width, sction.size.Height);
             Graphics gfx = Graphics.FromImage(newImage);
 
@@ -133,7 +133,7 @@ namespace AssetLoading
 
             Rectangle rec = new Rectangle(0, 0, tempImage.Width, tempImage.Height);
             Bitmap bm = (Bitmap)tempImage;
-            System.Drawing.Imaging.BitmapData bmd = bm.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadOnly, bm.PixelFormat);
+            System.Drawing.Imaging.BitmapData bmd = bm.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             IntPtr ptr = bmd.Scan0;
             System.Runtime.InteropServices.Marshal.Copy(ptr, Shrink_RgbBytes, 0, bmSize);
             bm.UnlockBits(bmd);
@@ -180,7 +180,7 @@ namespace AssetLoading
                 leftBlank = 0;
 
             sction.topCorner = new Point(leftBlank, topBlank);
-            sction.size = new Size(tempImage.Width - leftBlank - rightBlank, tempImage.Height - topBlank - bottomBlank);
+            sction.size = new Size(Math.Max(1, tempImage.Width - leftBlank - rightBlank), Math.Max(1, tempImage.Height - topBlank - bottomBlank));
             Bitmap newImage = new Bitmap(sction.size.Width, sction.size.Height);
             Graphics gfx = Graphics.FromImage(newImage);
 
