@@ -145,6 +145,8 @@ namespace AssetLoading
                 // The texture comes from the bundle under the name with its image extension
                 // stripped, while the layout data keeps the full name with ".uv" appended.
                 Texture2D atlasTexture = KingdomsAssetBundles.behaviour.GetObject(path, uvResultsPath) as Texture2D;
+                if (atlasTexture == null)
+                    return null;
                 for (int i = 0; i < areas.Length; i++)
                 {
                     UVArea a = areas[i];
