@@ -41,6 +41,7 @@ namespace AssetLoading
             this.m_images = new Dictionary<string, UnityImage>();
             this.m_audio = new Dictionary<string, AudioClip>();
             this.m_uvs = new Dictionary<string, TextAsset>();
+            this.m_shrunkimages = new Dictionary<string, ShrunkImage>();
         }
 
 		public override void initializeAsset(BaseImage image)
@@ -149,6 +150,7 @@ namespace AssetLoading
 				UnityImage[] ReturnValue = new UnityImage[UVAreas.Length];
 
 				Texture2D sourceTex = Resources.Load(path + texpath) as Texture2D;
+				if (sourceTex == null) return null;
 				for (int i = 0; i < UVAreas.Length; i++)
 				{
 					UVArea thisUV = UVAreas[i];
