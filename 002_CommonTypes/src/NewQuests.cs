@@ -43,9 +43,8 @@ namespace CommonTypes
 					// A plain split on commas: a quoted field that contains a comma shifts every
 					// later column.
 					string[] w = text.Split(separator);
-					// Rows with fewer than five fields are skipped, yet fields 5 and 6 are read
-					// below; a row with exactly five or six fields throws and ends the load
-					// through the catch.
+					// Rows with fewer than five fields are skipped; fields 5 and 6 keep 0 when a
+					// row is too short to hold them.
 					if (w.Length < 5)
 					{
 						continue;
@@ -57,8 +56,8 @@ namespace CommonTypes
 					{
 						continue;
 					}
-					newQuestDefinition.parameter = NewQuests.getNum(w[5]);
-					newQuestDefinition.reward_glory = NewQuests.getNum(w[6]);
+					newQuestDefinition.parameter = w.Length > 5 ? NewQuests.getNum(w[5]) : 0;
+					newQuestDefinition.reward_glory = w.Length > 6 ? NewQuests.getNum(w[6]) : 0;
 					// Columns from 7 on are optional; a shorter row keeps 0 (or the empty string
 					// for charges) for the missing rewards, so rows written before a column was
 					// added still load.
