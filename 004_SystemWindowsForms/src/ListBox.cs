@@ -20,7 +20,7 @@ namespace System.Windows.Forms
             set{}
         }
         public override int SelectedIndex{
-            get { return this.SelectedIndex; }
+            get { return -1; }
             set{}
         }
         public object SelectedItem{
@@ -28,10 +28,10 @@ namespace System.Windows.Forms
             set{}
         }
 		public ObjectCollection Items{
-			get { return this.Items; }
+			get { return new ObjectCollection(); }
 		}
 		public virtual int ItemHeight{
-			get { return this.ItemHeight; }
+			get { return 0; }
 			set{}
 		}
 		public virtual SelectionMode SelectionMode{
@@ -88,15 +88,15 @@ namespace System.Windows.Forms
 			}
             public int Count
 			{
-				get { return this.Count; }
+				get { return 0; }
 			}
 			public bool IsSynchronized
 			{
-				get { return this.IsSynchronized; }
+				get { return false; }
 			}
 			public object SyncRoot
 			{
-				get { return this.SyncRoot; }
+				get { return this; }
 			}
 			public IEnumerator GetEnumerator()
 			{
@@ -148,11 +148,11 @@ namespace System.Windows.Forms
 			}
 			public bool IsFixedSize
 			{
-				get { return this.IsFixedSize; }
+				get { return false; }
 			}
 			public bool IsReadOnly
 			{
-				get { return this.IsReadOnly; }
+				get { return false; }
 			}
 			public object this[int index]  
 			{
@@ -162,7 +162,7 @@ namespace System.Windows.Forms
 			}
 			public virtual int ItemHeight
 			{
-				get { return this.ItemHeight; }
+				get { return 0; }
 				set{}
 			}
 
