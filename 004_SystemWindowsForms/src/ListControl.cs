@@ -7,11 +7,11 @@ namespace System.Windows.Forms
 		}
 		public bool FormattingEnabled
 		{
-			get { return this.FormattingEnabled; }
+			get { return false; }
 			set{}
 		}
 		public object DataSource{
-			get { return this.DataSource; }
+			get { return null; }
 			set{}
 		}
 		/// <summary>
