@@ -76,12 +76,12 @@ namespace Kingdoms.Unity.Game
 		}
 		
 		/// <summary>
-		/// Advances the index by 1 + frameskip, wrapped modulo Length - 1. For Length 5, index 3
-		/// and skip 0 give 4 % 4 = 0.
+		/// Advances the index by 1 + frameskip, wrapped modulo Length. For Length 5, index 4
+		/// and skip 0 give 5 % 5 = 0.
 		/// </summary>
 		public void animate(int frameskip)
 		{
-			this.currentFrameIndex = (this.currentFrameIndex+1+frameskip) % (this.currentFrameSet.Length-1);
+			this.currentFrameIndex = (this.currentFrameIndex+1+frameskip) % this.currentFrameSet.Length;
 			this.currentFrame = this.currentFrameSet[this.currentFrameIndex];
 		}
 		
