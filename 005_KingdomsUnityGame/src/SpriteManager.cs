@@ -10,15 +10,15 @@ namespace Kingdoms.Unity.Game
 	public class SpriteManager
 	{
 		/// <summary>
-		/// Every layer-name constant holds the same string, so all of them address one dictionary
-		/// entry. Adding a layer under two of them throws.
+		/// Each layer-name constant holds its own string, so each addresses its own dictionary
+		/// entry. Adding a layer under the same one twice throws.
 		/// </summary>
 		public static string SPRITE_LAYER_WORLDMAP_VILLAGES = "WORLDMAP_VILLAGES";
-		public static string SPRITE_LAYER_WORLDMAP_MOBS = "WORLDMAP_VILLAGES";
-		public static string SPRITE_LAYER_VILLAGE_BUILDINGS = "WORLDMAP_VILLAGES";
-		public static string SPRITE_LAYER_VILLAGE_MOBS = "WORLDMAP_VILLAGES";
-		public static string SPRITE_LAYER_CASTLE_BUILDINGS = "WORLDMAP_VILLAGES";
-		public static string SPRITE_LAYER_CASTLE_MOBS = "WORLDMAP_VILLAGES";
+		public static string SPRITE_LAYER_WORLDMAP_MOBS = "WORLDMAP_MOBS";
+		public static string SPRITE_LAYER_VILLAGE_BUILDINGS = "VILLAGE_BUILDINGS";
+		public static string SPRITE_LAYER_VILLAGE_MOBS = "VILLAGE_MOBS";
+		public static string SPRITE_LAYER_CASTLE_BUILDINGS = "CASTLE_BUILDINGS";
+		public static string SPRITE_LAYER_CASTLE_MOBS = "CASTLE_MOBS";
 		
 		private static object mutex = new object();
 		
