@@ -365,7 +365,16 @@ namespace Kingdoms.Unity.Game
 			// The slot is overwritten with the string "NULL" instead of being removed, so the
 			// positions of later entries, which serve as material IDs, do not shift.
 			materialIndexes[i] = "NULL";
+			materialsByIndex[i] = null;
 			materials.Remove(name);
+			// Empty the cache rows that can hold frames of this ID, directly or folded.
+			for (int x=i; x<MAX_TEXTUREID; x+=100)
+			{
+				for (int y=0; y<MAX_SPRITEID; y++)
+				{
+					materialUVsCacheUVs[x,y] = null;
+				}
+			}
 			
 			materialUVs.Remove(m);
 			materialMasks.Remove(m);
@@ -949,7 +958,7 @@ namespace Kingdoms.Unity.Game
 					throw new Exception("preemptiveException");
 				}
 				
-				if (materialIDCopy >= 0) {
+				if (materialIDCopy >= 0 && materialIDCopy < MAX_TEXTUREID && spriteID < MAX_SPRITEID) {
 					materialUVsCacheUVs[materialIDCopy,spriteID] = uva[spriteID];
 				}
 				return (UVArea)(uva[spriteID]);
@@ -978,7 +987,7 @@ namespace Kingdoms.Unity.Game
 		
 		public UVArea[] getUVs(int i)
 		{
-			return materialUVs[getMaterial(i)];
+			return getUVs(getMaterial(i));
 		}
 		public UVArea[] getUVs(Material m)
 		{
