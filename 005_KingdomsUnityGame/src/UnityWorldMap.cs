@@ -300,8 +300,10 @@ namespace Kingdoms.Unity.Game
 				}
 				
 				movevector = movevector * worldActualScale;
+				movevector.y = this.VectorMapObject.transform.position.y;
 				
 				movevector.z = movevector.z + ((this.lastCameraZOffset+(this.lastCameraOrthsize)));
+				this.VectorMapObject.transform.position = movevector;
 			}
 		}
 		
