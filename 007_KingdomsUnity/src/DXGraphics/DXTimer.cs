@@ -76,9 +76,8 @@ namespace DXGraphics
         public static void Update()
         {
             lCurrentTime = getTime();
-            // getTime already returns milliseconds but is divided by TicksPerSecond (10,000,000),
-            // so a 20 ms gap yields 20 / 10,000,000 * 1000 = 0.002.
-            dElapsedMilliseconds = ((double)(lCurrentTime - lLastTime) / (double)lTicksPerSecond) * 1000;
+            // getTime already returns milliseconds, so a 20 ms gap yields 20.
+            dElapsedMilliseconds = (double)(lCurrentTime - lLastTime);
             lLastTime = lCurrentTime;
 
             TimeSinceLastFrame = dElapsedMilliseconds;
@@ -95,7 +94,7 @@ namespace DXGraphics
             // Shares lLastTime with Update, so calling this resets the frame interval that Update
             // measures next.
             lCurrentTime = getTime();
-            dElapsedSeconds = ((double)(lCurrentTime - lLastTime)) / ((double)lTicksPerSecond);
+            dElapsedSeconds = ((double)(lCurrentTime - lLastTime)) / 1000.0;
             lLastTime = lCurrentTime;
 
             return dElapsedSeconds;
@@ -106,8 +105,8 @@ namespace DXGraphics
         public static double GetCurrentMilliseconds()
         {
             lCurrentTime = getTime();
-            // Integer division truncates before the result becomes a double.
-            double tmp = lCurrentTime / lTicksPerMilliSecond;
+            // getTime already returns whole milliseconds.
+            double tmp = lCurrentTime;
             return tmp;
         }
 
@@ -115,7 +114,7 @@ namespace DXGraphics
         public static long GetCurrentMillisecondsLong()
         {
             lCurrentTime = getTime();
-            long tmp = (long) ((double)lCurrentTime / ((double)lTicksPerMilliSecond));
+            long tmp = lCurrentTime;
             return tmp;
         }
 
@@ -124,7 +123,7 @@ namespace DXGraphics
         public static decimal GetCurrentMillisecondsDec()
         {
             lCurrentTime = getTime();
-            decimal tmp = ((decimal)lCurrentTime / ((decimal)lTicksPerMilliSecond));
+            decimal tmp = (decimal)lCurrentTime;
             return tmp;
         }
 
