@@ -247,6 +247,7 @@ namespace DXGraphics
       }
       public String InitControl(Control RenderTarget, Int32 AAMode)
       {
+         renderTarget = RenderTarget;
          viewportWidth = Kingdoms.Program.mySettings.ScreenWidth;
          viewportHeight = Kingdoms.Program.mySettings.ScreenHeight;
 
