@@ -288,6 +288,11 @@ namespace DXGraphics
 
             if (!wrapper.IsInSceneList || wrapper.UnityWrapper == null)
             {
+                if (wrapper.isShield && (wrapper.ShieldImg == null || wrapper.ShieldImg.UnityTexture2D == null))
+                {
+                    return null;
+                }
+
                 usw = new UnitySpriteWrapper();
                 // Ids wrap back to 0 before the short overflows, so an id may repeat after 32767
                 // sprites.
