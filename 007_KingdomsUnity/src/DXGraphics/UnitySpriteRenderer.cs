@@ -335,6 +335,9 @@ namespace DXGraphics
 
             if(!wrapper.IsInSceneList || wrapper.UnityWrapper == null)
             {
+                if (wrapper.isShield && (wrapper.ShieldImg == null || wrapper.ShieldImg.UnityTexture2D == null))
+                    return null;
+
                 uw = new UnitySpriteWrapper();
 
                 // Wraps to 0 before the increment, so ids stay within 0..32766.
@@ -789,11 +792,10 @@ namespace DXGraphics
         {
             unchecked
             {
-                // This is int arithmetic, widened to long only afterwards. For example, x 10, y 3
-                // and type 2 give 3 * 32768 * 2 + 10 = 196618. When type or y is 0 the key is just
-                // x.
-                long key2 = y * 32768 * type + x;
-                // This throws when x is 0 and either y or type is 0. Draw catches the exception
+                // This is long arithmetic packing type, y and x in base 32768. For example, x 10,
+                // y 3 and type 2 give (2 * 32768 + 3) * 32768 + 10 = 2147581962.
+                long key2 = ((long)type * 32768 + y) * 32768 + x;
+                // This throws when x, y and type are all 0. Draw catches the exception
                 // and drops that sprite for the frame.
                 if (key2 == 0) throw new UnityException("a mapSpritePoint value set to 0... will cause key collisions");
                 return key2;
