@@ -68,7 +68,7 @@ namespace Kingdoms
 
         public void deselectCategory()
         {
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < 13; i++)
             {
                 categoryButtons[i].deselect();
             }
@@ -76,7 +76,7 @@ namespace Kingdoms
 
         public void setSelected(AvatarItemType cat)
         {
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < 13; i++)
             {
                 categoryButtons[i].updateImage(cat);
             }
