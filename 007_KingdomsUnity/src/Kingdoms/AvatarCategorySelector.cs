@@ -71,9 +71,7 @@ namespace Kingdoms
 
         public void deselectCategory()
         {
-            // Only the first 12 of the 13 buttons are visited, so the last button is never
-            // deselected or re-highlighted here.
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < categoryButtons.Length; i++)
             {
                 categoryButtons[i].deselect();
             }
@@ -81,7 +79,7 @@ namespace Kingdoms
 
         public void setSelected(AvatarItemType cat)
         {
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < categoryButtons.Length; i++)
             {
                 categoryButtons[i].updateImage(cat);
             }
