@@ -226,10 +226,11 @@ namespace Kingdoms
         }
         
         public AvatarData ExportToData() {
-            // The face item and colour are not written out. On import the face colour is rebuilt
+            // The face colour is not written out. On import the face colour is rebuilt
             // from the hair colour.
             return new AvatarData() {
                 male = Gender == AvatarGender.MALE,
+                face = GetItem(AvatarItemType.FACE).ItemID,
                 arms = GetItem(AvatarItemType.ARMS).ItemID,
                 ArmsColour = GetItem(AvatarItemType.ARMS).ItemColor,
                 feet = GetItem(AvatarItemType.FEET).ItemID,
