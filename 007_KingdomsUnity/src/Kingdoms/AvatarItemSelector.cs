@@ -531,7 +531,7 @@ namespace Kingdoms
         {
             // The page is kept when switching between items in the same colour group, and reset to
             // the first page otherwise.
-            if (Item != null && Item.ColourGroup != newItem.ColourGroup)
+            if (Item != null && (newItem == null || Item.ColourGroup != newItem.ColourGroup))
             {
                 currentIndex = 0;
             }
