@@ -52,6 +52,7 @@ namespace Kingdoms
             m_rarity.Text.Text = "";
             m_rarity.Position = new Point(m_image.Width / 2 - m_rarity.Width / 2, -m_rarity.Height - InterfaceMgr.padding + 20 * InterfaceMgr.UIScale);
             m_rarity.Visible = false;
+            this.addControl(m_rarity);
 
         }
 
@@ -60,11 +61,11 @@ namespace Kingdoms
             get{ return state != CardRevealState.HIDDEN; }
         }
         /// <summary>
-        /// True whenever the state is anything other than DONE.
+        /// True once the state has reached DONE.
         /// </summary>
         public bool FlipComplete
         {
-            get { return state != CardRevealState.DONE; }
+            get { return state == CardRevealState.DONE; }
         }
 
         public void hideRarityText()
