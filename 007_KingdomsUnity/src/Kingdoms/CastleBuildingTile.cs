@@ -140,8 +140,11 @@ namespace Kingdoms
             if (canPlaceBuilding)
             {
                 addRequirementDisplay(CastleMap.GetCastleBuildingRequirements(building_id));
-                var b = addGenericButton(SK.Text("Touch_Build","Build"), callback);
-				b.Data = build_id;//set the button not the tile to hava the castle id
+                if (fortificationGood)
+                {
+                    var b = addGenericButton(SK.Text("Touch_Build","Build"), callback);
+                    b.Data = build_id;//set the button not the tile to hava the castle id
+                }
 
 
 
