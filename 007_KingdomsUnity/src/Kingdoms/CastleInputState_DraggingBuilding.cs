@@ -95,6 +95,7 @@ namespace Kingdoms {
 			base.enterState(castle, input);
 			
 			startTile = castle.Camera.ScreenSpaceToMapTile( input.dxMousePos );
+			m_lastMousePos = input.dxMousePos;
 		}
 		
 		public override void exitState(CastleMap castle, TouchInputState input) {
