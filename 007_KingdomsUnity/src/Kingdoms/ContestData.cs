@@ -289,8 +289,10 @@ namespace Kingdoms
             if (isSucess)
             {
                 LastUpdate = returnData.lastUpdate;
-                // A missing entry or RankBand of 0 means the player is not on the board yet.
-                isSucess = returnData.userInfo != null && returnData.userInfo.RankBand > 0;
+            }
+            {
+                // A failed reply, a missing entry or RankBand of 0 means the player is not on the board yet.
+                isSucess = isSucess && returnData.userInfo != null && returnData.userInfo.RankBand > 0;
                 if (isSucess)
                 {
                     UserPosition = returnData.userInfo.Placement;
@@ -360,7 +362,7 @@ namespace Kingdoms
                 m_contestEndTime = response.EndTime;
                 // The cast assumes this provider always returns an XmlRpcContestResponse. It may
                 // hold a null list, and PrizeTitle handles that case.
-                Prizes = ((XmlRpcContestResponse)response).Prizes;
+                Prizes = ((XmlRpcContestResponse)response).Prizes ?? new List<ContestPrizeDefinition>();
                 if (Prizes != null && Prizes.Count > 0)
                 {
                     PrizeTitle = Prizes[0].Content.Name;
