@@ -99,7 +99,7 @@ namespace Kingdoms
 			MenuContent.Position = new Point(0,0);
 			addControl(MenuContent);
 			
-			m_dragOverlay.BackgroundImage = AssetLoader.styleManager.ButtonConfirm();
+			m_dragOverlay.BackgroundImage = null;
 			setDragOverlay();
 			addControl(m_dragOverlay);
 			Size = MenuBackground.Size;
