@@ -479,10 +479,9 @@ namespace Kingdoms
                 int days = (remainSeconds / 86400);
 
                 string time = string.Empty;
-                // Only the largest unit is shown, and the cut-offs are strict. For example, 1 day
-                // 5 hours (104400 s) fails days > 1 and hours > 2, so it falls to minutes and
-                // shows "0m".
-                if (days > 1) time = days.ToString() + CommonTypes.SK.Text("VillageMap_Day_Abbrev", "d");
+                // Only the largest unit is shown. For example, 1 day 5 hours (104400 s) shows
+                // "1d".
+                if (days >= 1) time = days.ToString() + CommonTypes.SK.Text("VillageMap_Day_Abbrev", "d");
                 else if (hours > 2) time = hours.ToString() + CommonTypes.SK.Text("VillageMap_Hour_Abbrev", "h");
                 else if (mins > 1) time = mins.ToString() + CommonTypes.SK.Text("VillageMap_Minute_Abbrev", "m");
                 else time = secs.ToString() + CommonTypes.SK.Text("VillageMap_Second_Abbrev", "s");
