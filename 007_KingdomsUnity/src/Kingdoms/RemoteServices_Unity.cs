@@ -781,8 +781,8 @@ namespace Kingdoms
 		// with the results after the SelfJoinHouse RPC RemoteCall.
 		public void set_SelfJoinHouse_UserCallBack(SelfJoinHouse_UserCallBack callback)
 		{
-			// Replaces any earlier callback. Without one, the join reply is dropped entirely,
-			// because this handler has no engine callback either.
+			// Replaces any earlier callback. Without one, the join reply reaches only the
+			// engine callback.
 			selfJoinHouse_UserCallBack = callback;
 		}
 	
@@ -795,8 +795,8 @@ namespace Kingdoms
 		}
 		
 		/// <summary>
-		/// This handler ends after the user callback and does not hand the response to
-		/// GameEngine.Instance.CallBackFunction.
+		/// This handler hands the response to GameEngine.Instance.CallBackFunction after the
+		/// user callback, like the other handlers.
 		/// </summary>
 		void SelfJoinHouseUnityCallback(WelneVan.Unity.HTTP.Response response)
 		{
@@ -807,6 +807,7 @@ namespace Kingdoms
 				if (isDataNotNull(returnData))
 					selfJoinHouse_UserCallBack(returnData);
 			}
+			GameEngine.Instance.CallBackFunction(response); 
 		}
         #endregion
 	}
