@@ -131,7 +131,7 @@ namespace Kingdoms
 				// after the first.
 				revealEffect[i].flip(m_cardsToReveal[cardIndex + i], i * .5f);
 			}
-			addControl(okButton);
+			okButton.Visible = true;
 		}
 	}
 }
