@@ -32,6 +32,7 @@ namespace Kingdoms
 		
 		private Stack<Popover> popoverStack						= new Stack<Popover>();			
 		private Stack<TouchPopup> popupStack 					= new Stack<TouchPopup>();	
+		private HashSet<TouchPopup> nonClosablePopups			= new HashSet<TouchPopup>();
 		
 		private FocusArrow focusArrow;
 		
@@ -309,6 +310,7 @@ namespace Kingdoms
 				// The background keeps a handler that does nothing, so taps on it are consumed
 				// without closing anything.
 				popupBgd.setClickDelegate(blockInput);
+				nonClosablePopups.Add(newPopup);
 			}
 			
 			return newPopup;
@@ -370,6 +372,7 @@ namespace Kingdoms
 			else
 			{
 				popupBgd.setClickDelegate(blockInput);
+				nonClosablePopups.Add(newPopup);
 			}
 			
 			return newPopup;
@@ -388,12 +391,21 @@ namespace Kingdoms
 			if (popupStack.Count > 0)
 			{
 				TouchPopup closedPopup								= popupStack.Pop();
+				nonClosablePopups.Remove(closedPopup);
 				closedPopup.Visible 								= false;
 				popupBgd.removeControl(closedPopup);
 				
 				if (popupStack.Count > 0)
 				{
 					popupStack.Peek().Visible						= true;
+					if (nonClosablePopups.Contains(popupStack.Peek()))
+					{
+						popupBgd.setClickDelegate(blockInput);
+					}
+					else
+					{
+						popupBgd.setClickDelegate(tapOutOfPopup);
+					}
 					// The revealed popup gets the same upward ease again.
 					popupStack.Peek().SetEasingController(new EaseMoveBy(
 													  	EaseController.EaseEquation.BACK, 
@@ -421,6 +433,7 @@ namespace Kingdoms
 			}
 			
 			popupStack.Clear();
+			nonClosablePopups.Clear();
 			
 			popupBgd.Visible										= false;		
 			popupBgd.clearControls();
