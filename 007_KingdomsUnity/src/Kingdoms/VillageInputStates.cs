@@ -112,6 +112,7 @@ namespace Kingdoms
 			base.enterState(village, input);
 			// Captured on entry so the first nudge is measured from where the drag began.
 			startTile = village.Camera.ScreenSpaceToMapTile(input.dxMousePos);
+			m_lastMousePos = input.dxMousePos;
 
 			InterfaceMgr.Instance.GetTouchInterface().ChangeStateReversible(new ScreenState_DraggingVillageBuilding());
 		}
