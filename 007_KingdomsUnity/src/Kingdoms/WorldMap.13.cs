@@ -471,6 +471,8 @@ namespace Kingdoms
 			// New data
 			for(int iter = 0;iter < ownerList.Length/6;++iter)
 			{
+				if(i >= villageList.Length)
+					break;
 				villageList[i].factionID = ownerList[iter, 0];
 				villageList[i].userID = ownerList[iter, 1];
 				if(ownerList[iter, 2] == 1)
