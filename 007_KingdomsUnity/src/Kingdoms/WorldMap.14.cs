@@ -1163,6 +1163,10 @@ namespace Kingdoms
         {
             foreach (LocalPerson person in personArray)
             {
+                person.childrenCount = 0;
+            }
+            foreach (LocalPerson person in personArray)
+            {
                 //person(s) who think they are a parent person
                 if (person.parentPerson != -1 && person.personID != person.parentPerson && personArray.ContainsKey(person.parentPerson))
                 {
