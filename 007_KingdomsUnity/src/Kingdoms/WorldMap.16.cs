@@ -945,7 +945,7 @@ namespace Kingdoms
                                 float intercept = worldPoint.y - (slope * worldPoint.x);
                                 // Works out where the edge line meets the candidate's y; crossings
                                 // at or to the right of the candidate are counted.
-                                float crossX = (candidate.y - intercept) / slope;
+                                float crossX = (nextPoint.x == worldPoint.x) ? worldPoint.x : ((candidate.y - intercept) / slope);
                                 if (crossX >= candidate.x)
                                 {
                                     crossings++;
