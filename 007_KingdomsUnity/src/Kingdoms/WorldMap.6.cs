@@ -975,10 +975,10 @@ namespace Kingdoms
 			}
 			else
 			{				
-                // Protection is read for the player's own selected village, not for villageID.
+                // Protection is read for the described village, villageID.
                 // GetProtectionEffects always adds at least the NONE entry, so the "No Protection"
                 // branch never runs.
-                List<ProtectionEffects> protectionEffects = GameEngine.Instance.World.GetProtectionEffects(InterfaceMgr.Instance.OwnSelectedVillage);
+                List<ProtectionEffects> protectionEffects = GameEngine.Instance.World.GetProtectionEffects(villageID);
 
 
 				if (protectionEffects.Count == 0)
