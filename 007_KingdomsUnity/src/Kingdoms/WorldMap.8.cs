@@ -834,7 +834,7 @@ namespace Kingdoms {
 							{
 								if (isCapital(uvid) == false)
 								{
-                                    userID = getParishFromVillageID(selectedVillageID);
+                                    userID = getParishFromVillageID(uvid);
 									break;
 								}
 							}
