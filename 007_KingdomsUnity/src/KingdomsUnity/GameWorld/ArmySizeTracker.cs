@@ -75,7 +75,7 @@ namespace KingdomsUnity.GameWorld
 				cycleTotalSwordsmen += new_recruitSwordsmen;
 				cycleTotalCatapults += village.m_numCatapults + local_totalCatapults;
 				cycleTotalCatapults += new_recruitCatapults;
-				cycleTotalCaptains += village.m_numCaptains;
+				cycleTotalCaptains += village.m_numCaptains + local_totalCaptains;
 				cycleTotalCaptains += track_Captains;
 				cycleTotalCaptains += new_recruitCaptains;
 
