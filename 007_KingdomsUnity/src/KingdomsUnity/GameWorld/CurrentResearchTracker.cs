@@ -71,8 +71,8 @@ namespace KingdomsUnity.GameWorld
 			for(int i = 0; i < slot; i++)
 			{
 				// Each queued entry's duration is worked out at the point count it will have then,
-				// one higher for each entry before it.
-				TimeSpan timespan = researchData.calcResearchTime(m_researchCount + i, GameEngine.Instance.cardsManager.UserCardData, GameEngine.Instance.LocalWorldData);
+				// one higher for the running research and for each entry before it.
+				TimeSpan timespan = researchData.calcResearchTime(m_researchCount + i + (researchData.researchingType >= 0 ? 1 : 0), GameEngine.Instance.cardsManager.UserCardData, GameEngine.Instance.LocalWorldData);
 				// If alt ruleset is active, trim the research time by 1/2
 				if(GameEngine.Instance.LocalWorldData.Alternate_Ruleset == 1)
 				{
