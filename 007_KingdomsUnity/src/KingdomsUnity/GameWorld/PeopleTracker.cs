@@ -42,8 +42,7 @@ namespace KingdomsUnity.GameWorld
 				times = GameEngine.Instance.World.getScoutTimes ();
 				break;
 				
-			// Only value is set here, yet GetString shows total for the TOTAL cases, so that text
-			// is whatever total last held.
+			// Only value is set here, and GetString shows value for the TOTAL cases.
 			case GameResource.TOTAL_SCOUTS:
 				value = (int)GameEngine.Instance.Village.calcTotalScouts ();
 				break;
@@ -73,7 +72,7 @@ namespace KingdomsUnity.GameWorld
 				
 			case GameResource.TOTAL_SCOUTS:
 			case GameResource.TOTAL_MERCHANTS:
-				return total+"";
+				return value+"";
 			}
 			return value+"";
 		}
