@@ -23,6 +23,8 @@ namespace KingdomsUnity.GameWorld.TouchFTUE.Quests
 		/// </summary>
 		public override bool isComplete ()
 		{
+			if(GameEngine.Instance.Village == null)
+				return false;
 			if(GameEngine.Instance.World.isCapital(GameEngine.Instance.Village.VillageID))
 				return false;
 			if(GameEngine.Instance.Castle == null)
