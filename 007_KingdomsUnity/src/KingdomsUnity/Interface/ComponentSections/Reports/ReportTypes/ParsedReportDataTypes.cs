@@ -856,7 +856,6 @@ namespace KingdomsUnity.Interface.ComponentSections.Reports.ReportTypes
 				switch(returnData.reportType)
 				{
 					case((int)ReportTypes.REPORT_TYPE_VFIELD_SCOUT_SENT):
-					case((int)ReportTypes.REPORT_TYPE_SCOUT_SENT):
 					   return SK.Text( "GENERIC_A_Bandit_Camp", "A Bandit Camp" );
 					case((int)ReportTypes.REPORT_TYPE_WOLFENSTEIN_INCURSION):
 					    return SK.Text( "GENERIC_A_Wolf_Lair", "A Wolf Lair" );
