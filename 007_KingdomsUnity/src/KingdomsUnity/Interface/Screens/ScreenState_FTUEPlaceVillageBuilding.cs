@@ -92,7 +92,6 @@ namespace KingdomsUnity.Interface.Screens {
         public override void PerFrameUpdate(TouchInterfacePanel panel) {
             if(GameEngine.Instance.Village != null) {
 				Point cameraPos = GameEngine.Instance.Village.getPlacementScreenPosition();
-                OrthoZoomHelper.AdjustPointForRetinaZoomInv(ref cameraPos);
 
                 // An empty screen position means there is nothing being placed yet, so the
                 // highlight is left untouched this frame.
