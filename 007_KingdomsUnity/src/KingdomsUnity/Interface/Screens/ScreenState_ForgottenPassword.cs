@@ -146,10 +146,12 @@ namespace KingdomsUnity.Interface.Screens
 		
 		private void onInitialCallback(global::WelneVan.Unity.HTTP.Response response)
 		{
-			// When there is no response or a non-200 status, the method returns without
-			// re-enabling the buttons.
+			// When there is no response or a non-200 status, the buttons are re-enabled and
+			// the method returns.
 			if (response == null || response.status != 200)
 			{
+				forgotPasswordBtn.Enabled = true;
+				closeBtn.Enabled = true;
 				return;
 			}
 			ParseResponse(response);
