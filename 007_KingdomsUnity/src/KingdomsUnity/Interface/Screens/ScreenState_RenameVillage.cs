@@ -67,12 +67,13 @@ namespace KingdomsUnity.Interface.Screens
 		
 		void onChange(object sender, EventArgs e)
 		{
+			confirm.Enabled = true;
 		}
 		
 		void onConfirm()
 		{
-			// Disabled on first tap to avoid duplicate rename requests; it is not re-enabled when
-			// validation fails, so invalid input leaves the button dead.
+			// Disabled on first tap to avoid duplicate rename requests; a change to the name
+			// enables it again, so invalid input can be corrected.
 			confirm.Enabled = false;
 			GameEngine.Instance.playInterfaceSound("RenameVillagePopup_rename");
 			// Name must be 1 to 32 characters, pass game-string checks, not be only spaces, differ
