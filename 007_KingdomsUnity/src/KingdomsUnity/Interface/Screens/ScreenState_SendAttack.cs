@@ -61,11 +61,11 @@ namespace KingdomsUnity.Interface.Screens
                 int type = GameEngine.Instance.World.getSpecial(to);
                 if (SpecialVillageTypes.IS_TREASURE_CASTLE(type))
                     toType = ToVillageType.TREASURECASTLE;
-                // This is not an else-if, so a treasure castle that is not a royal tower ends up
-                // as OTHERSPECIAL here.
+                // A royal tower check still runs, so a royal tower overrides the treasure castle
+                // type; any other special that is not a treasure castle ends up as OTHERSPECIAL.
                 if (SpecialVillageTypes.IS_ROYAL_TOWER(type))
                     toType = ToVillageType.ROYALTOWER;
-                else
+                else if (!SpecialVillageTypes.IS_TREASURE_CASTLE(type))
                     toType = ToVillageType.OTHERSPECIAL;
             }
 
