@@ -92,14 +92,14 @@ namespace KingdomsUnity.Interface.Screens
 
         private void sendScoutsCallback(CommonTypes.SendScouts_ReturnType returnData)
         {            
-            // A peace-time refusal shows its own message and returns without leaving the menu, so
-            // the popup stays up.
+            // A peace-time refusal shows its own message without leaving the menu, so the popup
+            // stays up with Go enabled again.
             if (!returnData.Success && returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.RECIPIENT_NOT_TAKING_ATTACKS)
             {
                 InterfaceMgr.Instance.showAlert(CommonTypes.SK.Text("GameEngine_Currently_Peacetime", "You are currently Peace Time protected"));
-                return;
+                sendButton.Enabled = numToSend > 0;
             }
-            if (returnData.Success)
+            else if (returnData.Success)
             {
                 GameEngine.Instance.FTUEAdvisors.OnScoutsSent(to);
                 GameEngine.Instance.World.doGetArmyData(new CommonTypes.ArmyReturnData[] { returnData.armyData }, null, false);
