@@ -100,8 +100,8 @@ namespace KingdomsUnity.Interface.Screens
         {
             WorldMap.CachedUserInfo userInfo = GameEngine.Instance.World.getStoredUserInfo(m_userID);
             // While the server reply is pending, the stored value is null. That differs from the
-            // initial empty object, so showPopup gets null here.
-            if (m_userInfo != userInfo)
+            // initial empty object, so the popup waits until stored data arrives.
+            if (userInfo != null && m_userInfo != userInfo)
             {
                 showPopup(userInfo);
             }
