@@ -196,9 +196,8 @@ namespace KingdomsUnity.Interface.Screens
 
             blockFrontLabel.Width = popup.Width;
             blockFrontLabel.Height = blockFrontLabel.TextSize.Height;
-            // Relies on at least one row having been drawn. If no slot holds a tower, lastLine is
-            // still null here.
-            blockFrontLabel.Position = new Point(0, lastLine.Rectangle.Bottom + InterfaceMgr.padding);
+            // Sits under the last row drawn, or under the divider if no slot holds a tower.
+            blockFrontLabel.Position = new Point(0, (lastLine != null ? lastLine.Rectangle.Bottom : img.Rectangle.Bottom) + InterfaceMgr.padding);
             popup.addControl(blockFrontLabel);
 
 
