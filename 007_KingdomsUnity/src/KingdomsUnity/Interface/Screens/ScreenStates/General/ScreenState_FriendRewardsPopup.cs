@@ -147,8 +147,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
         void claimCrowns()
         {
-            // Disabled first so repeated taps cannot send more than one claim request; it is never
-            // re-enabled, even on failure.
+            // Disabled first so repeated taps cannot send more than one claim request; it is
+            // re-enabled only if the claim fails.
             m_claimBtn.Enabled = false;
 
             //Call the remote services
@@ -162,8 +162,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
 
         void claimCrownsCallback(Stronghold.AuthClient.IClaimFriendRewardsProvider sender, Stronghold.AuthClient.IClaimFriendRewardsResponse response)
         {
-            // Only success code 1 grants crowns; any other code just logs and leaves the claim
-            // popup open with a disabled button.
+            // Only success code 1 grants crowns; any other code logs, re-enables the button and
+            // lets escape dismiss the claim popup.
             if (response.SuccessCode == 1)
             {
                 // Escape is re-enabled so the player can dismiss the result popup.
@@ -223,6 +223,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             else
             {
                 Debug.LogError("Could not claim friend rewards: " + response.Message);
+                ignoreEscape = false;
+                m_claimBtn.Enabled = true;
             }
         }
     }
