@@ -159,6 +159,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                 else
                 {
                     //you have to wait : 
+                    GameEngine.Instance.convertVillageCallback = null;
                     switch (returnData.villageID)
                     {
                         case -2:
@@ -193,6 +194,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
             }
             else
             {
+                GameEngine.Instance.convertVillageCallback = null;
                 // Error 137 gets its own incoming-attacks message. All other errors use the shared
                 // error-string lookup.
                 if ((int)returnData.m_errorCode == 137)
