@@ -36,8 +36,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
 
         private void SetStartingCountyCallback(CommonTypes.SetStartingCounty_ReturnType returnData) {
             if (returnData.Success) {
-                // A success with a negative village id does nothing, leaving this state and its
-                // wait overlay showing.
+                // A success with a negative village id schedules a delayed retry, leaving this
+                // state and its wait overlay showing until it fires.
                 if (returnData.villageID >= 0) {
                     // The name and ownership are recorded before the village is selected so
                     // selection finds it as the user's own.
@@ -52,6 +52,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Login {
 
                     InterfaceMgr.Instance.showAlert(SK.Text("TOUCH_X_FoundVillage", "Found village") + " " + returnData.villageID + " " + returnData.villageName);
                     InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_FindingVillage());
+                } else {
+                    delayedRetry = DateTime.Now;
                 }
             } else {
                 InterfaceMgr.Instance.showAlert(SK.Text("SelectVillageAreaPopup_Village_Placement_Error_Message", "The server failed to find you a village, please try again."));
