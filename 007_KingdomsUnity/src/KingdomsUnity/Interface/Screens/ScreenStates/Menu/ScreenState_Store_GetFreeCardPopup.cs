@@ -210,7 +210,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
         /// </summary>
         public override void PerFrameUpdate(TouchInterfacePanel panel)
         {
-            if (!m_freeCardAvailable && m_timeIndicator != null)
+            if (!m_freeCardAvailable && m_timeIndicator != null && GameEngine.Instance.World.FreeCardInfo != null)
             {
                 // The cast to int truncates, so under one second left already counts as available.
                 bool cardAvailable = (int)GameEngine.Instance.World.FreeCardInfo.timeUntilNextFreeCard().TotalSeconds <= 0;
