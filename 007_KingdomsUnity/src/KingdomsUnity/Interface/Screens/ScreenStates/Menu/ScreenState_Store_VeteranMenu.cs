@@ -96,9 +96,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Menu
 
         void getVeteranLevelCallback(ICardsProvider provider, ICardsResponse response)
         {
-            // Any code other than 1 closes the menu; the code is read without checking it has a
-            // value.
-            if (response.SuccessCode.Value == 1)
+            // Any code other than 1, or no code at all, closes the menu.
+            if (response.SuccessCode.HasValue && response.SuccessCode.Value == 1)
             {
                 // Each level counts as reached only when the server returns exactly 1; a missing
                 // value counts as not reached.
