@@ -132,6 +132,11 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.Popups {
             }
             else {
                 InterfaceMgr.Instance.showAlert(SK.Text("TOUCH_X_ErrorJoiningWorld", "Error joining world") + ": " + returnData.m_errorCode);
+                if (manualButton != null) {
+                    manualButton.Enabled = true;
+                    randomButton.Enabled = true;
+                    backButton.Enabled = true;
+                }
             }
         }
 
