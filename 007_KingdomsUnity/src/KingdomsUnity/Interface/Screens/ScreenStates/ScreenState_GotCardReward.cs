@@ -15,6 +15,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         UICard m_card;
         bool m_isFreeCard;
         GotCardAnimation anim;
+        bool m_promptShown;
 
         public ScreenState_GotCardReward(ScreenState nextState,UICard card, bool isFreeCard = false) : base()
         {
@@ -36,7 +37,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
         public override void PerFrameUpdate(TouchInterfacePanel panel)
         {   
-            if(anim.done)
+            if(anim.done && !m_promptShown)
             {
                 if(m_isFreeCard)
                 {
@@ -46,6 +47,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
                         PlayerPrefs.SetInt("MYSETTINGS_NotificationPromptDisabled",1);
                         if(!Program.notificationsBehaviour.NotificationsEnabled())
                         {
+                            m_promptShown = true;
                             showNotificationPopup();
                             return;
                         }
