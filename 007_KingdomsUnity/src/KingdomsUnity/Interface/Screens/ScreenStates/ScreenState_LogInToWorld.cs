@@ -202,11 +202,15 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
 			if (!response.SuccessCode.HasValue || response.SuccessCode.Value != 1)
 			{
-				// On vacation the player stays on this screen instead of returning to the world
-				// list.
+				// On vacation a specific alert is shown; the world list follows only while this
+				// screen is still showing, so the vacation notice that replaced it stays.
 				if (response.Message == "On Vacation.")
 				{
 					InterfaceMgr.Instance.showAlert(SK.Text("TOUCH_X_CurrentlyOnVacation", "Currently on vacation"));
+					if (InterfaceMgr.Instance.GetTouchInterface().currentState == this)
+					{
+						InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenStates.General.ScreenState_PickWorld());
+					}
 				}
 				else
 				{
