@@ -15,7 +15,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates {
         private bool m_WaitingForPresets;
 
         public ScreenState_PlaceOffensiveTroops(int villageID) {
-            m_villageID = InterfaceMgr.Instance.SelectedVillage;
+            m_villageID = villageID;
 
         }
         
