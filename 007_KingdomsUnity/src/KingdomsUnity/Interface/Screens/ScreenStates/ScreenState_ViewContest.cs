@@ -56,8 +56,16 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 
             // changeSuccess is not checked. The callback reads CurrentContest right away.
             ContestManager.Instance.ChangeCurrentContest(m_contestID, delegate(bool changeSuccess) {
-                // Stale data is refreshed first. On this path m_tier is not applied, so the tier
-                // stays as it was.
+                // Only positive tiers count as an explicit request. 0 and -1 both pick the
+                // user's tier. It is set before any refresh, which fetches its leaderboard.
+                if (m_tier > 0) {
+                    ContestManager.Instance.CurrentTier = m_tier;                        
+                }
+                else {
+                    ContestManager.Instance.CurrentTier = ContestManager.Instance.CurrentContest.UserTier;
+                }
+
+                // Stale data is refreshed first.
                 if (ContestManager.Instance.CurrentContest.NeedsUpdate) {
                     ContestManager.Instance.CurrentContest.UpdateContest( delegate(bool success) {
                         if (success) {
@@ -71,15 +79,6 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
                     });
                 }
                 else {
-                    // Only positive tiers count as an explicit request. 0 and -1 both pick the
-                    // user's tier.
-                    if (m_tier > 0) {
-                        ContestManager.Instance.CurrentTier = m_tier;                        
-                    }
-                    else {
-                        ContestManager.Instance.CurrentTier = ContestManager.Instance.CurrentContest.UserTier;
-                    }
-
                     panel.contestMenu.HideLoading();
                     panel.contestMenu.PopulateMenu();
                 }
