@@ -181,11 +181,11 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
 				addPrizeitem(item);
 			}
 
-			// Packs without a name get their offer category's localized name, written onto the
-			// prize definition itself.
+			// Packs without a name but with an offer ID above 0 get their offer category's
+			// localized name, written onto the prize definition itself.
 			foreach(ContestPrizePackDefinition cardPack in m_prize.Packs)
 			{
-				if (!string.IsNullOrEmpty(cardPack.Name))
+				if (!string.IsNullOrEmpty(cardPack.Name) || cardPack.OfferID <= 0)
 					continue;
 				
 				CardOffer offer = GameEngine.Instance.cardPackManager.GetCardOffer(cardPack.OfferID);
