@@ -155,7 +155,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             }
 
             attackTypeIndicator = new CSDButton();
-            attackTypeIndicator.SetAsWideResourceCircle(InterfaceMgr.minButtonSize.Width * 3, GFXLibrary.TouchVandalise);
+            attackTypeIndicator.SetAsWideResourceCircle(InterfaceMgr.minButtonSize.Width * 3, getAttackIcon(m_attackType) ?? GFXLibrary.TouchVandalise);
             attackTypeIndicator.Text.Text = getAttackName(m_attackType, pvp);
 
             if (CastlesCommon.isPillage(m_attackType))
