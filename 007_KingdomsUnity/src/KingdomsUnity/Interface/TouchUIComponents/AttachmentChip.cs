@@ -21,6 +21,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			
 			public AttachmentChip(CommonTypes.MailLink link)
 			{
+				this.link=link;
+				
 				if (link.linkType==CommonTypes.MailLink.LINKTYPE_Player)
 				{
 					icon.Image=Kingdoms.GFXLibrary.TouchPlayer;
