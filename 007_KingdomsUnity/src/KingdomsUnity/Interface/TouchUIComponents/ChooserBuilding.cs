@@ -113,6 +113,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             {
                 // If a limit exists here but the cost requirement was zero at construction,
                 // m_placedAllowedLbl is null at this point.
+                if (m_placedAllowedLbl != null)
+                {
                 m_placedAllowedLbl.Font = FontManager.GetFont("Arial", AssetLoading.AssetLoader.styleManager.BodyTextSize(), FontStyle.Underline);
                 m_placedAllowedLbl.Text = "<b><i>" + (allowed - placed).ToString("N", GameEngine.NFI) + "</i></b>";
                 m_placedAllowedLbl.FitTextOnRow();
@@ -127,6 +129,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 else
                 {
                     m_placedAllowedLbl.SetColor(AssetLoading.AssetLoader.styleManager.ButtonConfirmColor());
+                }
                 }
 
                 if (placed >= allowed)
