@@ -94,10 +94,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             m_troopCountLbl.Font = FontManager.GetFont("Arial", AssetLoader.styleManager.BodyTextSize(), FontStyle.Regular);
             m_troopCountLbl.Text = _displayCount.ToString("N", Kingdoms.GameEngine.NFI);
             m_troopCountLbl.FitTextOnRow();
-            // Only ever disables. A count that rises again leaves the tile greyed, as nothing here
-            // sets IsEnabled back to true.
-            if (_displayCount <= 0)
-                IsEnabled = false;
+            IsEnabled = _displayCount > 0;
         }
     }
 }
