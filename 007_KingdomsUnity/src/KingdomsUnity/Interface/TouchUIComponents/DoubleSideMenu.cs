@@ -338,7 +338,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             // Move items if needs be
             for (int i = index + 1; i < rightMenu_Items.Count; ++i)
             {
-                rightMenu_Items[i].Y += rightMenu_Items[i].Height + 1 * InterfaceMgr.UIScale;
+                rightMenu_Items[i].Y += menuItem.Height + 1 * InterfaceMgr.UIScale;
             }
         }
 
@@ -366,7 +366,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 // Move items if needs be
                 for (int i = index; i < rightMenu_Items.Count; ++i)
                 {
-                    rightMenu_Items[i].Y -= rightMenu_Items[i].Height + 1 * InterfaceMgr.UIScale;
+                    rightMenu_Items[i].Y -= item.Height + 1 * InterfaceMgr.UIScale;
                 }
             }
         }
