@@ -8,6 +8,7 @@ using KingdomsUnity.Interface.TouchUIComponents.OtherWidgets;
 using CSD_ClickDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_ClickDelegate;
 using CSD_MouseDownDelegate = Kingdoms.CustomSelfDrawPanel.CSDControl.CSD_MouseDownDelegate;
 using System;
+using System.Globalization;
 using Debug = UnityEngine.Debug;
 using AssetLoading;
 using CommonTypes;
@@ -344,7 +345,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				// 0.25 = 111. Abs keeps a mirrored (negative scale) charge in the same place.
 				m_SelectedCharge.x = (int)(400 * (0.5 - Mathf.Abs(m_SelectedCharge.scale)));
 				m_SelectedCharge.y = (int)(444 * (0.5 - Mathf.Abs(m_SelectedCharge.scale)));
-				m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+				m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 				m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			});
 			m_centerBtn.Size = new System.Drawing.Size((int)(m_centerBtn.Width * 0.85f), (int)(m_centerBtn.Height * 0.85f));
@@ -357,7 +358,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_ChargeEditOverlay.Size = m_baseImage.Size;
 			m_ChargeEditOverlay.Position = m_baseImage.Position;
 			m_ChargeEditOverlay.setMouseDownDelegate(OnStartDrag,OnEndDrag);
-			m_ElementContainer.addControl(m_ChargeEditOverlay, -1);
+			m_ElementContainer.addControl(m_ChargeEditOverlay, 4);
 			invalidate();
 		}
 
@@ -530,7 +531,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				// Each charge is written as name:x:y:scale:rotation, with charges joined by ';'.
 				// Its colours use ':' inside and ';' between charges, so both strings stay in the
 				// same order.
-				chargesInfo += charge.name + ':'+ charge.x + ':' + charge.y + ':' + charge.scale + ':' + charge.rotation;
+				chargesInfo += charge.name + ':'+ charge.x + ':' + charge.y + ':' + charge.scale.ToString(CultureInfo.InvariantCulture) + ':' + charge.rotation.ToString(CultureInfo.InvariantCulture);
 				chargesColorsInfo += charge.GetHexColors(':');
 				if (i + 1 < m_cCharges.Count)
 				{
@@ -958,7 +959,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			// Mirroring is stored only as the sign of scale; rotation and scale handlers depend on
 			// this.
 			m_SelectedCharge.scale = m_SelectedCharge.scale * -1;
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions++;
 		}
@@ -1019,7 +1020,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 			m_SelectedCharge.x += (int)nudge.x;
 			m_SelectedCharge.y += (int)nudge.y;
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions ++ ;
 		}
@@ -1046,7 +1047,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			{
 				m_SelectedCharge.rotation += 360f;
 			}
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions++;
 		}
@@ -1071,7 +1072,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			{
 				m_SelectedCharge.rotation -= 360f;
 			}
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions++;
 		}
@@ -1094,7 +1095,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				m_SelectedCharge.scale = Mathf.Clamp(m_SelectedCharge.scale + 0.05f, 0.1f, 0.5f);
 			}
 
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions++;
 		}
@@ -1117,7 +1118,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				m_SelectedCharge.scale = Mathf.Clamp(m_SelectedCharge.scale - 0.05f, 0.1f, 0.5f);
 			}
 
-			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(512, 512);
+			m_chargeTextures[m_SelectedCharge] = m_SelectedCharge.Render(m_ShieldSize, m_ShieldSize);
 			m_chargeImages[m_SelectedCharge].SetTexture(m_chargeTextures[m_SelectedCharge]);
 			m_rerenderActions++;
 		}
@@ -1184,6 +1185,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
 		private void OnEndDrag()
 		{
+			if (!m_IsDragging)
+				return;
 			m_IsDragging = false;
 			if (m_SelectedCharge == null)
 				return;
@@ -1206,6 +1209,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 					// re-rendered at its new x/y the image returns to the origin so the move is
 					// not applied twice.
 					m_chargeImages[m_SelectedCharge].Position = System.Drawing.Point.Empty;
+					m_DragRelativePoition = System.Drawing.Point.Empty;
 					m_ElementContainer.invalidate();
 					m_rerenderActions++;
 					break;
