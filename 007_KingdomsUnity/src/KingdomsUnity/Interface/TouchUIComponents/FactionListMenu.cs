@@ -40,7 +40,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			{
 				addNavItem(GFXLibrary.TouchCross, SK.Text("Touch_Rank7Faction","Reach rank 7 (Bondsman) to join a faction"), null);
 			}
-			else if (GameEngine.Instance.World.YourFaction != null)
+			else if (GameEngine.Instance.World.YourFaction != null && GameEngine.Instance.World.YourFaction.factionID > 0)
 			{
 				var item = addNavItem(GFXLibrary.TouchDiplomacy, SK.Text("FactionsSidebar_My_Faction", "My Faction"), openMyFaction);
 				item.IsHighlighted = true;
