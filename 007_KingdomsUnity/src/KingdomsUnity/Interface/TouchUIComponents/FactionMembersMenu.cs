@@ -317,8 +317,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         #region Button Callbacks
         private void mailFaction()
         {
-            // Sends to the list built in PopulateMenu, which holds only accepted members other
-            // than yourself.
+            // Sends to the list built in PopulateMenu or getViewFactionDataCallback, which holds only
+            // accepted members other than yourself.
             InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new ScreenState_DraftMail(m_usernames.ToArray()));
         }
 
@@ -403,6 +403,18 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 System.Globalization.NumberFormatInfo nfi = GameEngine.NFI;
                 // Tiles are redrawn before the cache is updated, from the returned members.
                 addPlayers(returnData.members);
+
+                m_usernames.Clear();
+                if (returnData.members != null)
+                {
+                    foreach (FactionMemberData d in returnData.members)
+                    {
+                        if (d.userName != RemoteServices.Instance.UserName && d.status != FactionMemberData.STATUS_APPLIED && d.status != FactionMemberData.STATUS_INVITE_SENT)
+                        {
+                            m_usernames.Add(d.userName);
+                        }
+                    }
+                }
 
                 if (returnData.factionData != null)
                 {
