@@ -27,6 +27,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
       MenuContent.clearControls();
       savedAchievements.Clear();
       tiles.Clear();
+      if (noAchievementsLabel != null) {
+        noAchievementsLabel.Visible = false;
+      }
     }
 
     public void PopulateMenu(CachedUserInfo userInfo) {
@@ -74,6 +77,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.HorizontalMenus {
           noAchievementsLabel.Size = new Size(Width, noAchievementsLabel.TextSize.Height);
           addControl(noAchievementsLabel);
         }
+        noAchievementsLabel.Visible = true;
       }
     }
   }
