@@ -46,7 +46,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 bool voteData_choice = false;
                 // Only factions present in the vote data get a tile; contains also fills
                 // voteData_choice with the player's current vote for that faction.
-                if (voteData.contains(house.factionID, ref voteData_choice))
+                if (voteData != null && voteData.contains(house.factionID, ref voteData_choice))
                 {
                     // Counts stay at zero when there are no totals or no row for this faction, so
                     // the labels then show "(0)".
