@@ -330,6 +330,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			MailManager.Instance.preSortThreadHeaders();
 			
 			int numNewThreads = 0;
+			int numNewRows = 0;
 			if (GetRightMenuItems().Count() > 0)
 			{
 				ThreadItem firstThread = GetRightMenuItems().First() as ThreadItem;
@@ -343,7 +344,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 						
 						if (item.mailThreadID != firstThread.thread.mailThreadID)
 						{
-							addThreadItem (item, i);
+							if (addThreadItem (item, numNewRows) != null)
+								numNewRows++;
 							numNewThreads++;
 						}
 						else
