@@ -54,7 +54,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             {
                 b.Text.Text = SK.Text("FactionInvites_Not_Accepting_App", "Not Accepting");
             }
-            else
+            else if (GameEngine.Instance.World.getRank() >= 6)
             {
                 b.Text.Text = SK.Text("FactionInvites_Apply", "Apply To Join");
                 b.setClickDelegate(requestInvite);
@@ -163,7 +163,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             addControl(factionNameLabel);
 
             removeControl(flagImage);
-            // Scaling multiplies the current size, so each repopulate scales the flag again.
+            // Recreate the flag so scaling applies to its default size only once per repopulate.
+            flagImage = new CSDFactionFlagImage();
             flagImage.Size *= InterfaceMgr.UIScale;
             flagImage.createFromFlagData(GameEngine.Instance.World.getFaction(m_factionID).flagData);
             // Sits above the name label: y = -50 * UIScale minus the flag height.
@@ -306,11 +307,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     }
                     else
                     {
-                        // Two status 1 entries both return -1, so their relative order is not
-                        // consistent.
+                        // Two status 1 entries compare as equal.
                         if (x.status == 1)
                         {
-                            return -1;
+                            return y.status == 1 ? 0 : -1;
                         }
                         if (y.status == 1)
                         {
