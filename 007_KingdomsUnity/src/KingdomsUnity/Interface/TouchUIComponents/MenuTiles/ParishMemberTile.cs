@@ -128,6 +128,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.MenuTiles
             villageCount.Position = new Point(InterfaceMgr.border, ribbon.Rectangle.Bottom + InterfaceMgr.border);
             villageCount.Size = new Size(playerInfoMount.Width - InterfaceMgr.border - InterfaceMgr.border, InterfaceMgr.MicroIconSize.Height);
             villageCount.Alignment = CSD_Text_Alignment.TOP_CENTER;
+            playerInfoMount.addControl(villageCount);
 
             avatar.ChangeSize(new Size(AVATAR_BOX_WIDTH, AVATAR_BOX_HEIGHT));
             avatar.setClickDelegate(showUserInfo);
@@ -223,8 +224,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.MenuTiles
         bool setUp;
 
         /// <summary>
-        /// Runs again on each new cached object, and every run may add another house button to
-        /// infoButtons before redistributing them.
+        /// Runs again on each new cached object; a house button is added to infoButtons only when
+        /// the house differs from the last one added, before the buttons are redistributed.
         /// </summary>
         private void displayUserInfo(WorldMap.CachedUserInfo cachedInfo )
         {
@@ -269,8 +270,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.MenuTiles
             {
                 houseID = fData.houseID;
 
-                if (houseID > 0)
+                if (houseID > 0 && houseID != m_houseID)
                 {
+                    m_houseID = houseID;
                     TouchHouseButton houseButton = new TouchHouseButton(houseID);
                     houseButton.Position = new Point(this.Width / 2 - houseButton.Width / 2, playerInfoMount.Rectangle.Bottom + InterfaceMgr.border);
                     infoButtons.Add(houseButton);
