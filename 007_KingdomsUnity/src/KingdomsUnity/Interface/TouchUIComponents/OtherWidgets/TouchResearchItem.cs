@@ -55,6 +55,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 			}
 			else
 			{
+				labelTint.Size = bgd.Size;
+				bgd.addControl( labelTint );
 				addLabel( SK.Text("TOUCH_X_Empty", "Empty") );
 			}
 							
@@ -106,8 +108,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.OtherWidgets
 			textBubbleLabel.Width = 300;
 			textBubbleLabel.Text = labelText;
 			
-			// The label fills the tint strip, which is only sized when the research has a type; an
-			// empty slot keeps the strip's default size.
+			// The label fills the tint strip, which spans the art's bottom when the research has a
+			// type and the whole button for an empty slot.
 			textBubbleLabel.Size = this.labelTint.Size;
 			textBubbleLabel.Position = new Point(0, 0);
 			
