@@ -191,7 +191,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			m_factionApplicationsBtn.Text = SK.Text("TOUCH_Z_FactionApplications", "Faction Applications") + " (" + num2 + ")";
 			// Header shortcuts are shown only when the player has a faction, or a house other than
 			// 0.
-			m_myFactionBtn.Visible = (GameEngine.Instance.World.YourFaction != null);
+			m_myFactionBtn.Visible = (GameEngine.Instance.World.YourFaction != null && GameEngine.Instance.World.YourFaction.factionID > 0);
 			m_myHouseBtn.Visible = (GameEngine.Instance.World.YourHouse != 0);
 			if (category == PoliticsMenu.PoliticsCategory.Houses)
 			{
@@ -364,7 +364,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			this.m_allFactionsBtn.FitTextOnRow();
 			this.m_factionInvitesBtn.FitTextOnRow();
 			this.m_factionApplicationsBtn.FitTextOnRow();
-			foreach (FactionInviteData factionInviteData in GameEngine.Instance.World.FactionInvites)
+			foreach (FactionInviteData factionInviteData in GameEngine.Instance.World.FactionInvites ?? Enumerable.Empty<FactionInviteData>())
 			{
 				if (factionInviteData.factionID > 0)
 				{
@@ -406,7 +406,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 			this.m_allFactionsBtn.FitTextOnRow();
 			this.m_factionInvitesBtn.FitTextOnRow();
 			this.m_factionApplicationsBtn.FitTextOnRow();
-			foreach (FactionInviteData factionInviteData in GameEngine.Instance.World.FactionApplications)
+			foreach (FactionInviteData factionInviteData in GameEngine.Instance.World.FactionApplications ?? Enumerable.Empty<FactionInviteData>())
 			{
 				if (factionInviteData.factionID > 0)
 				{
