@@ -409,15 +409,16 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         public void init(UnityImage image, string featureName)
         {
             this.icon.Image = image;
-            // Centred using the button's Width as it stands at this point. The final size is only
-            // assigned at the end of this method.
-            this.icon.Position = new Point(this.Width / 2 - this.icon.Width / 2, 0);
+            // Centred within the final width set at the end of this method (the icon plus padding
+            // on both sides), so the icon starts one padding in from the left.
+            this.icon.Position = new Point(InterfaceMgr.padding, 0);
             this.addControl(this.icon);
 
             CSDLabel buttonText = CSDLabel.TutorialText();
             buttonText.Color = AssetLoading.AssetLoader.styleManager.DarkTextColor();
             buttonText.Size = new Size(450 * InterfaceMgr.UIScale, 150 * InterfaceMgr.UIScale);
             buttonText.Alignment = CSD_Text_Alignment.CENTER_CENTER;
+            buttonText.Text = featureName;
             // Placed directly under the icon's bottom edge.
             buttonText.Position = new Point(0, this.icon.Rectangle.Bottom);
 
