@@ -58,8 +58,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 		}
 		
 		/// <summary>
-		/// The callback is stored, but tapping still runs continueTutorial, which changes state to
-		/// m_nextState.
+		/// The callback is stored, and tapping releases the isolation and runs it with no state
+		/// change.
 		/// </summary>
 		public void SetContinueOnTap ( CSD_ClickDelegate callback)
 		{
@@ -77,7 +77,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 
 			IsolatedControl = continueButton;
 
-			continueButton.setClickDelegate( this.continueTutorial );
+			continueButton.setClickDelegate( this.continueWithCallback );
 		}
 		
 		/// <summary>
@@ -127,6 +127,13 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Popovers
 			// Release the isolation before changing state.
 			IsolatedControl = null;
 			InterfaceMgr.Instance.GetTouchInterface().ChangeState ( m_nextState);	
+		}
+
+		private void continueWithCallback()
+		{
+			// Release the isolation before running the stored callback.
+			IsolatedControl = null;
+			continueCallback();
 		}
 
 
