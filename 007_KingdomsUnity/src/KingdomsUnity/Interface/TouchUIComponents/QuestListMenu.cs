@@ -112,6 +112,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				}
 
 				NewQuests.NewQuestDefinition def = NewQuests.getNewQuestDef(questID);
+				if (def == null)
+				{
+					continue;
+				}
 
 				// While a quest is in progress (ID above zero), the other quests are dimmed.
 				// Tapping one only shows the in-progress alert.
