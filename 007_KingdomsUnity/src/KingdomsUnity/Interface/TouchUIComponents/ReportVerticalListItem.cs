@@ -243,7 +243,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 					returnObject = new VillageCharterReportLayout();
 					break;
 				default:
-					break;
+					return null;
 			}
 
 			// The layout starts one border below the title label, so Text must already be placed
