@@ -100,7 +100,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 else {
                     freeCards.tileName.Text = SK.Text("Touch_FreeCardReady", "Free card ready!");
                     freeCardsButton.Text.Text = SK.Text("FreeCardsPanel_Reveal", "Reveal");
-                    freeCards.setClickDelegate(revealCard);
+                    freeCardsButton.setClickDelegate(revealCard);
                     freeCardAvailable = true;
                 }
             }
