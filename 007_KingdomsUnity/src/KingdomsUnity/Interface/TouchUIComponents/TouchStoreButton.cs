@@ -87,7 +87,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
 
     /// <summary>
     /// When resizing, only positions and widths are recomputed: the slice heights and the middle
-    /// height come from the source images, not from the new Height.
+    /// height come from the caps as built, not from the new Height.
     /// </summary>
     public override Size Size {
       get {
@@ -96,9 +96,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
       set {
         base.Size = value;
         if (m_leftImg.Image != null) {
-          m_rightImg.Position = new Point(Width - m_rightImg.Image.Width, 0);
-          m_midImg.Position = new Point(m_leftImg.Image.Width, 0);
-          m_midImg.Size = new Size(Width - m_leftImg.Image.Width - m_rightImg.Image.Width, m_midImg.Image.Height);
+          m_rightImg.Position = new Point(Width - m_rightImg.Width, 0);
+          m_midImg.Position = new Point(m_leftImg.Width, 0);
+          m_midImg.Size = new Size(Width - m_leftImg.Width - m_rightImg.Width, m_leftImg.Height);
         }
       }
     }
@@ -147,7 +147,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
     public virtual void SetText(string btnText) {
 
       if (m_img != null) {
-        removeControl(m_img);
+        m_container.removeControl(m_img);
         m_img = null;
       }
 
@@ -161,6 +161,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
       }
 
       m_label.Size = new Size(Width - GetPadding().X * 2, m_container.Height);
+      m_label.Position = new Point(0, 0);
       // The font size follows the button height, e.g. 10 on a 50 px button.
       m_label.Font = FontManager.GetFont("Arial", (int)(Height / 5), FontStyle.Regular);
       m_label.Text = btnText;
