@@ -289,11 +289,14 @@ namespace KingdomsUnity.Interface.TouchUIComponents {
 
     /// <summary>
     /// Removes every child, including the button, badge and highlight, then rebuilds the default
-    /// slices. The badge, warning and highlight fields still point at the removed controls.
+    /// slices. The badge, warning and highlight fields are reset so they are created again on demand.
     /// </summary>
     public void ClearPanel() {
       clearControls();
       m_button = null;
+      m_notificationImg = null;
+      m_warningImg = null;
+      m_highlighter = null;
 
       createPanel(GFXLibrary.store_panel_TL, GFXLibrary.store_panel_TM, GFXLibrary.store_panel_TR,
                   GFXLibrary.store_panel_ML, GFXLibrary.store_panel_MM, GFXLibrary.store_panel_MR,
