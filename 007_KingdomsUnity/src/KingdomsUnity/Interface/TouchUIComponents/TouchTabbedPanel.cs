@@ -104,9 +104,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents{
 		}
 		
 		public void ClearTabs(){
-			// Removes controls and lookups but leaves the panel and header sizes as they were.
+			// Removes controls and lookups and resets the header width; the panel size is left as it was.
 			m_pageContainer.clearControls();
 			m_headerBackground.clearControls();
+			m_headerBackground.Size = new System.Drawing.Size(0,InterfaceMgr.minButtonSize.Height);
 			Pages.Clear();
 			TabButtons.Clear();
 		}
