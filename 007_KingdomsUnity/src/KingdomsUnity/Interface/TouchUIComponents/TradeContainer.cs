@@ -282,9 +282,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         private void onAmountChange()
         {
             // If there is no exchange there is nothing to price, so the amount and both labels are
-            // reset to zero. This happens before the mode checks, so transfers are also blocked
-            // when no exchange is given.
-            if (m_exchange == null)
+            // reset to zero. Transfers do not need an exchange, so they are not affected by this.
+            if (m_exchange == null && m_mode != KingdomsUnity.Interface.TouchUIComponents.TradeMode.TRANSFER)
             {
                 m_amount = 0;
                 m_topLblAmount.Text = 0 + string.Empty;
