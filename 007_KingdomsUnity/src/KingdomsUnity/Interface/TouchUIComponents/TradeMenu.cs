@@ -998,12 +998,18 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 				}
 				else
 				{
+					m_isSearchingForCapitals = false;
+					m_onFindPriceDelegate = null;
+					m_closeCapitals.Clear();
 					InterfaceMgr.Instance.showAlert(SK.Text("TOUCH_X_VillageStillLoading", "Still loading village, please wait..."));
 					InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_WorldNormal());
 				}
 			}
 			else
 			{
+				m_isSearchingForCapitals = false;
+				m_onFindPriceDelegate = null;
+				m_closeCapitals.Clear();
 				InterfaceMgr.Instance.showAlert(SK.Text("TOUCH_X_ErrorDownloadingExchangeInfo", "Error downloading exchange info") + " " + returnData.m_errorCode);
 				InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
 			}
