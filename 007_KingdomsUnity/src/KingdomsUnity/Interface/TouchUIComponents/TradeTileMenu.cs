@@ -827,7 +827,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             {
                 // communication problem!
                 InterfaceMgr.Instance.showAlert( SK.Text("TOUCH_X_ErrorDownloadingExchangeInfo", "Error downloading exchange info") + " " + returnData.m_errorCode );
-                // On failure the menu closes, and any search flag stays set.
+                // On failure the menu closes and any search flag is cleared.
+                isSearchingForCapitals = false;
+                findPriceDelegate = null;
                 InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
             }
         }
