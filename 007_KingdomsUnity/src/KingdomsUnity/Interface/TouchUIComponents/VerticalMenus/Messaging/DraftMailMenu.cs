@@ -105,7 +105,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus.Messaging
 			addOption(GFXLibrary.TouchPlus, openAddRecipientPopover);
 			addOption(GFXLibrary.TouchMailAttachment, openAddTargetPopover);
 			sendMailButton	= addOption(GFXLibrary.TouchSendMail, sendMail);
-			createMailBody(false, false);
+			createMailBody(true, false);
 		}
 		
 
