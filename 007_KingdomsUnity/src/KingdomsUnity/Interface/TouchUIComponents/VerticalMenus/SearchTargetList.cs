@@ -159,6 +159,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
 
                         SideNavItem navItem = addNavItem(icon, result.name, onClickTarget);
                         navItem.dataObject = link;
+                        navItem.IsHighlighted = mailController.CurrentDraft.GetTargets().Any(t => t.linkType == link.linkType && t.objectName == link.objectName);
                     }
                 }
             }
