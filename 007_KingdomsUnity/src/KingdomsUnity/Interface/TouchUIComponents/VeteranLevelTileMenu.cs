@@ -203,7 +203,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 
             // Only a success code of 1 imports data; a missing or null flag for a level counts as
             // locked.
-            if (response.SuccessCode.Value == 1)
+            if (response.SuccessCode.HasValue && response.SuccessCode.Value == 1)
             {
                 // Parse response
                 GameEngine.Instance.World.importFreeCardData(
