@@ -164,13 +164,12 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                         blockBtn.SetImage(GFXLibrary.TouchLock, new System.Drawing.Size((int)(buttonSize * 0.7f), (int)(buttonSize * 0.7f)));
                         blockBtn.SetColor(AssetLoader.styleManager.ButtonCancelColor());
 
-                        // After confirmation, blocks the first name in the thread header's user
-                        // list, if there is one, then closes all pop-overs.
+                        // After confirmation, blocks the sender of this message, then closes
+                        // all pop-overs.
                         blockBtn.setConfirmationDelegate(
                             () =>
                             {
-                                if (threadItem.otherUser.Length > 0)
-                                    this.blockUser(threadItem.otherUser[0]);
+                                this.blockUser(thisMail.otherUser);
 
                                 InterfaceMgr.Instance.getTouchOverlay().HideAllPopOvers();
                             },
