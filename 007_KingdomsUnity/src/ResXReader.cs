@@ -5,7 +5,7 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Loads the bundled card resx into a name-to-value lookup when constructed. Instance keeps the
+/// Loads the bundled card resx into a name-to-value lookup on Awake. Instance keeps the
 /// first one built; later instances still load their own copy.
 /// </summary>
 public class ResXReader : MonoBehaviour
@@ -17,6 +17,10 @@ public class ResXReader : MonoBehaviour
 	private Dictionary<string, string> textDataBase = new Dictionary<string, string>();
 	
 	public ResXReader()
+	{
+	}
+
+	private void Awake()
 	{
 		if (Instance == null)
 		{
