@@ -43,7 +43,11 @@ namespace Stronghold.ShieldClient
 
         public static byte[] RequestWorldShieldsSync(string url)
         {
-            Instance.processSync(new WWW(url));
+            WWW www = new WWW(url);
+            while (!www.isDone) { }
+            Instance.syncResult = null;
+            System.Collections.IEnumerator routine = Instance.processSync(www);
+            while (routine.MoveNext()) { }
             return Instance.syncResult;
         }
 
