@@ -46,9 +46,6 @@ namespace KingdomsUnity.Interface.Screens
                     p2 = GameEngine.Instance.Village.Camera.MapTileToScreenSpace(placementRect[1]);
                     p3 = GameEngine.Instance.Village.Camera.MapTileToScreenSpace(placementRect[2]);
                     p4 = GameEngine.Instance.Village.Camera.MapTileToScreenSpace(placementRect[3]);
-                    // placementpos goes through the inverse zoom adjustment a second time here,
-                    // after the IsEmpty check has already used the once-adjusted value.
-                    OrthoZoomHelper.AdjustPointForRetinaZoomInv(ref placementpos);
                     OrthoZoomHelper.AdjustPointForRetinaZoomInv(ref p4);
                     OrthoZoomHelper.AdjustPointForRetinaZoomInv(ref p1);
                     OrthoZoomHelper.AdjustPointForRetinaZoomInv(ref p2);
