@@ -180,7 +180,7 @@ namespace KingdomsUnity.Interface.Screens
         {
             // Cleared before the success check so a failed reply still lets the player try again.
             inRevealClick = false;
-            if (response.SuccessCode.Value == 1)
+            if (response.SuccessCode.HasValue && response.SuccessCode.Value == 1)
             {
                 GFXLibrary.Instance.closeBigCardsLoader();
                 XmlRpcCardsResponse cardsResponse = (XmlRpcCardsResponse)response;
