@@ -72,7 +72,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates
         private void getVeteranLevelCallback(ICardsProvider provider, ICardsResponse response)
         {
             // Any success code other than 1 backs out of the menu.
-            if (response.SuccessCode.Value == 1)
+            if (response.SuccessCode.HasValue && response.SuccessCode.Value == 1)
             {
                 XmlRpcCardsResponse cardsResponse = (XmlRpcCardsResponse)response;
                 // Flags are built in level order, index 0 holding level 1, up to index 9 for level
