@@ -214,7 +214,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
 		{
 			// Only a success code of 1 updates the local data; any other code shows an alert and
 			// leaves the card as is.
-			if (response.SuccessCode.Value == 1)
+			if (response.SuccessCode.HasValue && response.SuccessCode.Value == 1)
 			{
 				XmlRpcCardsResponse cardsResponse = (XmlRpcCardsResponse)response;
 				bool[] veteranLevelInfo = new bool[10];
