@@ -196,9 +196,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             //Card Packs
             foreach (ContestPrizePackDefinition pack in m_offerData.Content.CardPacks)
             {
-                // Packs with no name take the localized name of their offer category. This writes
-                // back into the offer data, so the lookup happens only once per pack.
-                if (string.IsNullOrEmpty(pack.Name))
+                // Packs with no name but an OfferID above 0 take their offer category's localized
+                // name. This writes back into the offer data, so the lookup happens once per pack.
+                if (string.IsNullOrEmpty(pack.Name) && pack.OfferID > 0)
                 {
                     CardTypes.CardOffer offer = GameEngine.Instance.cardPackManager.GetCardOffer(pack.OfferID);
                     pack.Name = SK.Text(GameEngine.Instance.cardPackManager.getCardPackLocalizedStringID(offer.Category));
