@@ -115,8 +115,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.MenuTiles
 			villageCount.Color = ARGBColors.White;
 			villageCount.Position = new Point(InterfaceMgr.border, ribbon.Rectangle.Bottom + InterfaceMgr.border);
 			villageCount.Size = new Size(playerInfoMount.Width - InterfaceMgr.border - InterfaceMgr.border, InterfaceMgr.MicroIconSize.Height);
-			// villageCount is configured here but never added to a panel in this file.
 			villageCount.Alignment = CSD_Text_Alignment.TOP_CENTER;
+			playerInfoMount.addControl(villageCount);
 
 
 
