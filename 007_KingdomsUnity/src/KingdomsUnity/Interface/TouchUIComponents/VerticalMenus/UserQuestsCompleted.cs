@@ -25,6 +25,10 @@ namespace KingdomsUnity.Interface.TouchUIComponents.VerticalMenus
                 int questTypeInt = userInfo.completedQuests[i];
 
                 NewQuestDefinition quest = NewQuests.getNewQuestDef(questTypeInt);
+                if (quest == null)
+                {
+                    continue;
+                }
 
                 // Clamps the quest type to the last icon, so a type beyond the icon table still
                 // gets an image instead of going out of range.
