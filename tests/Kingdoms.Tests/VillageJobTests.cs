@@ -295,6 +295,12 @@ namespace Kingdoms.Tests
 				Assert.Null(game.Find("Village renamed"));
 				Assert.Null(game.Find("Rename Error"));
 				Assert.False(((CSDButton)game.Controls().First(c => c is CSDButton && ((CSDButton)c).Text.Text == "Confirm")).Enabled);
+
+				// A name typed after it enables Confirm again, and that one is sent.
+				TapData(game, "TouchTextField", 0);
+				game.Type("Oakham");
+				game.Tap("Confirm");
+				Assert.True(game.RunFramesUntil(() => GameEngine.Instance.World.getVillageNameOnly(1) == "Oakham", 1000), game.StateName);
 			}, true, "--tutorial-stage=14");
 		}
 	}

@@ -94,6 +94,11 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunUntilState("ScreenState_PickWorld"), game.StateName);
 				Assert.False(Program.mainFinished);
 
+				// The world refuses entry while the vacation lasts, back to the world list.
+				game.Tap("Play");
+				Assert.True(game.RunFramesUntil(() => game.Find("Currently on vacation") != null, 3000), game.StateName);
+				Assert.True(game.RunUntilState("ScreenState_PickWorld"), game.StateName);
+
 				// The next start shows the vacation, and the world refuses entry while it lasts.
 				game.Restart(again =>
 				{
