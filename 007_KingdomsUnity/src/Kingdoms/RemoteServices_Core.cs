@@ -229,7 +229,7 @@ namespace Kingdoms
 		public delegate void GetUserContestData_UserCallBack(CommonTypes.GetUserContestData_ReturnType returnData);
 		public delegate void GetContestDataRange_UserCallBack(CommonTypes.GetContestDataRange_ReturnType returnData);
 
-		// The user callbacks and remoting delegates of the calls that RemoteServices.13.cs and .14.cs lack.
+		// The user callbacks and remoting delegates of the calls that RemoteServices.AsyncDelegates.cs and RemoteServices.UserCallBacks.cs lack.
 		public delegate void AchievementProgress_UserCallBack(CommonTypes.AchievementProgress_ReturnType returnData);
 		public delegate void AddCastleElement_UserCallBack(CommonTypes.AddCastleElement_ReturnType returnData);
 		public delegate void AddUserToFavourites_UserCallBack(CommonTypes.AddUserToFavourites_ReturnType returnData);

@@ -287,7 +287,7 @@ namespace Kingdoms
 		}
 
 		/// <summary>
-		/// The popover state for a tapped map object, as the tap handling in WorldMap.4 has
+		/// The popover state for a tapped map object, as the tap handling in WorldMap.MapIconClicks has
 		/// decided what was hit; null for the player's own villages and for capitals.
 		/// </summary>
 		public ScreenState getMapObjectPopover(int villageID)

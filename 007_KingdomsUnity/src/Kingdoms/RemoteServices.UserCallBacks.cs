@@ -205,7 +205,7 @@ namespace Kingdoms
         /// type. Most calls lead with userID and sessionID, so they can only be used once a login
         /// has set both values.
         /// </summary>
-#if OTHER_CLIENT_CALLS // another client's calls and older forms of RemoteServices.13.cs: out of the build
+#if OTHER_CLIENT_CALLS // another client's calls and older forms of RemoteServices.AsyncDelegates.cs: out of the build
         public delegate CommonTypes.AcceptFriend_ReturnType RemoteAsyncDelegate_AcceptFriend(int userID, int sessionID, int requestFriendID);
         public delegate CommonTypes.AcceptTreaty_ReturnType RemoteAsyncDelegate_AcceptTreaty(int userID, int sessionID, long requestID);
         public delegate CommonTypes.AcceptTreatyOffer_ReturnType RemoteAsyncDelegate_AcceptTreatyOffer(int userID, int sessionID, long requestID);
