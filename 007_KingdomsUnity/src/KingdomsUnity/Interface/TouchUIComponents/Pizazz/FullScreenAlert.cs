@@ -14,7 +14,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 		protected CSDLabel subLabel;
 		protected CSDLabel rankLabel;
 		
-		protected Rosette jf;
+		protected Rosette alertRosette;
 
 		protected CSDImage pizazzFill = new CSDImage();
 		protected CSDControl content = new CSDControl();
@@ -77,16 +77,16 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 		}
 		
 		/// <summary>
-		/// Requires nothing added yet; it creates jf, which confirmButton then uses for placement,
+		/// Requires nothing added yet; it creates alertRosette, which confirmButton then uses for placement,
 		/// so call it first.
 		/// </summary>
 		protected void mainText( string sub , string name , float duration)
 		{
 
-			jf = new Rosette( duration);
-			jf.Position = new Point( Width/2 - jf.Width/2 , Height/2 - jf.Height/2 );
-			jf.SetEasingController( new EaseMoveBy ( EaseController.EaseEquation.BACK , EaseController.EaseDirection.OUT , EaseController.EaseLoop.NONE , 2f , new Point ( 0, -InterfaceMgr.minButtonSize.Height ) ) );
-			content.addControl( jf );
+			alertRosette = new Rosette( duration);
+			alertRosette.Position = new Point( Width/2 - alertRosette.Width/2 , Height/2 - alertRosette.Height/2 );
+			alertRosette.SetEasingController( new EaseMoveBy ( EaseController.EaseEquation.BACK , EaseController.EaseDirection.OUT , EaseController.EaseLoop.NONE , 2f , new Point ( 0, -InterfaceMgr.minButtonSize.Height ) ) );
+			content.addControl( alertRosette );
 			
 			
 			subLabel = CSDLabel.ButtonText ();
@@ -94,7 +94,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 			
 			
 			subLabel.Size = new Size( this.Width, InterfaceMgr.bigButtonSize.Height);
-			subLabel.Y = jf.Rectangle.Bottom - InterfaceMgr.minButtonSize.Height + InterfaceMgr.padding;
+			subLabel.Y = alertRosette.Rectangle.Bottom - InterfaceMgr.minButtonSize.Height + InterfaceMgr.padding;
 			subLabel.Alignment = CSD_Text_Alignment.BOTTOM_CENTER;
 			
 			subLabel.Text = sub;
@@ -135,7 +135,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 			content.addControl ( confirm );
 
 			// Sits two button heights above the rosette's bottom edge.
-			confirm.centerHorizontally( jf.Rectangle.Bottom - InterfaceMgr.minButtonSize.Height - InterfaceMgr.minButtonSize.Height );
+			confirm.centerHorizontally( alertRosette.Rectangle.Bottom - InterfaceMgr.minButtonSize.Height - InterfaceMgr.minButtonSize.Height );
 			
 		}
 	}

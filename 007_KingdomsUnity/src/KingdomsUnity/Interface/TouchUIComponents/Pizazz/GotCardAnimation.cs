@@ -21,9 +21,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
     {
       startPizazzGreyout();
       mainText(subtext, card.Definition.Description, duration);
-      card.Position = new Point(jf.Width / 2 - card.Width / 2, jf.Height / 2 - card.Height / 2 - InterfaceMgr.padding * 2);
+      card.Position = new Point(alertRosette.Width / 2 - card.Width / 2, alertRosette.Height / 2 - card.Height / 2 - InterfaceMgr.padding * 2);
       card.Rotate = 10;
-      jf.addControl(card);
+      alertRosette.addControl(card);
 
       confirmButton(CommonTypes.SK.Text("QUESTS_Collect", "Collect"));
 

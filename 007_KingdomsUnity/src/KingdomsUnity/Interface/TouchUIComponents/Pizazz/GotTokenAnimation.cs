@@ -30,8 +30,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
       CSDImage tokenImage = new CSDImage();
       tokenImage.Image = GFXLibrary.PremiumTokens.TryGetValue(token.Type, out images) ? images[0] : GFXLibrary.PremiumTokens[4113][0];
       tokenImage.Size = InterfaceMgr.CardArtSize;
-      tokenImage.Position = new Point(jf.Width / 2 - tokenImage.Width / 2, jf.Height / 2 - tokenImage.Height / 2 - InterfaceMgr.padding * 2);
-      jf.addControl(tokenImage);
+      tokenImage.Position = new Point(alertRosette.Width / 2 - tokenImage.Width / 2, alertRosette.Height / 2 - tokenImage.Height / 2 - InterfaceMgr.padding * 2);
+      alertRosette.addControl(tokenImage);
 
       confirmButton(CommonTypes.SK.Text("QUESTS_Collect", "Collect"));
 

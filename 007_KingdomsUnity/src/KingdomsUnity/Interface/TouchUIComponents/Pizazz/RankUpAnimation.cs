@@ -43,9 +43,9 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
 			CSDImage bgImage = new CSDImage();
 			bgImage.Image = image;
 			bgImage.Scale = InterfaceMgr.UIScale;
-			bgImage.Position = new Point( jf.Width/2 - bgImage.Width/2, jf.Height/2 - bgImage.Height/2 );
+			bgImage.Position = new Point( alertRosette.Width/2 - bgImage.Width/2, alertRosette.Height/2 - bgImage.Height/2 );
 			
-			jf.addControl(bgImage);
+			alertRosette.addControl(bgImage);
 			
 			confirmButton( SK.Text ( "CastleMapPanel_Confirm" , "Confirm" ) );
 

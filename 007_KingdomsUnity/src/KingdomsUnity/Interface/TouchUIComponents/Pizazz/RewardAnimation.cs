@@ -30,8 +30,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
       CSDImage chunk = new CSDImage();
       chunk.Image = resImage;
       chunk.Scale = InterfaceMgr.UIScale * 2;
-      chunk.Position = new Point(jf.Width / 2 - chunk.Width / 2, jf.Height / 2 - chunk.Height / 2);
-      jf.addControl(chunk);
+      chunk.Position = new Point(alertRosette.Width / 2 - chunk.Width / 2, alertRosette.Height / 2 - chunk.Height / 2);
+      alertRosette.addControl(chunk);
 
       confirmButton(CommonTypes.SK.Text("QUESTS_Collect", "Collect"));
 
