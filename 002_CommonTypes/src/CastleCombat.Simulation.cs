@@ -1272,7 +1272,7 @@ namespace CommonTypes
 				{
 					arrow.arrowTargetTroop.numArrowsTargettedAt--;
 				}
-				BattleTroop hitTroop = (BattleTroop)troopAt(arrow.targetX, arrow.targetY);
+				BattleTroop hitTroop = troopAt(arrow.targetX, arrow.targetY);
 				if (hitTroop != null && hitTroop.defender != arrow.defender)
 				{
 					hitTroop.hitByArrow = true;

@@ -141,7 +141,7 @@ namespace UnityEngine
 			asset = file != null ? LoadFile(file, path) : null;
 			if (asset == null && (wantsShader || (type == null && file == null)))
 			{
-				asset = wantsShader ? (Object)new Shader(path) : Texture2D.Placeholder(path);
+				asset = wantsShader ? new Shader(path) : Texture2D.Placeholder(path);
 			}
 			else if (asset == null && wantsTexture)
 			{

@@ -77,7 +77,7 @@ namespace DXGraphics
         {
             lCurrentTime = getTime();
             // getTime already returns milliseconds, so a 20 ms gap yields 20.
-            dElapsedMilliseconds = (double)(lCurrentTime - lLastTime);
+            dElapsedMilliseconds = lCurrentTime - lLastTime;
             lLastTime = lCurrentTime;
 
             TimeSinceLastFrame = dElapsedMilliseconds;
@@ -94,7 +94,7 @@ namespace DXGraphics
             // Shares lLastTime with Update, so calling this resets the frame interval that Update
             // measures next.
             lCurrentTime = getTime();
-            dElapsedSeconds = ((double)(lCurrentTime - lLastTime)) / 1000.0;
+            dElapsedSeconds = (lCurrentTime - lLastTime) / 1000.0;
             lLastTime = lCurrentTime;
 
             return dElapsedSeconds;
@@ -106,16 +106,14 @@ namespace DXGraphics
         {
             lCurrentTime = getTime();
             // getTime already returns whole milliseconds.
-            double tmp = lCurrentTime;
-            return tmp;
+            return lCurrentTime;
         }
 
         
         public static long GetCurrentMillisecondsLong()
         {
             lCurrentTime = getTime();
-            long tmp = lCurrentTime;
-            return tmp;
+            return lCurrentTime;
         }
 
 
@@ -123,8 +121,7 @@ namespace DXGraphics
         public static decimal GetCurrentMillisecondsDec()
         {
             lCurrentTime = getTime();
-            decimal tmp = (decimal)lCurrentTime;
-            return tmp;
+            return lCurrentTime;
         }
 
     }

@@ -191,7 +191,7 @@ namespace Kingdoms
 			report.SetAsSucceeded();
 			report.reportID = -1;
 			report.reportTime = DateTime.Now;
-			report.reportType = (short)ReportTypes.REPORT_VILLAGE_ATTACKED_BY_THE_ENEMY;
+			report.reportType = ReportTypes.REPORT_VILLAGE_ATTACKED_BY_THE_ENEMY;
 			report.successStatus = true;
 			report.defendingVillage = InterfaceMgr.Instance.OwnSelectedVillage;
 			report.attackingVillage = GameEngine.Instance.World.getVillageParent(report.defendingVillage);

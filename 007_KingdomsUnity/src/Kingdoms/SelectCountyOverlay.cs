@@ -23,8 +23,8 @@ namespace Kingdoms
 				SK.Text("TOUCH_PickCounty_Few", "Few villages free"),
 				SK.Text("TOUCH_PickCounty_None", "No villages free"),
 			};
-			int rowHeight = (int)(30 * InterfaceMgr.UIScale);
-			Size = new Size((int)(220 * InterfaceMgr.UIScale), rowHeight * texts.Length);
+			int rowHeight = 30 * InterfaceMgr.UIScale;
+			Size = new Size(220 * InterfaceMgr.UIScale, rowHeight * texts.Length);
 			for (int i = 0; i < texts.Length; i++)
 			{
 				CSDFill swatch = new CSDFill();

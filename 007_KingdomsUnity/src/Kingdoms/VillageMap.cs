@@ -596,7 +596,7 @@ namespace Kingdoms
 			if (CardTypes.isFreeBuildingPlacement(GameEngine.Instance.cardsManager.UserCardData, buildingType, ref wonderIndex))
 				return true;
 			VillageBuildingsData.calcBuildingCosts(GameEngine.Instance.LocalWorldData, buildingType, countBuildingType(buildingType),
-				ref woodCost, ref stoneCost, ref goldCost, ref foodCost, (int)GameEngine.Instance.World.UserResearchData.Research_Tools, ref flagCost);
+				ref woodCost, ref stoneCost, ref goldCost, ref foodCost, GameEngine.Instance.World.UserResearchData.Research_Tools, ref flagCost);
 			GranaryLevels food = new GranaryLevels();
 			getGranaryLevels(food);
 			return getResourceLevel(6) >= woodCost && getResourceLevel(7) >= stoneCost && food.total >= foodCost

@@ -74,7 +74,7 @@ namespace KingdomsUnity.ShieldClient
 
 		public static bool operator ==(ChargeData data, Charge charge)
 		{
-			return data.ElementData == (ShieldElement)charge && data.xPos == charge.x && data.yPos == charge.y && data.Rotation == charge.rotation && data.Scale == charge.scale;
+			return data.ElementData == charge && data.xPos == charge.x && data.yPos == charge.y && data.Rotation == charge.rotation && data.Scale == charge.scale;
 		}
 
 		public static bool operator !=(ChargeData data, Charge charge)

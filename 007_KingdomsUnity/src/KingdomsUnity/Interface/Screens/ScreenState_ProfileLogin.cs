@@ -237,7 +237,7 @@ namespace KingdomsUnity.Interface.Screens
                     userGUID = response.UserGUID;
                     username = response.Username;
                     sessionGUID = response.SessionID;
-                    onvacation = (int)(response.OnVacation ?? 0);
+                    onvacation = response.OnVacation ?? 0;
 
                     KingdomsAnalytics.behaviour.linkIdentity(response.UserGUID, username);
 

@@ -92,7 +92,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         return;
       RemoteServices.Instance.set_BuyVillage_UserCallBack(new RemoteServices.BuyVillage_UserCallBack(this.buyVillageCallback));
       RemoteServices.Instance.BuyVillage(InterfaceMgr.Instance.getSelectedMenuVillage(), InterfaceMgr.Instance.SelectedVillage, data, GameEngine.Instance.World.CurrentVillageFactionsPos, this.peaceTimeEnabled);
-      InterfaceMgr.Instance.GetTouchInterface().ChangeState((ScreenState) new ScreenState_WorldNormal());
+      InterfaceMgr.Instance.GetTouchInterface().ChangeState(new ScreenState_WorldNormal());
     }
 
     private void buyVillageCallback(BuyVillage_ReturnType returnData)
@@ -107,7 +107,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
         GameEngine.Instance.World.doGetArmyData(new ArmyReturnData[1]
         {
           returnData.armyData
-        }, (ArmyReturnData[]) null, false);
+        }, null, false);
         VillageMap village = GameEngine.Instance.getVillage(returnData.m_villageID);
         if (village == null)
           return;

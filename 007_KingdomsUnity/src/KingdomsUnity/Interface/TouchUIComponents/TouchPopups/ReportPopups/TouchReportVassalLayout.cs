@@ -73,7 +73,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents.TouchPopups.ReportPopups
             // A link between the villages is drawn only when both village IDs are positive.
             if (report.fromVillage > 0 && report.toVillage > 0)
             {
-                JourneyIndicator villageLink = new JourneyIndicator(report.fromVillage, report.toVillage, JourneyIndicator.style.HORIZONTAL, (int)(InterfaceMgr.minButtonSize.Width * 6 + InterfaceMgr.padding));
+                JourneyIndicator villageLink = new JourneyIndicator(report.fromVillage, report.toVillage, JourneyIndicator.style.HORIZONTAL, InterfaceMgr.minButtonSize.Width * 6 + InterfaceMgr.padding);
                 addControl(villageLink);
                 villageLink.centerHorizontally(Height + InterfaceMgr.padding);
                 Height = villageLink.Rectangle.Bottom + InterfaceMgr.padding;
