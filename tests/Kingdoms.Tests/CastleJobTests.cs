@@ -6,7 +6,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Job 15: designing the castle and its defences.
+	// Designing the castle and its defences.
 	public class CastleJobTests
 	{
 		// Runs frames until no menu is sliding in or away (a sliding menu still takes taps).

@@ -6,7 +6,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 16, 17 and 19: research, trade and transfer, the capital's donation and building.
+	// Research, trade and transfer, the capital's donation and building.
 	public class EconomyJobTests
 	{
 		static void EnterWorld(GameHarness game)

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Kingdoms.Tests
 {
-	// Job 1: from the start to the world list, through the login box and the profile server.
+	// From the start to the world list, through the login box and the profile server.
 	public class LoginTests
 	{
 		[Fact]

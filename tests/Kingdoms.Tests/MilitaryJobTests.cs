@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 9 and 10: watching a battle to its result, and the lists of the player's units on the move.
+	// Watching a battle to its result, and the lists of the player's units on the move.
 	public class MilitaryJobTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 18 to 23: monks, capital and parish government, vassals, factions and houses, diplomacy, glory race.
+	// Monks, capital and parish government, vassals, factions and houses, diplomacy, glory race.
 	public class PoliticsJobTests
 	{
 		/// <summary>

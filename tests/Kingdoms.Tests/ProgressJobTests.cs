@@ -7,7 +7,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 28 and 31: rank-up with its milestones, and veteran levels. The stand-in's world has no
+	// Rank-up with its milestones, and veteran levels. The stand-in's world has no
 	// rank sub-levels or honour thresholds, so every rank-up is a whole rank; the player has placed a
 	// village, the first veteran level's goal.
 	public class ProgressJobTests

@@ -10,7 +10,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 29 to 34: contests, quests, daily rewards, strategy cards and packs, the store, and
+	// Contests, quests, daily rewards, strategy cards and packs, the store, and
 	// friend invites. The profile stand-in gives the player Woodsmanship (user card 1), Apple
 	// Harvest (2, rank 4) and one food pack; the billing stand-in sells 30 crowns, unpaid.
 	public class RewardsStoreJobTests

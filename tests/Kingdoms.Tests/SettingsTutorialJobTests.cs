@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 35, 36 and 5: a setting kept over a restart, the tutorial's first quest, and the dialogs of the
+	// A setting kept over a restart, the tutorial's first quest, and the dialogs of the
 	// game's error paths.
 	public class SettingsTutorialJobTests
 	{

@@ -8,7 +8,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 24 to 28: mail, reports, player search with avatar and shield, leaderboards, achievements.
+	// Mail, reports, player search with avatar and shield, leaderboards, achievements.
 	public class SocialJobTests
 	{
 		private static void EnterWorld(GameHarness game)

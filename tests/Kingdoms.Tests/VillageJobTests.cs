@@ -9,7 +9,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 12 to 14: building and arranging the village, its economy, and managing villages.
+	// Building and arranging the village, its economy, and managing villages.
 	public class VillageJobTests
 	{
 		// Signs in, enters the world and opens the player's village from the map's Village button.

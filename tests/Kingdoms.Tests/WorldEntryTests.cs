@@ -6,7 +6,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 2 to 4: entering the world, a new player's first village, and leaving the world.
+	// Entering the world, a new player's first village, and leaving the world.
 	public class WorldEntryTests
 	{
 		[Fact]

@@ -7,7 +7,7 @@ using static Kingdoms.CustomSelfDrawPanel;
 
 namespace Kingdoms.Tests
 {
-	// Jobs 6 to 8: searching the world map, inspecting map objects, attacking and scouting.
+	// Searching the world map, inspecting map objects, attacking and scouting.
 	public class WorldMapJobTests
 	{
 		/// <summary>
