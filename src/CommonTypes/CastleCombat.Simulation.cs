@@ -117,7 +117,7 @@ namespace CommonTypes
 		private static int[] dirc8X = { 0, 1, 1, 1, 0, -1, -1, -1 };
 		private static int[] dirc8Y = { -1, -1, 0, 1, 1, 1, 0, -1 };
 
-		bool[][] pillageLeaveTargetMap = new bool[118][];
+		bool[][] pillageLeaveTargetMap = new bool[CastlesCommon.GRIDSIZE][];
 
 		private const int OBSTACLE_COST_WOODEN = 30;
 		private const int OBSTACLE_COST_STONE = 80;
@@ -171,19 +171,19 @@ namespace CommonTypes
 		/// </summary>
 		private void initRouteMaps(bool forest)
 		{
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				attackerRouteMap[x] = new short[118];
-				defenderRouteMap[x] = new short[118];
-				ADRouteMap[x] = new short[118];
-				knightRouteMap[x] = new short[118];
-				obstacleMap[x] = new short[118];
-				obstacleMap_Defender[x] = new short[118];
-				pillageLeaveTargetMap[x] = new bool[118];
+				attackerRouteMap[x] = new short[CastlesCommon.GRIDSIZE];
+				defenderRouteMap[x] = new short[CastlesCommon.GRIDSIZE];
+				ADRouteMap[x] = new short[CastlesCommon.GRIDSIZE];
+				knightRouteMap[x] = new short[CastlesCommon.GRIDSIZE];
+				obstacleMap[x] = new short[CastlesCommon.GRIDSIZE];
+				obstacleMap_Defender[x] = new short[CastlesCommon.GRIDSIZE];
+				pillageLeaveTargetMap[x] = new bool[CastlesCommon.GRIDSIZE];
 			}
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				for (int y = 0; y < 118; y++)
+				for (int y = 0; y < CastlesCommon.GRIDSIZE; y++)
 				{
 					if (!onMap(x, y) || (forest && y < 33))
 					{
@@ -207,7 +207,7 @@ namespace CommonTypes
 		{
 			int xx = (x * 16) + (y * 16) - 922;
 			int yy = (y * 8) - (x * 8) + 474;
-			return x >= 0 && y >= 0 && x < 118 && y < 118 && xx >= 0 && yy >= 0 && xx < 1904 && yy < 952;
+			return x >= 0 && y >= 0 && x < CastlesCommon.GRIDSIZE && y < CastlesCommon.GRIDSIZE && xx >= 0 && yy >= 0 && xx < 1904 && yy < 952;
 		}
 
 		/// <summary>
@@ -216,9 +216,9 @@ namespace CommonTypes
 		/// </summary>
 		private void buildObstacleMap()
 		{
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				for (int y = 0; y < 118; y++)
+				for (int y = 0; y < CastlesCommon.GRIDSIZE; y++)
 				{
 					short attackerValue = OBSTACLE_BLOCKED;
 					short defenderValue = OBSTACLE_BLOCKED;
@@ -286,9 +286,9 @@ namespace CommonTypes
 		/// </summary>
 		private void buildAttackerRouteMap(bool toCentre)
 		{
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				for (int y = 0; y < 118; y++)
+				for (int y = 0; y < CastlesCommon.GRIDSIZE; y++)
 				{
 					bool goal = toCentre ? isKeepGate(x, y) : pillageLeaveTargetMap[x][y];
 					attackerRouteMap[x][y] = (short)(goal ? 0 : -1);
@@ -304,18 +304,18 @@ namespace CommonTypes
 		private void spreadRouteMap(short[][] routeMap, short[][] passMap, bool attackerCosts, int maxSpread)
 		{
 			int size = nodeListX.Length;
-			bool[] queued = new bool[118 * 118];
+			bool[] queued = new bool[CastlesCommon.GRIDSIZE * CastlesCommon.GRIDSIZE];
 			int head = 0;
 			int count = 0;
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				for (int y = 0; y < 118; y++)
+				for (int y = 0; y < CastlesCommon.GRIDSIZE; y++)
 				{
 					if (routeMap[x][y] == 0)
 					{
 						nodeListX[(head + count) % size] = (short)x;
 						nodeListY[(head + count) % size] = (short)y;
-						queued[x * 118 + y] = true;
+						queued[x * CastlesCommon.GRIDSIZE + y] = true;
 						count++;
 					}
 				}
@@ -326,7 +326,7 @@ namespace CommonTypes
 				int cy = nodeListY[head];
 				head = (head + 1) % size;
 				count--;
-				queued[cx * 118 + cy] = false;
+				queued[cx * CastlesCommon.GRIDSIZE + cy] = false;
 				int dist = routeMap[cx][cy];
 				if (dist >= maxSpread)
 				{
@@ -336,7 +336,7 @@ namespace CommonTypes
 				{
 					int nx = cx + dirc8X[d];
 					int ny = cy + dirc8Y[d];
-					if (nx < 0 || ny < 0 || nx >= 118 || ny >= 118)
+					if (nx < 0 || ny < 0 || nx >= CastlesCommon.GRIDSIZE || ny >= CastlesCommon.GRIDSIZE)
 					{
 						continue;
 					}
@@ -364,9 +364,9 @@ namespace CommonTypes
 					if (routeMap[nx][ny] < 0 || routeMap[nx][ny] > cost)
 					{
 						routeMap[nx][ny] = (short)cost;
-						if (!queued[nx * 118 + ny])
+						if (!queued[nx * CastlesCommon.GRIDSIZE + ny])
 						{
-							queued[nx * 118 + ny] = true;
+							queued[nx * CastlesCommon.GRIDSIZE + ny] = true;
 							nodeListX[(head + count) % size] = (short)nx;
 							nodeListY[(head + count) % size] = (short)ny;
 							count++;
@@ -382,9 +382,9 @@ namespace CommonTypes
 		/// </summary>
 		private void buildHuntMap(short[][] routeMap, bool catapultsOnly, int maxSpread)
 		{
-			for (int x = 0; x < 118; x++)
+			for (int x = 0; x < CastlesCommon.GRIDSIZE; x++)
 			{
-				for (int y = 0; y < 118; y++)
+				for (int y = 0; y < CastlesCommon.GRIDSIZE; y++)
 				{
 					routeMap[x][y] = -1;
 				}
@@ -633,9 +633,9 @@ namespace CommonTypes
 		/// </summary>
 		private void updateBounds()
 		{
-			attackerMinX = attackerMinY = lastDefenderMinX = lastDefenderMinY = 118;
+			attackerMinX = attackerMinY = lastDefenderMinX = lastDefenderMinY = CastlesCommon.GRIDSIZE;
 			attackerMaxX = attackerMaxY = lastDefenderMaxX = lastDefenderMaxY = -1;
-			int nearest = 118;
+			int nearest = CastlesCommon.GRIDSIZE;
 			foreach (BattleTroop attacker in attackerList)
 			{
 				if (attacker.dying)
@@ -855,7 +855,7 @@ namespace CommonTypes
 			{
 				int x = pot.xPos + oilScanArea[i];
 				int y = pot.yPos + oilScanArea[i + 1];
-				if (x >= 0 && y >= 0 && x < 118 && y < 118 && isAttackableAttackerHere(x, y))
+				if (x >= 0 && y >= 0 && x < CastlesCommon.GRIDSIZE && y < CastlesCommon.GRIDSIZE && isAttackableAttackerHere(x, y))
 				{
 					startFire(x, y);
 					setFacing(pot, x, y);
@@ -1190,7 +1190,7 @@ namespace CommonTypes
 					{
 						int x = rock.targetX + ((d < 0) ? 0 : dirc8X[d]);
 						int y = rock.targetY + ((d < 0) ? 0 : dirc8Y[d]);
-						if (x >= 0 && y >= 0 && x < 118 && y < 118)
+						if (x >= 0 && y >= 0 && x < CastlesCommon.GRIDSIZE && y < CastlesCommon.GRIDSIZE)
 						{
 							hit |= damageBuildingAt(x, y, (d < 0) ? worldData.Castle_Catapult_BuildingDamage : worldData.Castle_Catapult_BuildingSplashDamage, true);
 						}
