@@ -7,7 +7,7 @@ namespace Kingdoms
 	/// </summary>
 	public static class TADGame
 	{
-		public const int PERSON_MONK = 4;
+		public const int PERSON_MONK = PeopleTypes.PRIEST;
 	}
 
 	/// <summary>

@@ -7,11 +7,6 @@ namespace Kingdoms
 	/// </summary>
 	public class MonksManager
 	{
-		/// <summary>
-		/// People of type 4 are monks.
-		/// </summary>
-		private const int PERSON_MONK = 4;
-
 		public void sendMonks(RemoteServices.SendPeople_UserCallBack callback, int numToSend, int command, int data)
 		{
 			RemoteServices.Instance.set_SendPeople_UserCallBack(delegate(SendPeople_ReturnType returnData)
@@ -23,7 +18,7 @@ namespace Kingdoms
 				}
 				callback(returnData);
 			});
-			RemoteServices.Instance.SendPeople(InterfaceMgr.Instance.OwnSelectedVillage, InterfaceMgr.Instance.SelectedVillage, PERSON_MONK, numToSend, command, data);
+			RemoteServices.Instance.SendPeople(InterfaceMgr.Instance.OwnSelectedVillage, InterfaceMgr.Instance.SelectedVillage, TADGame.PERSON_MONK, numToSend, command, data);
 		}
 
 		/// <summary>

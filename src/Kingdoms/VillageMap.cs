@@ -1009,13 +1009,13 @@ namespace Kingdoms
 		public double calcTotalMonks()
 		{
 			int atHome = 0;
-			return GameEngine.Instance.World.countVillagePeople(m_villageID, 4, ref atHome);
+			return GameEngine.Instance.World.countVillagePeople(m_villageID, TADGame.PERSON_MONK, ref atHome);
 		}
 
 		public int calcTotalMonksAtHome()
 		{
 			int atHome = 0;
-			GameEngine.Instance.World.countVillagePeople(m_villageID, 4, ref atHome);
+			GameEngine.Instance.World.countVillagePeople(m_villageID, TADGame.PERSON_MONK, ref atHome);
 			return atHome;
 		}
 
