@@ -352,7 +352,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                     // The argument 4 picks which kind of person is counted. The result is treated
                     // as monks: the total count goes in numMonks, and the total minus those at
                     // home goes in numTravellingMonks.
-                    int numTotalMonks = GameEngine.Instance.World.countVillagePeople(vsd.villageID, 4, ref numPeopleAtHome);
+                    int numTotalMonks = GameEngine.Instance.World.countVillagePeople(vsd.villageID, TADGame.PERSON_MONK, ref numPeopleAtHome);
                     vsd.numTravellingMonks = numTotalMonks - numPeopleAtHome;
                     vsd.numMonks = numTotalMonks;
                     // Only people who have housing are taxed. For example, 120 people with a
