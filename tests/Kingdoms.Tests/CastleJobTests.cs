@@ -65,7 +65,7 @@ namespace Kingdoms.Tests
 				game.Drag(centre.X, centre.Y, centre.X - 200, centre.Y);
 				game.Tap("Place");
 				Assert.True(game.RunUntilState("ScreenState_CastleEditMenu"), game.StateName);
-				CommonTypes.CastleElement gatehouse = castle.elements.Single(e => e.elementType == 39);
+				CommonTypes.CastleElement gatehouse = castle.elements.Single(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_NS);
 
 				// The village's ten archers, by the troop menu's 5x5 brush north of the keep; the brush
 				// then cycled to 1x1, which the delete tool's eraser shares.
@@ -92,7 +92,7 @@ namespace Kingdoms.Tests
 				Assert.True(game.RunFramesUntil(() => castle.elements.All(e => e.elementID > 0), 3000));
 				Assert.Equal(wall.Width * wall.Height, castle.elements.Count(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_PIECE_WOOD_WALL && wall.Contains(e.xPos, e.yPos)));
 				Assert.Equal(9, castle.elements.Count(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_UNIT_DEFENDER_ARCHER));
-				Assert.DoesNotContain(castle.elements, e => e.elementType == 39);
+				Assert.DoesNotContain(castle.elements, e => e.elementType == CommonTypes.CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_NS);
 				Assert.Equal(castle.elements.Count, wall.Width * wall.Height + 9);
 			}, true, "--tutorial-stage=14", "--stocked");
 		}

@@ -195,7 +195,7 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				WorldMapJobTests.TapVillage(game, 2);
+				WorldMapJobTests.TapVillage(game, GameServer.GameRpc.OtherVillageID);
 				Assert.True(game.RunUntilState("ScreenState_SelectOtherPlayerVillage"), game.StateName);
 				game.Tap("Vassal");
 				Assert.True(game.RunFramesUntil(() => game.Find("Vassal Invitation") != null, 3000), game.StateName);
@@ -242,7 +242,7 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				WorldMapJobTests.TapVillage(game, 2);
+				WorldMapJobTests.TapVillage(game, GameServer.GameRpc.OtherVillageID);
 				Assert.True(game.RunUntilState("ScreenState_SelectOtherPlayerVillage"), game.StateName);
 				game.Tap("Monks");
 				game.Tap("Go");
@@ -262,7 +262,7 @@ namespace Kingdoms.Tests
 				game.SignIn("player@example.com", "kingdoms");
 				game.Tap("Play");
 				Assert.True(game.RunUntilState("ScreenState_WorldNormal"), game.StateName);
-				WorldMapJobTests.TapVillage(game, 2);
+				WorldMapJobTests.TapVillage(game, GameServer.GameRpc.OtherVillageID);
 				// The owner's name shows once the popover has loaded the owner's details.
 				Assert.True(game.RunFramesUntil(() => game.Find("(Player2)") != null, 3000), game.StateName);
 				game.Tap("Relation");
