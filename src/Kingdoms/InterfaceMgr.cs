@@ -178,8 +178,7 @@ namespace Kingdoms
 		public static Rectangle getButtonGridRectangle(Corner corner, Rectangle cells, Size cellSize)
 		{
 			Size size = new Size(cells.Width * cellSize.Width - padding, cells.Height * cellSize.Height - padding);
-			Rectangle first = getButtonGridRectangle(corner, cells.X, cells.Y, size);
-			return first;
+			return getButtonGridRectangle(corner, cells.X, cells.Y, size);
 		}
 
 		private TouchInterface touchInterface;
