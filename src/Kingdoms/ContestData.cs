@@ -290,36 +290,34 @@ namespace Kingdoms
             {
                 LastUpdate = returnData.lastUpdate;
             }
+            // A failed reply, a missing entry or RankBand of 0 means the player is not on the board yet.
+            isSucess = isSucess && returnData.userInfo != null && returnData.userInfo.RankBand > 0;
+            if (isSucess)
             {
-                // A failed reply, a missing entry or RankBand of 0 means the player is not on the board yet.
-                isSucess = isSucess && returnData.userInfo != null && returnData.userInfo.RankBand > 0;
-                if (isSucess)
+                UserPosition = returnData.userInfo.Placement;
+                UserIndexPosition = returnData.userInfo.IndexPosition;
+                UserScore = returnData.userInfo.Score;
+                UserTier = returnData.userInfo.RankBand;
+            }
+            else
+            {
+                UserPosition = 0;
+                UserIndexPosition = 0;
+                UserScore = 0;
+                int playerRank = GameEngine.Instance.World.getRank();
+
+                // player not in leader board, so pick the tier from the player's rank
+                if (playerRank > 17)
                 {
-                    UserPosition = returnData.userInfo.Placement;
-                    UserIndexPosition = returnData.userInfo.IndexPosition;
-                    UserScore = returnData.userInfo.Score;
-                    UserTier = returnData.userInfo.RankBand;
+                    UserTier = 3;
+                }
+                else if (playerRank > 11)
+                {
+                    UserTier = 2;
                 }
                 else
                 {
-                    UserPosition = 0;
-                    UserIndexPosition = 0;
-                    UserScore = 0;
-                    int playerRank = GameEngine.Instance.World.getRank();
-
-                    // player not in leader board, so pick the tier from the player's rank
-                    if (playerRank > 17)
-                    {
-                        UserTier = 3;
-                    }
-                    else if (playerRank > 11)
-                    {
-                        UserTier = 2;
-                    }
-                    else
-                    {
-                        UserTier = 1;
-                    }
+                    UserTier = 1;
                 }
             }
                 
