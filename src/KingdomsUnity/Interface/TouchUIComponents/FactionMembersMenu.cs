@@ -68,17 +68,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             }
 
             // copy member usernames to a list (for mailing factions)
-            if (data != null)
-            {
-                foreach (FactionMemberData d in data)
-                {
-                    // Mailing list excludes yourself, applicants and pending invites.
-                    if (d.userName != RemoteServices.Instance.UserName && d.status != FactionMemberData.STATUS_APPLIED && d.status != FactionMemberData.STATUS_INVITE_SENT)
-                    {
-                        m_usernames.Add(d.userName);
-                    }
-                }
-            }
+            copyUsernames(data);
 
             // Buttons are built before the faction is read for the name label; getFaction must
             // return non-null here or the label line throws.
@@ -118,6 +108,22 @@ namespace KingdomsUnity.Interface.TouchUIComponents
             else
             {
                 MenuContent.X = Width / 2 - MenuContent.Width / 2;
+            }
+        }
+
+        private void copyUsernames(FactionMemberData[] data)
+        {
+            m_usernames.Clear();
+            if (data != null)
+            {
+                foreach (FactionMemberData d in data)
+                {
+                    // Mailing list excludes yourself, applicants and pending invites.
+                    if (d.userName != RemoteServices.Instance.UserName && d.status != FactionMemberData.STATUS_APPLIED && d.status != FactionMemberData.STATUS_INVITE_SENT)
+                    {
+                        m_usernames.Add(d.userName);
+                    }
+                }
             }
         }
 
@@ -404,17 +410,7 @@ namespace KingdomsUnity.Interface.TouchUIComponents
                 // Tiles are redrawn before the cache is updated, from the returned members.
                 addPlayers(returnData.members);
 
-                m_usernames.Clear();
-                if (returnData.members != null)
-                {
-                    foreach (FactionMemberData d in returnData.members)
-                    {
-                        if (d.userName != RemoteServices.Instance.UserName && d.status != FactionMemberData.STATUS_APPLIED && d.status != FactionMemberData.STATUS_INVITE_SENT)
-                        {
-                            m_usernames.Add(d.userName);
-                        }
-                    }
-                }
+                copyUsernames(returnData.members);
 
                 if (returnData.factionData != null)
                 {
