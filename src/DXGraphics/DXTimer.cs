@@ -5,7 +5,6 @@ namespace DXGraphics
     public class DXTimer
     {
         private static long lTicksPerSecond = 1;
-        private static long lTicksPerMilliSecond = 1;
         private static bool canUseHiPref = true;
 
         private static double TimeSinceLastFrame = 0f;
@@ -53,10 +52,6 @@ namespace DXGraphics
 
             if (canUseHiPref == false)
                 lTicksPerSecond = 10000000;
-
-
-            // With 10,000,000 ticks per second this is 10,000.
-            lTicksPerMilliSecond = lTicksPerSecond / 1000;
 
 
             lLastTime = getTime();
