@@ -148,9 +148,8 @@ namespace AssetLoading
         }
 
         /// <summary>
-        /// These checks test whether a listed name contains the argument. A short fragment such as
-        /// "MRG" can therefore block many assets, and an empty string blocks every asset while
-        /// either flag is off.
+        /// These checks test whether the argument contains a listed name, so a file name or URL
+        /// built on a listed sheet, such as "MRG_archer1_sub.uv", is blocked while its flag is off.
         /// </summary>
         public static bool AssetAllowed(string nameOrURL)
         {
@@ -159,7 +158,7 @@ namespace AssetLoading
                 // Just to make sure we're not loading the assets
                 foreach (string allAssets in VillageWorkerAssets)
                 {
-                    if (allAssets.ToLowerInvariant().Contains(nameOrURL.ToLowerInvariant()))
+                    if (nameOrURL.ToLowerInvariant().Contains(allAssets.ToLowerInvariant()))
                         return false;
                 }
             }
@@ -169,7 +168,7 @@ namespace AssetLoading
                 // Just to make sure we're not loading the assets
                 foreach (string allAssets in CastleArmyAssets)
                 {
-                    if (allAssets.ToLowerInvariant().Contains(nameOrURL.ToLowerInvariant()))
+                    if (nameOrURL.ToLowerInvariant().Contains(allAssets.ToLowerInvariant()))
                         return false;
                 }
             }

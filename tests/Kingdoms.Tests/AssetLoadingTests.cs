@@ -75,10 +75,16 @@ namespace Kingdoms.Tests
 				Assert.True(AssetMemoryHelper.AssetAllowed("MRG_town"));
 				PlatformSettings.LoadVillageWorkerAssets = true;
 				Assert.True(AssetMemoryHelper.AssetAllowed("body_farmer"));
+
+				// The castle's own sheet is not an army sheet, though "MRG_castle_misc" begins with it.
+				PlatformSettings.LoadCastleArmyAssets = false;
+				Assert.True(AssetMemoryHelper.AssetAllowed("MRG_castle"));
+				Assert.False(AssetMemoryHelper.AssetAllowed("MRG_archer1_sub"));
 			}
 			finally
 			{
 				PlatformSettings.LoadVillageWorkerAssets = saved;
+				PlatformSettings.LoadCastleArmyAssets = true;
 			}
 		}
 	}
