@@ -121,8 +121,8 @@ namespace AssetLoading
 		{
 			this.path = path;
 			this.m_assetURI = assetURI;
-			this.concatURI = this.path + this.assetURI;
 			this.ltype = loadtype;
+			this.concatURI = this.path + this.assetURI;
 		
 			//initializes.
 			AssetLoader.instance.initializeAsset(this);	

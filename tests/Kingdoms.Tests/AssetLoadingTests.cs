@@ -39,6 +39,7 @@ namespace Kingdoms.Tests
 				BaseImage.currentLangSetting = "de";
 				BaseImage german = new BaseImage(AssetPaths.AssetIconsMisc, "banner_%LANG%", BaseImage.loadType.LOCALIZED);
 				Assert.Equal("banner_de", german.assetURI);
+				Assert.Equal(AssetPaths.AssetIconsMisc + "banner_de", german.concatURI);
 				BaseImage.currentLangSetting = "fr";
 				Assert.Equal("banner_de", german.assetURI);
 
