@@ -59,6 +59,7 @@ namespace Kingdoms
         }
         /// <summary>
         /// Reports the sub-area size when one is set, otherwise the size of the whole texture.
+        /// Setting it resizes the whole texture, whose pixels are then undefined.
         /// </summary>
         public int Width
         {
@@ -68,7 +69,7 @@ namespace Kingdoms
                     return m_uvArea.Width;
                 return UnityTexture2D.width;
             }
-            set { UnityTexture2D.width = value; }
+            set { UnityTexture2D.Resize(value, UnityTexture2D.height); }
         }
         public int Height
         {
@@ -78,13 +79,13 @@ namespace Kingdoms
                     return m_uvArea.Height;
                 return UnityTexture2D.height;
             }
-            set { UnityTexture2D.height = value; }
+            set { UnityTexture2D.Resize(UnityTexture2D.width, value); }
         }
 
         public System.Drawing.Size Size
         {
             get { return new System.Drawing.Size(Width, Height); }
-            set { UnityTexture2D.width = value.Width; UnityTexture2D.height = value.Height; }
+            set { UnityTexture2D.Resize(value.Width, value.Height); }
         }
 
         public static Texture2D CreatPlainOneColourTexture(int width, int height, Color colour)

@@ -387,6 +387,13 @@ namespace UnityEngine
 			}
 		}
 
+		public bool Resize(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			return true;
+		}
+
 		private Color[] Pixels
 		{
 			get
