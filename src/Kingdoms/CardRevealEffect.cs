@@ -125,9 +125,8 @@ namespace Kingdoms
             move.onComplete = finish;
             m_card.SetEasingController(move);
 
-            // Width is set after the move ease has been attached, so the move's start captures the
-            // size it had before.
-            m_card.Width = 0;
+            // The face is shown at its full art width while the move ease raises it.
+            m_card.Width = InterfaceMgr.CardArtSize.Width;
         }
 
         private void finish()

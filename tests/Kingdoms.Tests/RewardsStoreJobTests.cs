@@ -60,6 +60,11 @@ namespace Kingdoms.Tests
 				Assert.Equal("ScreenState_OpenPackAdvanced", game.StateName);
 				Assert.Equal("CARDTYPE_BAKING", cards.ProfileCards[101].name);
 				Assert.Equal(0, GameEngine.Instance.cardPackManager.CountOwnedCardPacksInCategory("FARMING"));
+
+				// Turned over, each card shows at its full width.
+				game.Tap("Reveal");
+				Assert.True(game.RunFramesUntil(() => game.Controls().OfType<UICard>().Count(c => !c.IsEasing()) == 2, 600));
+				Assert.All(game.Controls().OfType<UICard>(), c => Assert.Equal(InterfaceMgr.CardArtSize.Width, c.Width));
 			}, true, "--tutorial-stage=14");
 		}
 
