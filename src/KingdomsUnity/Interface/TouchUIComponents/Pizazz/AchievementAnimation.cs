@@ -99,8 +99,8 @@ namespace KingdomsUnity.Interface.TouchUIComponents.Pizazz
       achievementLabel.Size = new Size(Width, InterfaceMgr.bigButtonSize.Height);
       achievementLabel.Y = cl.Rectangle.Bottom + InterfaceMgr.padding;
       achievementLabel.Alignment = CSD_Text_Alignment.CENTER_CENTER;
-      achievementLabel.Height = achievementLabel.TextSize.Height;
       achievementLabel.Text = achTitle;
+      achievementLabel.Height = achievementLabel.TextSize.Height;
       pizazzFill.addControl(achievementLabel);
 
       timer = duration;
