@@ -119,6 +119,21 @@ namespace Kingdoms.Tests
 		}
 
 		[Fact]
+		public void SkippingTheTutorialsShowcaseBattleGoesOnToTheStarterPack()
+		{
+			GameHarness.Run(game =>
+			{
+				game.SignIn("player@example.com", "kingdoms");
+				game.Tap("Play");
+				Assert.True(game.RunUntilState("ScreenState_FTUEEpicBattle"), game.StateName);
+				game.Tap("Continue");
+				Assert.True(game.RunUntilState("ScreenState_FTUEEpicBattleWatch"), game.StateName);
+				game.Tap("Skip");
+				Assert.True(game.RunUntilState("ScreenState_FTUEStarterPackAvailable"), game.StateName);
+			}, true, "--tutorial-stage=11");
+		}
+
+		[Fact]
 		public void ServerThatStopsAnsweringInTheWorldShowsTheConnectionErrorAndRetryLeavesTheWorld()
 		{
 			GameHarness.Run(game =>

@@ -76,6 +76,7 @@ namespace KingdomsUnity.Interface.Screens
 			GameEngine.Instance.CastleBattle.pauseBattle();
 			
 			ScreenState nextState = new ScreenState_FTUEStarterPackAvailable();
+			InterfaceMgr.Instance.GetTouchInterface().ChangeState(nextState);
 		}
 		
 		public override void ExitState(TouchInterfacePanel panel)
