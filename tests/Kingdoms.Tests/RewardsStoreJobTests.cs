@@ -180,6 +180,7 @@ namespace Kingdoms.Tests
 
 				// The stand-in's free card is ready at once: Woodsmanship.
 				game.Tap("Free!");
+				Assert.NotNull(game.Find("Free card ready!"));
 
 				Assert.True(game.RunUntilState("ScreenState_GotCardReward"), game.StateName);
 				Assert.Equal("CARDTYPE_WOODSMANSHIP", GameEngine.Instance.cardsManager.ProfileCards[100].name);

@@ -93,6 +93,8 @@ namespace KingdomsUnity.Interface.Screens
 
                 popupPanel.Size = new Size(statusLabel.Width, progressBar.Rectangle.Bottom);
             }
+
+            InterfaceMgr.Instance.getTouchOverlay().GetPopup(popupPanel);
         }
 
         private void openVeteran()
