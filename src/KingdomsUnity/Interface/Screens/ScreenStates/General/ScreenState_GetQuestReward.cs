@@ -151,9 +151,8 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                         return new ScreenState_GotResourceReward(onCompleteState, GameResource.FAITHPOINTS, reward.amount);
                     }
             }
-            // A reward type not handled here returns null, which replaces the whole chain built so
-            // far.
-            return null;
+            // A reward type not handled here shows no screen, and the chain continues unchanged.
+            return onCompleteState;
         }
     }
 }
