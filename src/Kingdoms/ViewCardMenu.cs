@@ -178,13 +178,10 @@ namespace Kingdoms
 			tradeInButton.Position = new Point(bigCard.Rectangle.Right + InterfaceMgr.padding + InterfaceMgr.padding, buyCardButton.Rectangle.Bottom + InterfaceMgr.padding);
 			tradeInButton.Size = new Size(buttonWidth, InterfaceMgr.minButtonSize.Height);
 			tradeInButton.tint = AssetLoader.styleManager.ButtonNormalColor();
-			// With no copies owned, the trade-in button gets no click delegate.
-			// updateBigCardButtons also disables it.
-			if (cardIDs.Count > 0)
-			{
-				tradeInButton.Data = autoCardDef.id;
-				tradeInButton.setClickDelegate(cashIn);	
-			}		
+			// The click delegate is set even with no copies owned, so a copy bought from this
+			// menu can be traded in. updateBigCardButtons disables the button while none is owned.
+			tradeInButton.Data = autoCardDef.id;
+			tradeInButton.setClickDelegate(cashIn);	
 			
 			MenuContent.addControl(tradeInButton);
 			// The content width ends at the right edge of the button column, so the tile menu
