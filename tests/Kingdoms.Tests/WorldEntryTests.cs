@@ -36,8 +36,15 @@ namespace Kingdoms.Tests
 				game.Tap("Manual");
 				Assert.True(game.RunUntilState("ScreenState_PickCounty"), game.StateName);
 
-				// Tap a village near the middle of the map on show.
+				// Cancelled, the map no longer keeps to the county capitals; then Manual once more.
 				WorldMap world = GameEngine.Instance.World;
+				game.Tap(GameHarness.PanelControl("cancelLoginButton"));
+				Assert.True(game.RunUntilState("ScreenState_PickVillage"), game.StateName);
+				Assert.Equal(0, world.worldMapFilter.showVillage(5));
+				game.Tap("Manual");
+				Assert.True(game.RunUntilState("ScreenState_PickCounty"), game.StateName);
+
+				// Tap a village near the middle of the map on show.
 				Rectangle middle = new Rectangle(400, 300, 224, 168);
 				int village = 0;
 				while (!middle.Contains(world.getVillageDrawRectangle(village)))

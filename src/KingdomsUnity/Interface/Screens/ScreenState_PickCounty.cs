@@ -46,6 +46,7 @@ namespace KingdomsUnity.Interface.Screens {
             panel.cancelLoginButton.setClickDelegate(null);
             panel.cancelLoginButton.Visible = false;
             GameEngine.Instance.World.PickingStartCounty = false;
+            GameEngine.Instance.World.worldMapFilter.setFilterMode(WorldMapFilter.MapFilterMode.DISPLAY_NEUTRAL);
             GameEngine.Instance.World.worldMapFilter.FilterAlwaysShowYourVillages = true;
             panel.selectedVillageOverlay.Visible = false;
             panel.selectCountyOverlay.Visible = false;

@@ -95,8 +95,7 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates {
             // the same village.
             GameEngine.Instance.World.LastClickedVillage = -1;
             GameEngine.Instance.World.PickingStartCounty = false;
-            // Restores the neutral filter mode, unlike ScreenState_PickCounty, which leaves its
-            // filter mode as set.
+            // Restores the neutral filter mode, as ScreenState_PickCounty does.
             GameEngine.Instance.World.worldMapFilter.setFilterMode(WorldMapFilter.MapFilterMode.DISPLAY_NEUTRAL);
             GameEngine.Instance.World.worldMapFilter.FilterAlwaysShowYourVillages = true;
             InterfaceMgr.Instance.getTouchOverlay().HidePopOver();
