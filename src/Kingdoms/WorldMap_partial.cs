@@ -241,13 +241,13 @@ namespace Kingdoms {
 				return 0;
 			}
 			int curParishID = villageList[villageID].regionID;
-			int toVillageID = this.regionList[curParishID].capitalVillage;
 			int fromParishID = this.villageList[fromVillageID].regionID;
             // Two villages in the same parish, or either one without a region, cost no distance at
             // all.
             if (fromParishID == curParishID || fromParishID < 0 || curParishID < 0) {
                 return 0;
             }
+			int toVillageID = this.regionList[curParishID].capitalVillage;
             int startPos = regionList[fromParishID].capitalVillage;
 			int dx =  (villageList[toVillageID].x - villageList[startPos].x);
 			int dy = (villageList[toVillageID].y - villageList[startPos].y);
