@@ -206,11 +206,11 @@ namespace KingdomsUnity.Interface.Screens
                 // uses the full merchant load, not the carrying amount capped by stock.
                 double resourceSpace = GameEngine.Instance.World.UserResearchData.getResourceCap(GameEngine.Instance.LocalWorldData, this.resource_FromBuildingType, GameEngine.Instance.cardsManager.UserCardData, false) - village.getResourceLevel(this.resource_FromBuildingType);
                 int tradeAmount = (this.numToSend * this.carryCapacity);
-                // When storage is short, only the warning is shown and BuyClickContinue is not
-                // called here, so no trade is sent from this path.
+                // When storage is short, the player is asked first and BuyClickContinue runs only
+                // on Buy.
                 if (resourceSpace < Convert.ToDouble(tradeAmount))
                 {
-                    InterfaceMgr.Instance.showAlert(SK.Text("Stock_Exchange_Space_Warning", "You do not have enough space to store all of the goods. Do you wish to continue with the trade? You will receive :") + " " + Convert.ToInt32(resourceSpace).ToString());
+                    InterfaceMgr.Instance.GetTouchInterface().ChangeStateNested(new ScreenState_BuyResourceConfirmation(SK.Text("Stock_Exchange_Space_Warning", "You do not have enough space to store all of the goods. Do you wish to continue with the trade? You will receive :") + " " + Convert.ToInt32(resourceSpace).ToString(), BuyClickContinue));
                 }
                 else
                 {
