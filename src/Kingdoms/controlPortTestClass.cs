@@ -18,6 +18,7 @@ namespace Kingdoms
 
         public ControlPortTestClass()
         {
+            dockableControl = new DockableControl(this);
         }
 
         public void initProperties(bool dockable, string title, CustomSelfDrawPanel parent)
