@@ -528,51 +528,48 @@ namespace KingdomsUnity.UnityHelpers
             if (currentMode == mode.Languages)
             {
                 // Only the Languages tab commits a language choice. If no list item is selected,
-                // the method returns here, before the master volumes are applied, the settings are
-                // saved and the snow graphics are flushed, even though the settings fields above
-                // are already set in memory.
+                // the language stays as it was, and the rest is applied and saved as from any tab.
                 string old = Program.mySettings.LanguageIdent;
-                if (listBoxLanguages.getSelectedItem() == null)
+                if (listBoxLanguages.getSelectedItem() != null)
                 {
-                    return;
-                }
-                switch (listBoxLanguages.getSelectedItem().Text)
-                {
-                    case "English":
-                        Program.mySettings.LanguageIdent = "en";
-                        break;
+                    switch (listBoxLanguages.getSelectedItem().Text)
+                    {
+                        case "English":
+                            Program.mySettings.LanguageIdent = "en";
+                            break;
                     
-                    case "Deutsch":
-                        Program.mySettings.LanguageIdent = "de";
-                        break;
+                        case "Deutsch":
+                            Program.mySettings.LanguageIdent = "de";
+                            break;
 
-                    case "Français":
-                        Program.mySettings.LanguageIdent = "fr";
-                        break;
+                        case "Français":
+                            Program.mySettings.LanguageIdent = "fr";
+                            break;
 
-                    case "Русский":
-                        Program.mySettings.LanguageIdent = "ru";
-                        break;
+                        case "Русский":
+                            Program.mySettings.LanguageIdent = "ru";
+                            break;
 
-                    case "Español":
-                        Program.mySettings.LanguageIdent = "es";
-                        break;
+                        case "Español":
+                            Program.mySettings.LanguageIdent = "es";
+                            break;
 
-                    case "Polski":
-                        Program.mySettings.LanguageIdent = "pl";
-                        break;
+                        case "Polski":
+                            Program.mySettings.LanguageIdent = "pl";
+                            break;
 
-                    case "Türkçe":
-                        Program.mySettings.LanguageIdent = "tr";
-                        break;
+                        case "Türkçe":
+                            Program.mySettings.LanguageIdent = "tr";
+                            break;
 
-                    case "Italiano":
-                        Program.mySettings.LanguageIdent = "it";
-                        break;
+                        case "Italiano":
+                            Program.mySettings.LanguageIdent = "it";
+                            break;
 
-                    case "Português do Brasil":
-                        Program.mySettings.LanguageIdent = "pt";
-                        break;
+                        case "Português do Brasil":
+                            Program.mySettings.LanguageIdent = "pt";
+                            break;
+                    }
                 }
 
                 // If the same language is picked again, or the text matches no case, the
