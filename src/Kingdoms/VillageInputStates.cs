@@ -79,6 +79,13 @@ namespace Kingdoms
 				else
 					panDirection.Y =  Math.Min(m_lastMousePos.Y - input.dxMousePos.Y, -panSpeed);
 
+				// Only an axis whose edge is near is panned: at the left edge at mid height the
+				// camera moves sideways alone.
+				if (input.dxMousePos.X >= InterfaceMgr.bigButtonSize.Width && input.dxMousePos.X < Screen.width - InterfaceMgr.bigButtonSize.Width)
+					panDirection.X = 0;
+				if (input.dxMousePos.Y >= InterfaceMgr.bigButtonSize.Width && input.dxMousePos.Y < Screen.height - InterfaceMgr.bigButtonSize.Height)
+					panDirection.Y = 0;
+
 				village.Camera.Drag (panDirection);	
 			}
 

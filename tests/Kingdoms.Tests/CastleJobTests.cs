@@ -56,13 +56,17 @@ namespace Kingdoms.Tests
 				game.Tap("Back");
 				Assert.True(game.RunUntilState("ScreenState_CastleEditMenu"), game.StateName);
 
-				// The wooden gatehouse, dragged by the piece itself to the west of the keep.
+				// The wooden gatehouse, dragged by the piece itself to the west of the keep, into the
+				// screen's left edge, which pans the camera west only.
 				TapPanel(game, "buildDefencesButton", "ScreenState_CastleBuildMenu");
 				game.Tap("Build");
 				Assert.True(game.RunUntilState("ScreenState_PlaceCastleDefence"), game.StateName);
 				game.RunFramesUntil(() => false, 5);
 				Point centre = castle.GetCenterOfPlacementOnScreen();
-				game.Drag(centre.X, centre.Y, centre.X - 200, centre.Y);
+				Point corner = castle.Camera.MapTileToScreenSpace(Point.Empty);
+				game.Drag(centre.X, centre.Y, 120, centre.Y);
+				Assert.Equal(corner.Y, castle.Camera.MapTileToScreenSpace(Point.Empty).Y);
+				Assert.True(castle.Camera.MapTileToScreenSpace(Point.Empty).X > corner.X);
 				game.Tap("Place");
 				Assert.True(game.RunUntilState("ScreenState_CastleEditMenu"), game.StateName);
 				CommonTypes.CastleElement gatehouse = castle.elements.Single(e => e.elementType == CommonTypes.CastlesCommon.CASTLE_PIECE_WOOD_GATE_HOUSE_NS);
