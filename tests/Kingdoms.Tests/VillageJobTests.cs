@@ -161,6 +161,14 @@ namespace Kingdoms.Tests
 				game.Tap(GameHarness.PanelControl("villageSettingsButton"));
 				game.Tap("Abandon");
 				Assert.True(game.RunUntilState("ScreenState_AbandonVillagePopup"), game.StateName);
+
+				// A refusal with no message of its own shows the server's error; a tap beside it leaves.
+				KingdomsUnity.Interface.Screens.ScreenStates.General.ScreenState_AbandonVillagePopup.VillageAbandonCallback(new CommonTypes.VillageRename_ReturnType());
+				Assert.True(game.RunFramesUntil(() => game.Find("Unknown Failure") != null, 100));
+				game.Tap(5, 5);
+				Assert.True(game.RunUntilState("ScreenState_VillageSettings"), game.StateName);
+				game.Tap("Abandon");
+				Assert.True(game.RunUntilState("ScreenState_AbandonVillagePopup"), game.StateName);
 				game.Tap("Yes");
 
 				// The server's next tick has the village without an owner: with none left, a new one is picked.

@@ -116,11 +116,16 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                     GameEngine.Instance.flushVillages();
                     GameEngine.Instance.forceFullTick();
                 }
+                else
+                {
+                    // Nothing was abandoned, so the popup closes as No does.
+                    InterfaceMgr.Instance.GetTouchInterface().TapOutOfMenu();
+                }
             }
             else
             {
-                // Each known error replaces the confirmation with a message popup; any other error
-                // leaves the popup as it is with both buttons disabled.
+                // Each error replaces the confirmation with a message popup, closed by a tap on the
+                // background; the known ones have their own message.
                 if (returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.ABANDONED_TOO_SOON)
                 {
                     CustomSelfDrawPanel.CSDLabel popupMessage = CustomSelfDrawPanel.CSDLabel.LabelText();
@@ -130,11 +135,20 @@ namespace KingdomsUnity.Interface.Screens.ScreenStates.General
                     TouchPopup popup_ = InterfaceMgr.Instance.getTouchOverlay().GetPopup(popupMessage, true);
                     popup_.hideCloseButton();
                 }
-                if (returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.CANT_ABANDON_WITH_INCOMING_ATTACKS)
+                else if (returnData.m_errorCode == CommonTypes.ErrorCodes.ErrorCode.CANT_ABANDON_WITH_INCOMING_ATTACKS)
                 {
                     CustomSelfDrawPanel.CSDLabel popupMessage = CustomSelfDrawPanel.CSDLabel.LabelText();
                     popupMessage.Position = new Point(InterfaceMgr.padding, InterfaceMgr.padding);
                     popupMessage.Text = SK.Text("MENU_Abandon_Incoming", "You cannot abandon your village while you have incoming attacks");
+                    InterfaceMgr.Instance.getTouchOverlay().HidePopup();
+                    TouchPopup popup_ = InterfaceMgr.Instance.getTouchOverlay().GetPopup(popupMessage, true);
+                    popup_.hideCloseButton();
+                }
+                else
+                {
+                    CustomSelfDrawPanel.CSDLabel popupMessage = CustomSelfDrawPanel.CSDLabel.LabelText();
+                    popupMessage.Position = new Point(InterfaceMgr.padding, InterfaceMgr.padding);
+                    popupMessage.Text = CommonTypes.ErrorCodes.getErrorString(returnData.m_errorCode, returnData.m_errorID);
                     InterfaceMgr.Instance.getTouchOverlay().HidePopup();
                     TouchPopup popup_ = InterfaceMgr.Instance.getTouchOverlay().GetPopup(popupMessage, true);
                     popup_.hideCloseButton();
