@@ -75,16 +75,11 @@ namespace Kingdoms {
 				mouseDiff.Y = System.Math.Min( m_lastMousePos.Y - input.dxMousePos.Y , -panSpeed ) ;
 			}
 			
-			// Only an axis whose edge is near is panned: at the left edge at mid height the camera
-			// moves sideways alone.
-			if ( input.dxMousePos.X >= Kingdoms.InterfaceMgr.bigButtonSize.Width && input.dxMousePos.X < UnityEngine.Screen.width - Kingdoms.InterfaceMgr.bigButtonSize.Width)
-			{
+			// Only an axis whose edge is near is panned.
+			if ( !closeToEdge( new Point( input.dxMousePos.X, ScreenCenter.Y ) ) )
 				mouseDiff.X = 0;
-			}
-			if ( input.dxMousePos.Y >= Kingdoms.InterfaceMgr.bigButtonSize.Width && input.dxMousePos.Y < UnityEngine.Screen.height - Kingdoms.InterfaceMgr.bigButtonSize.Height)
-			{
+			if ( !closeToEdge( new Point( ScreenCenter.X, input.dxMousePos.Y ) ) )
 				mouseDiff.Y = 0;
-			}
 			
 			// Set the new coordinates around.
 			castle.Camera.Drag( mouseDiff );

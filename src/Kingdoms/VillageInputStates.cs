@@ -66,7 +66,7 @@ namespace Kingdoms
 				Point middle = new Point(Screen.width/2, Screen.height/2);
 				Point panDirection = new Point();
 
-				// Near an edge the pan on each axis is at least panSpeed, toward the screen
+				// Near an edge the pan on that edge's axis is at least panSpeed, toward the screen
 				// centre. With UIScale 2, panSpeed is 10: a 3 px finger move still pans 10, and a
 				// 20 px move pans 20.
 				if (input.dxMousePos.X < middle.X)
@@ -79,11 +79,10 @@ namespace Kingdoms
 				else
 					panDirection.Y =  Math.Min(m_lastMousePos.Y - input.dxMousePos.Y, -panSpeed);
 
-				// Only an axis whose edge is near is panned: at the left edge at mid height the
-				// camera moves sideways alone.
-				if (input.dxMousePos.X >= InterfaceMgr.bigButtonSize.Width && input.dxMousePos.X < Screen.width - InterfaceMgr.bigButtonSize.Width)
+				// Only an axis whose edge is near is panned.
+				if (!closeToEdge(new Point(input.dxMousePos.X, middle.Y)))
 					panDirection.X = 0;
-				if (input.dxMousePos.Y >= InterfaceMgr.bigButtonSize.Width && input.dxMousePos.Y < Screen.height - InterfaceMgr.bigButtonSize.Height)
+				if (!closeToEdge(new Point(middle.X, input.dxMousePos.Y)))
 					panDirection.Y = 0;
 
 				village.Camera.Drag (panDirection);	

@@ -527,49 +527,46 @@ namespace KingdomsUnity.UnityHelpers
             // from another tab leaves LanguageIdent unchanged, whatever the list box holds.
             if (currentMode == mode.Languages)
             {
-                // Only the Languages tab commits a language choice. If no list item is selected,
-                // the language stays as it was, and the rest is applied and saved as from any tab.
+                // Only the Languages tab commits a language choice. If no list item is selected, no
+                // case matches and the language stays as it was.
                 string old = Program.mySettings.LanguageIdent;
-                if (listBoxLanguages.getSelectedItem() != null)
+                switch (listBoxLanguages.getSelectedItem() == null ? string.Empty : listBoxLanguages.getSelectedItem().Text)
                 {
-                    switch (listBoxLanguages.getSelectedItem().Text)
-                    {
-                        case "English":
-                            Program.mySettings.LanguageIdent = "en";
-                            break;
+                    case "English":
+                        Program.mySettings.LanguageIdent = "en";
+                        break;
                     
-                        case "Deutsch":
-                            Program.mySettings.LanguageIdent = "de";
-                            break;
+                    case "Deutsch":
+                        Program.mySettings.LanguageIdent = "de";
+                        break;
 
-                        case "Français":
-                            Program.mySettings.LanguageIdent = "fr";
-                            break;
+                    case "Français":
+                        Program.mySettings.LanguageIdent = "fr";
+                        break;
 
-                        case "Русский":
-                            Program.mySettings.LanguageIdent = "ru";
-                            break;
+                    case "Русский":
+                        Program.mySettings.LanguageIdent = "ru";
+                        break;
 
-                        case "Español":
-                            Program.mySettings.LanguageIdent = "es";
-                            break;
+                    case "Español":
+                        Program.mySettings.LanguageIdent = "es";
+                        break;
 
-                        case "Polski":
-                            Program.mySettings.LanguageIdent = "pl";
-                            break;
+                    case "Polski":
+                        Program.mySettings.LanguageIdent = "pl";
+                        break;
 
-                        case "Türkçe":
-                            Program.mySettings.LanguageIdent = "tr";
-                            break;
+                    case "Türkçe":
+                        Program.mySettings.LanguageIdent = "tr";
+                        break;
 
-                        case "Italiano":
-                            Program.mySettings.LanguageIdent = "it";
-                            break;
+                    case "Italiano":
+                        Program.mySettings.LanguageIdent = "it";
+                        break;
 
-                        case "Português do Brasil":
-                            Program.mySettings.LanguageIdent = "pt";
-                            break;
-                    }
+                    case "Português do Brasil":
+                        Program.mySettings.LanguageIdent = "pt";
+                        break;
                 }
 
                 // If the same language is picked again, or the text matches no case, the
