@@ -75,6 +75,12 @@ namespace Kingdoms {
 				mouseDiff.Y = System.Math.Min( m_lastMousePos.Y - input.dxMousePos.Y , -panSpeed ) ;
 			}
 			
+			// Only an axis whose edge is near is panned.
+			if ( !closeToEdge( new Point( input.dxMousePos.X, ScreenCenter.Y ) ) )
+				mouseDiff.X = 0;
+			if ( !closeToEdge( new Point( ScreenCenter.X, input.dxMousePos.Y ) ) )
+				mouseDiff.Y = 0;
+			
 			// Set the new coordinates around.
 			castle.Camera.Drag( mouseDiff );
 		}

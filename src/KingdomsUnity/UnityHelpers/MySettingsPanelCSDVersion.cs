@@ -527,16 +527,10 @@ namespace KingdomsUnity.UnityHelpers
             // from another tab leaves LanguageIdent unchanged, whatever the list box holds.
             if (currentMode == mode.Languages)
             {
-                // Only the Languages tab commits a language choice. If no list item is selected,
-                // the method returns here, before the master volumes are applied, the settings are
-                // saved and the snow graphics are flushed, even though the settings fields above
-                // are already set in memory.
+                // Only the Languages tab commits a language choice. If no list item is selected, no
+                // case matches and the language stays as it was.
                 string old = Program.mySettings.LanguageIdent;
-                if (listBoxLanguages.getSelectedItem() == null)
-                {
-                    return;
-                }
-                switch (listBoxLanguages.getSelectedItem().Text)
+                switch (listBoxLanguages.getSelectedItem() == null ? string.Empty : listBoxLanguages.getSelectedItem().Text)
                 {
                     case "English":
                         Program.mySettings.LanguageIdent = "en";
